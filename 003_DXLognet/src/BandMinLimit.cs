@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using DXLogDAL;
+
+namespace DXLog.net
+{
+    public class BandLimitDataInfo
+    {
+        /// <summary>
+        /// Band to which this is linked
+        /// </summary>
+        public string Band;
+
+        /// <summary>
+        /// Info displayed in main window about limits (amount of time until can log qso)
+        /// </summary>
+        public string InfoText;
+
+        /// <summary>
+        /// set to true if QSO is allowed now. 
+        /// </summary>
+        public bool QSOAllowed = true;
+
+        /// <summary>
+        /// set to true when last minute applies so that bottom text can indicate this. 
+        /// </summary>
+        public bool LastMinute = false;
+    }
+
+    /// <summary>
+    /// all the timers for a band
+    /// </summary>
+    public class BandLimitTimers
+    {
+        /// <summary>
+        /// first QSO recorded 
+        /// </summary>
+        public DXQSO FirstQSO = null;
+
+        /// <summary>
+        /// last qso recorded
+        /// </summary>
+        public DXQSO LastQSO = null;
+
+        /// <summary>
+        /// last qso recorded in this band (othe rbands may not have timer limits)
+        /// </summary>
+        public DXQSO LastBandQSO = null;
+    }
+
+    public class BandMinLimits
+    {
+        public string Band = string.Empty;
+
+        /// <summary>
+        /// max number of minutes that you can log from the first QSO (0=no limit)
+        /// </summary>
+        public int maxMinutes = 0;
+
+        /// <summary>
+        /// min number of minutes from last QSO for this band (0= no waiting period)
+        /// </summary>
+        public int minFromLastQSO = 0;
+
+        /// <summary>
+        /// Various timers related to this band, current last QSO, times 
+        /// </summary>
+        public BandLimitTimers Timers = new BandLimitTimers();
+
+        /// <summary>
+        /// Takes a string which is the Dxcode parameter and parses it into the properties for this. 
+        /// e.g.-. BandMinLimits b=new BandMinLimits("160;180;5");
+        /// </summary>
+        /// <param name="limitDef"></param>
+        public BandMinLimits(string limitDef)
+        {
+            // Splits on semicolons only, so the text must be exactly "band;max minutes;minutes
+            // since last contact", for example "160;180;5".
+            string[] brks = limitDef.Split(';');
+            // Any other field count leaves every value at its default, meaning an empty band with
+            // no limits.
+            if(brks.Length!=3) return;
+            Band = brks[0];
+            // A field that fails to parse becomes 0, which means no limit, because TryParse writes
+            // 0 on failure.
+            int.TryParse(brks[1], out maxMinutes);
+            // For "160;180;5" the result is a 180 minute cap from the first QSO and a 5 minute
+            // wait after the last.
+            int.TryParse(brks[2], out minFromLastQSO);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using DXLog.net.Controls;
+
+namespace DXLog.net.RTTY
+{
+    public partial class RTTYPanel : KPanel
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

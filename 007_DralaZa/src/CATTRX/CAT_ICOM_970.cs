@@ -1,0 +1,27 @@
+namespace DralaZa.CATTRX
+{
+	public class CAT_ICOM_970 : CAT_ICOM_v11
+	{
+		public new static string RadioID = "ICOM IC-970";
+
+		public new static bool IsRadioClass = true;
+
+		/// <summary>
+		/// Address 46 with split and VFO equalize enabled; no reverse CW, no CI-V PTT, no 4-byte
+		/// frequency.
+		/// </summary>
+		public CAT_ICOM_970(COMPort comPort)
+		{
+			RadioAddress = 46;
+			Has4byteFrequency = false;
+			HasReverseSidebandCW = false;
+			HasEqualizeVFO = true;
+			HasSplitMode = true;
+			HasCIVPTT = false;
+			if (comPort != null)
+			{
+				Initialization(comPort);
+			}
+		}
+	}
+}
