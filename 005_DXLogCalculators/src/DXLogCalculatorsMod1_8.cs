@@ -436,6 +436,7 @@ namespace DXLogCalculators
         public List<String> DXCCExceptionList = new List<String>();
         public Dictionary<String, Dictionary<String, int>> pointsTable = new Dictionary<string, Dictionary<string, int>>();
         public List<WarningInfo> WarningInfoList;
+        public FrequencyAllocation FrequencyAllocation;
 
         private DXCC _lastDXCC;
 
@@ -460,6 +461,9 @@ namespace DXLogCalculators
                     break;
                 case ("WARNINGFILE"):
                     WarningInfoList = LoadWarningListFromFile(_appPath, _dbPath, _fileName);
+                    break;
+                case ("FREQUENCYALLOCATION"):
+                    FrequencyAllocation = Newtonsoft.Json.JsonConvert.DeserializeObject<FrequencyAllocation>(File.ReadAllText(_appPath + _dbPath + _fileName));
                     break;
             }
         }
