@@ -1,6 +1,5 @@
 using DXLog.net.Properties;
 using System.Resources;
-using PJLControls;
 using System.Xml.Serialization;
 
 namespace DXLog.net

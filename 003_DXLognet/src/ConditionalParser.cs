@@ -629,7 +629,7 @@ namespace DXLog.net
 
             // Expressions resolve identifiers against the public members of ConditionalValues, so
             // renaming one of them breaks macros that use the old name.
-            Ciloci.Flee.ExpressionContext ec = new Ciloci.Flee.ExpressionContext(_conditionValues);
+            Flee.PublicTypes.ExpressionContext ec = new Flee.PublicTypes.ExpressionContext(_conditionValues);
             ec.Options.ParseCulture = System.Globalization.CultureInfo.InvariantCulture;
             // String comparisons are ordinal and case-sensitive, which is why several properties
             // upper-case their values; a macro must compare them with upper-case literals.

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using DXLogCalculators;
 using System.Linq;
-using Ciloci.Flee;
+using Flee.PublicTypes;
 using System.Globalization;
 
 namespace DXLog.net

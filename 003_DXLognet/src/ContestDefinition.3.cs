@@ -133,7 +133,7 @@ namespace DXLog.net
                                 default:
                                     if (adifRow.DXValueFrom.Contains("$"))
                                     {
-                                        Ciloci.Flee.ExpressionContext context = new Ciloci.Flee.ExpressionContext();
+                                        Flee.PublicTypes.ExpressionContext context = new Flee.PublicTypes.ExpressionContext();
                                         context.Options.ParseCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
                                         context.Variables["qsoValue"] = qso;
                                         context.Variables["exchangeValue"] = DalHeader.Exchange;
@@ -164,7 +164,7 @@ namespace DXLog.net
                                             ;
                                         try
                                         {
-                                            Ciloci.Flee.IGenericExpression<string> eGeneric = context.CompileGeneric<string>(newValue);
+                                            Flee.PublicTypes.IGenericExpression<string> eGeneric = context.CompileGeneric<string>(newValue);
                                             qsoa = eGeneric.Evaluate();
                                         }
                                         catch { /* Invalid evaluation, intended behavior ... value not set */ }

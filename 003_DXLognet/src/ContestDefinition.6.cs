@@ -1,7 +1,6 @@
-using Ciloci.Flee;
+using Flee.PublicTypes;
 using DXLogCalculators;
 using DXLogDAL;
-using DXLogDAL.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.Linq;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Ciloci.Flee;
+using Flee.PublicTypes;
 
 namespace DXLog.net
 {

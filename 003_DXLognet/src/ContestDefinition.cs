@@ -1,5 +1,5 @@
 using System;
-using Ciloci.Flee;
+using Flee.PublicTypes;
 using DXLogCalculators;
 using DXLogDAL;
 using Newtonsoft.Json.Linq;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DralaZa;
 using DralaZa.SpectrumSource;
-using Ciloci.Flee;
+using Flee.PublicTypes;
 
 namespace DXLog.net
 {

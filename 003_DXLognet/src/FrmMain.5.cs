@@ -5,7 +5,7 @@ using System.Drawing.Text;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Ciloci.Flee;
+using Flee.PublicTypes;
 using DXLog.net.Controls;
 using DXLog.net.DX_Ceed;
 using DXLog.net.ExtraInfoPlugin;

@@ -23,7 +23,7 @@ using System.Security.Cryptography;
 
 using DXLogNetWinControls;
 
-using Ciloci.Flee;
+using Flee.PublicTypes;
 using ContestData;
 using RadioProvider;
 using NetApiComm;

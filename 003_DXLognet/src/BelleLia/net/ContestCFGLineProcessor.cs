@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Globalization;
 
-namespace BelleLia.net
+namespace DXLog.net
 {
     /// <summary>
     /// Parses one contest definition line per call and writes the result into the given

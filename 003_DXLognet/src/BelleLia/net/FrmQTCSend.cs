@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace BelleLia.net
+namespace DXLog.net
 {
 	public class FrmQTCSend : KForm2
 	{

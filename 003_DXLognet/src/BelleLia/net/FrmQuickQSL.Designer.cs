@@ -1,4 +1,4 @@
-namespace BelleLia.net
+namespace DXLog.net
 {
     partial class FrmQuickQSL
     {

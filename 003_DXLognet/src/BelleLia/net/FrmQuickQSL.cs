@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace BelleLia.net
+namespace DXLog.net
 {
     public partial class FrmQuickQSL : Form
     {

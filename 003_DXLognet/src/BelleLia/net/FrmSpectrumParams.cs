@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using ErrorLogger;
 using Label = System.Windows.Forms.Label;
 
-namespace BelleLia.net;
+namespace DXLog.net;
 
 public partial class FrmSpectrumParams : KForm
 {

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace BelleLia.net
+namespace DXLog.net
 {
     /// <summary>
     /// A TextBox derived class KTBox.
