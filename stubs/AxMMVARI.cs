@@ -1,0 +1,46 @@
+// Stand-in for AxMMVARILib.AxMMVARI, the ActiveX control of the MMVARI sound-card modem program
+// (digital modes), with only the members FrmMMVARI uses. There is no modem behind it: it keeps the
+// mode and the text queued for sending, and draws an empty spectrum area.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace AxMMVARILib
+{
+	public class AxMMVARI : Control
+	{
+		public event EventHandler<string> TextSent;
+
+		public AxMMVARI()
+		{
+			BackColor = Color.Black;
+			ForeColor = Color.LightGreen;
+		}
+
+		/// <summary>Modem mode, e.g. RTTY, PSK.</summary>
+		public string Mode { get; set; } = "RTTY";
+
+		public bool Transmitting { get; private set; }
+
+		/// <summary>
+		/// Sends the text at once (nothing is modulated) and reports it as sent.
+		/// </summary>
+		public void SendText(string text)
+		{
+			Transmitting = true;
+			TextSent?.Invoke(this, text);
+			Transmitting = false;
+		}
+
+		public void AbortTX()
+		{
+			Transmitting = false;
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			e.Graphics.Clear(BackColor);
+			TextRenderer.DrawText(e.Graphics, "MMVARI " + Mode, Font, ClientRectangle, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+		}
+	}
+}
