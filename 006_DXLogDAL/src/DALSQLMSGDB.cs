@@ -135,7 +135,7 @@ namespace DXLogDAL
 				string text = "select contesttype, msgtype, msgcontent from defmessages where contesttype=@contesttype";
 				SQLiteParameter[] parameters = new SQLiteParameter[1]
 				{
-					new SQLiteParameter("@contestType", contestType)
+					new SQLiteParameter("@contesttype", contestType)
 				};
 				SQLiteCommand sQLiteCommand = new SQLiteCommand(text, dbConnection);
 				sQLiteCommand.Parameters.AddRange(parameters);
@@ -225,7 +225,7 @@ namespace DXLogDAL
 			string cmdText = "delete from defmessages where contesttype=@contesttype and msgtype=@msgtype";
 			SQLiteParameter[] parameters = new SQLiteParameter[2]
 			{
-				new SQLiteParameter("@contestType", contestType),
+				new SQLiteParameter("@contesttype", contestType),
 				new SQLiteParameter("@msgtype", msgType)
 			};
 			SQLiteCommand sQLiteCommand = new SQLiteCommand(cmdText, dbConnection, tran);
@@ -234,7 +234,7 @@ namespace DXLogDAL
 			string cmdText2 = "insert into defmessages (contesttype, msgtype, msgcontent) values(@contesttype, @msgtype, @msgcontent)";
 			SQLiteParameter[] parameters2 = new SQLiteParameter[3]
 			{
-				new SQLiteParameter("@contestType", contestType),
+				new SQLiteParameter("@contesttype", contestType),
 				new SQLiteParameter("@msgtype", msgType),
 				new SQLiteParameter("@msgcontent", msgContent)
 			};
