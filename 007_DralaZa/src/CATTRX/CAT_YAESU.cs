@@ -1,5 +1,4 @@
 using System;
-using DralaZa.Interfaces;
 
 // This module defines the classes of CAT commands that are available from radio transceiver control devices.
 

@@ -4,10 +4,10 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace DralaZa.CATTRX {
-	public class CAT_ICOM_v2 : CATCommon {
-		public new byte _controllerAddress = 0xE0;
-		public new byte _radioAddress = 0x6E;
-		public new double _maxFrequency = 54000000;
+	public class CAT_ICOM_v20 : CATCommon {
+		public byte _controllerAddress = 0xE0;
+		public byte RadioAddress = 0x6E;
+		public double MaxFrequency = 54000000;
 
 		private readonly byte[] _civtxSign = { 0xFE, 0xFE };
 		private readonly byte _endSign = 0xFD;
@@ -17,10 +17,10 @@ namespace DralaZa.CATTRX {
 		private byte[] _rxBuffer = new byte[5000];
 		private int _rxBufferOffset = 0;
 
-		public bool _hasVFOfocus = false;
-		public bool _hasDiversity = false;
-		public bool _has2Receivers = false;
-		public bool _hasDVKPlayback = false;
+		public bool HasVFOfocus = false;
+		public bool HasDiversityMode = false;
+		public bool Has2Receivers = false;
+		public bool HasDVKPlayback = false;
 		private bool useCIV = false;
 		private byte[] activeCmd;
 		private Queue<byte[]> cmdQueue = new Queue<byte[]>();
@@ -37,22 +37,22 @@ namespace DralaZa.CATTRX {
 		private bool lastFocusWasMain = true;
 		private bool swappedVFO = false;
 
-		public CAT_ICOM_v2() {
+		public CAT_ICOM_v20() {
 		}
 
 		private void InitSigns() {
 		  _txSign[0] = _civtxSign[0];
 		  _txSign[1] = _civtxSign[1];
-		  _txSign[2] = _radioAddress;
+		  _txSign[2] = RadioAddress;
 		  _txSign[3] = _controllerAddress;
 		  _rxSign[0] = _civtxSign[0];
 		  _rxSign[1] = _civtxSign[1];
 		  _rxSign[2] = _controllerAddress;
-		  _rxSign[3] = _radioAddress;
+		  _rxSign[3] = RadioAddress;
 		  _rxSignCIV[0] = _civtxSign[0];
 		  _rxSignCIV[1] = _civtxSign[1];
 		  _rxSignCIV[2] = (byte)0x00;
-		  _rxSignCIV[3] = _radioAddress;
+		  _rxSignCIV[3] = RadioAddress;
 		}
 
 		public void Initialization(COMPort comPort) {
@@ -207,7 +207,7 @@ namespace DralaZa.CATTRX {
 					case 0x00:
 						// Load operating frequency (transferred from the transceiver)
 						receivedValue = (double)ByteBCDtoInt(cmdBuffer, 5, 5);
-						if ((receivedValue > 0) && (receivedValue < _maxFrequency)) {
+						if ((receivedValue > 0) && (receivedValue < MaxFrequency)) {
 							// The frame updates whichever VFO is currently audible. Focus on main
 							// XOR swapped selects A, so main plus swapped, or sub plus unswapped,
 							// writes B.
@@ -329,7 +329,7 @@ namespace DralaZa.CATTRX {
 						// A report arriving right after a local set is skipped once, so an older
 						// value cannot overwrite the one just written. The flag clears whatever
 						// the outcome.
-						if ((receivedValue > 0) && (receivedValue < _maxFrequency) && !ignoreNextFreqPoll) {
+						if ((receivedValue > 0) && (receivedValue < MaxFrequency) && !ignoreNextFreqPoll) {
 							if ((cmdBuffer[5] == 0x00) != swappedVFO) {
 								VFOAFrequency = (receivedValue / 1000);
 								// Once a VFO has been read by this command, polling it is
@@ -557,7 +557,7 @@ namespace DralaZa.CATTRX {
 			ActiveVFO = newVFO;
 			if (swappedVFO != swap) {
 				swappedVFO = swap;
-				if (_has2Receivers)
+				if (Has2Receivers)
 					SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, (byte)0xB0, _endSign });
 				else
 					SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, swap ? (byte)0x01 : (byte)0x00, _endSign });
@@ -571,10 +571,10 @@ namespace DralaZa.CATTRX {
 
 		// Request current VFO
 		public override void RequestVFOSelection() {
-			if (_hasVFOfocus && !useCIV)
+			if (HasVFOfocus && !useCIV)
 				SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, (byte)0xD2, _endSign });
 
-			if (_hasDiversity && !useCIV)
+			if (HasDiversityMode && !useCIV)
 				SendCommand(new byte[] { _txSign[0],_txSign[1],_txSign[2],_txSign[3], (byte)0x16, (byte)0x5E, _endSign });
 		}
 
@@ -650,19 +650,19 @@ namespace DralaZa.CATTRX {
 
 		// Set custom CI-V transceiver address
 		public override void SetCustomCIVAddress(byte CIVAddress) {
-			_radioAddress = CIVAddress;
+			RadioAddress = CIVAddress;
 			InitSigns();
 			// Changing the address resets the radio to a known state: split off, VFO A or the main
 			// receiver, main focus, and spectrum output.
 			SetSplitMode(false);
-			if (!_has2Receivers) {
+			if (!Has2Receivers) {
 				ActiveVFO = "A";
 				SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, (byte)0x00, _endSign });
 			} else {
 				swappedVFO = false;
 				SetSubRxStatus(false);
 			}
-			if (_hasVFOfocus)
+			if (HasVFOfocus)
 				SetSubVfoFocus(false);
 			SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x27, (byte)0x11, (byte)0x00, _endSign });
 			countTXoff = TXoffCountdown;
@@ -670,7 +670,7 @@ namespace DralaZa.CATTRX {
 
 		// Radio CIV address getter
 		public override byte GetCIVAddress() {
-			return _radioAddress;
+			return RadioAddress;
 		}
 
 		// Set TX status
@@ -686,7 +686,7 @@ namespace DralaZa.CATTRX {
 
 		// Select Diversity receiving (VFO B monitoring)
 		public override void SetDiversityStatus(bool diversityStatus) {
-			if (_hasDiversity) {
+			if (HasDiversityMode) {
 				DiversityStatus = diversityStatus;
 				byte stat = diversityStatus ? (byte)0x01 : (byte)0x00;
 				SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x16, (byte)0x5E, stat, _endSign });
@@ -699,7 +699,7 @@ namespace DralaZa.CATTRX {
 
 		// Select SUB RX ON/OFF
 		public override void SetSubRxStatus(bool subRxStatus) {
-			if (_has2Receivers) {
+			if (Has2Receivers) {
 				SubRxStatus = subRxStatus;
 				byte subRX = subRxStatus ? (byte)0xc1 : (byte)0xc0;
 				SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, subRX, _endSign });
@@ -708,7 +708,7 @@ namespace DralaZa.CATTRX {
 
 		// Set SUB VFO focus (requires 2 receivers)
 		public override void SetSubVfoFocus(bool focusSubVFO) {
-		  if(_hasVFOfocus) {
+		  if(HasVFOfocus) {
 			 MainVFOFocused = (!focusSubVFO);
 			 byte subRX = focusSubVFO ? (byte)0xd1 : (byte)0xd0;
 			 SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, subRX, _endSign });
@@ -717,7 +717,7 @@ namespace DralaZa.CATTRX {
 
 	   // Return TRUE if DVK player is availible
 	   public override bool HasDVK() {
-		 return _hasDVKPlayback;
+		 return HasDVKPlayback;
 	   }
 
 	  // Start playing given DVK message (1-8)
@@ -725,14 +725,14 @@ namespace DralaZa.CATTRX {
 		 // Marked as playing even when the radio has no DVK or msgID is outside 1..8. The flag is
 		 // cleared only through the TX-off countdown.
 		 MessageIsPlaying = true;
-		 if (_hasDVKPlayback)
+		 if (HasDVKPlayback)
 			 if ((msgID >= 1) && (msgID <= 8))
 				 SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], 0x28, 0x00, (byte)msgID, _endSign });
 	  }
 
 	  // Stop playing DVK message
 	  public override void StopPlayingMessage() {
-		if (_hasDVKPlayback)
+		if (HasDVKPlayback)
 			 SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x28, 0x00, 0x00, _endSign });
 	  }
 

@@ -3,7 +3,7 @@ using Utilities;
 
 namespace DralaZa.CATTRX
 {
-    public class CAT_YAESU_v6c : CATCommon
+    public class CAT_YAESU_v8 : CATCommon
     {
         public static bool IsRadioClass;
 
@@ -20,7 +20,7 @@ namespace DralaZa.CATTRX
 
         private string previousMode = string.Empty;
 
-        public CAT_YAESU_v6c() { }
+        public CAT_YAESU_v8() { }
 
         public void Initialization(COMPort comPort)
         {

@@ -1,0 +1,288 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Threading;
+
+namespace DralaZa
+{
+    /// <summary>
+    /// The hub of the ports: it opens the ports of the PortConfiguration, creates each radio's
+    /// driver from the RadioID stored in the port's "RadioType", and keys CW and PTT of the
+    /// radios through the port lines, the radio's CAT or a WinKeyer.
+    /// Port device names: "Radio 1" / "Radio 2" (the radio's port: CAT when a RadioType is set,
+    /// and its CW/PTT lines), "WinKeyer", "EZMaster", "microHAM", "OTRSP", "-" (unused).
+    /// </summary>
+    public class COMMain
+    {
+        public enum ListenMode { Radio1, Radio2, Both, OnlyRadio1, OnlyRadio2, Stereo }
+
+        public delegate void WKYEchoReceived(byte echo);
+        /// <summary>
+        /// A character the WinKeyer has sent (its echo).
+        /// </summary>
+        public event WKYEchoReceived WKYEchoReceivedEvent;
+
+        public delegate void RadioTXStatusChange(int radioNumber, bool txStatus);
+        public event RadioTXStatusChange RadioTXStatusChangeEvent;
+
+        public PortConfiguration _portConfig;
+        public COMPort[] _com = new COMPort[8];
+        public CATCommon _radio1Object = null;
+        public CATCommon _radio2Object = null;
+        // [SPECTRUM] _spectrum1Object / _spectrum2Object (DralaZa.SpectrumSource.ISpectrumSource)
+        // belong here; the spectrum part declares and fills them.
+
+        /// <summary>
+        /// Logical radio (index 1, 2) to physical radio.
+        /// </summary>
+        public int[] RadioMap = new int[] { 0, 1, 2 };
+        public int SelectedRadio = 1;
+        /// <summary>
+        /// True when a WinKeyer port is open: CW then goes out as text through it.
+        /// </summary>
+        public bool CWSmartActive = false;
+
+        private COMPort _winKeyer = null;
+        private readonly int[] _cwSmartBaseSpeed = new int[] { 32, 32 };
+
+        public COMMain(PortConfiguration portConfig)
+        {
+            _portConfig = portConfig;
+            for (int i = 0; i < 8; i++)
+            {
+                string device = _portConfig.COMPortDevice[i];
+                if (!_portConfig.COMPortEnable[i] || string.IsNullOrEmpty(device) || device == "-")
+                    continue;
+                Hashtable info = _portConfig.COMPortAdd[i] ?? new Hashtable();
+                string cw = GetSetting(info, "CW", string.Empty);
+                string ptt = GetSetting(info, "PTT", string.Empty);
+                COMPort port = new COMPort(i + 1, this, _portConfig.COMPortName[i], device, info, cw == "DTR" || cw == "RTS", ptt != string.Empty);
+                _com[i] = port;
+                if (device == "WinKeyer")
+                {
+                    _winKeyer = port;
+                    port.DataReceivedEvent += WinKeyerReceive;
+                    // host open
+                    port.Write(new byte[] { 0x00, 0x02 }, 0, 2);
+                    CWSmartActive = port.IsOpen;
+                }
+                string radioType = GetSetting(info, "RadioType", string.Empty);
+                if ((port.RadioNumber == 1 || port.RadioNumber == 2) && radioType != string.Empty)
+                {
+                    CATCommon radio = CreateRadio(radioType, port);
+                    if (radio == null)
+                    {
+                        ErrorLogger.ErrorLog.Warn("No radio driver for RadioType " + radioType);
+                        continue;
+                    }
+                    radio.PollPeriod = port.RadioNumber == 1 ? _portConfig.Radio1PollRate : _portConfig.Radio2PollRate;
+                    radio.TXDontPoll = GetSetting(info, "TXDontPoll", "0") == "1";
+                    radio.UseReverseCW = GetSetting(info, "UseReverseCW", "0") == "1";
+                    radio.InternalDVK = GetSetting(info, "InternalDVK", "0") == "1";
+                    if (port.RadioNumber == 1)
+                        _radio1Object = radio;
+                    else
+                        _radio2Object = radio;
+                }
+            }
+        }
+
+        private static string GetSetting(Hashtable info, string key, string defaultValue)
+        {
+            return info.ContainsKey(key) && info[key] != null ? info[key].ToString() : defaultValue;
+        }
+
+        /// <summary>
+        /// The driver class whose static RadioID is radioType (and IsRadioClass true), created on
+        /// the port; null for an unknown RadioID.
+        /// </summary>
+        public static CATCommon CreateRadio(string radioType, COMPort port)
+        {
+            Type type = FindRadioClass(radioType);
+            if (type == null)
+                return null;
+            return (CATCommon)Activator.CreateInstance(type, new object[] { port });
+        }
+
+        public static Type FindRadioClass(string radioType)
+        {
+            foreach (Type t in typeof(CATCommon).Assembly.GetTypes())
+            {
+                if (!t.IsSubclassOf(typeof(CATCommon)) || t.IsAbstract)
+                    continue;
+                FieldInfo isRadio = t.GetField("IsRadioClass", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                FieldInfo id = t.GetField("RadioID", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                if (isRadio != null && id != null && (bool)isRadio.GetValue(null) && (string)id.GetValue(null) == radioType
+                    && t.GetConstructor(new Type[] { typeof(COMPort) }) != null)
+                    return t;
+            }
+            return null;
+        }
+
+        public CATCommon RadioObject(int radioNumber)
+        {
+            return radioNumber == 1 ? _radio1Object : radioNumber == 2 ? _radio2Object : null;
+        }
+
+        public void ClosePorts()
+        {
+            for (int i = 0; i < _com.Length; i++)
+            {
+                if (_com[i] != null)
+                    _com[i].ClosePort();
+                _com[i] = null;
+            }
+            CWSmartActive = false;
+        }
+
+        #region Radio selection and TX status
+
+        /// <summary>
+        /// Selects the radio that transmits, on the SO2R boxes.
+        /// </summary>
+        public void SetActiveRadio(int radioNumber)
+        {
+            SelectedRadio = radioNumber;
+            foreach (COMPort port in _com)
+            {
+                if (port != null && port._otrsp != null)
+                    port._otrsp.SetTXRadio(RadioMap[radioNumber]);
+            }
+        }
+
+        public void SignalRadioTXStatusChange(int radioNumber, bool txStatus)
+        {
+            RadioTXStatusChangeEvent?.Invoke(radioNumber, txStatus);
+        }
+
+        #endregion
+
+        #region CW and PTT keying
+
+        private static void SetLine(COMPort port, string line, bool state)
+        {
+            if (line == "RTS")
+                port.SetRTS(state);
+            else if (line == "DTR")
+                port.SetDTR(state);
+        }
+
+        /// <summary>
+        /// Key down / up on the CW line of the radio's ports.
+        /// </summary>
+        public void NM_SetCWStatus(int radioNumber, bool keyDown)
+        {
+            foreach (COMPort port in _com)
+            {
+                if (port != null && port.KeyCW && port.RadioNumber == radioNumber)
+                    SetLine(port, port.GetSetting("CW", string.Empty), keyDown);
+            }
+        }
+
+        /// <summary>
+        /// PTT on: the PTT line of the radio's ports, or the radio's CAT transmit command.
+        /// </summary>
+        public void NM_SetCWPTTOn(int radioNumber)
+        {
+            SetPTT(radioNumber, true);
+        }
+
+        public void SetPTTOff(int radioNumber)
+        {
+            SetPTT(radioNumber, false);
+        }
+
+        private void SetPTT(int radioNumber, bool on)
+        {
+            foreach (COMPort port in _com)
+            {
+                if (port == null || !port.KeyPTT || port.RadioNumber != radioNumber)
+                    continue;
+                string line = port.GetSetting("PTT", string.Empty);
+                if (line == "CAT")
+                {
+                    CATCommon radio = RadioObject(radioNumber);
+                    if (radio != null)
+                        radio.SetTXStatus(on);
+                }
+                else
+                    SetLine(port, line, on);
+            }
+        }
+
+        /// <summary>
+        /// Key up and PTT off, after the PTT tail delay.
+        /// </summary>
+        public void NM_SetCWStatusTotalOff(int radioNumber, bool restoreListenMode)
+        {
+            NM_SetCWStatus(radioNumber, false);
+            if (_portConfig.PTTTailDelay > 0)
+                Thread.Sleep(_portConfig.PTTTailDelay);
+            SetPTTOff(radioNumber);
+        }
+
+        #endregion
+
+        #region WinKeyer
+
+        private void WinKeyerReceive(byte[] data)
+        {
+            foreach (byte b in data)
+            {
+                // 11xxxxxx status, 10xxxxxx speed pot; everything else echoes a sent character
+                if ((b & 0xC0) != 0xC0 && (b & 0xC0) != 0x80)
+                    WKYEchoReceivedEvent?.Invoke(b);
+            }
+        }
+
+        private void WinKeyerWrite(params byte[] bytes)
+        {
+            if (_winKeyer != null)
+                _winKeyer.Write(bytes, 0, bytes.Length);
+        }
+
+        /// <summary>
+        /// One character to the WinKeyer's buffer.
+        /// </summary>
+        public void NM_SendCWSmart(int radioNumber, byte cwChar)
+        {
+            WinKeyerWrite(cwChar);
+        }
+
+        /// <summary>
+        /// Key down until NM_CWStop.
+        /// </summary>
+        public void NM_CWTune(int radioNumber)
+        {
+            WinKeyerWrite(0x0B, 0x01);
+        }
+
+        /// <summary>
+        /// Key up and the WinKeyer's buffer cleared.
+        /// </summary>
+        public void NM_CWStop(int radioNumber)
+        {
+            WinKeyerWrite(0x0B, 0x00);
+            WinKeyerWrite(0x0A);
+        }
+
+        public void SetBaseSpeed(int radioNumber, int speed)
+        {
+            _cwSmartBaseSpeed[radioNumber - 1] = speed;
+            if (radioNumber == SelectedRadio)
+                WinKeyerWrite(0x02, (byte)speed);
+        }
+
+        /// <summary>
+        /// The speed for the characters that follow; latched (sent to the WinKeyer) only while a
+        /// message is being sent.
+        /// </summary>
+        public void SetCWSmartSpeed(int speed, bool latch)
+        {
+            if (latch)
+                WinKeyerWrite(0x1C, (byte)speed);
+        }
+
+        #endregion
+    }
+}
