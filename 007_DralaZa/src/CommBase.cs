@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace DralaZa
@@ -66,11 +67,16 @@ namespace DralaZa
                 CommBaseSettings s = CommSettings();
                 try
                 {
-                    _port = new SerialPort(s.port.TrimEnd(':'), s.baudRate, (System.IO.Ports.Parity)(int)s.parity, s.dataBits,
-                        s.stopBits == StopBits.two ? System.IO.Ports.StopBits.Two : s.stopBits == StopBits.onePointFive ? System.IO.Ports.StopBits.OnePointFive : System.IO.Ports.StopBits.One);
-                    _port.Handshake = Handshake.None;
-                    _port.ReadTimeout = s.rxPollMs;
-                    _port.Open();
+                    if (Unix)
+                        _fd = UnixOpen(s);
+                    else
+                    {
+                        _port = new SerialPort(s.port.TrimEnd(':'), s.baudRate, (System.IO.Ports.Parity)(int)s.parity, s.dataBits,
+                            s.stopBits == StopBits.two ? System.IO.Ports.StopBits.Two : s.stopBits == StopBits.onePointFive ? System.IO.Ports.StopBits.OnePointFive : System.IO.Ports.StopBits.One);
+                        _port.Handshake = Handshake.None;
+                        _port.ReadTimeout = s.rxPollMs;
+                        _port.Open();
+                    }
                 }
                 catch (Exception)
                 {
@@ -102,8 +108,16 @@ namespace DralaZa
                 rx.Join(1000);
             lock (_lock)
             {
-                try { _port.Close(); } catch (Exception) { }
+                try
+                {
+                    if (Unix)
+                        close(_fd);
+                    else
+                        _port.Close();
+                }
+                catch (Exception) { }
                 _port = null;
+                _fd = -1;
             }
         }
 
@@ -123,7 +137,13 @@ namespace DralaZa
                 throw new CommPortException("Port not open");
             try
             {
-                _port.Write(toSend, 0, toSend.Length);
+                if (Unix)
+                {
+                    if (write(_fd, toSend, (IntPtr)toSend.Length).ToInt64() != toSend.Length)
+                        throw new CommPortException("Write failed");
+                }
+                else
+                    _port.Write(toSend, 0, toSend.Length);
             }
             catch (Exception e)
             {
@@ -142,7 +162,7 @@ namespace DralaZa
             {
                 _rts = value;
                 if (_online)
-                    _port.RtsEnable = value;
+                    SetSignal(TIOCM_RTS, value);
             }
         }
 
@@ -153,7 +173,7 @@ namespace DralaZa
             {
                 _dtr = value;
                 if (_online)
-                    _port.DtrEnable = value;
+                    SetSignal(TIOCM_DTR, value);
             }
         }
 
@@ -168,9 +188,23 @@ namespace DralaZa
             ModemStatus s = new ModemStatus();
             try
             {
-                s.cts = _port.CtsHolding;
-                s.dsr = _port.DsrHolding;
-                s.rlsd = _port.CDHolding;
+                if (Unix)
+                {
+                    int lines = 0;
+                    if (ioctl(_fd, TIOCMGET, ref lines) == 0)
+                    {
+                        s.cts = (lines & 0x020) != 0;
+                        s.rlsd = (lines & 0x040) != 0;
+                        s.ring = (lines & 0x080) != 0;
+                        s.dsr = (lines & 0x100) != 0;
+                    }
+                }
+                else
+                {
+                    s.cts = _port.CtsHolding;
+                    s.dsr = _port.DsrHolding;
+                    s.rlsd = _port.CDHolding;
+                }
             }
             catch (Exception) { }
             return s;
@@ -185,7 +219,15 @@ namespace DralaZa
                 int n = 0;
                 try
                 {
-                    n = port.Read(buf, 0, buf.Length);
+                    if (Unix)
+                    {
+                        // returns 0 after the read timeout set in UnixOpen
+                        n = (int)read(_fd, buf, (IntPtr)buf.Length).ToInt64();
+                        if (n < 0)
+                            throw new CommPortException("Read failed");
+                    }
+                    else
+                        n = port.Read(buf, 0, buf.Length);
                 }
                 catch (TimeoutException) { }
                 catch (Exception)
@@ -224,9 +266,96 @@ namespace DralaZa
         /// </summary>
         protected virtual void AfterOpen()
         {
-            try { _port.RtsEnable = _rts; } catch (Exception) { }
-            try { _port.DtrEnable = _dtr; } catch (Exception) { }
+            try { SetSignal(TIOCM_RTS, _rts); } catch (Exception) { }
+            try { SetSignal(TIOCM_DTR, _dtr); } catch (Exception) { }
         }
+
+        private void SetSignal(int line, bool state)
+        {
+            if (!Unix)
+            {
+                if (line == TIOCM_RTS)
+                    _port.RtsEnable = state;
+                else
+                    _port.DtrEnable = state;
+            }
+            else if (ioctl(_fd, state ? TIOCMBIS : TIOCMBIC, ref line) != 0)
+                throw new CommPortException("The device has no modem lines");
+        }
+
+        #region The port on Unix
+        // Mono's SerialPort sets the DTR line while it opens a port, which a device without modem
+        // lines (a pseudo-terminal) refuses; on Unix the port is therefore opened through the C
+        // library: raw mode, the settings' speed and framing, reads that return after 0.1 s.
+
+        private static readonly bool Unix = Environment.OSVersion.Platform == PlatformID.Unix;
+        private int _fd = -1;
+        private const int TIOCMGET = 0x5415, TIOCMBIS = 0x5416, TIOCMBIC = 0x5417;
+        private const int TIOCM_DTR = 0x002, TIOCM_RTS = 0x004;
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int open(string path, int flags);
+        [DllImport("libc")]
+        private static extern int close(int fd);
+        [DllImport("libc", SetLastError = true)]
+        private static extern IntPtr read(int fd, byte[] buf, IntPtr count);
+        [DllImport("libc", SetLastError = true)]
+        private static extern IntPtr write(int fd, byte[] buf, IntPtr count);
+        [DllImport("libc")]
+        private static extern int ioctl(int fd, int request, ref int arg);
+        [DllImport("libc")]
+        private static extern int tcgetattr(int fd, byte[] termios);
+        [DllImport("libc")]
+        private static extern int tcsetattr(int fd, int action, byte[] termios);
+        [DllImport("libc")]
+        private static extern void cfmakeraw(byte[] termios);
+        [DllImport("libc")]
+        private static extern int cfsetspeed(byte[] termios, uint speed);
+
+        private static int UnixOpen(CommBaseSettings s)
+        {
+            int fd = open(s.port.TrimEnd(':'), 2 | 0x100); // O_RDWR | O_NOCTTY
+            if (fd < 0)
+                throw new CommPortException("Cannot open " + s.port);
+            // struct termios of Linux: c_iflag, c_oflag, c_cflag, c_lflag, c_line, c_cc[32], speeds
+            byte[] t = new byte[64];
+            if (tcgetattr(fd, t) != 0)
+            {
+                close(fd);
+                throw new CommPortException("Not a serial device: " + s.port);
+            }
+            cfmakeraw(t);
+            uint cflag = BitConverter.ToUInt32(t, 8) & ~(0x30u | 0x40u | 0x100u | 0x200u | 0x80000000u);
+            cflag |= 0x800 | 0x80; // CLOCAL | CREAD
+            cflag |= s.dataBits == 5 ? 0x00u : s.dataBits == 6 ? 0x10u : s.dataBits == 7 ? 0x20u : 0x30u;
+            if (s.stopBits != StopBits.one)
+                cflag |= 0x40; // CSTOPB
+            if (s.parity == Parity.even || s.parity == Parity.odd)
+                cflag |= 0x100 | (s.parity == Parity.odd ? 0x200u : 0u); // PARENB, PARODD
+            BitConverter.GetBytes(cflag).CopyTo(t, 8);
+            t[17 + 5] = 1; // VTIME: 0.1 s
+            t[17 + 6] = 0; // VMIN
+            cfsetspeed(t, BaudCode(s.baudRate));
+            tcsetattr(fd, 0, t); // TCSANOW
+            return fd;
+        }
+
+        private static uint BaudCode(int baudRate)
+        {
+            switch (baudRate)
+            {
+                case 1200: return 9;
+                case 2400: return 11;
+                case 4800: return 12;
+                case 19200: return 14;
+                case 38400: return 15;
+                case 57600: return 0x1001;
+                case 115200: return 0x1002;
+                default: return 13; // 9600
+            }
+        }
+
+        #endregion
 
         protected virtual void BeforeClose(bool error) { }
 
