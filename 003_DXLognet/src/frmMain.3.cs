@@ -24,7 +24,7 @@ using System.Security.Cryptography;
 using DXLogNetWinControls;
 
 using Flee.PublicTypes;
-using ContestData;
+using static DXLog.net.ContestData;
 using RadioProvider;
 using NetApiComm;
 using Newtonsoft.Json;

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DXLog.net
+{
+    /// <summary>
+    /// The log window (FrmMain.panelQSO): a column header, the last logged QSOs (lines 0 to 9)
+    /// and the entry lines of radio 1 (line 10) and radio 2 (line 11), where QSOs are typed and
+    /// logged.
+    /// </summary>
+    public class FrmLog : KForm
+    {
+        private const int LOG_LINES = 10;
+        private readonly FrmMain _mainForm;
+        private readonly ContestData _cdata;
+        private readonly QSOFields _qsoFields;
+        private readonly UCQSOHeader _header;
+        private readonly UCQSO[] _lines = new UCQSO[LOG_LINES + 2];
+        private readonly Label _message1;
+
+        public FrmLog(FrmMain mainForm, ContestData cdata)
+        {
+            _mainForm = mainForm;
+            _cdata = cdata;
+            Name = "FrmLog";
+            Text = "Log";
+            ColorSetTypes = new[] { "Background", "EntryLine", "LoggedLine", "Dupe", "Mult" };
+            DefaultColors = new[] { Color.LightSeaGreen, Color.White, Color.LightGray, Color.LightPink, Color.LightGreen };
+            ColorValues = (Color[])DefaultColors.Clone();
+            BackColor = getColorByType("Background");
+
+            _qsoFields = new QSOFields(cdata.activeContest);
+            _qsoFields.SetSize("Normal");
+
+            _header = new UCQSOHeader();
+            Controls.Add(_header);
+            _header.Location = new Point(2, 2);
+            _header.SetElementSize(_qsoFields);
+
+            int y = _header.Bottom + 2;
+            for (int i = 0; i < _lines.Length; i++)
+            {
+                // Radio 2's entry line is there only when two radios are worked.
+                if (i == LOG_LINES + 1 && cdata.OPTechnique == ContestData.Technique.SO1R)
+                    break;
+                UCQSO line = new UCQSO(mainForm, 2);
+                line.Name = "ucQSO" + i;
+                line.Location = new Point(2, y);
+                Controls.Add(line);
+                line.SetElementSize(_qsoFields, cdata);
+                line.KeyCommandEvent += new UCQSO.KeyCommand(mainForm.handleKeyCommand);
+                if (i >= LOG_LINES)
+                {
+                    line.RadioNumber = i - LOG_LINES + 1;
+                    line.RadioVFO = "A";
+                    line.ActualQSO = cdata.NewQSO(line.RadioNumber, line.RadioVFO);
+                    line.ActiveNewLine = true;
+                    line.SetBackgroundColors("EntryLine");
+                    y += 4;
+                }
+                else
+                {
+                    line.Visible = false;
+                    line.Enabled = false;
+                }
+                line.Top = y;
+                y += line.Height;
+                _lines[i] = line;
+            }
+
+            _message1 = new Label { AutoSize = true, Location = new Point(2, y + 2) };
+            Controls.Add(_message1);
+            ClientSize = new Size(Math.Max(_header.Width, _lines.Where(l => l != null).Max(l => l.Width)) + 4, _message1.Bottom + 2);
+            RefreshLog();
+        }
+
+        /// <summary>
+        /// Shows the last logged QSOs above the entry lines.
+        /// </summary>
+        public void RefreshLog()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(RefreshLog));
+                return;
+            }
+            List<DXQSO> last = _cdata.QSOList.Skip(Math.Max(0, _cdata.QSOList.Count - LOG_LINES)).ToList();
+            int first = LOG_LINES - last.Count;
+            for (int i = 0; i < LOG_LINES; i++)
+            {
+                UCQSO line = _lines[i];
+                line.Visible = i >= first;
+                if (line.Visible)
+                {
+                    line.ActualQSO = last[i - first];
+                    line.refresh_screen_data(string.Empty);
+                    line.SetBackgroundColors("LoggedLine");
+                }
+            }
+        }
+
+        public UCQSO GetLogEntryLine(int lineNumber)
+        {
+            return lineNumber >= 0 && lineNumber < _lines.Length ? _lines[lineNumber] : null;
+        }
+
+        public UCQSO GetLine(string name)
+        {
+            return _lines.FirstOrDefault(l => l != null && l.Name == name);
+        }
+
+        public void FocusEntryLine()
+        {
+            UCQSO line = GetLogEntryLine(_cdata.FocusedRadio == 2 && _lines[LOG_LINES + 1] != null ? LOG_LINES + 1 : LOG_LINES);
+            line?.MoveFocus("txtCallSign");
+        }
+
+        /// <summary>
+        /// Colours the entry line of a radio while that radio is receiving on its own.
+        /// </summary>
+        public void SetRXColorStatus(int radioNumber, bool receiving)
+        {
+            UCQSO line = GetLogEntryLine(LOG_LINES + radioNumber - 1);
+            line?.ResetRXBorder(receiving, Color.Green);
+        }
+
+        public void SetMessage1(string text)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<string>(SetMessage1), text);
+                return;
+            }
+            _message1.Text = text;
+        }
+
+        public override void InitializeLayout()
+        {
+        }
+    }
+}

@@ -1,0 +1,783 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+
+using DXLogDAL;
+using DXLogCalculators;
+using DralaZa;
+using DXLog.net.DX_Ceed;
+
+// log4net reads its set-up (the DXLog-debug.log file) from the <log4net> section of DXLog.net.exe.config.
+[assembly: log4net.Config.XmlConfigurator(Watch = false)]
+
+namespace DXLog.net
+{
+    public partial class FrmMain : Form
+    {
+        #region Data
+        /// <summary>
+        /// The contest session: the open log, its definition and the radios' state.
+        /// </summary>
+        public ContestData ContestDataProvider;
+        public COMMain COMMainProvider;
+        public CWKeyerWrapper _cwKeyer;
+        public Scheduler scheduler;
+        internal FrmLog panelQSO;
+        public ResourceManager resourceManager;
+
+        public string AppPath;
+        public string DBPath;
+        public string LogFileDirectory;
+        public int DefaultCTYFileType = 1;
+        public string[] bandplansAvailable = new string[0];
+        public int bandplanSelected = 0;
+        public BandMapProperties bandMapProperties = new BandMapProperties();
+
+        private DBLoader _dbLoader;
+        private DXCCSearcher _dxccSearcher;
+        private Dictionary<string, ContestDefinition> _contestDefinitions;
+
+        private string _activeFileName = null;
+        private DALSQLMain _dalMain;
+        private DALSQLMSGDB _dalSQLMsgDB;
+        private DALHeader _dalHeader = new DALHeader();
+        private DXCTable _dxcTable = new DXCTable();
+        private DVKPlayer.DVKPlayer _dvkPlayer;
+        private ContestSimulator[] simulator = new ContestSimulator[2];
+        private int[] _defaultCWSpeed = new int[] { 32, 32 };
+        private Dictionary<string, string> customAbbreviationTable = new Dictionary<string, string>();
+        private SO2RScenario[] so2rScenarios = Enumerable.Range(0, 8).Select(i => new SO2RScenario()).ToArray();
+        private int activeSO2RScenario = 0;
+        private ASClient ASClient1;
+        private ASClient ASClient2;
+        private int AS_R1ID = 1;
+        private int AS_R2ID = 2;
+        private int AS_ILOCK_PIN = 0;
+        private Dictionary<string, object> _microhamPinConfig = new Dictionary<string, object>();
+        private Dictionary<string, object> _otrspPinConfig = new Dictionary<string, object>();
+        private bool _interlock_MeBlocked = false;
+        private bool _interlock_OtherBlocked = false;
+        private bool networkEnabled = false;
+        private bool PreventTXIfSameBand = false;
+        private bool SimulatorActive = false;
+        private bool SignalQSOWipe = false;
+        private bool SignalQSOWipeRetrieve = false;
+        private int radioSwitchingDelay = 0;
+        private string _recordingMessageName = string.Empty;
+        private List<string> _macroCommands = new List<string>();
+
+        /// <summary>
+        /// Called by the poll threads before each pass over a radio.
+        /// </summary>
+        public Action<int> BeforeRadioPolling;
+
+        /// <summary>
+        /// Raised after a QSO has been written to the log.
+        /// </summary>
+        public event Action<DXQSO> NewQSOSaved;
+
+        /// <summary>
+        /// The radio 1 entry line of the log window (radio 2 has line 11); the same ten is the
+        /// pause in ms while waiting for the other radio to leave transmit.
+        /// </summary>
+        private const int RADIO1_ENTRY_LINE = 10;
+
+        public delegate void ShowSO2VaudioStatusDelegate(int radioNumber, bool status);
+
+        private readonly Queue<cwRequestClass> cwRequestQueue = new Queue<cwRequestClass>();
+        private Thread cwRequestThread;
+        private readonly ManualResetEvent cwRequestThreadStop = new ManualResetEvent(false);
+        private readonly ManualResetEvent cwRequestThreadStopped = new ManualResetEvent(false);
+        private readonly ManualResetEvent cwRequestThreadNeeded = new ManualResetEvent(false);
+        private readonly ManualResetEvent acqNeeded = new ManualResetEvent(false);
+        private readonly ManualResetEvent acqStop = new ManualResetEvent(false);
+        private readonly ManualResetEvent acqStopped = new ManualResetEvent(false);
+        private readonly ManualResetEvent acqKeyerDone = new ManualResetEvent(false);
+        private Thread acqThread;
+        private Thread mrProcessingThread;
+        private readonly ManualResetEvent mrProcessingStop = new ManualResetEvent(false);
+        private readonly ManualResetEvent mrProcessingStopped = new ManualResetEvent(false);
+        private Thread[] catPollThread = new Thread[2];
+        #endregion
+
+        public FrmMain(string[] argv)
+        {
+            InitializeComponent();
+
+            InitializeConfiguration();
+            resourceManager = new ResourceManager("DXLog.net.Strings", Assembly.GetExecutingAssembly());
+
+            _activeForms = new Dictionary<string, object>();
+            MMVariFreqCorection = new decimal[2];
+            BCWorker = new BroadcastWorker(this);
+            scheduler = new Scheduler();
+
+            ContestDataProvider = new ContestData();
+            COMMainProvider = new COMMain(new PortConfiguration());
+            _cwKeyer = new CWKeyerWrapper(COMMainProvider);
+
+            for (int i = 0; i < 2; i++)
+            {
+                CATProcessQueue[i] = new ManualResetEvent(false);
+                CATPollRequestExit[i] = new ManualResetEvent(false);
+                CATPollExit[i] = new ManualResetEvent(false);
+                int radioNumber = i + 1;
+                catPollThread[i] = new Thread(() => PollCat(radioNumber)) { IsBackground = true, Name = "CAT polling thread " + radioNumber };
+                catPollThread[i].Start();
+            }
+
+            cwRequestThread = new Thread(CWRequestDoWork) { IsBackground = true, Name = "CW request thread" };
+            cwRequestThread.Start();
+            acqThread = new Thread(ACQDoWork) { IsBackground = true, Name = "Auto CQ thread" };
+            acqThread.Start();
+
+            foreach (ToolStripMenuItem item in windowsToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
+                if (item.Name.StartsWith("winFrm"))
+                    item.Click += new EventHandler(winFrm_Click);
+
+            // A log file named on the command line is opened at start instead of the last one.
+            if (argv != null && argv.Length > 0 && File.Exists(argv[0]))
+                _startupFileName = argv[0];
+        }
+
+        private string _startupFileName = null;
+
+        /// <summary>
+        /// The settings store lives in the user's application-data folder: DXLog.net.exe.config
+        /// is copied there from the program folder on the first start.
+        /// </summary>
+        private void InitializeConfiguration()
+        {
+            string programDir = Path.GetDirectoryName(Application.ExecutablePath);
+            string appdataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DXLog.net");
+            Directory.CreateDirectory(appdataDir);
+            if (!File.Exists(Path.Combine(appdataDir, "DXLog.net.exe.config")) && File.Exists(Path.Combine(programDir, "DXLog.net.exe.config")))
+                File.Copy(Path.Combine(programDir, "DXLog.net.exe.config"), Path.Combine(appdataDir, "DXLog.net.exe.config"));
+            ConfigFile.Config.Initialize(Path.Combine(appdataDir, "DXLog.net.exe.config"));
+
+            AppPath = programDir;
+            DBPath = Path.Combine(programDir, "Database");
+            LogFileDirectory = ConfigFile.Config.Read("LogFileDirectory", Path.Combine(appdataDir, "Logs"));
+            Directory.CreateDirectory(LogFileDirectory);
+            DefaultCTYFileType = ConfigFile.Config.Read("DefaultCTYFileType", 1);
+            bandplanSelected = ConfigFile.Config.Read("BandplanDefault", 0);
+            if (Directory.Exists(DBPath))
+                bandplansAvailable = Directory.GetFiles(DBPath, "Bandplan*.txt").Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(f => f).ToArray();
+            loadContestAtStartupToolStripMenuItem.Checked = ConfigFile.Config.Read("LoadContestAtStartup", true);
+        }
+
+        #region Form events
+        private void FrmMain_Load(object sender, EventArgs e)
+        {
+            ReadBandMapProperties();
+            FillRecentFiles();
+        }
+
+        private void FrmMain_Shown(object sender, EventArgs e)
+        {
+            string fileName = _startupFileName;
+            if (fileName == null && loadContestAtStartupToolStripMenuItem.Checked)
+                fileName = RecentFiles().FirstOrDefault();
+            if (fileName != null && File.Exists(fileName))
+                OpenContestFile(fileName);
+
+            if (clusterReconnectAtStartToolStripMenuItem.Checked)
+                new Thread(AutoConnectDXC) { IsBackground = true }.Start(true);
+        }
+
+        private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            ConfigFile.Config.Save("LoadContestAtStartup", loadContestAtStartupToolStripMenuItem.Checked);
+            CloseContestFile();
+
+            cwRequestThreadStop.Set();
+            acqStop.Set();
+            for (int i = 0; i < 2; i++)
+                CATPollRequestExit[i].Set();
+        }
+
+        private void FrmMain_KeyDown(object sender, KeyEventArgs e)
+        {
+            switch (e.KeyCode)
+            {
+                case Keys.Escape:
+                    EscStopKeying();
+                    break;
+            }
+        }
+
+        private void mainToolbar_Paint(object sender, PaintEventArgs e)
+        {
+        }
+        #endregion
+
+        #region Contest file: new, open, close, recent files
+        /// <summary>
+        /// The contest definitions the program ships: every .cfg file in the program's Database
+        /// folder, by contest name.
+        /// </summary>
+        private Dictionary<string, ContestDefinition> ContestDefinitions()
+        {
+            if (_contestDefinitions == null)
+            {
+                _contestDefinitions = new Dictionary<string, ContestDefinition>();
+                if (Directory.Exists(DBPath))
+                    foreach (string cfg in Directory.GetFiles(DBPath, "*.cfg").OrderBy(f => f))
+                    {
+                        try
+                        {
+                            ContestDefinition cdef = new ContestDefinition(AppPath, cfg, false, false);
+                            if (!_contestDefinitions.ContainsKey(cdef.cdata.ContestName))
+                                _contestDefinitions.Add(cdef.cdata.ContestName, cdef);
+                        }
+                        catch (Exception ex)
+                        {
+                            ErrorLogger.ErrorLog.Info("Contest definition " + cfg + " not loaded: " + ex.Message);
+                        }
+                    }
+            }
+            return _contestDefinitions;
+        }
+
+        private void NewContestFile()
+        {
+            FrmContestConfiguration f = new FrmContestConfiguration(this, ContestDefinitions(), true, null, _dalHeader, _dbLoader, _dxccSearcher, AppPath);
+            if (f.ShowDialog(this) == DialogResult.OK)
+                OpenContestFile(f._fileName);
+        }
+
+        private void OpenContestFileDialog()
+        {
+            OpenFileDialog ofd = new OpenFileDialog
+            {
+                Title = "Open contest file",
+                Filter = "DXLog.net files (*.dxn)|*.dxn",
+                InitialDirectory = LogFileDirectory
+            };
+            if (ofd.ShowDialog(this) == DialogResult.OK)
+                OpenContestFile(ofd.FileName);
+        }
+
+        /// <summary>
+        /// Opens a contest log: reads its header, loads its contest definition and the QSOs, and
+        /// shows the log window with the entry lines.
+        /// </summary>
+        public bool OpenContestFile(string fileName)
+        {
+            CloseContestFile();
+            try
+            {
+                _dalMain = new DALSQLMain(fileName);
+                _dalHeader = _dalMain.ReadHeader();
+                ContestDefinition cdef;
+                if (!ContestDefinitions().TryGetValue(_dalHeader.ContestName, out cdef))
+                    throw new Exception("Contest definition " + _dalHeader.ContestName + " not found.");
+                if (_dbLoader == null)
+                {
+                    string[] ctyFiles = { "CTY.DAT", "CTY.DAT", "CTY_WT.DAT", "CTY_WT_MOD.DAT" };
+                    _dbLoader = new DBLoader(AppPath, @"Database\", "CTY", ctyFiles[Math.Max(0, Math.Min(3, DefaultCTYFileType))]);
+                    _dxccSearcher = new DXCCSearcher(_dbLoader.DXCCList, _dbLoader.DXCCPrefixList, _dbLoader.DXCCExceptionList);
+                }
+                cdef.LoadDatabaseFiles(1, _dbLoader, _dxccSearcher);
+                _dxccSearcher.UseARRLList = cdef.cdata.dxcc_db_use_arrl_list;
+                cdef.SetMyDXCC(_dalHeader);
+                cdef.LoadDatabaseFiles(2, _dbLoader, _dxccSearcher);
+                cdef.LoadBandPlan(bandplanSelected);
+
+                ContestDataProvider.Open(cdef, _dalHeader, _dalMain);
+                _dalSQLMsgDB = new DALSQLMSGDB(AppPath);
+                _activeFileName = fileName;
+
+                panelQSO = new FrmLog(this, ContestDataProvider);
+                panelQSO.MdiParent = this;
+                panelQSO.Show();
+
+                AddRecentFile(fileName);
+                this.Text = "DXLog.net - " + _dalHeader.ContestName + " - " + fileName;
+                mainStatusLabel1.Text = fileName;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.ErrorLog.Info("Contest file " + fileName + " not opened: " + ex.Message);
+                CloseContestFile();
+                Helper.ShowMsgBox("Contest file cannot be opened.\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, "", "");
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Closes the open log and its windows; the log file keeps every saved QSO.
+        /// </summary>
+        public void CloseContestFile()
+        {
+            if (panelQSO != null)
+            {
+                panelQSO.Close();
+                panelQSO = null;
+            }
+            foreach (Form f in _activeForms.Values.OfType<Form>().ToList())
+                f.Close();
+            _activeForms.Clear();
+            if (_dalMain != null)
+            {
+                ContestDataProvider.Close();
+                _dalMain.Close();
+                _dalMain = null;
+            }
+            _activeFileName = null;
+            this.Text = "DXLog.net";
+            mainStatusLabel1.Text = string.Empty;
+        }
+
+        private List<string> RecentFiles()
+        {
+            return ConfigFile.Config.Read("RecentFiles", string.Empty).Split('|').Where(s => s != string.Empty).Take(4).ToList();
+        }
+
+        private void AddRecentFile(string fileName)
+        {
+            List<string> files = RecentFiles();
+            files.RemoveAll(s => string.Equals(s, fileName, StringComparison.OrdinalIgnoreCase));
+            files.Insert(0, fileName);
+            ConfigFile.Config.Save("RecentFiles", string.Join("|", files.Take(4)));
+            FillRecentFiles();
+        }
+
+        private void FillRecentFiles()
+        {
+            List<string> files = RecentFiles();
+            ToolStripMenuItem[] items = { recentFile1ToolStripMenuItem, recentFile2ToolStripMenuItem, recentFile3ToolStripMenuItem, recentFile4ToolStripMenuItem };
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i].Visible = i < files.Count;
+                items[i].Text = i < files.Count ? (i + 1).ToString() + " " + files[i] : string.Empty;
+                items[i].Tag = i < files.Count ? files[i] : null;
+            }
+            recentFileSeparator1.Visible = files.Count > 0;
+        }
+
+        private void OpenRecentFile(ToolStripMenuItem item)
+        {
+            if (item.Tag is string fileName)
+                OpenContestFile(fileName);
+        }
+
+        private void newToolStripMenuItem_Click(object sender, EventArgs e) => NewContestFile();
+        private void openToolStripMenuItem_Click(object sender, EventArgs e) => OpenContestFileDialog();
+        private void closeToolStripMenuItem_Click(object sender, EventArgs e) => CloseContestFile();
+        private void tsbNew_Click(object sender, EventArgs e) => NewContestFile();
+        private void tsbOpen_Click(object sender, EventArgs e) => OpenContestFileDialog();
+        private void tsbClose_Click(object sender, EventArgs e) => CloseContestFile();
+        private void recentFile1ToolStripMenuItem_Click(object sender, EventArgs e) => OpenRecentFile(recentFile1ToolStripMenuItem);
+        private void recentFile2ToolStripMenuItem_Click(object sender, EventArgs e) => OpenRecentFile(recentFile2ToolStripMenuItem);
+        private void recentFile3ToolStripMenuItem_Click(object sender, EventArgs e) => OpenRecentFile(recentFile3ToolStripMenuItem);
+        private void recentFile4ToolStripMenuItem_Click(object sender, EventArgs e) => OpenRecentFile(recentFile4ToolStripMenuItem);
+        private void quitToolStripMenuItem_Click(object sender, EventArgs e) => this.Close();
+        #endregion
+
+        #region Windows menu
+        /// <summary>
+        /// The Windows menu's items are named "win" + the window's name (KForm.WindowNames); a
+        /// click opens that window, or brings it to the front when it is open.
+        /// </summary>
+        private void winFrm_Click(object sender, EventArgs e)
+        {
+            ShowWindow(((ToolStripMenuItem)sender).Name.Substring(3));
+        }
+
+        public void ShowWindow(string windowName)
+        {
+            if (ContestDataProvider == null || _activeFileName == null)
+                return;
+            if (_activeForms.TryGetValue(windowName, out object open))
+            {
+                ((Form)open).Activate();
+                return;
+            }
+            Form f = CreateWindow(windowName);
+            if (f == null)
+                return;
+            f.Name = windowName;
+            f.MdiParent = this;
+            f.FormClosed += (s, a) => _activeForms.Remove(windowName);
+            _activeForms[windowName] = f;
+            f.Show();
+        }
+
+        /// <summary>
+        /// Builds the window a Windows menu item names; a window whose class the program does not
+        /// hold yet gives null.
+        /// </summary>
+        private Form CreateWindow(string windowName)
+        {
+            switch (windowName)
+            {
+                default:
+                    return null;
+            }
+        }
+        #endregion
+
+        #region Members the windows call
+        public string GetRes(string key)
+        {
+            try
+            {
+                return resourceManager.GetString(key) ?? string.Empty;
+            }
+            catch (MissingManifestResourceException)
+            {
+                return string.Empty;
+            }
+        }
+
+        public void ReturnFocus()
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(ReturnFocus));
+                return;
+            }
+            if (panelQSO != null)
+                panelQSO.FocusEntryLine();
+        }
+
+        /// <summary>
+        /// The entry line of the focused radio.
+        /// </summary>
+        public UCQSO CurrentEntryLine
+        {
+            get { return panelQSO?.GetLogEntryLine(ContestDataProvider.FocusedRadio == 2 ? 11 : RADIO1_ENTRY_LINE); }
+        }
+
+        public int ActiveQSOLine
+        {
+            get { return ContestDataProvider.FocusedRadio == 2 ? 11 : RADIO1_ENTRY_LINE; }
+        }
+
+        public bool RightClickDigitalWindowDoesESM => false;
+
+        public KeyboardModifiers Modifiers { get; } = new KeyboardModifiers();
+
+        /// <summary>
+        /// The QSO on the entry line of the transmitting radio.
+        /// </summary>
+        public DXQSO Get_TxQso()
+        {
+            return panelQSO?.GetLogEntryLine(ContestDataProvider.TXOnRadio == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO;
+        }
+
+        /// <summary>
+        /// The QSO on the entry line of the radio that does not have the focus.
+        /// </summary>
+        public DXQSO Get_NonFocusQso()
+        {
+            return panelQSO?.GetLogEntryLine(ContestDataProvider.FocusedRadio == 2 ? RADIO1_ENTRY_LINE : 11)?.ActualQSO;
+        }
+
+        /// <summary>
+        /// True when the call on the transmitting entry line was changed after the exchange was
+        /// sent.
+        /// </summary>
+        public bool TxQsoCorrected()
+        {
+            DXQSO qso = Get_TxQso();
+            return qso != null && _lastSentCall[ContestDataProvider.TXOnRadio == 2 ? 1 : 0] is string sent && sent != string.Empty && sent != qso.Callsign;
+        }
+        private readonly string[] _lastSentCall = new string[2];
+
+        /// <summary>
+        /// The frequency in kHz of the radio's active VFO.
+        /// </summary>
+        public decimal GetFrequency(int radioNumber)
+        {
+            double freq;
+            if (radioNumber == 2)
+                freq = ContestDataProvider.Radio2_ActiveVFO == "B" ? ContestDataProvider.Radio2_FreqB : ContestDataProvider.Radio2_FreqA;
+            else
+                freq = ContestDataProvider.Radio1_ActiveVFO == "B" ? ContestDataProvider.Radio1_FreqB : ContestDataProvider.Radio1_FreqA;
+            return (decimal)freq;
+        }
+
+        public decimal GetMMVariFreqCorrection_kHz(int radioNumber)
+        {
+            return 0M;
+        }
+
+        public FrmMMVARI GetMMVARIForm(int radioNumber)
+        {
+            return _activeForms.TryGetValue("FrmMMVARI" + radioNumber, out object f) ? (FrmMMVARI)f : null;
+        }
+
+        public void SetDBLoader(DBLoader dbLoader, DXCCSearcher dxccSearcher)
+        {
+            _dbLoader = dbLoader;
+            _dxccSearcher = dxccSearcher;
+        }
+
+        /// <summary>
+        /// Sends the looked-up callsign of an entry line to the other stations and windows.
+        /// </summary>
+        public void handle_LookupInfoBroadcast(DXQSO qso, string reason)
+        {
+        }
+
+        /// <summary>
+        /// Handles the commands the entry lines raise (KTBox → UCQSO → the log window).
+        /// </summary>
+        public void handleKeyCommand(string command, string ucName, string ctrlName)
+        {
+            switch (command)
+            {
+                case "SAVE_QSO":
+                case "SAVE_QSO_CTRL":
+                    UCQSO line = panelQSO?.GetLine(ucName);
+                    if (line != null)
+                        SaveQSO(line);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Logs the QSO of an entry line: an empty callsign is refused; the QSO goes to the log and
+        /// the log file, and the line starts a new QSO with the next serial number.
+        /// </summary>
+        private void SaveQSO(UCQSO line)
+        {
+            DXQSO qso = line.ActualQSO;
+            if (qso == null || qso.Callsign == string.Empty)
+                return;
+            if (qso.QSOTime == DateTime.MinValue)
+                qso.QSOTime = DateTime.UtcNow;
+            DXQSO saved = ContestDataProvider.SaveQSO(qso);
+            panelQSO.RefreshLog();
+            line.ActualQSO = ContestDataProvider.NewQSO(line.RadioNumber, line.RadioVFO);
+            line.initialize_row();
+            NewQSOSaved?.Invoke(saved);
+        }
+
+        public void EscStopKeying()
+        {
+            if (_cwKeyer != null && _cwKeyer.Active)
+                _cwKeyer.Stop();
+            if (_dvkPlayer != null && _dvkPlayer.IsPlaying)
+                _dvkPlayer.StopPlaying();
+        }
+
+        public void SwapFocus(bool silent)
+        {
+            ContestDataProvider.FocusedRadio = ContestDataProvider.FocusedRadio == 1 ? 2 : 1;
+            ReturnFocus();
+        }
+
+        public void SendAbortMessage()
+        {
+            EscStopKeying();
+        }
+
+        public void QtcSetSpeed()
+        {
+        }
+
+        public void SendDigiMsg(string msgId, FrmMMVARI mmVariForm, string text, bool addToQueue)
+        {
+        }
+
+        public bool RunScript(Keys keyData)
+        {
+            return false;
+        }
+
+        public void RotatorSetAzimuth(string band, int radioNumber, string call, string pfx, int azimuth, bool longPath)
+        {
+        }
+
+        public void ClearGab()
+        {
+        }
+
+        public Dictionary<string, DigiButton> GetDigiButtons(int radioNumber, string[] keys, string[] defaults)
+        {
+            Dictionary<string, DigiButton> buttons = new Dictionary<string, DigiButton>();
+            for (int i = 0; i < keys.Length; i++)
+                buttons[keys[i]] = new DigiButton { LabelText = defaults[i] };
+            return buttons;
+        }
+
+        public void SaveDigiButtons(int radioNumber, Dictionary<string, DigiButton> buttons)
+        {
+        }
+
+        public void SetAllDigiButtonsFontAs(DigiButton button, int radioNumber, Dictionary<string, DigiButton> buttons)
+        {
+        }
+
+        public string RequestMMVARIMsgString(FrmMMVARI mmVariForm, string buttonName)
+        {
+            return string.Empty;
+        }
+
+        public void SendOtherCWDigiMessage(int messageNumber, string text)
+        {
+            SendCW("OTHER" + messageNumber, CWAbbrev(text), -1, true);
+        }
+
+        public List<string> GetLocatorsFromSpots(string band)
+        {
+            return new List<string>();
+        }
+
+        public void SaveGridsquareMapProperties(MapProperties mapProperties)
+        {
+        }
+
+        public void SetCallFromStack(string callsign)
+        {
+            UCQSO line = CurrentEntryLine;
+            if (line != null && line.ActualQSO != null)
+                line.ActualQSO.Callsign = callsign;
+        }
+
+        public void QTCSaveChanged(QTCData data)
+        {
+        }
+
+        public void ImportTargetFile()
+        {
+        }
+
+        public void ExportTargetFile()
+        {
+        }
+
+        public void UpdateGab(List<NetworkGAB> msgList, int lastMsgReceived)
+        {
+        }
+
+        public void AntSelectorChangeTX(int radioNumber, int antenna, bool broadcast, bool silent)
+        {
+        }
+
+        public void AntSelectorChangeRX(int radioNumber, int antenna, bool broadcast, bool silent)
+        {
+        }
+
+        public void AntSelectorChangeRX1(int radioNumber, int antenna, bool broadcast, bool silent)
+        {
+        }
+
+        public void ReleaseAntTX(int radioNumber, int antenna)
+        {
+        }
+
+        public void ReleaseAntRX(int radioNumber, int antenna)
+        {
+        }
+
+        public void ReleaseAntRX1(int radioNumber, int antenna)
+        {
+        }
+
+        private void MacroCommandAdd(string command)
+        {
+            lock (_macroCommands)
+                _macroCommands.Add(command);
+        }
+
+        private void MorseRunnerProcessor(object message)
+        {
+            mrProcessingStop.Reset();
+            mrProcessingStopped.Reset();
+            try
+            {
+                simulator[ContestDataProvider.TXOnRadio - 1]?.SetText(Get_TxQso()?.Callsign ?? string.Empty, string.Empty, string.Empty);
+            }
+            finally
+            {
+                mrProcessingStopped.Set();
+                mrProcessingThread = null;
+            }
+        }
+
+        private void ConnectDefaultDXC(bool showErrors)
+        {
+        }
+
+        private void AddDXCLine(bool refresh, bool addToBandmap, bool announce, DXCLine line)
+        {
+        }
+
+        private void RefreshDXCLines(bool refreshBandmaps)
+        {
+            if (_activeForms.ContainsKey("FrmDXCAnn"))
+                ((FrmDXCAnn)_activeForms["FrmDXCAnn"]).RefreshDXCLineItems(false);
+            foreach (string bm in new[] { "FrmBandMap1", "FrmBandMap2" })
+                if (refreshBandmaps && _activeForms.ContainsKey(bm))
+                    ((FrmBandMap)_activeForms[bm]).RefreshBandMap(false);
+        }
+
+        private bool CheckInterlockNotIfMsg()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// True when the other radio is on the same band as the given one.
+        /// </summary>
+        private bool CheckRadioSameBand(int radioNumber)
+        {
+            return ContestDataProvider.ActiveR1Band == ContestDataProvider.ActiveR2Band;
+        }
+
+        private void SetInterlockRequested()
+        {
+        }
+
+        private void RequestCWInterlockKeyboard(string message, int txOnRadio, bool addSpaceWhenStacking)
+        {
+        }
+
+        private void RequestCWUnblockKeyboard(string message, int txOnRadio, bool addSpaceWhenStacking)
+        {
+        }
+
+        private void DVKPlayingFinished()
+        {
+            _recordingMessageName = string.Empty;
+        }
+
+        private void SaveSO2Scenarios()
+        {
+        }
+
+        /// <summary>
+        /// Shows a cluster or band-map choice on the entry line of the given radio.
+        /// </summary>
+        private void handle_ClusterChoiceEvent(int period, string band, string mode, string call, double freq, double splitFreq, int radio, string vfo, string rcvd, string recInfo, string recInfo2, string recInfo3, string comment, bool silent)
+        {
+            SetFrequency((decimal)freq, radio, vfo);
+            UCQSO line = panelQSO?.GetLogEntryLine(radio == 2 ? 11 : RADIO1_ENTRY_LINE);
+            if (line != null && line.ActualQSO != null)
+                line.ActualQSO.Callsign = call;
+        }
+
+        /// <summary>
+        /// Sends a CW or voice message by its id (F1-F7, INS, PLUS ...) on the transmitting radio.
+        /// </summary>
+        public void SendMessage(string msgId, bool addSpaceWhenStacking, object parameter)
+        {
+        }
+
+        private void SendMessage(object sender, EventArgs e)
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,1415 @@
+using System;
+using System.Windows.Forms;
+
+namespace DXLog.net
+{
+    public partial class FrmMain : Form
+    {
+        // Menu and toolbar handlers the designer wires whose jobs other groups of the program own
+        // (see the menu's groups); they do nothing until those jobs are written.
+
+        private void importCabrilloToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void importEDIToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void importADIFToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportCabrilloUTF8ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportCabrilloASCIIToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sendCabrilloToSCPToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportEDIToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportADIFToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void contestListToFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void morseRunnerDatabaseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportTextFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportExcelCSVToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportPlainCSVToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportLogSearchFormatToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportSummaryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void checkZonesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void callsignCheckToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportErrorsAndWarningsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void loadWindowLayoutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void saveWindowLayoutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cleanLogToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void mergeLogsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void updateContestToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void openConfigurationDirectoryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void postcontestModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void restoreQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void initializeQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void editQSODateTimeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void editSerialNumberToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void addQSONoteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void markXQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void forceLogQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void gotoQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void gotoLastQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void deleteAllQSOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void periodAutoswitchToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void bandmapAddWithSPACEBARToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void qSYOppositeRadioInstead2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabCallsignFromActiveFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabFirstValidLowerSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabFirstValidLowerSpotTo2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabFirstValidUpperSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabFirstValidUpperSpotTo2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabFirstLowerMultSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void grabFirstUpperMultSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void goToFirstLowerOccupiedFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void goToFirstLowerOccupiedFrequencyOn2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void goToFirstHigherOccupiedFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void goToFirstHigherOccupiedFrequencyOn2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void goToFirstLowerAvailableFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void goToFirsHigherAvailableFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void techSO1RToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void techSO2RToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void techSO2RAToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void techSO2VToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        internal void listenRadio1_Click(object sender, EventArgs e)
+        {
+        }
+
+        internal void listenRadio2_Click(object sender, EventArgs e)
+        {
+        }
+
+        internal void listenBothRadio_Click(object sender, EventArgs e)
+        {
+        }
+
+        internal void ListenFocusedRadio_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void subRxAlwaysOn_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void editSO2RScenariosToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario1ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario2ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario3ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario4ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario5ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario6ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario7ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scenario8ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cAPSLockBindsToSecondaryRadioToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void shiftBindsToOppositeRadioToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void banddownToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void bandupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void equalizeVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void perioddownToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void periodupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void modedownToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void modeupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void changeStationTypeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwKeyboardModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void carrierToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void passFrequencyForAnyBandToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void receiveQTCToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sendQTCToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void takeASkedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void passAStationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        internal void turnAntennaToLoggedCallShortPathToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        internal void turnAntennaToLoggedCallLongPathToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void stopAntennaToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcConnectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcConnectOtherToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcDisconnectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcTalkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void selfspotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void operatorLoginToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void stationType_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void treatR2AsRunInMultiSingleToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void remoteCommandsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void setDoubleQSOTimeDifferenceToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void postAddressToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void livescore_band_selection_change(object sender, EventArgs e)
+        {
+        }
+
+        private void liveScoreEnableAutoPosting_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void postNowToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void antSelectorChangeRXToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void antSelectorChangeTXToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void increaseSunspotsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void decreaseKIndexToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void setReadOnlyPasswordToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void readOnlyModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sendGABToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sendKSTMessageToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void repeatLoopToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void intelligentQuickQSLToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void redefineKeyboardKeysToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exchGuessSpaceBarToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exchGuessAutoToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exchGuessTimeoutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void eSMModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void ChangeFocusAfterInsertToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void eSMModeCheckMinFieldLengthForRecinfoFieldsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void eSMModeNotOnPhoneToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableRunSPSwitchingToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableAutomaticRunSPSelectionToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void initializeQSORemembersAndRecallsCallsignToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableCWCutNumbersTranslation_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useINSERTModeInRCVDFieldToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void clearExchangeFieldWhenTypingToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void separateRSTAndReceivedExchangeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableGrabCallFromDecoderWindowInDigiModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void spacebarReserveSerialNumberToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void insertF2ReservesSerialToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cancelSerialNumberReservationOnlyIfCallsignFieldIsEmptyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void f1KeyReturnsToRUNModeAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void f1KeyDoesNotOverrideMessageToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void runF1MessageSelfspotsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void altF4KeyTogglesBetweenCQAndSavedFrequenciesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void clearCQFrequencyOnBandChangeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logQSOImmediatelyWhenCRMacroFoundToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void refreshMultiplierListOnFocusedRadioChangeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void disableShiftPlusMessageEditToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableGrabFocusToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureGrabFocusToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableMorseRunnerSimulationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableContestSuperSimulatorTooStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableSO2RScenarioOnTheFlyEditorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void onTheFlyEditorFocusOnScenarioLineToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scriptsManagerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void loadATargetFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void exportATargetFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void serialCommunicationsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void networkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void liveScoreDebugToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dumpNowToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dumpOnErrorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dumpWhenUnresponsiveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void checkContestDefinitionSyntaxToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void resetInterfacesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void LoadContestAtStartupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void automaticBackupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void language_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void keyboardSelectorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void modifyStandardMessagesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void modifyAdditionalMessagesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sidetoneToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableDifferentR1R2SpeedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void shortenedSpacesCTSpacesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwSpeedToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwspeeddecreaseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwspeeddecreaseOtherToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwspeedincreaseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwspeedincreaseOtherToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useOInsteadTForZeroToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwnotAbbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwhalfAbbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwabbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwproabbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwCustomabbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void setCustomAbbreviationTableToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void cwleadingZerosToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void roundFreqToNearestKHzWhenSendingFromMacroToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void workDupesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void remapKeysInKeyboardModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void remapKeysInQTCSendToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void remapKeysInQTCReceiveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void autoSendingToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void enableSmartCorrectionToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void copyHourInReceivedQTCsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void QTCFontSizeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureInterfacesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void allowDifferentTXRXAntennaToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void allowDifferentTXAndRXControllerAntennasToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useDigitalDecoderFreqCorrectionToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void rightClickInDigitalDecoderWindowDoesESMToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void automaticallyOpencloseDigitalWindowOnModeChangeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void preventTXIfSameBand_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useSPLITCommandInSO2VTechniqueToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useDifferentBandmapBackgroundForActiveRadioToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void syncRadio12FreqModeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void changeBandBothVFOToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void selectFirstAvailableAntennaOnBandChangeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void partnerAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sPAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void partnerPreferredToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sPPreferredToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void automaticToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureAntennaServerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void rttyConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureMicrohamPins_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureOTRSPPins_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureWinKeyPins_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureMP3_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void pSTRotatorConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureNetworkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void networkEnabledToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void synchronizeCWMessagesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void synchronizeLogToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dontLogQSOOnThisPCToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useNumberServerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dontAllowQSOLoggingIfNumberIsntReservedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void blockFkeysIfBandChangeViolationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showDifferentActiveQSOLineColorDuringWaitStatusToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void blockFkeysIfOperatorIsntLoggedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showQSYNotificationInQSYWizardToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void softwareInterlockEnabledToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void configureInterlockToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void interlocktype_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void interlockMsgSelectionToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showQSOStatusWhenBlockedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useOptimisticsInterlockBlockingMethodToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void allowOtherStationsToAbortSendingToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void radioInformationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void reportSO2VAsTwoRadiosToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void qSOsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useN1MMQSOFormatToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void QSOTimeInMinutesOnlyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void antennaDirectionToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void callsignOnSpaceOrTabToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void callsignWhenChangedToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void receiveBroadcastsTooStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void spotWSJTXDecodesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcPolicyStandardToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcPolicyCompleteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcPolicyNoneToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void editConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void resetConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void clusterReconnectAtStartToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dxcDefaultCommentToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void addFirstExchangeFieldToSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void defaultOwnSpotCommentToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sendSpotsToSmartSDRToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dontSendIneligibleSpotsToSmartSDRToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showTalkMessagesFromDXCInGABWindowToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void getExchangefromCommentsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void dontCreateLocalSpotWhenLoggingInRunToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hamcapInBackground_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hamcapAlwaysOnTop_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hamcapTabPage_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void countryFilesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void updateSCPToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void updateDatabaseToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hamQTHEnableToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hamQTHConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void QRZEnableToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void QRZConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void prefillDatabaseSettingsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void createMultiplierStatisticsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void saveMultiplierStatisticsInFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void importExpectedMultFromLogFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void clearExpectedMultListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logFontSmallToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logFontMediumToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logFontLargeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logFontExtraLargeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logFontExtraExtraLargeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logheadersshowToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logheadersshowEntryHeadersToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hideClusterMultiplierWarnings_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hideBeingSpottedOtherBandAlerts_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void hideNetworkAbortWarning_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void loghideQSONumbersToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void qSONumberDigits4ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void qSONumberDigits5ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void qSONumberDigits6ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showModeInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showDateInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showFrequencyInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showOperatorNameInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logColorsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void horizontalLeftToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void horizontalCenterToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void horizontalRightToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void verticalTopToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void verticalCenterToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void verticalBottomToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sideLeftToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sideCenterToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void sideRightToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logViewClassic_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logViewSideBySide_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void logViewSeparateWindow_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void stayInFieldWhileMovingToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void restrictUpArrowMovementToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void inSO2RVUseDifferentBackgroundColorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showPrevCurrentMessagesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showRXColorStatus_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showBorderOnTXToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showRXWaitBorderToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showCursorInEntryLineWithoutFocusToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void transmitOnlyWithinAllocationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void frequencyAllocationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void windowMDIToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void windowFloatingToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void toolbarToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void restoreWindowsPositionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void releaseNotesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void onlineHelpToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void useGoogleToSearchForSupportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void usePerplexityAIToSearchForSupportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void scorescomToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void helpCommandsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void contestInformationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void contestRulesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void contestWebToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbBandDown_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbBandUp_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbCWKeyboard_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbGabMessage_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbNote_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbDXCTalk_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbSpot_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbCheckMultipliers_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbSummary_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbPartials_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbNPlusOne_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbStatus_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbSkeds_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbRate_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbStatistics_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbGab_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbWorldMap_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbDXCluster_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbDXCAnn_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbRadio1_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbRadio2_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbSplit_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void tsbGrabFocus_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void showQSOsAllBandsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+    }
+}
