@@ -13,9 +13,6 @@ using DXLogCalculators;
 using DralaZa;
 using DXLog.net.DX_Ceed;
 
-// log4net reads its set-up (the DXLog-debug.log file) from the <log4net> section of DXLog.net.exe.config.
-[assembly: log4net.Config.XmlConfigurator(Watch = false)]
-
 namespace DXLog.net
 {
     public partial class FrmMain : Form
@@ -111,7 +108,7 @@ namespace DXLog.net
             InitializeComponent();
 
             InitializeConfiguration();
-            resourceManager = new ResourceManager("DXLog.net.Strings", Assembly.GetExecutingAssembly());
+            resourceManager = new ResourceManager(typeof(Strings.DXLStrings));
 
             _activeForms = new Dictionary<string, object>();
             MMVariFreqCorection = new decimal[2];
@@ -137,9 +134,7 @@ namespace DXLog.net
             acqThread = new Thread(ACQDoWork) { IsBackground = true, Name = "Auto CQ thread" };
             acqThread.Start();
 
-            foreach (ToolStripMenuItem item in windowsToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
-                if (item.Name.StartsWith("winFrm"))
-                    item.Click += new EventHandler(winFrm_Click);
+            WireWindowItems(windowsToolStripMenuItem);
 
             // A log file named on the command line is opened at start instead of the last one.
             if (argv != null && argv.Length > 0 && File.Exists(argv[0]))
@@ -387,6 +382,16 @@ namespace DXLog.net
         /// The Windows menu's items are named "win" + the window's name (KForm.WindowNames); a
         /// click opens that window, or brings it to the front when it is open.
         /// </summary>
+        private void WireWindowItems(ToolStripMenuItem menu)
+        {
+            foreach (ToolStripMenuItem item in menu.DropDownItems.OfType<ToolStripMenuItem>())
+            {
+                if (item.Name.StartsWith("winFrm"))
+                    item.Click += new EventHandler(winFrm_Click);
+                WireWindowItems(item);
+            }
+        }
+
         private void winFrm_Click(object sender, EventArgs e)
         {
             ShowWindow(((ToolStripMenuItem)sender).Name.Substring(3));
