@@ -47,10 +47,11 @@ namespace DXLog.net
             public DateTime[] FreqTime = new DateTime[2];
             public double IntermediateFreq;
             public bool Subreceiver;
+            public bool Diversity;
             public bool TXStatus;
             public RunSPMode RunSP = RunSPMode.RUN;
-            public double WaterfallGain = 1, WaterfallOffset, WaterfallOpacity = 1;
-            public double AmplitudeGain = 1, AmplitudeOffset, AmplitudeOpacity = 1, AmplitudeDecay;
+            public double WaterfallGain = 1, AmplitudeGain = 1;
+            public int WaterfallOffset, WaterfallOpacity = 100, AmplitudeOffset, AmplitudeOpacity = 100, AmplitudeDecay;
         }
 
         public ContestDefinition activeContest;
