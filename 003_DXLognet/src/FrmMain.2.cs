@@ -11,13 +11,8 @@ using DXLog.net.Properties;
 using DXLogDAL;
 
 using RawInput;
-using DXLog.net.ImportExport;
-using DXLog.net.Telnet;
-using DXLog.net.Spotter;
 using DralaZa;
 using DXLogCalculators;
-using DXLog.net.CW;
-using DXLog.net.Audio;
 
 namespace DXLog.net
 {

@@ -8,10 +8,8 @@ using System.Resources;
 
 using AxMMVARILib;
 using CWKeyer;
-using ContestLogic;
 using Flee.PublicTypes;
 using Flee.CalcEngine.PublicTypes;
-using DXLogInterface;
 using log4net;
 using Newtonsoft.Json;
 using DXLog.net.DVKPlayer;

@@ -14,25 +14,17 @@ using DralaZa;
 using RawInput;
 using System.IO.Ports;
 
-using MdiFormManager;
 using System.Runtime;
 using Microsoft.Win32;
 using CWKeyer;
-using CWKeyer.PortsCW;
 using System.Security.Cryptography;
 
-using DXLogNetWinControls;
 
 using Flee.PublicTypes;
 using static DXLog.net.ContestData;
-using RadioProvider;
-using NetApiComm;
 using Newtonsoft.Json;
 using DralaZa.SpectrumSource;
 using SimpleInjector;
-using DralaZa.GPIO;
-using DXLog.net.ImportExport;
-using DXLComm.Protocols;
 
 namespace DXLog.net
 {
