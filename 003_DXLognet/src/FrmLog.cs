@@ -56,7 +56,7 @@ namespace DXLog.net
                 {
                     line.RadioNumber = i - LOG_LINES + 1;
                     line.RadioVFO = "A";
-                    line.ActualQSO = cdata.NewQSO(line.RadioNumber, line.RadioVFO);
+                    line.ActualQSO = mainForm.NewEntryQSO(line.RadioNumber, line.RadioVFO);
                     line.ActiveNewLine = true;
                     line.SetBackgroundColors("EntryLine");
                     y += 4;

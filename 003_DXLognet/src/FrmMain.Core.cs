@@ -115,7 +115,6 @@ namespace DXLog.net
             BCWorker = new BroadcastWorker(this);
             scheduler = new Scheduler();
 
-            ContestDataProvider = new ContestData();
             COMMainProvider = new COMMain(new PortConfiguration());
             _cwKeyer = new CWKeyerWrapper(COMMainProvider);
 
@@ -268,8 +267,9 @@ namespace DXLog.net
             CloseContestFile();
             try
             {
-                _dalMain = new DALSQLMain(fileName);
-                _dalHeader = _dalMain.ReadHeader();
+                DALSQLMain dalSQLite = new DALSQLMain(fileName);
+                _dalHeader = dalSQLite.ReadHeader();
+                dalSQLite.Close();
                 ContestDefinition cdef;
                 if (!ContestDefinitions().TryGetValue(_dalHeader.ContestName, out cdef))
                     throw new Exception("Contest definition " + _dalHeader.ContestName + " not found.");
@@ -285,9 +285,23 @@ namespace DXLog.net
                 cdef.LoadDatabaseFiles(2, _dbLoader, _dxccSearcher);
                 cdef.LoadBandPlan(bandplanSelected);
 
-                ContestDataProvider.Open(cdef, _dalHeader, _dalMain);
+                ContestDataProvider = new ContestData(cdef, _dalHeader);
+                ContestDataProvider.OpenLog(fileName);
+                _dalMain = ContestDataProvider.LogFile;
                 _dalSQLMsgDB = new DALSQLMSGDB(AppPath);
                 _activeFileName = fileName;
+
+                // The entry lines start on the band and mode of the last QSO, else on the
+                // contest's first ones; without a radio the frequency is the band's.
+                DXQSO last = ContestDataProvider.QSOList.LastOrDefault();
+                string band = last != null ? last.Band : cdef.cdata.Bands.FirstOrDefault() ?? string.Empty;
+                string mode = last != null ? last.Mode : cdef.cdata.Modes.FirstOrDefault() ?? string.Empty;
+                ContestDataProvider.ActiveR1Band = ContestDataProvider.ActiveR2Band = band;
+                ContestDataProvider.ActiveR1Mode = ContestDataProvider.ActiveR2Mode = mode;
+                if (COMMainProvider.RadioObject(1) == null && band != string.Empty)
+                    ContestDataProvider.Radio1_FreqA = (double)cdef.GetFreqFromBand(band);
+                if (COMMainProvider.RadioObject(2) == null && band != string.Empty)
+                    ContestDataProvider.Radio2_FreqA = (double)cdef.GetFreqFromBand(band);
 
                 panelQSO = new FrmLog(this, ContestDataProvider);
                 panelQSO.MdiParent = this;
@@ -320,10 +334,10 @@ namespace DXLog.net
             foreach (Form f in _activeForms.Values.OfType<Form>().ToList())
                 f.Close();
             _activeForms.Clear();
-            if (_dalMain != null)
+            if (ContestDataProvider != null)
             {
-                ContestDataProvider.Close();
-                _dalMain.Close();
+                ContestDataProvider.CloseLog();
+                ContestDataProvider = null;
                 _dalMain = null;
             }
             _activeFileName = null;
@@ -413,6 +427,7 @@ namespace DXLog.net
             f.MdiParent = this;
             f.FormClosed += (s, a) => _activeForms.Remove(windowName);
             _activeForms[windowName] = f;
+            ((KForm)f).InitializeLayout();
             f.Show();
         }
 
@@ -422,11 +437,37 @@ namespace DXLog.net
         /// </summary>
         private Form CreateWindow(string windowName)
         {
+            ContestData cdata = ContestDataProvider;
+            // Windows that exist once per radio end in the radio number.
+            int radioNumber = windowName.EndsWith("2") ? 2 : 1;
+            KForm f;
             switch (windowName)
             {
+                case "FrmOpInfo": f = new FrmOpInfo(cdata); break;
+                case "FrmBandChangeInfo": f = new FrmBandChangeInfo(cdata); break;
+                case "FrmGAB": f = new FrmGAB(cdata); break;
+                case "FrmON4KST": f = new FrmON4KST(cdata); break;
+                case "FrmOperatorStatistics": f = new FrmOperatorStatistics(cdata); break;
+                case "FrmPartner": f = new FrmPartner(cdata); break;
+                case "FrmQTCEditor": f = new FrmQTCEditor(cdata); break;
+                case "FrmStatistics": f = new FrmStatistics(cdata); break;
+                case "FrmWkdGridsquares": f = new FrmWkdGridsquares(cdata); break;
+                case "FrmSP1": f = new FrmSP(cdata); break;
+                case "FrmCheckNPlusOne1":
+                case "FrmCheckNPlusOne2": f = new FrmCheckNPlusOne(cdata) { RadioNumber = radioNumber }; break;
+                case "FrmAntSelector1":
+                case "FrmAntSelector2": f = new FrmAntSelector(cdata) { RadioNumber = radioNumber }; break;
+                case "FrmAntController1":
+                case "FrmAntController2": f = new FrmAntController(cdata) { RadioNumber = radioNumber }; break;
+                case "FrmAntRotor1":
+                case "FrmAntRotor2": f = new FrmAntRotor(cdata) { RadioNumber = radioNumber }; break;
+                case "FrmSpectrumParams1":
+                case "FrmSpectrumParams2": f = new FrmSpectrumParams(cdata) { RadioNumber = radioNumber }; break;
                 default:
                     return null;
             }
+            f.FormID = Array.IndexOf(KForm.WindowNames, windowName);
+            return f;
         }
         #endregion
 
@@ -561,11 +602,27 @@ namespace DXLog.net
                 return;
             if (qso.QSOTime == DateTime.MinValue)
                 qso.QSOTime = DateTime.UtcNow;
-            DXQSO saved = ContestDataProvider.SaveQSO(qso);
+            DXQSO saved = ContestDataProvider.AddQSO(new DXQSO(ContestDataProvider.activeContest, qso));
             panelQSO.RefreshLog();
-            line.ActualQSO = ContestDataProvider.NewQSO(line.RadioNumber, line.RadioVFO);
-            line.initialize_row();
+            line.ActualQSO = NewEntryQSO(line.RadioNumber, line.RadioVFO);
+            line.ActiveNewLine = true;
             NewQSOSaved?.Invoke(saved);
+        }
+
+        /// <summary>
+        /// A new QSO for an entry line, on the radio's active period, band and mode.
+        /// </summary>
+        internal DXQSO NewEntryQSO(int radioNumber, string vfo)
+        {
+            DXQSO qso = new DXQSO(ContestDataProvider.activeContest);
+            qso.RadioNumber = radioNumber;
+            qso.RadioVFO = vfo;
+            qso.Period = ContestDataProvider.ActivePeriod;
+            qso.Band = radioNumber == 2 ? ContestDataProvider.ActiveR2Band : ContestDataProvider.ActiveR1Band;
+            qso.Mode = radioNumber == 2 ? ContestDataProvider.ActiveR2Mode : ContestDataProvider.ActiveR1Mode;
+            qso.Operator = ContestDataProvider.ActiveOperator;
+            qso.Initialize();
+            return qso;
         }
 
         public void EscStopKeying()
