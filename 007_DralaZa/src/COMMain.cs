@@ -94,14 +94,19 @@ namespace DralaZa
 
         /// <summary>
         /// The driver class whose static RadioID is radioType (and IsRadioClass true), created on
-        /// the port; null for an unknown RadioID.
+        /// the port; null for an unknown RadioID. A class without a constructor taking the port
+        /// is created empty and then initialized on the port.
         /// </summary>
         public static CATCommon CreateRadio(string radioType, COMPort port)
         {
             Type type = FindRadioClass(radioType);
             if (type == null)
                 return null;
-            return (CATCommon)Activator.CreateInstance(type, new object[] { port });
+            if (type.GetConstructor(new Type[] { typeof(COMPort) }) != null)
+                return (CATCommon)Activator.CreateInstance(type, new object[] { port });
+            CATCommon radio = (CATCommon)Activator.CreateInstance(type);
+            type.GetMethod("Initialization", new Type[] { typeof(COMPort) }).Invoke(radio, new object[] { port });
+            return radio;
         }
 
         public static Type FindRadioClass(string radioType)
@@ -112,8 +117,7 @@ namespace DralaZa
                     continue;
                 FieldInfo isRadio = t.GetField("IsRadioClass", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
                 FieldInfo id = t.GetField("RadioID", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
-                if (isRadio != null && id != null && (bool)isRadio.GetValue(null) && (string)id.GetValue(null) == radioType
-                    && t.GetConstructor(new Type[] { typeof(COMPort) }) != null)
+                if (isRadio != null && id != null && (bool)isRadio.GetValue(null) && (string)id.GetValue(null) == radioType)
                     return t;
             }
             return null;

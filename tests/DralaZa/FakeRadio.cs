@@ -23,6 +23,7 @@ namespace Tests.DralaZa
         private readonly string _dir;
         private Process _socat;
         private Stream _stream;
+        private Stream _out;
         private TcpListener _listener;
         private volatile bool _running = true;
 
@@ -48,9 +49,10 @@ namespace Tests.DralaZa
                 _socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + radioSide + " pty,raw,echo=0,link=" + PortName) { UseShellExecute = false });
                 for (int i = 0; i < 200 && !(File.Exists(radioSide) && File.Exists(PortName)); i++)
                     Thread.Sleep(10);
-                // the radio's end echoes nothing back
-                Process.Start(new ProcessStartInfo("stty", "-F " + radioSide + " raw -echo") { UseShellExecute = false }).WaitForExit();
-                _stream = new FileStream(radioSide, FileMode.Open, FileAccess.ReadWrite);
+                // one stream per direction: Mono's FileStream shares one buffer between reads and
+                // writes and would send what it read back out
+                _stream = new FileStream(radioSide, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                _out = new FileStream(radioSide, FileMode.Open, FileAccess.Write, FileShare.ReadWrite);
                 new Thread(ReadLoop) { IsBackground = true }.Start();
             }
             else
@@ -115,8 +117,9 @@ namespace Tests.DralaZa
 
         public void Send(byte[] data)
         {
-            _stream.Write(data, 0, data.Length);
-            _stream.Flush();
+            Stream s = _out ?? _stream;
+            s.Write(data, 0, data.Length);
+            s.Flush();
         }
 
         public byte[] Received
@@ -152,7 +155,7 @@ namespace Tests.DralaZa
         public void Dispose()
         {
             _running = false;
-            try { _stream?.Close(); } catch (Exception) { }
+            try { _stream?.Close(); _out?.Close(); } catch (Exception) { }
             try { _listener?.Stop(); } catch (Exception) { }
             if (_socat != null)
             {

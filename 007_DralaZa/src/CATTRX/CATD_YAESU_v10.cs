@@ -6,7 +6,7 @@ namespace DralaZa.CATTRX
     /// Yaesu FT-1000MP family CAT on the queued CATDriver. Commands are five bytes, four
     /// parameters then the opcode; a frequency is sent as packed BCD in 10 Hz steps, least
     /// significant pair first. "Update" (0x10, P4 = 3) answers both VFO records, 16 bytes each:
-    /// bytes 1-3 the frequency in 0.625 Hz steps (big-endian), bytes 5-6 the clarifier offset in
+    /// bytes 1-4 the frequency in 0.625 Hz steps (big-endian), bytes 5-6 the clarifier offset in
     /// the same steps, byte 7 the mode. "Read flags" (0xFA) answers five bytes, bit 0 of the
     /// first one is split.
     /// </summary>
@@ -116,7 +116,7 @@ namespace DralaZa.CATTRX
             for (int vfo = 0; vfo < 2; vfo++)
             {
                 int r = vfo * RecordLength;
-                double frequency = ((reply[r + 1] << 16) | (reply[r + 2] << 8) | reply[r + 3]) * 0.625 / 1000.0;
+                double frequency = (uint)((reply[r + 1] << 24) | (reply[r + 2] << 16) | (reply[r + 3] << 8) | reply[r + 4]) * 0.625 / 1000.0;
                 int clarifier = (short)((reply[r + 5] << 8) | reply[r + 6]);
                 string mode = ModeFromRecord(reply[r + 7]);
                 if (vfo == 0)
