@@ -240,6 +240,35 @@ namespace Tests.DralaZa
         }
 
         [Fact]
+        public void WinKeyerSendsCharactersAndEchoesOnlySentOnes()
+        {
+            using (var keyer = FakeRadio.Serial())
+            {
+                var pc = keyer.Config("");
+                pc.COMPortDevice[0] = "WinKeyer";
+                pc.COMPortAdd[0] = new Hashtable { { "BaudRate", "1200" } };
+                var main = new COMMain(pc);
+                var echoes = new List<byte>();
+                main.WKYEchoReceivedEvent += b => { lock (echoes) echoes.Add(b); };
+                try
+                {
+                    Assert.True(main.CWSmartActive);
+                    main.SetBaseSpeed(1, 28);
+                    main.NM_SendCWSmart(1, (byte)'T');
+                    main.NM_SendCWSmart(1, (byte)'U');
+                    // host open, speed 28, the characters
+                    Assert.True(FakeRadio.WaitFor(() => keyer.Received.Length == 6));
+                    Assert.Equal(new byte[] { 0x00, 0x02, 0x02, 28, (byte)'T', (byte)'U' }, keyer.Received);
+                    // status (11xxxxxx) and speed pot (10xxxxxx) bytes are no echo
+                    keyer.Send(new byte[] { 0xC4, (byte)'T', 0x85, (byte)'U', 0xC0 });
+                    Assert.True(FakeRadio.WaitFor(() => { lock (echoes) return echoes.Count == 2; }));
+                    Assert.Equal(new byte[] { (byte)'T', (byte)'U' }, echoes.ToArray());
+                }
+                finally { main.ClosePorts(); }
+            }
+        }
+
+        [Fact]
         public void UnknownRadioIdGivesNoDriverButTheRadioPort()
         {
             using (var radio = FakeRadio.Serial())
