@@ -3,6 +3,14 @@ using System.Windows.Forms;
 namespace DXLog.net
 {
     /// <summary>
+    /// The external contest simulators the logger can drive.
+    /// </summary>
+    public enum Sim
+    {
+        CSS
+    }
+
+    /// <summary>
     /// Base for each external contest simulator the logger can drive. Every member is abstract, so
     /// a concrete simulator must supply all of them, even those it cannot honour.
     /// </summary>

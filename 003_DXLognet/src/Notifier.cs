@@ -7,6 +7,7 @@
 
 using System;
 using System.Runtime.InteropServices;
+using DXLog.net.CWKeyers;
 
 namespace DXLog.net
 {
