@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DralaZa;
 using DralaZa.SpectrumSource;
+using DXLog.net.Controls;
 using Flee.PublicTypes;
 
 namespace DXLog.net
@@ -241,7 +242,7 @@ namespace DXLog.net
 
             // The input is in kHz and the result in Hz. The MMVari correction in kHz is added
             // before scaling. Example: 14025.0 kHz with no correction, Up, gives 14,025,200 Hz.
-            return (freq_kHz + _frmMain.GetMMVariFreqCorrection_kHz(_radioNumber)) * 1000d + incHz;
+            return (freq_kHz + (double)_frmMain.GetMMVariFreqCorrection_kHz(_radioNumber)) * 1000d + incHz;
         }
 
         // Get Freq (unadjusted for SDR offset) and VFO associated with the radio

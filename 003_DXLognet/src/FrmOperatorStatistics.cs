@@ -1,7 +1,3 @@
-using DXLog.net.Extensions;
-using DXLogDAL.Extensions;
-using DXLogDAL.Helpers;
-using DXLogDAL.Objects;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

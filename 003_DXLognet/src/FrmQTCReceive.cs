@@ -5,7 +5,6 @@ using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
-using DXLog.net.Helpers;
 
 namespace DXLog.net
 {

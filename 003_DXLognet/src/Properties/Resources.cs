@@ -23,6 +23,11 @@ namespace DXLog.net.Properties
 
         internal static CultureInfo Culture { get; set; }
 
+        internal static Bitmap sliderBarPtr16
+        {
+            get { return (Bitmap)ResourceManager.GetObject("sliderBarPtr16", Culture); }
+        }
+
         internal static Bitmap world_map_big
         {
             get { return (Bitmap)ResourceManager.GetObject("world_map_big", Culture); }

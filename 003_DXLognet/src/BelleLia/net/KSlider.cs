@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace BelleLia.net
+namespace DXLog.net
 {
     /// <summary>
     /// Horizontal slider with a decimal value: a rounded bar, the part left of the thumb drawn in

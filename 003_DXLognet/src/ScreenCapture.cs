@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Utilities
+namespace DXLog.net
 {
     /// <summary>
     /// Pictures of the program's own windows (for the clipboard).
