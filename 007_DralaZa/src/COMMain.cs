@@ -23,7 +23,16 @@ namespace DralaZa
         public event WKYEchoReceived WKYEchoReceivedEvent;
 
         public delegate void RadioTXStatusChange(int radioNumber, bool txStatus);
+        /// <summary>
+        /// The keyer raised or dropped a radio's PTT.
+        /// </summary>
         public event RadioTXStatusChange RadioTXStatusChangeEvent;
+
+        public delegate void TXRadioChange(int radioNumber);
+        /// <summary>
+        /// Another radio was selected to transmit.
+        /// </summary>
+        public event TXRadioChange TXRadioChangedEvent;
 
         public PortConfiguration _portConfig;
         public COMPort[] _com = new COMPort[8];
@@ -146,12 +155,15 @@ namespace DralaZa
         /// </summary>
         public void SetActiveRadio(int radioNumber)
         {
+            bool changed = SelectedRadio != radioNumber;
             SelectedRadio = radioNumber;
             foreach (COMPort port in _com)
             {
                 if (port != null && port._otrsp != null)
                     port._otrsp.SetTXRadio(RadioMap[radioNumber]);
             }
+            if (changed)
+                TXRadioChangedEvent?.Invoke(radioNumber);
         }
 
         public void SignalRadioTXStatusChange(int radioNumber, bool txStatus)
