@@ -67,6 +67,13 @@ namespace DXLog.net
         // Per multiplier (1..3): the multiplier value -> the contacts that have it, per slot.
         private readonly Dictionary<string, MultList>[] _multWorked = { new Dictionary<string, MultList>(), new Dictionary<string, MultList>(), new Dictionary<string, MultList>() };
 
+        /// <summary>
+        /// No contest open yet.
+        /// </summary>
+        public ContestData()
+        {
+        }
+
         public ContestData(ContestDefinition contest, DALHeader header)
         {
             activeContest = contest;
