@@ -30,9 +30,9 @@ namespace DXLog.net
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmSpectrumParams));
             this.pnWaterfall = new System.Windows.Forms.Panel();
-            this.ksWaterfallOpacity = new BelleLia.net.KSlider();
-            this.ksWaterfallOffset = new BelleLia.net.KSlider();
-            this.ksWaterfallGain = new BelleLia.net.KSlider();
+            this.ksWaterfallOpacity = new DXLog.net.KSlider();
+            this.ksWaterfallOffset = new DXLog.net.KSlider();
+            this.ksWaterfallGain = new DXLog.net.KSlider();
             this.lbWaterfallOpacity = new System.Windows.Forms.Label();
             this.lbWaterfallOpacityTitle = new System.Windows.Forms.Label();
             this.lbWaterfallOffset = new System.Windows.Forms.Label();
@@ -44,10 +44,10 @@ namespace DXLog.net
             this.lbWaterfall = new System.Windows.Forms.Label();
             this.lbAmplitude = new System.Windows.Forms.Label();
             this.pnAmplitude = new System.Windows.Forms.Panel();
-            this.ksAmplitudeDecay = new BelleLia.net.KSlider();
-            this.ksAmplitudeOpacity = new BelleLia.net.KSlider();
-            this.ksAmplitudeOffset = new BelleLia.net.KSlider();
-            this.ksAmplitudeGain = new BelleLia.net.KSlider();
+            this.ksAmplitudeDecay = new DXLog.net.KSlider();
+            this.ksAmplitudeOpacity = new DXLog.net.KSlider();
+            this.ksAmplitudeOffset = new DXLog.net.KSlider();
+            this.ksAmplitudeGain = new DXLog.net.KSlider();
             this.lbAmplitudeDecay = new System.Windows.Forms.Label();
             this.lbAmplitudeDecayTitle = new System.Windows.Forms.Label();
             this.lbAmplitudeOpacity = new System.Windows.Forms.Label();
@@ -120,8 +120,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksWaterfallOpacity.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksWaterfallOpacity.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksWaterfallOpacity.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksWaterfallOpacity.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksWaterfallOpacity.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksWaterfallOpacity.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksWaterfallOpacity.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -183,8 +183,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksWaterfallOffset.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksWaterfallOffset.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksWaterfallOffset.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksWaterfallOffset.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksWaterfallOffset.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksWaterfallOffset.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksWaterfallOffset.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -246,8 +246,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksWaterfallGain.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksWaterfallGain.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksWaterfallGain.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksWaterfallGain.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksWaterfallGain.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksWaterfallGain.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksWaterfallGain.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -379,8 +379,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksAmplitudeDecay.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksAmplitudeDecay.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeDecay.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeDecay.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksAmplitudeDecay.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeDecay.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeDecay.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -443,8 +443,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksAmplitudeOpacity.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksAmplitudeOpacity.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeOpacity.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeOpacity.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksAmplitudeOpacity.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeOpacity.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeOpacity.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -506,8 +506,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksAmplitudeOffset.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksAmplitudeOffset.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeOffset.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeOffset.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksAmplitudeOffset.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeOffset.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeOffset.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -569,8 +569,8 @@ namespace DXLog.net
             0,
             0,
             0});
-            this.ksAmplitudeGain.ThumbHotImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
-            this.ksAmplitudeGain.ThumbImage = global::BelleLia.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeGain.ThumbHotImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
+            this.ksAmplitudeGain.ThumbImage = global::DXLog.net.Properties.Resources.sliderBarPtr16;
             this.ksAmplitudeGain.ThumbInnerColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeGain.ThumbPenColor = System.Drawing.Color.FromArgb(((int)(((byte)(21)))), ((int)(((byte)(56)))), ((int)(((byte)(152)))));
             this.ksAmplitudeGain.ThumbRoundRectSize = new System.Drawing.Size(1, 1);
@@ -672,12 +672,12 @@ namespace DXLog.net
         private System.Windows.Forms.Label lbAmplitudeGainTitle;
         private System.Windows.Forms.Label lbAmplitudeDecay;
         private System.Windows.Forms.Label lbAmplitudeDecayTitle;
-        private BelleLia.net.KSlider ksWaterfallGain;
-        private BelleLia.net.KSlider ksAmplitudeGain;
-        private BelleLia.net.KSlider ksWaterfallOffset;
-        private BelleLia.net.KSlider ksWaterfallOpacity;
-        private BelleLia.net.KSlider ksAmplitudeOffset;
-        private BelleLia.net.KSlider ksAmplitudeOpacity;
-        private BelleLia.net.KSlider ksAmplitudeDecay;
+        private DXLog.net.KSlider ksWaterfallGain;
+        private DXLog.net.KSlider ksAmplitudeGain;
+        private DXLog.net.KSlider ksWaterfallOffset;
+        private DXLog.net.KSlider ksWaterfallOpacity;
+        private DXLog.net.KSlider ksAmplitudeOffset;
+        private DXLog.net.KSlider ksAmplitudeOpacity;
+        private DXLog.net.KSlider ksAmplitudeDecay;
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ErrorLogger;
-using BelleLia.net;
 using Label = System.Windows.Forms.Label;
 
 namespace DXLog.net;
