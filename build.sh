@@ -9,7 +9,7 @@ dotnet build DXLog.slnx -nologo -v q -clp:ErrorsOnly
 pkgs=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 out=$(mktemp)
 set +e
-MONO_IOMAP=all xvfb-run -a -s "-screen 0 1600x1000x24" \
+MONO_IOMAP=all timeout 1800 xvfb-run -a -s "-screen 0 1600x1000x24" \
   mono "$pkgs/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/tests.dll -noshadow 2>&1 | tee "$out"
 rc=${PIPESTATUS[0]}
 set -e
