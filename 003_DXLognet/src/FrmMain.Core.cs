@@ -735,6 +735,13 @@ namespace DXLog.net
         {
         }
 
+        /// <summary>
+        /// An antenna controller's command (RX, RX1 or TX of a radio) was switched on or off.
+        /// </summary>
+        public void CtrlSelectionChanged(int radioNumber, string controllerId, string path, string command, bool status)
+        {
+        }
+
         public void ReleaseAntTX(int radioNumber, int antenna)
         {
         }
