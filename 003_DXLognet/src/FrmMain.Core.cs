@@ -141,6 +141,7 @@ namespace DXLog.net
         }
 
         private string _startupFileName = null;
+        private string _appDataPath;
 
         /// <summary>
         /// The settings store lives in the user's application-data folder: DXLog.net.exe.config
@@ -148,21 +149,23 @@ namespace DXLog.net
         /// </summary>
         private void InitializeConfiguration()
         {
-            string programDir = Path.GetDirectoryName(Application.ExecutablePath);
+            string programDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string appdataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DXLog.net");
             Directory.CreateDirectory(appdataDir);
             if (!File.Exists(Path.Combine(appdataDir, "DXLog.net.exe.config")) && File.Exists(Path.Combine(programDir, "DXLog.net.exe.config")))
                 File.Copy(Path.Combine(programDir, "DXLog.net.exe.config"), Path.Combine(appdataDir, "DXLog.net.exe.config"));
             ConfigFile.Config.Initialize(Path.Combine(appdataDir, "DXLog.net.exe.config"));
+            _appDataPath = appdataDir;
 
-            AppPath = programDir;
-            DBPath = Path.Combine(programDir, "Database");
+            // The data readers join AppPath + @"Database\" + file name, so both end in a separator.
+            AppPath = programDir + Path.DirectorySeparatorChar;
+            DBPath = Path.Combine(programDir, "Database") + Path.DirectorySeparatorChar;
             LogFileDirectory = ConfigFile.Config.Read("LogFileDirectory", Path.Combine(appdataDir, "Logs"));
             Directory.CreateDirectory(LogFileDirectory);
             DefaultCTYFileType = ConfigFile.Config.Read("DefaultCTYFileType", 1);
             bandplanSelected = ConfigFile.Config.Read("BandplanDefault", 0);
             if (Directory.Exists(DBPath))
-                bandplansAvailable = Directory.GetFiles(DBPath, "Bandplan*.txt").Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(f => f).ToArray();
+                bandplansAvailable = Directory.GetFiles(DBPath, "bandplan_*.txt").Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(f => f).ToArray();
             loadContestAtStartupToolStripMenuItem.Checked = ConfigFile.Config.Read("LoadContestAtStartup", true);
         }
 
@@ -213,30 +216,35 @@ namespace DXLog.net
 
         #region Contest file: new, open, close, recent files
         /// <summary>
-        /// The contest definitions the program ships: every .cfg file in the program's Database
-        /// folder, by contest name.
+        /// The contest definitions the program ships, by contest name: those embedded in the
+        /// program (resources ending in .cfg), then every .cfg file in its Database folder.
         /// </summary>
         private Dictionary<string, ContestDefinition> ContestDefinitions()
         {
             if (_contestDefinitions == null)
             {
                 _contestDefinitions = new Dictionary<string, ContestDefinition>();
+                foreach (string res in Assembly.GetExecutingAssembly().GetManifestResourceNames().Where(r => r.EndsWith(".cfg", StringComparison.OrdinalIgnoreCase)))
+                    AddContestDefinition(res, true);
                 if (Directory.Exists(DBPath))
                     foreach (string cfg in Directory.GetFiles(DBPath, "*.cfg").OrderBy(f => f))
-                    {
-                        try
-                        {
-                            ContestDefinition cdef = new ContestDefinition(AppPath, cfg, false, false);
-                            if (!_contestDefinitions.ContainsKey(cdef.cdata.ContestName))
-                                _contestDefinitions.Add(cdef.cdata.ContestName, cdef);
-                        }
-                        catch (Exception ex)
-                        {
-                            ErrorLogger.ErrorLog.Info("Contest definition " + cfg + " not loaded: " + ex.Message);
-                        }
-                    }
+                        AddContestDefinition(cfg, false);
             }
             return _contestDefinitions;
+        }
+
+        private void AddContestDefinition(string fileName, bool fromManifest)
+        {
+            try
+            {
+                ContestDefinition cdef = new ContestDefinition(AppPath, fileName, fromManifest, false);
+                if (!_contestDefinitions.ContainsKey(cdef.cdata.ContestName))
+                    _contestDefinitions.Add(cdef.cdata.ContestName, cdef);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.ErrorLog.Info("Contest definition " + fileName + " not loaded: " + ex.Message);
+            }
         }
 
         private void NewContestFile()
@@ -288,7 +296,7 @@ namespace DXLog.net
                 ContestDataProvider = new ContestData(cdef, _dalHeader);
                 ContestDataProvider.OpenLog(fileName);
                 _dalMain = ContestDataProvider.LogFile;
-                _dalSQLMsgDB = new DALSQLMSGDB(AppPath);
+                _dalSQLMsgDB = new DALSQLMSGDB(_appDataPath);
                 _activeFileName = fileName;
 
                 // The entry lines start on the band and mode of the last QSO, else on the
