@@ -13,6 +13,8 @@ using DXLogCalculators;
 using DralaZa;
 using DXLog.net.DX_Ceed;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
+
 namespace DXLog.net
 {
     public partial class FrmMain : Form
@@ -219,7 +221,7 @@ namespace DXLog.net
         /// The contest definitions the program ships, by contest name: those embedded in the
         /// program (resources ending in .cfg), then every .cfg file in its Database folder.
         /// </summary>
-        private Dictionary<string, ContestDefinition> ContestDefinitions()
+        internal Dictionary<string, ContestDefinition> ContestDefinitions()
         {
             if (_contestDefinitions == null)
             {
