@@ -550,7 +550,7 @@ namespace DXLog.net
         #endregion
 
         #region Spectrum
-        private void spectrumToolStripMenuItem_Click(object sender, EventArgs e)
+        private unsafe void spectrumToolStripMenuItem_Click(object sender, EventArgs e)
         {
             spectrumToolStripMenuItem.Checked = !spectrumToolStripMenuItem.Checked;
             if (_frmMain != null)

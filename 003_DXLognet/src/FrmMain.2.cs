@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using DXLog.net.Properties;
 using DXLogDAL;
 
-using RawInput;
 using DralaZa;
 using DXLogCalculators;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using log4net;
-using RawInput;
 using DXLog.net;
 using DXLog.net.Properties;
 using Utilities;

@@ -11,7 +11,6 @@ using DXLog;
 using DXLogDAL;
 using System.Linq;
 using DralaZa;
-using RawInput;
 using System.IO.Ports;
 
 using System.Runtime;
