@@ -198,6 +198,7 @@ namespace DXLog.net
         // it joins the worked calls and multipliers.
         private void ScoreQSO(DXQSO qso)
         {
+            qso.QSODXCC = activeContest.FindDXCC(qso.Callsign);
             qso.ChangeSilent("DoubleQSO", !qso.XQSO && CheckDoubleQSO(qso.IDQSO, qso.Callsign, qso.Period, qso.Band, qso.Mode, qso.Rcvd4, qso.RecInfo, qso.QSOTime, true) != 0);
             int points = activeContest.CalculateQSOPoints(qso);
             qso.ChangeSilent("Points", points);
