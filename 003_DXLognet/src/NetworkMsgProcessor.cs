@@ -12,6 +12,11 @@ namespace DXLog.net
         public const int ProtocolVersion = 1;
 
         /// <summary>
+        /// For a caller without contest data (the DX cluster client), which reads no QSO messages.
+        /// </summary>
+        public object ProcessMessage(byte[] rxData, int msgSize) => ProcessMessage(rxData, null, msgSize);
+
+        /// <summary>
         /// A msgSize of 0 selects the small-envelope format; any other value selects the full
         /// envelope, so the value acts only as a format switch and not as a length.
         /// </summary>

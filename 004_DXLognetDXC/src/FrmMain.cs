@@ -384,8 +384,9 @@ namespace DXLog.net.DXC
             appdataDir = Path.Combine(appdataDir, "DXLog.net");
 
             // Set up app path
-            AppPath = Application.ExecutablePath.ToUpper().Replace("DXLOG.NET.DXC.EXE", "");
+            AppPath = Path.GetDirectoryName(Application.ExecutablePath);
             // Copy application configuration file from application dir to appdata path
+            Directory.CreateDirectory(appdataDir);
             if (!File.Exists(Path.Combine(appdataDir, "DXLog.net.DXC.exe.config")))
                 File.Copy(Path.Combine(AppPath, "DXLog.net.DXC.exe.config"),
           Path.Combine(appdataDir, "DXLog.net.DXC.exe.config"));
