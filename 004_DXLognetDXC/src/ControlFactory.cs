@@ -10,12 +10,13 @@ namespace CtrlCloneTst
     public static class ControlFactory
     {
         /// <summary>
-        /// A new control of the same type with the values of all properties that the designer
-        /// sets (browsable, writable). Event handlers and child controls are not copied.
+        /// A new control of the same type with the same name and the values of all properties that
+        /// the designer sets (browsable, writable). Event handlers and child controls are not copied.
         /// </summary>
         public static Control CloneCtrl(Control srcCtl)
         {
             Control newCtl = (Control)Activator.CreateInstance(srcCtl.GetType());
+            newCtl.Name = srcCtl.Name;
             foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(srcCtl))
             {
                 if (!property.IsBrowsable || property.IsReadOnly)

@@ -844,6 +844,8 @@ namespace DXLog.net.DXC
             if (tabControl1.TabPages.Count > 1)
             {
                 int lastPgId = tabControl1.TabCount;
+                // Mono fails to remove the selected page that holds the focus: the page before it is selected first
+                if (tabControl1.SelectedIndex == lastPgId - 1) tabControl1.SelectedIndex = lastPgId - 2;
                 dxclusterConnList.RemoveAt(dxclusterConnList.Count - 1);
                 tabControl1.TabPages.RemoveAt(tabControl1.TabPages.Count - 1);
                 clusterSelection.RemoveAt(clusterSelection.Count - 1);
