@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Utility = clJTUtil;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -74,14 +73,14 @@ namespace DralaZa.SpectrumSource
 
             tbSerialNumber.Text = GetValue("Spectrum_SDRPlay_SerialNumber", "");
 
-            rbListenRF.Checked = GetValue<Boolean>("Spectrum_SDRPlay_ListenRF", true);
+            rbListenRF.Checked = GetValue("Spectrum_SDRPlay_ListenRF", true);
             // Only the RF flag is stored, so IF is always its inverse.
             rbListenIF.Checked = !rbListenRF.Checked;
 
-            cbFFTAGCEnable.Checked = GetValue<Boolean>("Spectrum_SDRPlay_FFTAGCEnable", true);
+            cbFFTAGCEnable.Checked = GetValue("Spectrum_SDRPlay_FFTAGCEnable", true);
             // NumericUpDown throws if the stored value lies outside Minimum..Maximum, which the
             // designer leaves at their defaults of 0..100.
-            nudFFTAGCDynamicRange.Value = (decimal)GetValue<int>("Spectrum_SDRPlay_FFTAGCDynamicRange", 50);
+            nudFFTAGCDynamicRange.Value = (decimal)GetValue("Spectrum_SDRPlay_FFTAGCDynamicRange", 50);
 
         }
 

@@ -2147,7 +2147,7 @@ namespace DralaZa.SpectrumSource
                             if (_datawindow == null || _datawindow.Length != iqcount)
                             {
                                 if (_datawindow != null) _datawindow.Dispose();
-                                _datawindow = new DataWindow.Hanning(iqcount,true);
+                                _datawindow = new Hanning(iqcount,true);
                             }
                             _datawindow.Apply(_iqPtr);
                             Utils.Transform.FFT(_iqPtr, iqcount);

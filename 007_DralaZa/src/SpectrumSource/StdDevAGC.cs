@@ -93,7 +93,7 @@ namespace DralaZa.SpectrumSource
             }
             // Starts at 0, not start, so every entry up to len is rescaled.
             for (i = 0; i < len; i++)
-                dbPtr[i] = ((dbPtr[i] - mean) * gain) + offset;
+                dbPtr[i] = ((dbPtr[i] - mean) * gain) + mean + offset;
 
             _prev_offset = offset;
             _prev_gain = gain;
