@@ -4,7 +4,8 @@
  * mapped per assembly by dllmap lines in <Assembly>.dll.config / .exe.config.
  *
  * Timers and counters do real work (clock_gettime, one thread per multimedia timer).
- * LoadLibrary/GetProcAddress/FreeLibrary are dlopen/dlsym/dlclose. PostMessage/SendMessage hand the
+ * LoadLibrary/GetProcAddress/FreeLibrary are dlopen/dlsym/dlclose (a '\' in a path reads as '/').
+ * PostMessage/SendMessage hand the
  * message to Mono's own Windows Forms message queue. The sound card is a device with no Linux
  * counterpart here: waveOut plays buffers into nothing at real-time pace, and waveIn records a
  * 1 kHz test tone at real-time pace; both return the buffers the way winmm does (WHDR_DONE, then
@@ -41,7 +42,15 @@ static void sleep_until(int64_t ns)
 int QueryPerformanceCounter(int64_t *count) { *count = now_ns(); return 1; }
 int QueryPerformanceFrequency(int64_t *freq) { *freq = 1000000000LL; return 1; }
 uint64_t GetTickCount64(void) { return (uint64_t)(now_ns() / 1000000LL); }
-void *LoadLibrary(const char *path) { return dlopen(path, RTLD_NOW); }
+void *LoadLibrary(const char *path)
+{
+	char unix_path[4096];
+	size_t i;
+	for (i = 0; path[i] && i < sizeof unix_path - 1; i++)
+		unix_path[i] = path[i] == '\\' ? '/' : path[i];
+	unix_path[i] = 0;
+	return dlopen(unix_path, RTLD_NOW);
+}
 void *GetProcAddress(void *module, const char *name) { return module ? dlsym(module, name) : NULL; }
 int FreeLibrary(void *module) { return module && dlclose(module) == 0; }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using DralaZa;
 using DralaZa.SpectrumSource;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Tests.DralaZa
@@ -37,12 +38,23 @@ namespace Tests.DralaZa
                 Got.Set();
             }
 
+            /// <summary>
+            /// The middle of the longest run of the highest value (a strong carrier can clip at
+            /// 255 over several bins).
+            /// </summary>
             public int Peak()
             {
-                int peak = 0;
-                for (int i = 1; i < Data.Length; i++)
-                    if (Data[i] > Data[peak]) peak = i;
-                return peak;
+                byte max = 0;
+                foreach (byte b in Data) max = Math.Max(max, b);
+                int best = 0, bestRun = 0;
+                for (int i = 0; i < Data.Length; i++)
+                {
+                    int run = 0;
+                    while (i + run < Data.Length && Data[i + run] == max) run++;
+                    if (run > bestRun) { best = i + run / 2; bestRun = run; }
+                    i += run;
+                }
+                return best;
             }
 
             /// <summary>
@@ -93,6 +105,27 @@ namespace Tests.DralaZa
             };
             using (var source = new SpectrumSourceSpyServer())
                 AssertSignalPeak(source, config);
+        }
+
+        [Fact]
+        public void SDRPlaySpectrumShowsTheCarrier()
+        {
+            // the SDRplay service's installation entry, pointing at the API stand-in
+            const string key = @"SOFTWARE\WOW6432Node\SDRPlay\Service\API";
+            using (var api = Registry.LocalMachine.CreateSubKey(key))
+            {
+                api.SetValue("Install_Dir", AppDomain.CurrentDomain.BaseDirectory);
+                api.SetValue("Version", "3.15");
+            }
+            try
+            {
+                using (var source = new SpectrumSourceSDRPlayService())
+                    AssertSignalPeak(source, new Hashtable());
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\SDRPlay");
+            }
         }
 
         [Fact]
