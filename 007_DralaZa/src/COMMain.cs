@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Threading;
+using DralaZa.SpectrumSource;
 
 namespace DralaZa
 {
@@ -38,8 +39,13 @@ namespace DralaZa
         public COMPort[] _com = new COMPort[8];
         public CATCommon _radio1Object = null;
         public CATCommon _radio2Object = null;
-        // [SPECTRUM] _spectrum1Object / _spectrum2Object (DralaZa.SpectrumSource.ISpectrumSource)
-        // belong here; the spectrum part declares and fills them.
+        /// <summary>
+        /// The band map's spectrum source of each radio, the one whose SpectrumID the radio's port
+        /// names as "SpectrumType"; opened with the port's settings (keys suffixed with the radio
+        /// number).
+        /// </summary>
+        public ISpectrumSource _spectrum1Object = null;
+        public ISpectrumSource _spectrum2Object = null;
 
         /// <summary>
         /// Logical radio (index 1, 2) to physical radio.
@@ -92,6 +98,18 @@ namespace DralaZa
                         _radio1Object = radio;
                     else
                         _radio2Object = radio;
+                    string spectrumType = GetSetting(info, "SpectrumType", string.Empty);
+                    ISpectrumSource spectrum = spectrumType == string.Empty ? null : CreateSpectrum(spectrumType);
+                    if (spectrum != null && !spectrum.Open(info, radio, port.RadioNumber))
+                    {
+                        ErrorLogger.ErrorLog.Warn("Spectrum source " + spectrumType + " does not open");
+                        spectrum.Dispose();
+                        spectrum = null;
+                    }
+                    if (port.RadioNumber == 1)
+                        _spectrum1Object = spectrum;
+                    else
+                        _spectrum2Object = spectrum;
                 }
             }
         }
@@ -132,6 +150,24 @@ namespace DralaZa
             return null;
         }
 
+        /// <summary>
+        /// A new spectrum source of the class whose static SpectrumID is spectrumType (and
+        /// IsSpectrumDevice true); null for an unknown one.
+        /// </summary>
+        public static ISpectrumSource CreateSpectrum(string spectrumType)
+        {
+            foreach (Type t in typeof(ISpectrumSource).Assembly.GetTypes())
+            {
+                if (!typeof(ISpectrumSource).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface)
+                    continue;
+                FieldInfo isDevice = t.GetField("IsSpectrumDevice", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                FieldInfo id = t.GetField("SpectrumID", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                if (isDevice != null && id != null && (bool)isDevice.GetValue(null) && (string)id.GetValue(null) == spectrumType)
+                    return (ISpectrumSource)Activator.CreateInstance(t);
+            }
+            return null;
+        }
+
         public CATCommon RadioObject(int radioNumber)
         {
             return radioNumber == 1 ? _radio1Object : radioNumber == 2 ? _radio2Object : null;
@@ -139,6 +175,15 @@ namespace DralaZa
 
         public void ClosePorts()
         {
+            foreach (ISpectrumSource spectrum in new[] { _spectrum1Object, _spectrum2Object })
+            {
+                if (spectrum == null)
+                    continue;
+                spectrum.Stop();
+                spectrum.Close();
+                spectrum.Dispose();
+            }
+            _spectrum1Object = _spectrum2Object = null;
             for (int i = 0; i < _com.Length; i++)
             {
                 if (_com[i] != null)

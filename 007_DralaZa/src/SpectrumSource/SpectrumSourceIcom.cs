@@ -285,7 +285,7 @@ namespace DralaZa.SpectrumSource
 									start = (int)(ArrayStart);
 								}
 								for (int s = start, t = startIndex; s < SpectrumArraySize && t < outputLength; ++s, ++t)
-									dataFormat[t] = (byte)(((256.0 * SpectrumArray[s]) / MaxValue) + 0.5);
+									dataFormat[t] = (byte)(((255.0 * SpectrumArray[s]) / MaxValue) + 0.5);
 
 								if (AutoRefLevel)
 								{
