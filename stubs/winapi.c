@@ -37,6 +37,39 @@ static void sleep_until(int64_t ns)
 		;
 }
 
+/* Mono's embedding API, when the library runs inside Mono */
+static void *mono_fn(const char *name) { return dlsym(RTLD_DEFAULT, name); }
+
+static void *mono_domain(void)
+{
+	void *(*get)(void) = mono_fn("mono_domain_get");
+	return get ? get() : NULL;
+}
+
+/* A thread of this library joins the caller's application domain only while it calls back into
+   managed code: Mono would wait at exit for an attached thread that blocks in here. */
+static void *join_mono(void *domain)
+{
+	void *(*attach)(void *) = mono_fn("mono_thread_attach");
+	int (*set)(void *, int) = mono_fn("mono_domain_set");
+	void *thread;
+	if (!domain || !attach || !set)
+		return NULL;
+	thread = attach(domain);
+	set(domain, 0);
+	return thread;
+}
+
+static void leave_mono(void *thread)
+{
+	void (*detach)(void *) = mono_fn("mono_thread_detach");
+	void (*unregister)(void) = mono_fn("mono_thread_info_detach");
+	if (thread && detach && unregister) {
+		detach(thread);
+		unregister();
+	}
+}
+
 /* ---- kernel32 ---- */
 
 int QueryPerformanceCounter(int64_t *count) { *count = now_ns(); return 1; }
@@ -64,6 +97,7 @@ static struct mmtimer {
 	UINT delay, periodic;
 	TIMEPROC proc;
 	uintptr_t user;
+	void *domain;
 } timers[MAX_TIMERS];
 static pthread_mutex_t timer_lock = PTHREAD_MUTEX_INITIALIZER;
 
@@ -81,7 +115,9 @@ static void *timer_thread(void *arg)
 		sleep_until(next);
 		if (t->killed)
 			break;
+		void *thread = join_mono(t->domain);
 		t->proc(id, 0, t->user, 0, 0);
+		leave_mono(thread);
 	} while (t->periodic && !t->killed);
 	pthread_mutex_lock(&timer_lock);
 	t->used = 0;
@@ -96,7 +132,7 @@ UINT timeSetEvent(UINT delay, UINT resolution, TIMEPROC proc, uintptr_t user, UI
 	pthread_mutex_lock(&timer_lock);
 	for (int i = 0; i < MAX_TIMERS; i++)
 		if (!timers[i].used) {
-			timers[i] = (struct mmtimer){ 1, 0, delay ? delay : 1, flags & 1, proc, user };
+			timers[i] = (struct mmtimer){ 1, 0, delay ? delay : 1, flags & 1, proc, user, mono_domain() };
 			id = i + 1;
 			break;
 		}
@@ -121,20 +157,10 @@ UINT timeKillEvent(UINT id)
 
 /* ---- user32: messages go to Mono's Windows Forms queue through its embedding API ---- */
 
-static void *mono_fn(const char *name) { return dlsym(RTLD_DEFAULT, name); }
-
-/* domain: the application domain whose Windows Forms owns the window (the caller's, or for a
-   wave device the one that opened it); a thread of the stand-in joins that domain first */
-static void *mono_domain(void)
+/* Windows Forms of the calling thread's application domain (a managed caller, or a thread of
+   this library that has joined the domain of the caller that opened the device) */
+static intptr_t xplatui_call(const char *name, void *hwnd, UINT msg, intptr_t wp, intptr_t lp)
 {
-	void *(*get)(void) = mono_fn("mono_domain_get");
-	return get ? get() : NULL;
-}
-
-static intptr_t xplatui_call(void *domain, const char *name, void *hwnd, UINT msg, intptr_t wp, intptr_t lp)
-{
-	void *(*attach)(void *) = mono_fn("mono_thread_attach");
-	int (*set)(void *, int) = mono_fn("mono_domain_set");
 	void *(*load)(const char *, int *) = mono_fn("mono_assembly_load_with_partial_name");
 	void *(*image)(void *) = mono_fn("mono_assembly_get_image");
 	void *(*klass)(void *, const char *, const char *) = mono_fn("mono_class_from_name");
@@ -144,10 +170,8 @@ static intptr_t xplatui_call(void *domain, const char *name, void *hwnd, UINT ms
 	void *a, *k, *m, *exc = NULL, *ret;
 	int32_t m32 = (int32_t)msg;
 	void *args[4] = { &hwnd, &m32, &wp, &lp };
-	if (!domain || !attach || !set || !load || !image || !klass || !method || !invoke || !unbox)
+	if (!load || !image || !klass || !method || !invoke || !unbox)
 		return 0;
-	attach(domain);
-	set(domain, 0);
 	if (!(a = load("System.Windows.Forms", NULL)) || !(k = klass(image(a), "System.Windows.Forms", "XplatUI"))
 	    || !(m = method(k, name, 4)))
 		return 0;
@@ -157,8 +181,8 @@ static intptr_t xplatui_call(void *domain, const char *name, void *hwnd, UINT ms
 	return name[0] == 'P' ? *(uint8_t *)unbox(ret) : *(intptr_t *)unbox(ret);
 }
 
-int PostMessage(void *hwnd, UINT msg, intptr_t wp, intptr_t lp) { return (int)xplatui_call(mono_domain(), "PostMessage", hwnd, msg, wp, lp); }
-intptr_t SendMessage(void *hwnd, UINT msg, intptr_t wp, intptr_t lp) { return xplatui_call(mono_domain(), "SendMessage", hwnd, msg, wp, lp); }
+int PostMessage(void *hwnd, UINT msg, intptr_t wp, intptr_t lp) { return (int)xplatui_call("PostMessage", hwnd, msg, wp, lp); }
+intptr_t SendMessage(void *hwnd, UINT msg, intptr_t wp, intptr_t lp) { return xplatui_call("SendMessage", hwnd, msg, wp, lp); }
 
 UINT RegisterWindowMessage(const char *name)
 {
@@ -234,7 +258,7 @@ typedef struct wavedev {
 	WAVEFORMATEX fmt;
 	uintptr_t callback, instance;
 	UINT flags;
-	void *domain;    /* for window callbacks */
+	void *domain;    /* of the caller that opened it */
 	WAVEHDR *queue[64];
 	int count;
 	int64_t next;    /* when the buffer at the head of the queue is full/played */
@@ -290,10 +314,12 @@ static void *wave_thread(void *arg)
 		d->next = d->count ? d->next + buffer_ns(d, d->queue[0]) : 0;
 		pthread_mutex_unlock(&d->lock);
 		UINT msg = d->input ? WIM_DATA : WOM_DONE;
+		void *thread = join_mono(d->domain);
 		if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_FUNCTION && d->callback)
 			((WAVEPROC)d->callback)(d, msg, d->instance, (uintptr_t)h, 0);
 		else if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_WINDOW && d->callback)
-			xplatui_call(d->domain, "PostMessage", (void *)d->callback, msg, (intptr_t)d, (intptr_t)h);
+			xplatui_call("PostMessage", (void *)d->callback, msg, (intptr_t)d, (intptr_t)h);
+		leave_mono(thread);
 		pthread_mutex_lock(&d->lock);
 	}
 	pthread_mutex_unlock(&d->lock);
