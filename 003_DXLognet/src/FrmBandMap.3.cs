@@ -111,6 +111,7 @@ namespace DXLog.net
             timerMarker.Enabled = true;
             flowLayoutPanel1_Resize(this, EventArgs.Empty);
             RefreshBandMap(true);
+            timerMarker_Tick(this, EventArgs.Empty);
         }
 
         public int Pixels_per_kHz

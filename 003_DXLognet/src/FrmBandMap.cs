@@ -65,8 +65,8 @@ namespace DXLog.net
             kGridViewTabPageList.Width = tabPageList.Width - 2;
             kGridViewTabPageList.Height = tabPageList.Height - 50;
 
-            // Column 0 shows the sun or moon image. It is hidden with zero width, so the callsign
-            // column can take the space.
+            // Column 0 shows the sun or moon image. It is hidden at its smallest width (a column
+            // refuses less), so the callsign column can take the space.
             if (_cdata.BandMapDisplaySun[RadioNumber - 1])
             {
                 kGridViewTabPageList.Columns[0].Width = _img_bmap_moon.Width;
@@ -74,7 +74,7 @@ namespace DXLog.net
             }
             else
             {
-                kGridViewTabPageList.Columns[0].Width = 0;
+                kGridViewTabPageList.Columns[0].Width = kGridViewTabPageList.Columns[0].MinimumWidth;
                 kGridViewTabPageList.Columns[0].Visible = false;
             }
 

@@ -138,6 +138,10 @@ namespace DXLog.net
                 }
 
             }
+            // Under Mono, libgdiplus draws the glyphs of a PrivateFontCollection font as empty
+            // boxes, so there a monospace system font stands in for the embedded one.
+            if (fnt != null && Type.GetType("Mono.Runtime") != null)
+                fnt = new Font(FontFamily.GenericMonospace, size, style);
             // Null when the resource is missing and no loaded family contains the key.
             return fnt;
         }
