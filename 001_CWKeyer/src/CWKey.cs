@@ -66,6 +66,11 @@ namespace CWKeyer
 
         public delegate void CharSent(char newChar, int radioNumber);
 
+        /// <summary>
+        /// The ID of the queued message that the keyer starts sending (BitKey.MessageIDEvent).
+        /// </summary>
+        public delegate void MessageID(string msgId);
+
         private bool _pttIsOn;
         public int _msTicks;
         private double timeExpectedMs;
