@@ -23,22 +23,40 @@ namespace Tests.DralaZa
             }
         }
 
-        [Fact]
-        public void RecordingLeavesTaggedMp3AndCutsSnippet()
+        private static SoundRecorder Record(string file, int ms, out DateTime start)
+        {
+            var recorder = new SoundRecorder(new MP3Configuration());
+            Assert.True(recorder.InitLibMP3Lame());
+            start = recorder.StartRecording("CQWW", "DL1ABC", file);
+            Pump(ms);
+            Assert.True(recorder.IsRecording);
+            recorder.StopRecording();
+            return recorder;
+        }
+
+        private static void InTempFolder(Action<string> test)
         {
             string dir = Path.Combine(Path.GetTempPath(), "rec" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             try
             {
-                string file = Path.Combine(dir, "qso.mp3");
-                var recorder = new SoundRecorder(new MP3Configuration());
-                Assert.True(recorder.InitLibMP3Lame());
+                test(dir);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+                Directory.Delete(dir, true);
+            }
+        }
 
-                DateTime start = recorder.StartRecording("CQWW", "DL1ABC", file);
-                Pump(1500);
-                Assert.True(recorder.IsRecording);
-                recorder.StopRecording();
+        [Fact]
+        public void RecordingLeavesTaggedMp3AndCutsSnippet()
+        {
+            InTempFolder(dir =>
+            {
+                string file = Path.Combine(dir, "qso.mp3");
+                var recorder = Record(file, 1500, out DateTime start);
 
                 Assert.Equal(start, recorder.GetMP3FileStartTime(file));
                 // about 1.5 s at 12000 bytes per second, after the tag
@@ -51,12 +69,38 @@ namespace Tests.DralaZa
                 byte[] cut = File.ReadAllBytes(snippet);
                 Assert.Equal(12000, cut.Length);
                 Assert.Equal(all.Skip((int)length - 6000).ToArray(), cut.Take(6000).ToArray());
-            }
-            finally
+            });
+        }
+
+        [Fact]
+        public void PlaysBackToTheEnd()
+        {
+            InTempFolder(dir =>
             {
-                SynchronizationContext.SetSynchronizationContext(null);
-                Directory.Delete(dir, true);
-            }
+                string file = Path.Combine(dir, "qso.mp3");
+                var recorder = Record(file, 1500, out DateTime start);
+                bool finished = false;
+                recorder.PlaybackFinished += () => finished = true;
+
+                // from the start (by time) to the end of the stream, about 1.5 s
+                recorder.PlayAudio(file, -1, TimeSpan.Zero);
+                Assert.True(recorder.IsPlaying);
+                TimeSpan furthest = TimeSpan.Zero;
+                var sw = Stopwatch.StartNew();
+                while (!finished && sw.ElapsedMilliseconds < 5000)
+                {
+                    TimeSpan position = recorder.GetCurrentPlayPosition();
+                    if (position > furthest)
+                        furthest = position;
+                    Thread.Sleep(50);
+                }
+
+                Assert.True(finished);
+                Assert.False(recorder.IsPlaying);
+                Assert.Equal(TimeSpan.FromSeconds(1), furthest);
+                Assert.InRange(sw.ElapsedMilliseconds, 1200, 3000);
+                recorder.StopPlaying();
+            });
         }
     }
 }
