@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DXLog;
+using DXLComm;
 using BrightIdeasSoftware;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -1,4 +1,5 @@
 using System;
+using DXLComm;
 
 namespace DXLog.net
 {
