@@ -667,7 +667,7 @@ namespace DXLog.net
             return false;
         }
 
-        public void RotatorSetAzimuth(string band, int radioNumber, string call, string pfx, int azimuth, bool longPath)
+        public void RotatorSetAzimuth(string band, int radioNumber, DXCC dxcc, string pfx, int azimuth, bool longPath)
         {
         }
 
