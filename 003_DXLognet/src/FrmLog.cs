@@ -35,12 +35,9 @@ namespace DXLog.net
             _qsoFields = new QSOFields(cdata.activeContest);
             _qsoFields.SetSize("Normal");
 
+            _message1 = new Label { AutoSize = true };
             _header = new UCQSOHeader();
             Controls.Add(_header);
-            _header.Location = new Point(2, 2);
-            _header.SetElementSize(_qsoFields);
-
-            int y = _header.Bottom + 2;
             for (int i = 0; i < _lines.Length; i++)
             {
                 // Radio 2's entry line is there only when two radios are worked.
@@ -48,37 +45,53 @@ namespace DXLog.net
                     break;
                 UCQSO line = new UCQSO(mainForm, 2);
                 line.Name = "ucQSO" + i;
-                line.Location = new Point(2, y);
                 Controls.Add(line);
-                line.SetElementSize(_qsoFields, cdata);
                 line.KeyCommandEvent += new UCQSO.KeyCommand(mainForm.handleKeyCommand);
+                line.LbMessageEvent += new UCQSO.LbMessage(LineMessage);
+                // An entry line that gets the focus itself hands it on to its field.
+                line.GotFocus += (sender, e) => BeginInvoke(new Action<UCQSO>(FocusLine), sender);
+                _lines[i] = line;
+            }
+            Controls.Add(_message1);
+        }
+
+        /// <summary>
+        /// Lays the header and the lines out for the contest's fields and starts the entry lines;
+        /// runs once the window is shown, as the lines place only the fields that are visible.
+        /// </summary>
+        public void InitializeLines()
+        {
+            _header.Location = new Point(2, 2);
+            _header.SetElementSize(_qsoFields);
+            int y = _header.Bottom + 2;
+            foreach (UCQSO line in _lines.Where(l => l != null))
+            {
+                int i = Array.IndexOf(_lines, line);
+                line.Visible = true;
+                line.SetElementSize(_qsoFields, _cdata);
                 if (i >= LOG_LINES)
                 {
                     line.RadioNumber = i - LOG_LINES + 1;
                     line.RadioVFO = "A";
-                    line.ActualQSO = mainForm.NewEntryQSO(line.RadioNumber, line.RadioVFO);
+                    line.ActualQSO = _mainForm.NewEntryQSO(line.RadioNumber, line.RadioVFO);
+                    line.refresh_screen_data("ALL");
                     line.ActiveNewLine = true;
-                    line.SetBackgroundColors("EntryLine");
                     y += 4;
                 }
                 else
-                {
-                    line.Visible = false;
                     line.Enabled = false;
-                }
-                line.Top = y;
+                line.Location = new Point(2, y);
                 y += line.Height;
-                _lines[i] = line;
             }
-
-            _message1 = new Label { AutoSize = true, Location = new Point(2, y + 2) };
-            Controls.Add(_message1);
+            _message1.Location = new Point(2, y + 2);
             ClientSize = new Size(Math.Max(_header.Width, _lines.Where(l => l != null).Max(l => l.Width)) + 4, _message1.Bottom + 2);
             RefreshLog();
+            FocusEntryLine();
         }
 
         /// <summary>
-        /// Shows the last logged QSOs above the entry lines.
+        /// Shows the last logged QSOs above the entry lines (the lines take their colours from
+        /// this window, as the main window's panelQSO).
         /// </summary>
         public void RefreshLog()
         {
@@ -96,10 +109,12 @@ namespace DXLog.net
                 if (line.Visible)
                 {
                     line.ActualQSO = last[i - first];
-                    line.refresh_screen_data(string.Empty);
-                    line.SetBackgroundColors("LoggedLine");
+                    line.refresh_screen_data("ALL");
+                    line.SetBackgroundColors(line.ActualQSO.DoubleQSO ? "Dupe" : "LoggedLine");
                 }
             }
+            foreach (UCQSO line in _lines.Skip(LOG_LINES).Where(l => l != null))
+                line.SetBackgroundColors("EntryLine");
         }
 
         public UCQSO GetLogEntryLine(int lineNumber)
@@ -114,8 +129,19 @@ namespace DXLog.net
 
         public void FocusEntryLine()
         {
-            UCQSO line = GetLogEntryLine(_cdata.FocusedRadio == 2 && _lines[LOG_LINES + 1] != null ? LOG_LINES + 1 : LOG_LINES);
-            line?.MoveFocus("txtCallSign");
+            FocusLine(GetLogEntryLine(_cdata.FocusedRadio == 2 && _lines[LOG_LINES + 1] != null ? LOG_LINES + 1 : LOG_LINES));
+        }
+
+        /// <summary>
+        /// Gives the keyboard to the field of the line the operator was in, the callsign at first.
+        /// </summary>
+        private void FocusLine(UCQSO line)
+        {
+            if (line == null)
+                return;
+            Control field = line.Controls[line.FocusedControlName == string.Empty ? "txtCallSign" : line.FocusedControlName] ?? line.Controls["txtCallSign"];
+            ActiveControl = field;
+            field.Focus();
         }
 
         /// <summary>
@@ -125,6 +151,14 @@ namespace DXLog.net
         {
             UCQSO line = GetLogEntryLine(LOG_LINES + radioNumber - 1);
             line?.ResetRXBorder(receiving, Color.Green);
+        }
+
+        /// <summary>
+        /// A message an entry line shows for its radio (empty clears it).
+        /// </summary>
+        private void LineMessage(int radioNumber, string text)
+        {
+            SetMessage1(text);
         }
 
         public void SetMessage1(string text)

@@ -165,9 +165,13 @@ namespace DXLog.net
             LogFileDirectory = ConfigFile.Config.Read("LogFileDirectory", Path.Combine(appdataDir, "Logs"));
             Directory.CreateDirectory(LogFileDirectory);
             DefaultCTYFileType = ConfigFile.Config.Read("DefaultCTYFileType", 1);
-            bandplanSelected = ConfigFile.Config.Read("BandplanDefault", 0);
+            // Band plans are the files bandplan_N.txt; the first one is the default.
             if (Directory.Exists(DBPath))
                 bandplansAvailable = Directory.GetFiles(DBPath, "bandplan_*.txt").Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(f => f).ToArray();
+            int firstBandplan = 0;
+            if (bandplansAvailable.Length > 0)
+                int.TryParse(bandplansAvailable[0].Substring("bandplan_".Length), out firstBandplan);
+            bandplanSelected = ConfigFile.Config.Read("BandplanDefault", firstBandplan);
             loadContestAtStartupToolStripMenuItem.Checked = ConfigFile.Config.Read("LoadContestAtStartup", true);
         }
 
@@ -211,6 +215,16 @@ namespace DXLog.net
             }
         }
 
+        /// <summary>
+        /// Whenever the main window becomes active the keyboard goes back to the entry line,
+        /// after the window has handed the focus to its active child.
+        /// </summary>
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            BeginInvoke(new Action(ReturnFocus));
+        }
+
         private void mainToolbar_Paint(object sender, PaintEventArgs e)
         {
         }
@@ -249,8 +263,25 @@ namespace DXLog.net
             }
         }
 
+        /// <summary>
+        /// Loads the country file DefaultCTYFileType names, once; the contest dialog and the
+        /// contest definitions look calls up in it.
+        /// </summary>
+        private void LoadCountryFile()
+        {
+            if (_dbLoader != null)
+                return;
+            string[] ctyFiles = { "CTY.DAT", "CTY.DAT", "CTY_WT.DAT", "CTY_WT_MOD.DAT" };
+            _dbLoader = new DBLoader(AppPath, @"Database\", "CTY", ctyFiles[Math.Max(0, Math.Min(3, DefaultCTYFileType))]);
+            _dxccSearcher = new DXCCSearcher(_dbLoader.DXCCList, _dbLoader.DXCCPrefixList, _dbLoader.DXCCExceptionList);
+            // The searcher's prefix table is built by this setter; a contest may switch to the
+            // ARRL list later.
+            _dxccSearcher.UseARRLList = false;
+        }
+
         private void NewContestFile()
         {
+            LoadCountryFile();
             FrmContestConfiguration f = new FrmContestConfiguration(this, ContestDefinitions(), true, null, _dalHeader, _dbLoader, _dxccSearcher, AppPath);
             if (f.ShowDialog(this) == DialogResult.OK)
                 OpenContestFile(f._fileName);
@@ -283,17 +314,13 @@ namespace DXLog.net
                 ContestDefinition cdef;
                 if (!ContestDefinitions().TryGetValue(_dalHeader.ContestName, out cdef))
                     throw new Exception("Contest definition " + _dalHeader.ContestName + " not found.");
-                if (_dbLoader == null)
-                {
-                    string[] ctyFiles = { "CTY.DAT", "CTY.DAT", "CTY_WT.DAT", "CTY_WT_MOD.DAT" };
-                    _dbLoader = new DBLoader(AppPath, @"Database\", "CTY", ctyFiles[Math.Max(0, Math.Min(3, DefaultCTYFileType))]);
-                    _dxccSearcher = new DXCCSearcher(_dbLoader.DXCCList, _dbLoader.DXCCPrefixList, _dbLoader.DXCCExceptionList);
-                }
+                LoadCountryFile();
                 cdef.LoadDatabaseFiles(1, _dbLoader, _dxccSearcher);
                 _dxccSearcher.UseARRLList = cdef.cdata.dxcc_db_use_arrl_list;
                 cdef.SetMyDXCC(_dalHeader);
                 cdef.LoadDatabaseFiles(2, _dbLoader, _dxccSearcher);
-                cdef.LoadBandPlan(bandplanSelected);
+                if (bandplansAvailable.Length > 0)
+                    cdef.LoadBandPlan(bandplanSelected);
 
                 ContestDataProvider = new ContestData(cdef, _dalHeader);
                 ContestDataProvider.OpenLog(fileName);
@@ -316,6 +343,7 @@ namespace DXLog.net
                 panelQSO = new FrmLog(this, ContestDataProvider);
                 panelQSO.MdiParent = this;
                 panelQSO.Show();
+                panelQSO.InitializeLines();
 
                 AddRecentFile(fileName);
                 this.Text = "DXLog.net - " + _dalHeader.ContestName + " - " + fileName;
@@ -324,7 +352,7 @@ namespace DXLog.net
             }
             catch (Exception ex)
             {
-                ErrorLogger.ErrorLog.Info("Contest file " + fileName + " not opened: " + ex.Message);
+                ErrorLogger.ErrorLog.Error("Contest file " + fileName + " not opened", ex);
                 CloseContestFile();
                 Helper.ShowMsgBox("Contest file cannot be opened.\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, "", "");
                 return false;
@@ -598,6 +626,12 @@ namespace DXLog.net
                     if (line != null)
                         SaveQSO(line);
                     break;
+                case "CHECK_CALL":
+                    // The call is checked against the log by the contest's dupe rule.
+                    DXQSO qso = panelQSO?.GetLine(ucName)?.ActualQSO;
+                    if (qso != null && qso.Callsign != string.Empty)
+                        panelQSO.SetMessage1(ContestDataProvider.CheckDoubleQSO(0, qso.Callsign, qso.Period, qso.Band, qso.Mode, qso.Rcvd4, qso.RecInfo, qso.QSOTime, true) != 0 ? qso.Callsign + " DUPE" : string.Empty);
+                    break;
             }
         }
 
@@ -615,6 +649,7 @@ namespace DXLog.net
             DXQSO saved = ContestDataProvider.AddQSO(new DXQSO(ContestDataProvider.activeContest, qso));
             panelQSO.RefreshLog();
             line.ActualQSO = NewEntryQSO(line.RadioNumber, line.RadioVFO);
+            line.refresh_screen_data("ALL");
             line.ActiveNewLine = true;
             NewQSOSaved?.Invoke(saved);
         }
