@@ -222,7 +222,7 @@ namespace Tests.CWKeyer
         }
 
         [Fact]
-        public void SpeedUpAndDownStepAndClamp()
+        public void SpeedUpAndDownStepClampAndApplyAtOnce()
         {
             _keyer.IncreaseSpeed(1);
             Assert.Equal(42, _keyer.CWSpeed(1));
@@ -235,6 +235,22 @@ namespace Tests.CWKeyer
             _keyer.SetCWSpeed(2, _cwKey.CWMinimumSpeed);
             _keyer.DecreaseSpeed(2);
             Assert.Equal(_cwKey.CWMinimumSpeed, _keyer.CWSpeed(2));
+
+            // 40 wpm, raised to 60 in steps of 2 while the message goes out
+            Timed(() =>
+            {
+                _keyer.SetCWSpeed(1, 40);
+                _keyer.AddToQueue("1", "EEEEEEEEEEEE");
+                var marks = Marks(Send(10000, () =>
+                {
+                    Thread.Sleep(600);
+                    for (int i = 0; i < 10; i++)
+                        _keyer.IncreaseSpeed(1);
+                }));
+
+                Assert.Equal(12, marks.Count);
+                Assert.InRange(Median(marks.Skip(9)) / Median(marks.Take(3)), 0.6, 0.73);
+            });
         }
 
         [Fact]
