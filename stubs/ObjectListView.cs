@@ -1,6 +1,7 @@
 // Stand-in for BrightIdeasSoftware's ObjectListView (an owner-drawn ListView over a list of model
 // objects), with only the members part 003 uses. Items show their objects through the column's
-// AspectName or the renderer; a click hit-tests to the item under the mouse.
+// AspectName or the renderer; a click hit-tests to the item under the mouse. The tile view is
+// drawn as a one-column list with rows of TileSize (Mono's ListView ignores TileSize).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -82,6 +83,9 @@ namespace BrightIdeasSoftware
 
 		private List<OLVColumn> _allColumns = new List<OLVColumn>();
 		private IEnumerable _objects;
+		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+		private View _view = View.LargeIcon;
+		private Size _tileSize = new Size(100, 20);
 
 		public ObjectListView()
 		{
@@ -91,6 +95,43 @@ namespace BrightIdeasSoftware
 		}
 
 		public List<OLVColumn> AllColumns => _allColumns;
+
+		public new View View
+		{
+			get { return _view; }
+			set
+			{
+				_view = value;
+				base.View = value == View.Tile ? View.Details : value;
+				ApplyTileLayout();
+			}
+		}
+
+		public new Size TileSize
+		{
+			get { return _tileSize; }
+			set
+			{
+				_tileSize = value;
+				ApplyTileLayout();
+			}
+		}
+
+		private void ApplyTileLayout()
+		{
+			if (_view != View.Tile) return;
+			FullRowSelect = true;
+			if (Columns.Count == 0) Columns.Add(new OLVColumn());
+			Columns[0].Width = Math.Max(1, _tileSize.Width);
+			if (SmallImageList == null || SmallImageList.ImageSize.Height != _tileSize.Height)
+				SmallImageList = new ImageList { ImageSize = new Size(1, Math.Max(1, Math.Min(256, _tileSize.Height))) };
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			ApplyTileLayout();
+		}
 
 		public BaseRenderer ItemRenderer { get; set; }
 
@@ -155,18 +196,34 @@ namespace BrightIdeasSoftware
 
 		protected override void OnDrawItem(DrawListViewItemEventArgs e)
 		{
+			// in the details view the row is drawn with its first cell (OnDrawSubItem)
+			if (base.View == View.Details) return;
+			RenderItem(e);
+		}
+
+		private void RenderItem(DrawListViewItemEventArgs e)
+		{
 			OLVListItem item = e.Item as OLVListItem;
 			if (ItemRenderer != null && item != null)
 			{
 				ItemRenderer.ListView = this;
 				ItemRenderer.RowObject = item.RowObject;
 				ItemRenderer.OLVSubItem = item;
-				if (ItemRenderer.OptionalRender(e.Graphics, e.Bounds)) return;
+				if (IsMono)
+				{
+					// Mono's BufferedGraphics draws its buffer from its own origin, not from the
+					// rectangle's: the renderer gets the item at (0, 0) of a shifted Graphics.
+					System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
+					e.Graphics.TranslateTransform(e.Bounds.X, e.Bounds.Y);
+					bool done = ItemRenderer.OptionalRender(e.Graphics, new Rectangle(Point.Empty, e.Bounds.Size));
+					e.Graphics.Restore(state);
+					if (done) return;
+				}
+				else if (ItemRenderer.OptionalRender(e.Graphics, e.Bounds)) return;
 			}
 			e.DrawBackground();
 			TextRenderer.DrawText(e.Graphics, e.Item.Text, Font, e.Bounds, ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
 			if (e.Item.Selected) e.DrawFocusRectangle();
-			base.OnDrawItem(e);
 		}
 
 		protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
@@ -177,8 +234,8 @@ namespace BrightIdeasSoftware
 
 		protected override void OnDrawSubItem(DrawListViewSubItemEventArgs e)
 		{
-			if (View != View.Details) return;
-			OnDrawItem(new DrawListViewItemEventArgs(e.Graphics, e.Item, e.Bounds, e.ItemIndex, e.ItemState));
+			if (e.ColumnIndex != 0) return;
+			RenderItem(new DrawListViewItemEventArgs(e.Graphics, e.Item, e.Item.Bounds, e.ItemIndex, e.ItemState));
 		}
 
 		public void BeginInit() { }
