@@ -10,6 +10,7 @@ using System.Windows.Forms;
 
 using DXLogDAL;
 using DXLogCalculators;
+using DXLComm;
 using DralaZa;
 using DXLog.net.DX_Ceed;
 
