@@ -492,6 +492,14 @@ namespace DXLog.net
                 case "FrmStatistics": f = new FrmStatistics(cdata); break;
                 case "FrmWkdGridsquares": f = new FrmWkdGridsquares(cdata); break;
                 case "FrmSP1": f = new FrmSP(cdata); break;
+                case "FrmRate": f = new FrmRate(cdata); break;
+                case "FrmDXCAnn": f = new FrmDXCAnn(cdata, _dxcTable); break;
+                case "FrmBandMap1":
+                case "FrmBandMap2": f = new FrmBandMap(cdata, radioNumber, _dxcTable); break;
+                case "FrmMMVARI1":
+                case "FrmMMVARI2": f = new FrmMMVARI(cdata, radioNumber); break;
+                case "FrmDigiButtons1":
+                case "FrmDigiButtons2": f = new FrmDigiButtons(cdata); break;
                 case "FrmCheckNPlusOne1":
                 case "FrmCheckNPlusOne2": f = new FrmCheckNPlusOne(cdata) { RadioNumber = radioNumber }; break;
                 case "FrmAntSelector1":
