@@ -120,6 +120,8 @@ namespace DXLog.net
 
             COMMainProvider = new COMMain(new PortConfiguration());
             _cwKeyer = new CWKeyerWrapper(COMMainProvider);
+            COMMainProvider.TXRadioChangedEvent += new COMMain.TXRadioChange(handle_TXRadioChanged);
+            _cwKeyer.Keyer.CWSpeedChange += new CWKeyer.CWKey.CWSpeedChangeDelegate(handle_CWSpeedChange);
 
             for (int i = 0; i < 2; i++)
             {
@@ -204,6 +206,7 @@ namespace DXLog.net
             acqStop.Set();
             for (int i = 0; i < 2; i++)
                 CATPollRequestExit[i].Set();
+            COMMainProvider.ClosePorts();
         }
 
         private void FrmMain_KeyDown(object sender, KeyEventArgs e)

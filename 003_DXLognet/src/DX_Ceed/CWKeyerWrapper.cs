@@ -17,7 +17,13 @@ namespace DXLog.net.DX_Ceed
         {
             Key = new CWKey(comMain);
             Keyer = new BitKey(comMain, Key);
+            Keyer.MessageIDEvent += new CWKey.MessageID(id => MessageID = id);
         }
+
+        /// <summary>
+        /// The id (F1, INS ...) of the message being keyed.
+        /// </summary>
+        public string MessageID { get; private set; } = string.Empty;
 
         public bool Active => Key.Active;
 
