@@ -62,6 +62,8 @@ namespace Tests.DXLognet
                 Assert.Contains(main.Controls.OfType<ToolStrip>(), t => t.Name == "mainToolbar" && t.Items.Count > 20);
                 Assert.Contains(main.Controls.OfType<StatusStrip>(), s => s.Name == "statusStrip1");
                 Assert.Null(main.ContestDataProvider);
+                // File ▸ New offers the shipped contest definitions.
+                Assert.Contains("CQ-WW-CW", main.ContestDefinitions().Keys);
             }
             finally
             {
@@ -94,6 +96,8 @@ namespace Tests.DXLognet
 
                 main.CloseContestFile();
                 Assert.Null(main.ContestDataProvider);
+                // File ▸ New offers the shipped contest definitions.
+                Assert.Contains("CQ-WW-CW", main.ContestDefinitions().Keys);
                 DALSQLMain dal = new DALSQLMain(Log);
                 Assert.Equal(2, dal.ReadAllQSO().Count);
                 dal.Close();
