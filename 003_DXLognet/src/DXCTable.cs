@@ -29,12 +29,13 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Drops the spots older than an hour; true when any was dropped.
+        /// Called every minute: true when the spots' dupe state can change with time alone,
+        /// that is when the contest allows a call again after some minutes and spots are held.
         /// </summary>
         public bool RefreshDupesPerMinutes(ContestData cdata)
         {
             lock (this)
-                return RemoveAll(d => d.UTC < DateTime.UtcNow.AddHours(-1)) > 0;
+                return Count > 0 && cdata?.activeContest != null && cdata.activeContest.cdata.double_qso_minute_difference > 0;
         }
     }
 }

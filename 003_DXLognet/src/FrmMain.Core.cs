@@ -117,6 +117,7 @@ namespace DXLog.net
             MMVariFreqCorection = new decimal[2];
             BCWorker = new BroadcastWorker(this);
             scheduler = new Scheduler();
+            scheduler.Minute += new Scheduler.SchedulerDelegate(RefreshDupesPerMinutes);
 
             COMMainProvider = new COMMain(new PortConfiguration());
             _cwKeyer = new CWKeyerWrapper(COMMainProvider);

@@ -29,6 +29,10 @@ namespace DXLog.net
             {
                 Minute?.Invoke();
             }
+            catch (Exception ex)
+            {
+                ErrorLogger.ErrorLog.Error("Scheduler minute", ex);
+            }
             finally
             {
                 _timer.Change(MillisecondsToNextMinute(), Timeout.Infinite);
