@@ -177,6 +177,7 @@ namespace DXLog.net
                 int.TryParse(bandplansAvailable[0].Substring("bandplan_".Length), out firstBandplan);
             bandplanSelected = ConfigFile.Config.Read("BandplanDefault", firstBandplan);
             loadContestAtStartupToolStripMenuItem.Checked = ConfigFile.Config.Read("LoadContestAtStartup", true);
+            clusterReconnectAtStartToolStripMenuItem.Checked = ConfigFile.Config.Read("ClusterReconnectAtStart", false);
         }
 
         #region Form events
@@ -200,7 +201,6 @@ namespace DXLog.net
 
         private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            ConfigFile.Config.Save("LoadContestAtStartup", loadContestAtStartupToolStripMenuItem.Checked);
             CloseContestFile();
 
             cwRequestThreadStop.Set();
@@ -208,6 +208,17 @@ namespace DXLog.net
             for (int i = 0; i < 2; i++)
                 CATPollRequestExit[i].Set();
             COMMainProvider.ClosePorts();
+        }
+
+        private void LoadContestAtStartupToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ConfigFile.Config.Save("LoadContestAtStartup", loadContestAtStartupToolStripMenuItem.Checked);
+        }
+
+        private void clusterReconnectAtStartToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            clusterReconnectAtStartToolStripMenuItem.Checked = !clusterReconnectAtStartToolStripMenuItem.Checked;
+            ConfigFile.Config.Save("ClusterReconnectAtStart", clusterReconnectAtStartToolStripMenuItem.Checked);
         }
 
         private void FrmMain_KeyDown(object sender, KeyEventArgs e)

@@ -648,10 +648,6 @@ namespace DXLog.net
         {
         }
 
-        private void LoadContestAtStartupToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void automaticBackupToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -997,10 +993,6 @@ namespace DXLog.net
         }
 
         private void resetConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void clusterReconnectAtStartToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
