@@ -3,9 +3,6 @@
 # ./build.sh test   builds it and runs every test under Mono inside Xvfb
 set -euo pipefail
 cd "$(dirname "$0")"
-mkdir -p stubs/bin && gcc -shared -fPIC -O2 -o stubs/bin/libwinapi.so stubs/winapi.c -lm -lpthread -ldl
-gcc -shared -fPIC -O2 -o stubs/bin/libsdrplay_api.so stubs/sdrplay_api.c -lm -lpthread
-gcc -shared -fPIC -O2 -o stubs/bin/extio_stub.so stubs/extio_stub.c -lm -lpthread
 dotnet build DXLog.slnx -nologo -v q -clp:ErrorsOnly
 [ "${1:-}" = test ] || exit 0
 pkgs=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
