@@ -83,6 +83,10 @@ namespace DXLog.net
         public bool Radio1_TXStatus { get => Radios[1].TXStatus; set => Radios[1].TXStatus = value; }
         public bool Radio2_TXStatus { get => Radios[2].TXStatus; set => Radios[2].TXStatus = value; }
         public bool Radio1_Diversity { get => Radios[1].Diversity; set => Radios[1].Diversity = value; }
+        public string Radio1_BandA { get => Radios[1].Band[0]; set => Radios[1].Band[0] = value; }
+        public string Radio1_BandB { get => Radios[1].Band[1]; set => Radios[1].Band[1] = value; }
+        public string Radio2_BandA { get => Radios[2].Band[0]; set => Radios[2].Band[0] = value; }
+        public string Radio2_BandB { get => Radios[2].Band[1]; set => Radios[2].Band[1] = value; }
         public bool Radio2_Diversity { get => Radios[2].Diversity; set => Radios[2].Diversity = value; }
 
         /// <summary>
@@ -95,6 +99,16 @@ namespace DXLog.net
         public string FocusedRadioMode => ActiveR12Mode;
         public string FocusedRadioActiveMode => ActiveR12Mode;
         public double FocusedRadioFreq => GetFrequencyFromRadio(FocusedRadio);
+
+        /// <summary>
+        /// Whether a word reads as a callsign: an optional location, a prefix with its call area
+        /// digits, a suffix of letters and an optional designator (9A1A, DL/K1AR/P).
+        /// </summary>
+        public bool TestCallsign(string callsign)
+        {
+            return callsign != null && System.Text.RegularExpressions.Regex.IsMatch(callsign.ToUpper(),
+                @"^(?:[A-Z0-9]{1,4}/)?(?:[0-9]?[A-Z]{1,3}|[A-Z][0-9])[0-9]{1,4}[A-Z]{1,4}(?:/[A-Z0-9]{1,4})?$");
+        }
 
         public bool IsDigiMode(string mode)
         {
