@@ -343,8 +343,8 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// The Contest.MultType bits of the contact's multipliers that no other contact of its
-        /// count slot (MULTn_COUNT) has.
+        /// The Contest.MultType bits of the contact's multipliers that no earlier contact of its
+        /// count slot (MULTn_COUNT) has, or fewer than its MULTn_REPEAT count.
         /// </summary>
         public int CheckMultipliers(DXQSO qso)
         {
@@ -355,7 +355,9 @@ namespace DXLog.net
                     string mult = MultValue(qso, n);
                     if (mult == string.Empty)
                         continue;
-                    if (!_multWorked[n - 1].TryGetValue(mult, out MultList list) || !list.GetMultList(qso, n).Keys.Any(id => id != qso.IDQSO && (qso.IDQSO <= 0 || id < qso.IDQSO)))
+                    // MULTn_REPEAT lets a multiplier count more than once in its slot.
+                    int before = _multWorked[n - 1].TryGetValue(mult, out MultList list) ? list.GetMultList(qso, n).Keys.Count(id => id != qso.IDQSO && (qso.IDQSO <= 0 || id < qso.IDQSO)) : 0;
+                    if (before < (activeContest.GetMultRepeatData(n, mult)?.RepeatCount ?? 1))
                         key |= 1 << (n - 1);
                 }
             return key;

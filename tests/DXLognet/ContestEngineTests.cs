@@ -233,6 +233,18 @@ namespace Tests.DXLognet
             Assert.Equal("G4BUO IO91WM 929km", rate.odx);
         }
 
+        [Fact]
+        public void MultiplierCountsAsOftenAsItsRepeatRule()
+        {
+            string app = TempApp("R.cfg", File.ReadAllText(Path.Combine(AppPath, "Database", "CQWPXCW.cfg")) + "MULT1_REPEAT=K1[2]\r\n");
+            DALHeader header = new DALHeader { Callsign = "DL1AAA", ContestCategory = "Single operator" };
+            ContestDefinition cdef = Load(app, "R.cfg", header);
+            ContestData cd = new ContestData(cdef, header);
+            foreach (string call in new[] { "K1AR", "K1ZZ", "K1XX", "DL2CC", "DL2DD" })
+                cd.AddQSO(QSO(cdef, call, 14025, "1", "1"));
+            Assert.Equal(new[] { 1, 1, 0, 1, 0 }, cd.QSOList.Select(q => q.MultKey));
+        }
+
         [Theory]
         [InlineData("ALL", 2, "40", "SSB", 0, 0, 0)]
         [InlineData("PER_BAND", 2, "40", "SSB", 0, 2, 0)]
