@@ -335,6 +335,7 @@ namespace DXLog.net
                 _dxccSearcher.UseARRLList = cdef.cdata.dxcc_db_use_arrl_list;
                 cdef.SetMyDXCC(_dalHeader);
                 cdef.LoadDatabaseFiles(2, _dbLoader, _dxccSearcher);
+                cdef.LoadDatabaseFiles(3, _dbLoader, _dxccSearcher);
                 if (bandplansAvailable.Length > 0)
                     cdef.LoadBandPlan(bandplanSelected);
 
