@@ -12,6 +12,7 @@ namespace Tests.DXLognet
     /// The main window as Program.Main creates it: start, open a log, log QSOs, close and reopen.
     /// The settings go to a temporary folder (XDG_CONFIG_HOME).
     /// </summary>
+    [Collection("Config")]
     public class FrmMainTests : IDisposable
     {
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
