@@ -123,6 +123,7 @@ namespace DXLog.net
             _cwKeyer = new CWKeyerWrapper(COMMainProvider);
             COMMainProvider.TXRadioChangedEvent += new COMMain.TXRadioChange(handle_TXRadioChanged);
             _cwKeyer.Keyer.CWSpeedChange += new CWKeyer.CWKey.CWSpeedChangeDelegate(handle_CWSpeedChange);
+            InitializeMessages();
 
             for (int i = 0; i < 2; i++)
             {
@@ -227,6 +228,9 @@ namespace DXLog.net
             {
                 case Keys.Escape:
                     EscStopKeying();
+                    break;
+                default:
+                    MessageKeyDown(e);
                     break;
             }
         }
@@ -701,6 +705,8 @@ namespace DXLog.net
                 _cwKeyer.Stop();
             if (_dvkPlayer != null && _dvkPlayer.IsPlaying)
                 _dvkPlayer.StopPlaying();
+            if (_dvkPlayer != null && _dvkPlayer.IsRecording)
+                _dvkPlayer.StopRecording();
         }
 
         public void SwapFocus(bool silent)
@@ -907,16 +913,6 @@ namespace DXLog.net
                 line.ActualQSO.Callsign = call;
         }
 
-        /// <summary>
-        /// Sends a CW or voice message by its id (F1-F7, INS, PLUS ...) on the transmitting radio.
-        /// </summary>
-        public void SendMessage(string msgId, bool addSpaceWhenStacking, object parameter)
-        {
-        }
-
-        private void SendMessage(object sender, EventArgs e)
-        {
-        }
         #endregion
     }
 }

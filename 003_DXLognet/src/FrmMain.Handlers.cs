@@ -344,14 +344,6 @@ namespace DXLog.net
         {
         }
 
-        private void receiveQTCToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sendQTCToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void takeASkedToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -461,14 +453,6 @@ namespace DXLog.net
         }
 
         private void sendKSTMessageToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void repeatLoopToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void intelligentQuickQSLToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -588,22 +572,6 @@ namespace DXLog.net
         {
         }
 
-        private void enableMorseRunnerSimulationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableContestSuperSimulatorTooStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableSO2RScenarioOnTheFlyEditorToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void onTheFlyEditorFocusOnScenarioLineToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void scriptsManagerToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -657,114 +625,6 @@ namespace DXLog.net
         }
 
         private void keyboardSelectorToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void modifyStandardMessagesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void modifyAdditionalMessagesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sidetoneToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableDifferentR1R2SpeedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void shortenedSpacesCTSpacesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwSpeedToolStripMenuItem1_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwspeeddecreaseToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwspeeddecreaseOtherToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwspeedincreaseToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwspeedincreaseOtherToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void useOInsteadTForZeroToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwnotAbbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwhalfAbbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwabbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwproabbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwCustomabbreviatedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void setCustomAbbreviationTableToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwleadingZerosToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void roundFreqToNearestKHzWhenSendingFromMacroToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void workDupesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void remapKeysInKeyboardModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void remapKeysInQTCSendToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void remapKeysInQTCReceiveToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void autoSendingToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableSmartCorrectionToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void copyHourInReceivedQTCsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void QTCFontSizeToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 

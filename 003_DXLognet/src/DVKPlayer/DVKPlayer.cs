@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using NAudio.Wave;
 
 namespace DXLog.net.DVKPlayer
 {
@@ -10,8 +11,17 @@ namespace DXLog.net.DVKPlayer
     public class DVKPlayer
     {
         private readonly string _folder;
+        private WaveOutEvent _waveOut;
+        private WaveFileReader _reader;
+        private WaveInEvent _waveIn;
+        private WaveFileWriter _writer;
         public bool IsRecording { get; private set; }
         public bool IsPlaying { get; private set; }
+
+        /// <summary>
+        /// Raised when a message has played to its end or was stopped.
+        /// </summary>
+        public event Action PlaybackFinished;
 
         public DVKPlayer(string folder)
         {
@@ -21,24 +31,74 @@ namespace DXLog.net.DVKPlayer
         public string MessageFile(string messageId, string op) => Path.Combine(_folder, (op ?? string.Empty) + "_" + messageId + ".wav");
 
         /// <summary>
-        /// Starts recording a message; false when the folder cannot be written.
+        /// Plays a recorded message; false when it has no file or the sound card cannot play it.
+        /// </summary>
+        public bool PlayAudioFile(string messageId, string op)
+        {
+            StopPlaying();
+            string file = MessageFile(messageId, op);
+            if (!File.Exists(file))
+                return false;
+            try
+            {
+                _reader = new WaveFileReader(file);
+                _waveOut = new WaveOutEvent();
+                _waveOut.PlaybackStopped += (sender, e) =>
+                {
+                    _reader?.Dispose();
+                    _reader = null;
+                    IsPlaying = false;
+                    PlaybackFinished?.Invoke();
+                };
+                _waveOut.Init(_reader);
+                IsPlaying = true;
+                _waveOut.Play();
+                return true;
+            }
+            catch (Exception)
+            {
+                IsPlaying = false;
+                _reader?.Dispose();
+                _reader = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Starts recording a message from the sound card into its file; false when the folder
+        /// cannot be written or there is no input.
         /// </summary>
         public bool RecordAudioFile(string messageId, string op)
         {
             try
             {
                 Directory.CreateDirectory(_folder);
+                _waveIn = new WaveInEvent { WaveFormat = new WaveFormat(8000, 16, 1) };
+                _writer = new WaveFileWriter(MessageFile(messageId, op), _waveIn.WaveFormat);
+                _waveIn.DataAvailable += (sender, e) => _writer?.Write(e.Buffer, 0, e.BytesRecorded);
+                _waveIn.RecordingStopped += (sender, e) =>
+                {
+                    _writer?.Dispose();
+                    _writer = null;
+                    _waveIn?.Dispose();
+                    _waveIn = null;
+                    IsRecording = false;
+                };
+                _waveIn.StartRecording();
                 IsRecording = true;
                 return true;
             }
             catch (Exception)
             {
+                _writer?.Dispose();
+                _writer = null;
+                IsRecording = false;
                 return false;
             }
         }
 
-        public void StopRecording() => IsRecording = false;
+        public void StopRecording() => _waveIn?.StopRecording();
 
-        public void StopPlaying() => IsPlaying = false;
+        public void StopPlaying() => _waveOut?.Stop();
     }
 }

@@ -1,0 +1,183 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DXLog.net;
+using DXLogDAL;
+using DralaZa;
+using Xunit;
+
+namespace Tests.DXLognet
+{
+    /// <summary>
+    /// The CW messages of a running log: the main window as Program.Main creates it, radio 1's
+    /// port keying CW on RTS (the port stays closed, COMPort keeps the levels asked for), and a
+    /// CQ-WW-CW log whose F1 is "CQ $MYCALL".
+    /// </summary>
+    public class MessagesTests : IDisposable
+    {
+        private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly FrmMain _main;
+
+        public MessagesTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
+            string configDir = Directory.CreateDirectory(Path.Combine(_dir, "DXLog.net")).FullName;
+            ConfigFile.Config.Initialize(Path.Combine(configDir, "DXLog.net.exe.config"));
+            ConfigFile.Config.Save("COMPort1Name", "/nonexistent/ttyS99");
+            ConfigFile.Config.Save("COMPort1Device", "Radio 1");
+            ConfigFile.Config.Save("COMPort1Enable", true);
+            ConfigFile.Config.SaveXML("COMPort1Add", new Hashtable { { "CW", "RTS" }, { "PTT", "DTR" } });
+            ConfigFile.Config.Save("CWSpeed1", 50);
+            ConfigFile.Config.Save("LoadContestAtStartup", false);
+
+            string log = Path.Combine(_dir, "contest.dxn");
+            DALSQLMain dal = new DALSQLMain(log);
+            dal.WriteHeader(new DALHeader { ContestName = "CQ-WW-CW", Callsign = "K1A", Exchange = "05", CWMessage1 = "CQ $MYCALL", CWMessage2 = "$RST $EXCHANGE" });
+            dal.Close();
+            _main = new FrmMain(new[] { log });
+            _main.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            _main.Close();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
+            Directory.Delete(_dir, true);
+        }
+
+        private ToolStripMenuItem Item(string name)
+        {
+            return Find(_main.MainMenuStrip.Items, name);
+        }
+
+        private static ToolStripMenuItem Find(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
+                if ((item.Name == name ? item : Find(item.DropDownItems, name)) is ToolStripMenuItem found)
+                    return found;
+            return null;
+        }
+
+        /// <summary>
+        /// Clicks a message item and returns what the keyer sent and how often the key line went
+        /// down.
+        /// </summary>
+        private Tuple<string, int> Send(string itemName)
+        {
+            StringBuilder sent = new StringBuilder();
+            ManualResetEvent finished = new ManualResetEvent(false);
+            global::CWKeyer.CWKey.CharSent onChar = (c, radio) => { lock (sent) sent.Append(c); };
+            global::CWKeyer.CWKey.MessageFinished onFinished = () => finished.Set();
+            _main._cwKeyer.Keyer.CharSentEvent += onChar;
+            _main._cwKeyer.Keyer.MessageFinishedEvent += onFinished;
+            COMPort port = _main.COMMainProvider._com[0];
+            int keyDowns = 0;
+            bool sampling = true;
+            Thread sampler = new Thread(() =>
+            {
+                bool last = false;
+                while (sampling)
+                {
+                    if (port.RTS && !last)
+                        keyDowns++;
+                    last = port.RTS;
+                    Thread.SpinWait(20);
+                }
+            });
+            sampler.Start();
+            try
+            {
+                Item(itemName).PerformClick();
+                Assert.True(finished.WaitOne(10000));
+            }
+            finally
+            {
+                sampling = false;
+                sampler.Join();
+                _main._cwKeyer.Keyer.CharSentEvent -= onChar;
+                _main._cwKeyer.Keyer.MessageFinishedEvent -= onFinished;
+            }
+            return Tuple.Create(sent.ToString().Trim(), keyDowns);
+        }
+
+        [Fact]
+        public void F1KeysTheKeyLineWithItsMacrosExpanded()
+        {
+            Tuple<string, int> f1 = Send("msgF1ToolStripMenuItem");
+            Assert.Equal("CQ K1A", f1.Item1);
+            // C -.-. Q --.- K -.- 1 .---- A .- : 18 elements.
+            Assert.Equal(18, f1.Item2);
+
+            // The exchange's number is abbreviated as chosen: leading zeros as T, and the RST is
+            // the QSO's default.
+            Assert.Equal("599 T5", Send("msgF2ToolStripMenuItem").Item1);
+        }
+
+        [Fact]
+        public void AnEditedMessageIsSentNextTime()
+        {
+            // The editor opens modal: answer it as the operator would.
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+            answer.Tick += (sender, e) =>
+            {
+                Form editor = Application.OpenForms.OfType<FrmCWMessage>().FirstOrDefault();
+                if (editor == null)
+                    return;
+                answer.Stop();
+                editor.Controls.OfType<TextBox>().Single().Text = "TEST $MYCALL";
+                editor.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK || b.Name == "btnOK").PerformClick();
+            };
+            answer.Start();
+            Item("modifyStandardMessagesToolStripMenuItem").PerformClick();
+
+            Assert.Equal("TEST $MYCALL", _main.ContestDataProvider.dalHeader.CWMessage1);
+            Assert.Equal("TEST K1A", Send("msgF1ToolStripMenuItem").Item1);
+        }
+
+        [Fact]
+        public void SerialNumbersAreAbbreviatedAsChosen()
+        {
+            var cases = new[]
+            {
+                Tuple.Create("cwnotAbbreviatedToolStripMenuItem", "5NN 0109", "5NN 0109"),
+                Tuple.Create("cwhalfAbbreviatedToolStripMenuItem", "0109", "T109"),
+                Tuple.Create("cwhalfAbbreviatedToolStripMenuItem", "000", "TTT"),
+                Tuple.Create("cwabbreviatedToolStripMenuItem", "0109", "T1TN"),
+                Tuple.Create("cwproabbreviatedToolStripMenuItem", "5NN 0159", "ENN TAEN"),
+            };
+            foreach (var c in cases)
+            {
+                Item(c.Item1).PerformClick();
+                Assert.Equal(c.Item3, _main.CWAbbrev(c.Item2));
+            }
+            Item("useOInsteadTForZeroToolStripMenuItem").PerformClick();
+            Item("cwabbreviatedToolStripMenuItem").PerformClick();
+            Assert.Equal("O1ON", _main.CWAbbrev("0109"));
+            // One choice at a time.
+            Assert.False(Item("cwproabbreviatedToolStripMenuItem").Checked);
+        }
+
+        [Fact]
+        public void MacroConditionsKeepTheTextOfTrueBrackets()
+        {
+            var cases = new[]
+            {
+                Tuple.Create("[CW]TU[ELSE]THANKS", "TU"),
+                Tuple.Create("[PHONE]THANKS[ELSE]TU", "TU"),
+                Tuple.Create("5NN [MODE = \"CW\"]14", "5NN 14"),
+                Tuple.Create("[PHONE]A[CW]B[ELSE2]C", "BC"),
+                Tuple.Create("[]ALWAYS", "ALWAYS"),
+                Tuple.Create("TU [CW", "TU "),
+                Tuple.Create("[NOSUCHVALUE]X", ""),
+            };
+            foreach (var c in cases)
+                Assert.Equal(c.Item2, new ConditionalParser(_main, _main.ContestDataProvider).Resolve(c.Item1));
+        }
+    }
+}
