@@ -346,6 +346,7 @@ namespace DXLog.net
                 ContestDataProvider = new ContestData(cdef, _dalHeader);
                 ContestDataProvider.OpenLog(fileName);
                 _dalMain = ContestDataProvider.LogFile;
+                LoadQTCs();
                 _dalSQLMsgDB = new DALSQLMSGDB(_appDataPath);
                 _activeFileName = fileName;
 

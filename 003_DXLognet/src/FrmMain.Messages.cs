@@ -44,6 +44,8 @@ namespace DXLog.net
             sidetoneToolStripMenuItem.Checked = _cwKeyer.Key.SoundOn = ConfigFile.Config.Read("CWSidetone", false);
             shortenedSpacesCTSpacesToolStripMenuItem.Checked = _cwKeyer.Key.CTSpaces = ConfigFile.Config.Read("CWCTSpaces", true);
             enableDifferentR1R2SpeedToolStripMenuItem.Checked = ConfigFile.Config.Read("CWDifferentR1R2Speed", false);
+            foreach (ToolStripMenuItem item in QTCFontSizeToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
+                item.Checked = item.Name == "QTCFontSize" + QTCFontSize().ToString("00") + "ToolStripMenuItem";
             for (int radio = 1; radio <= 2; radio++)
                 _cwKeyer.Keyer.SetCWSpeed(radio, ConfigFile.Config.Read("CWSpeed" + radio, _defaultCWSpeed[radio - 1]));
             foreach (string pair in ConfigFile.Config.Read("CWCustomAbbreviations", string.Empty).Split(';').Where(p => p.Contains('=')))
@@ -454,6 +456,7 @@ namespace DXLog.net
         {
             foreach (ToolStripMenuItem item in QTCFontSizeToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
                 item.Checked = item == sender;
+            ConfigFile.Config.Save("QTCFontSize", int.Parse(((ToolStripMenuItem)sender).Name.Substring(11, 2)));
         }
         #endregion
 
@@ -498,12 +501,145 @@ namespace DXLog.net
         #endregion
 
         #region QTC traffic
+        private readonly Dictionary<string, List<QTCTmpData>> _tmpQTC = new Dictionary<string, List<QTCTmpData>>();
+
+        /// <summary>
+        /// The station QTCs go to or come from: the one on the entry line, else the last logged
+        /// one; none when the contest has no QTCs.
+        /// </summary>
+        private DXQSO QTCStation()
+        {
+            if (ContestDataProvider == null || !ContestDataProvider.activeContest.cdata.qtc_enabled)
+                return null;
+            DXQSO qso = CurrentEntryLine?.ActualQSO;
+            if (qso == null || qso.Callsign == string.Empty)
+                qso = ContestDataProvider.QSOList.LastOrDefault();
+            return qso;
+        }
+
+        private int LastQTCID()
+        {
+            ContestDefinition cdef = ContestDataProvider.activeContest;
+            return cdef.QTCSentList.Values.Concat(cdef.QTCRecvList.Values).SelectMany(q => q.QTCList).Select(d => d.IDQTC).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>
+        /// The QTC font size chosen in Options ▸ CW ▸ QTC font size (QTCFontSizeNN items).
+        /// </summary>
+        private int QTCFontSize()
+        {
+            return ConfigFile.Config.Read("QTCFontSize", 10);
+        }
+
+        /// <summary>
+        /// The QTCs of a station as the windows edit them: a copy, so that a cancelled window
+        /// leaves the log's list as it was.
+        /// </summary>
+        private static QTC CopyQTC(Dictionary<string, QTC> list, string callsign)
+        {
+            QTC qtc = new QTC { Callsign = callsign };
+            if (list.ContainsKey(callsign))
+                qtc.QTCList.AddRange(list[callsign].QTCList);
+            return qtc;
+        }
+
+        /// <summary>
+        /// The QTCs of a station with the next group to send added: logged QSOs not yet sent in
+        /// any QTC and not made with that station, up to ten QTCs per station in all. All lines
+        /// of the group carry the group's serial number (one more than the last group sent) and
+        /// its size, "GR/NR".
+        /// </summary>
+        internal QTC BuildQTCGroup(string callsign)
+        {
+            ContestDefinition cdef = ContestDataProvider.activeContest;
+            QTC qtc = CopyQTC(cdef.QTCSentList, callsign);
+            List<QTCData> sent = cdef.QTCSentList.Values.SelectMany(q => q.QTCList).ToList();
+            HashSet<string> sentQSOs = new HashSet<string>(sent.Select(d => d.QTCCallsign + "|" + d.QTCTime + "|" + d.QTCBand));
+            List<QTCData> group = ContestDataProvider.QSOList
+                .Where(q => q.Callsign != callsign && q.Rcvd.Length > 4)
+                .Select(q => new QTCData(q))
+                .Where(d => !sentQSOs.Contains(d.QTCCallsign + "|" + d.QTCTime + "|" + d.QTCBand))
+                .Take(10 - qtc.QTCList.Count).ToList();
+            int groupNumber = sent.Select(d => d.Group).DefaultIfEmpty(0).Max() + 1;
+            int id = LastQTCID();
+            foreach (QTCData d in group)
+            {
+                d.IDQTC = ++id;
+                d.Group = groupNumber;
+                d.Number = group.Count;
+                d.Callsign = callsign;
+                d.Band = ContestDataProvider.FocusedRadioBand;
+                d.Freq = ContestDataProvider.FocusedRadioFreq;
+                d.Mode = ContestDataProvider.FocusedRadioMode;
+                d.Time = DateTime.UtcNow;
+            }
+            qtc.QTCList.AddRange(group);
+            return qtc;
+        }
+
+        /// <summary>
+        /// Keeps a station's QTCs in the log's list and writes them to the log file.
+        /// </summary>
+        private void SaveQTCs(Dictionary<string, QTC> list, QTC qtc, bool isSent)
+        {
+            foreach (QTCData d in qtc.QTCList)
+            {
+                d.IsSentQTC = isSent;
+                d.Callsign = qtc.Callsign;
+                _dalMain.WriteQTC(d.ConvertToDALSQL());
+            }
+            list[qtc.Callsign] = qtc;
+        }
+
+        /// <summary>
+        /// Reads the QTCs saved with the log into the sent and received lists.
+        /// </summary>
+        private void LoadQTCs()
+        {
+            ContestDefinition cdef = ContestDataProvider.activeContest;
+            cdef.QTCSentList.Clear();
+            cdef.QTCRecvList.Clear();
+            foreach (DALSQLQTC dal in _dalMain.ReadAllQTC().OrderBy(q => q.IDQTC))
+            {
+                QTCData d = new QTCData();
+                d.CreateFromDAL(dal);
+                Dictionary<string, QTC> list = d.IsSentQTC ? cdef.QTCSentList : cdef.QTCRecvList;
+                if (!list.ContainsKey(d.Callsign))
+                    list[d.Callsign] = new QTC { Callsign = d.Callsign };
+                list[d.Callsign].QTCList.Add(d);
+            }
+        }
+
         private void receiveQTCToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            DXQSO qso = QTCStation();
+            if (qso == null)
+                return;
+            Dictionary<string, QTC> list = ContestDataProvider.activeContest.QTCRecvList;
+            QTC qtc = CopyQTC(list, qso.Callsign);
+            List<QTCTmpData> tmp;
+            _tmpQTC.TryGetValue(qso.Callsign, out tmp);
+            FrmQTCReceive f = new FrmQTCReceive(qtc, tmp, qso, LastQTCID(), this, ContestDataProvider, remapKeysInQTCReceiveToolStripMenuItem.Checked, remapKeysInKeyboardModeToolStripMenuItem.Checked,
+                copyHourInReceivedQTCsToolStripMenuItem.Checked, 10 - qtc.QTCList.Count, QTCFontSize());
+            if (f.ShowDialog(this) == DialogResult.OK)
+            {
+                SaveQTCs(list, f.editQTC, false);
+                _tmpQTC.Remove(qso.Callsign);
+            }
+            else if (f.tmpQTC != null)
+                _tmpQTC[qso.Callsign] = f.tmpQTC;
         }
 
         private void sendQTCToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            DXQSO qso = QTCStation();
+            if (qso == null)
+                return;
+            QTC qtc = BuildQTCGroup(qso.Callsign);
+            int lastID = Math.Max(LastQTCID(), qtc.QTCList.Select(d => d.IDQTC).DefaultIfEmpty(0).Max());
+            FrmQTCSend f = new FrmQTCSend(qtc, qso, lastID, this, ContestDataProvider, remapKeysInQTCSendToolStripMenuItem.Checked, remapKeysInKeyboardModeToolStripMenuItem.Checked, false, QTCFontSize());
+            if (f.ShowDialog(this) == DialogResult.OK)
+                SaveQTCs(ContestDataProvider.activeContest.QTCSentList, f.editQTC, true);
         }
         #endregion
 

@@ -119,25 +119,83 @@ namespace Tests.DXLognet
             Assert.Equal("599 T5", Send("msgF2ToolStripMenuItem").Item1);
         }
 
-        [Fact]
-        public void AnEditedMessageIsSentNextTime()
+        /// <summary>
+        /// Answers the next modal window of type T as the operator would, then clicks its button.
+        /// </summary>
+        private static void Answer<T>(Action<T> fill, string button) where T : Form
         {
-            // The editor opens modal: answer it as the operator would.
             System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
             answer.Tick += (sender, e) =>
             {
-                Form editor = Application.OpenForms.OfType<FrmCWMessage>().FirstOrDefault();
-                if (editor == null)
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form == null || !form.Visible)
                     return;
                 answer.Stop();
-                editor.Controls.OfType<TextBox>().Single().Text = "TEST $MYCALL";
-                editor.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK || b.Name == "btnOK").PerformClick();
+                fill(form);
+                ((Button)form.Controls.Find(button, true).Single()).PerformClick();
             };
             answer.Start();
+        }
+
+        [Fact]
+        public void AnEditedMessageIsSentNextTime()
+        {
+            Answer<FrmCWMessage>(f => f.Controls.OfType<TextBox>().Single().Text = "TEST $MYCALL", "btnOK");
             Item("modifyStandardMessagesToolStripMenuItem").PerformClick();
 
             Assert.Equal("TEST $MYCALL", _main.ContestDataProvider.dalHeader.CWMessage1);
             Assert.Equal("TEST K1A", Send("msgF1ToolStripMenuItem").Item1);
+        }
+
+        private void Log(string callsign, string rcvd)
+        {
+            UCQSO line = _main.CurrentEntryLine;
+            line.ActualQSO.Callsign = callsign;
+            line.ActualQSO.Rcvd = rcvd;
+            _main.handleKeyCommand("SAVE_QSO", line.Name, "txtCallSign");
+        }
+
+        [Fact]
+        public void QTCGroupsAreNumberedSentReceivedAndSavedWithTheLog()
+        {
+            string log = Path.Combine(_dir, "wae.dxn");
+            DALSQLMain dal = new DALSQLMain(log);
+            dal.WriteHeader(new DALHeader { ContestName = "WAE-CW", Callsign = "DL1A" });
+            dal.Close();
+            Assert.True(_main.OpenContestFile(log));
+            Log("OK1AA", "599 12");
+            Log("OK1BB", "599 7");
+            Log("UA1CC", "599 30");
+
+            // To UA1CC: the two other QSOs, as group 1 of 2.
+            QTC group = _main.BuildQTCGroup("UA1CC");
+            Assert.Equal(new[] { "OK1AA 12 1/2", "OK1BB 7 1/2" }, group.QTCList.Select(d => d.QTCCallsign + " " + d.QTCSerial + " " + d.Group + "/" + d.Number));
+
+            _main.CurrentEntryLine.ActualQSO.Callsign = "UA1CC";
+            Answer<FrmQTCSend>(f => { }, "btnSave");
+            Item("sendQTCToolStripMenuItem").PerformClick();
+            Assert.Equal(2, _main.ContestDataProvider.activeContest.QTCSentList["UA1CC"].QTCList.Count);
+
+            // A QSO goes out in one QTC only; the next group is number 2.
+            Log("SP2DD", "599 4");
+            Assert.Equal(new[] { "UA1CC 2/2", "SP2DD 2/2" }, _main.BuildQTCGroup("OK1BB").QTCList.Select(d => d.QTCCallsign + " " + d.Group + "/" + d.Number));
+            Assert.Equal(new[] { "SP2DD 2/1" }, _main.BuildQTCGroup("UA1CC").QTCList.Skip(2).Select(d => d.QTCCallsign + " " + d.Group + "/" + d.Number));
+
+            _main.CurrentEntryLine.ActualQSO.Callsign = "UA1CC";
+            Answer<FrmQTCReceive>(f =>
+            {
+                f.Controls.Find("txtGRNum1", true)[0].Text = "7/1";
+                f.Controls.Find("txtQTCTime1", true)[0].Text = "1201";
+                f.Controls.Find("txtQTCCall1", true)[0].Text = "F5AA";
+                f.Controls.Find("txtQTCSerial1", true)[0].Text = "123";
+            }, "btnSave");
+            Item("receiveQTCToolStripMenuItem").PerformClick();
+
+            _main.CloseContestFile();
+            Assert.True(_main.OpenContestFile(log));
+            ContestDefinition cdef = _main.ContestDataProvider.activeContest;
+            Assert.Equal(new[] { "OK1AA", "OK1BB" }, cdef.QTCSentList["UA1CC"].QTCList.Select(d => d.QTCCallsign));
+            Assert.Equal("F5AA 123 7/1", cdef.QTCRecvList["UA1CC"].QTCList.Select(d => d.QTCCallsign + " " + d.QTCSerial + " " + d.Group + "/" + d.Number).Single());
         }
 
         [Fact]
