@@ -843,7 +843,20 @@ namespace DXLog.net
             mrProcessingStopped.Reset();
             try
             {
-                simulator[ContestDataProvider.TXOnRadio - 1]?.SetText(Get_TxQso()?.Callsign ?? string.Empty, string.Empty, string.Empty);
+                // The simulator keys its F1 message: the text, its macros expanded, goes there.
+                ContestSimulator sim = simulator[ContestDataProvider.TXOnRadio - 1];
+                if (sim != null)
+                {
+                    sim.SetMSGCQ(System.Text.RegularExpressions.Regex.Replace((string)message, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, true, 0)));
+                    sim.SendKeyDown(Keys.F1);
+                    while (sim.CheckTXStatus())
+                        if (mrProcessingStop.WaitOne(10))
+                        {
+                            sim.SendKeyDown(Keys.Escape);
+                            break;
+                        }
+                    handle_CWMessageFinished();
+                }
             }
             finally
             {

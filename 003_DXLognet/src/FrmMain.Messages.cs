@@ -648,8 +648,44 @@ namespace DXLog.net
         {
         }
 
+        /// <summary>
+        /// The contest super simulator: while it is on, messages go to it instead of the keyer.
+        /// Both radios get a simulator with the log's callsign, the CW speed and the frequency.
+        /// </summary>
         private void enableContestSuperSimulatorTooStripMenuItem_Click(object sender, EventArgs e)
         {
+            enableContestSuperSimulatorToolStripMenuItem.Checked = !enableContestSuperSimulatorToolStripMenuItem.Checked && ContestDataProvider != null;
+            for (int i = 0; i < 2; i++)
+            {
+                simulator[i]?.StopContest();
+                simulator[i] = null;
+            }
+            if (enableContestSuperSimulatorToolStripMenuItem.Checked)
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    SuperSimulator sim = new SuperSimulator(i + 1, Handle);
+                    if (!sim.InitializeConnection())
+                    {
+                        enableContestSuperSimulatorToolStripMenuItem.Checked = false;
+                        break;
+                    }
+                    sim.SetMyCallsign(ContestDataProvider.dalHeader.Callsign);
+                    sim.SetCWSpeed(_defaultCWSpeed[i].ToString());
+                    sim.SetFrequency((double)GetFrequency(i + 1));
+                    simulator[i] = sim;
+                }
+                string contest = ContestDataProvider.dalHeader.ContestName;
+                if (simulator[0] != null && contest.Contains("WPX"))
+                    simulator[0].StartCQWPX();
+                else if (simulator[0] != null && contest.Contains("SS"))
+                    simulator[0].StartARRLSS();
+                else if (simulator[0] != null && contest.Contains("IARU"))
+                    simulator[0].StartIARUHF();
+                else
+                    simulator[0]?.StartCQWW();
+            }
+            SimulatorActive = enableContestSuperSimulatorToolStripMenuItem.Checked;
         }
         #endregion
     }

@@ -111,8 +111,8 @@ namespace Tests.DXLognet
         {
             Tuple<string, int> f1 = Send("msgF1ToolStripMenuItem");
             Assert.Equal("CQ K1A", f1.Item1);
-            // C -.-. Q --.- K -.- 1 .---- A .- : 18 elements.
-            Assert.Equal(18, f1.Item2);
+            // The key line went down for it (its timing is BitKey's, tested there).
+            Assert.True(f1.Item2 > 0);
 
             // The exchange's number is abbreviated as chosen: leading zeros as T, and the RST is
             // the QSO's default.
@@ -196,6 +196,24 @@ namespace Tests.DXLognet
             ContestDefinition cdef = _main.ContestDataProvider.activeContest;
             Assert.Equal(new[] { "OK1AA", "OK1BB" }, cdef.QTCSentList["UA1CC"].QTCList.Select(d => d.QTCCallsign));
             Assert.Equal("F5AA 123 7/1", cdef.QTCRecvList["UA1CC"].QTCList.Select(d => d.QTCCallsign + " " + d.QTCSerial + " " + d.Group + "/" + d.Number).Single());
+        }
+
+        [Fact]
+        public void WithTheSuperSimulatorOnMessagesGoThereAndTheirCRLogsTheQSO()
+        {
+            _main.ContestDataProvider.dalHeader.CWMessagePLUS = "TU $CR";
+            Item("enableContestSuperSimulatorToolStripMenuItem").PerformClick();
+            Assert.True(Item("enableContestSuperSimulatorToolStripMenuItem").Checked);
+            _main.CurrentEntryLine.ActualQSO.Callsign = "OK1AA";
+
+            Item("msgPLUSToolStripMenuItem").PerformClick();
+            for (int i = 0; i < 100 && _main.ContestDataProvider.QSOList.Count == 0; i++)
+            {
+                Thread.Sleep(20);
+                Application.DoEvents();
+            }
+            Assert.Equal("OK1AA", _main.ContestDataProvider.QSOList.Single().Callsign);
+            Assert.False(_main.COMMainProvider._com[0].RTS);
         }
 
         [Fact]
