@@ -17,6 +17,7 @@ namespace Tests.DXLognet
     /// port keying CW on RTS (the port stays closed, COMPort keeps the levels asked for), and a
     /// CQ-WW-CW log whose F1 is "CQ $MYCALL".
     /// </summary>
+    [Collection("Config")]
     public class MessagesTests : IDisposable
     {
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
