@@ -62,14 +62,14 @@ namespace DXLog.net
 		}
 
 		/// <summary>
-		/// The band of a frequency in kHz, empty outside every band (edges belong to the band).
+		/// The band of a frequency in kHz, "??" outside every band (edges belong to the band).
 		/// </summary>
 		public string GetBandFromFreq(decimal freq)
 		{
 			foreach (var b in _bandTable)
 				if (freq >= b.Low && freq <= b.High)
 					return b.Band;
-			return string.Empty;
+			return "??";
 		}
 
 		/// <summary>

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using DralaZa;
 using DralaZa.SpectrumSource;
+using DXLog.net.BandMap;
 using DXLog.net.Controls;
 using Flee.PublicTypes;
 
@@ -107,6 +109,81 @@ namespace DXLog.net
 
             // Converted to kHz and rounded to 0.1 kHz; 14,025,750 Hz becomes 14025.8.
             _frmMain.SetCATFrequency(RadioNumber, vfo, Math.Round(lower_freq / 1000d,1));
+        }
+
+        /// <summary>
+        /// The nearest spot below (direction -1) or above (1) the radio's frequency that is no
+        /// dupe (multOnly: a new multiplier), beyond the VFO's own bandwidth.
+        /// </summary>
+        private BandmapSpot NextSpot(double freq_kHz, int direction, bool multOnly, bool validOnly)
+        {
+            lock (_bmSpotList)
+            {
+                return _bmSpotList
+                    .Where(o => !o.Ghost && (o.Freq_kHz - freq_kHz) * direction > GetModeBW(o.Mode) / 2)
+                    .Where(o => !validOnly || (!o.IsWorked && (!multOnly || o.IsMult1 || o.IsMult2 || o.IsMult3)))
+                    .OrderBy(o => Math.Abs(o.Freq_kHz - freq_kHz)).FirstOrDefault();
+            }
+        }
+
+        private double VFOFrequency(string vfo)
+        {
+            if (RadioNumber == 2)
+                return vfo == "A" ? _cdata.Radio2_FreqA : _cdata.Radio2_FreqB;
+            return vfo == "A" ? _cdata.Radio1_FreqA : _cdata.Radio1_FreqB;
+        }
+
+        /// <summary>
+        /// Grabs the first valid (or multiplier) spot below or above the active VFO, on the active
+        /// VFO (the spot's call goes to the entry line) or on the other VFO.
+        /// </summary>
+        public void GrabSpot(int direction, bool multOnly, bool onActiveVFO)
+        {
+            string vfo = GetVFOForRadio(RadioNumber, onActiveVFO);
+            BandmapSpot spot = NextSpot(VFOFrequency(GetVFOForRadio(RadioNumber, true)), direction, multOnly, true);
+            if (spot == null)
+                return;
+            if (onActiveVFO)
+                TuneToSpot(spot);
+            else
+            {
+                _frmMain.SetCATFrequency(RadioNumber, vfo, spot.Freq_kHz - (double)_frmMain.GetMMVariFreqCorrection_kHz(_radioNumber));
+                lock (_bmSpotList)
+                {
+                    MarkSpotSelectedInactive(spot, spot.Freq_kHz);
+                    _callsignInactive = spot.Callsign;
+                }
+                RedrawBandMap();
+            }
+        }
+
+        /// <summary>
+        /// Tunes the VFO to the next spotted frequency below or above it, whoever is there.
+        /// </summary>
+        public void GoToOccupied(int direction, bool onActiveVFO)
+        {
+            string vfo = GetVFOForRadio(RadioNumber, onActiveVFO);
+            BandmapSpot spot = NextSpot(VFOFrequency(vfo), direction, false, false);
+            if (spot != null)
+                _frmMain.SetCATFrequency(RadioNumber, vfo, spot.Freq_kHz - (double)_frmMain.GetMMVariFreqCorrection_kHz(_radioNumber));
+        }
+
+        /// <summary>
+        /// Tunes the active VFO below or above to the first frequency of the band that is one
+        /// bandwidth clear of every spot.
+        /// </summary>
+        public void GoToAvailable(int direction)
+        {
+            string vfo = GetVFOForRadio(RadioNumber, true);
+            double bw = GetModeBW(string.Empty);
+            double freq = VFOFrequency(vfo) + direction * bw;
+            lock (_bmSpotList)
+            {
+                while (_bmSpotList.Exists(o => Math.Abs(o.Freq_kHz - freq) < bw))
+                    freq += direction * bw;
+            }
+            if (_cdata.activeContest.GetBandFromFreq((decimal)freq) == _band)
+                _frmMain.SetCATFrequency(RadioNumber, vfo, Math.Round(freq, 1));
         }
 
         void EnterMoveClineMode()

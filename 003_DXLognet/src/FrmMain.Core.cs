@@ -52,7 +52,7 @@ namespace DXLog.net
         private ContestSimulator[] simulator = new ContestSimulator[2];
         private int[] _defaultCWSpeed = new int[] { 32, 32 };
         private Dictionary<string, string> customAbbreviationTable = new Dictionary<string, string>();
-        private SO2RScenario[] so2rScenarios = Enumerable.Range(0, 8).Select(i => new SO2RScenario()).ToArray();
+        internal SO2RScenario[] so2rScenarios = Enumerable.Range(0, 8).Select(i => new SO2RScenario()).ToArray();
         private int activeSO2RScenario = 0;
         private ASClient ASClient1;
         private ASClient ASClient2;
@@ -345,6 +345,7 @@ namespace DXLog.net
 
                 ContestDataProvider = new ContestData(cdef, _dalHeader);
                 ContestDataProvider.OpenLog(fileName);
+                ApplyOperatingSettings();
                 _dalMain = ContestDataProvider.LogFile;
                 LoadQTCs();
                 _dalSQLMsgDB = new DALSQLMSGDB(_appDataPath);
@@ -674,6 +675,8 @@ namespace DXLog.net
             DXQSO qso = line.ActualQSO;
             if (qso == null || qso.Callsign == string.Empty)
                 return;
+            if (QSYFromCallsign(line))
+                return;
             if (qso.QSOTime == DateTime.MinValue)
                 qso.QSOTime = DateTime.UtcNow;
             DXQSO saved = ContestDataProvider.AddQSO(new DXQSO(ContestDataProvider.activeContest, qso));
@@ -910,10 +913,6 @@ namespace DXLog.net
         private void DVKPlayingFinished()
         {
             _recordingMessageName = string.Empty;
-        }
-
-        private void SaveSO2Scenarios()
-        {
         }
 
         /// <summary>

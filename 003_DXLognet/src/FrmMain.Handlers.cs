@@ -156,214 +156,6 @@ namespace DXLog.net
         {
         }
 
-        private void periodAutoswitchToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void bandmapAddWithSPACEBARToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void qSYOppositeRadioInstead2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabCallsignFromActiveFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabFirstValidLowerSpotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabFirstValidLowerSpotTo2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabFirstValidUpperSpotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabFirstValidUpperSpotTo2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabFirstLowerMultSpotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void grabFirstUpperMultSpotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void goToFirstLowerOccupiedFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void goToFirstLowerOccupiedFrequencyOn2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void goToFirstHigherOccupiedFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void goToFirstHigherOccupiedFrequencyOn2ndVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void goToFirstLowerAvailableFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void goToFirsHigherAvailableFrequencyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void techSO1RToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void techSO2RToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void techSO2RAToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void techSO2VToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        internal void listenRadio1_Click(object sender, EventArgs e)
-        {
-        }
-
-        internal void listenRadio2_Click(object sender, EventArgs e)
-        {
-        }
-
-        internal void listenBothRadio_Click(object sender, EventArgs e)
-        {
-        }
-
-        internal void ListenFocusedRadio_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void subRxAlwaysOn_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void editSO2RScenariosToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario1ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario2ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario3ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario4ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario5ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario6ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario7ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scenario8ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cAPSLockBindsToSecondaryRadioToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void shiftBindsToOppositeRadioToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void banddownToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void bandupToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void equalizeVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void perioddownToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void periodupToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void modedownToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void modeupToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void changeStationTypeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cwKeyboardModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void carrierToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void passFrequencyForAnyBandToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void takeASkedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void passAStationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        internal void turnAntennaToLoggedCallShortPathToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        internal void turnAntennaToLoggedCallLongPathToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void stopAntennaToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void dxcConnectToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -388,26 +180,6 @@ namespace DXLog.net
         {
         }
 
-        private void operatorLoginToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void stationType_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void treatR2AsRunInMultiSingleToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void remoteCommandsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void setDoubleQSOTimeDifferenceToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void postAddressToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -421,22 +193,6 @@ namespace DXLog.net
         }
 
         private void postNowToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void antSelectorChangeRXToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void antSelectorChangeTXToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void increaseSunspotsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void decreaseKIndexToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -1168,18 +924,6 @@ namespace DXLog.net
         {
         }
 
-        private void tsbBandDown_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbBandUp_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbCWKeyboard_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbGabMessage_Click(object sender, EventArgs e)
         {
         }
@@ -1241,22 +985,6 @@ namespace DXLog.net
         }
 
         private void tsbDXCAnn_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbRadio1_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbRadio2_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbSplit_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbGrabFocus_Click(object sender, EventArgs e)
         {
         }
 

@@ -211,6 +211,23 @@ namespace DralaZa
                 TXRadioChangedEvent?.Invoke(radioNumber);
         }
 
+        /// <summary>
+        /// What the operator hears (Operating ▸ listen), on the SO2R boxes: OTRSP "RX1", "RX2",
+        /// "RX1S" (stereo: radio 1 left, radio 2 right).
+        /// </summary>
+        public ListenMode Listen = ListenMode.Radio1;
+
+        public void SetListenMode(ListenMode listenMode)
+        {
+            Listen = listenMode;
+            string rx = listenMode == ListenMode.Radio2 || listenMode == ListenMode.OnlyRadio2 ? "RX2" : listenMode == ListenMode.Both || listenMode == ListenMode.Stereo ? "RX1S" : "RX1";
+            foreach (COMPort port in _com)
+            {
+                if (port != null && port._otrsp != null)
+                    port._otrsp.SetRX(rx);
+            }
+        }
+
         public void SignalRadioTXStatusChange(int radioNumber, bool txStatus)
         {
             RadioTXStatusChangeEvent?.Invoke(radioNumber, txStatus);

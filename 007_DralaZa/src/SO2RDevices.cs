@@ -73,6 +73,11 @@ namespace DralaZa
             _port.Write("TX" + radioNumber.ToString() + "\r");
         }
 
+        public void SetRX(string rx)
+        {
+            _port.Write(rx + "\r");
+        }
+
         public void RecordMessage(int messageID)
         {
             _port.Write("REC" + messageID.ToString() + "\r");

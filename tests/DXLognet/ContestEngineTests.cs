@@ -263,7 +263,7 @@ namespace Tests.DXLognet
         [Theory]
         [InlineData(1800, "160", "160m")]
         [InlineData(2000, "160", "160m")]
-        [InlineData(2000.1, "", "")]
+        [InlineData(2000.1, "??", "")]
         [InlineData(14350, "20", "20m")]
         [InlineData(144300, "144", "2m")]
         public void BandFromFrequencyAtTheEdges(double kHz, string band, string adif)

@@ -1,0 +1,275 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DralaZa;
+using DXLog.net;
+using DXLogDAL;
+using Tests.DralaZa;
+using Xunit;
+
+namespace Tests.DXLognet
+{
+    /// <summary>
+    /// Operating and Commands menus and the toolbar's radio buttons, through the main window as
+    /// Program.Main creates it, with a Kenwood radio played on a socat pseudo-terminal pair.
+    /// </summary>
+    public class OperatingTests : IDisposable
+    {
+        private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private string Log => Path.Combine(_dir, "contest.dxn");
+
+        public OperatingTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
+            Directory.CreateDirectory(Path.Combine(_dir, "DXLog.net"));
+            ConfigFile.Config.Initialize(Path.Combine(_dir, "DXLog.net", "DXLog.net.exe.config"));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
+            Directory.Delete(_dir, true);
+        }
+
+        /// <summary>
+        /// A Kenwood radio: FA/FB/MD set its VFOs and mode, IF;/FA;/FB;/MD; read them.
+        /// </summary>
+        private sealed class Kenwood
+        {
+            public long FreqA = 14025000, FreqB = 14025000;
+            public char Mode = '3';
+
+            public byte[] Reply(byte[] data)
+            {
+                StringBuilder sb = new StringBuilder();
+                foreach (string cmd in Encoding.ASCII.GetString(data).Split(';'))
+                {
+                    if (cmd.StartsWith("FA") && cmd.Length > 2) FreqA = long.Parse(cmd.Substring(2));
+                    else if (cmd.StartsWith("FB") && cmd.Length > 2) FreqB = long.Parse(cmd.Substring(2));
+                    else if (cmd.StartsWith("MD") && cmd.Length > 2) Mode = cmd[2];
+                    else if (cmd == "IF") sb.Append("IF" + FreqA.ToString("D11") + "     +0000000000" + Mode + "0000000;");
+                    else if (cmd == "FA") sb.Append("FA" + FreqA.ToString("D11") + ";");
+                    else if (cmd == "FB") sb.Append("FB" + FreqB.ToString("D11") + ";");
+                    else if (cmd == "MD") sb.Append("MD" + Mode + ";");
+                }
+                return Encoding.ASCII.GetBytes(sb.ToString());
+            }
+        }
+
+        // The port settings as Options ▸ interfaces stores them.
+        private static void ConfigurePort(int n, string portName, string device, Hashtable add)
+        {
+            ConfigFile.Config.Save("COMPort" + n + "Name", portName);
+            ConfigFile.Config.Save("COMPort" + n + "Device", device);
+            ConfigFile.Config.Save("COMPort" + n + "Enable", true);
+            ConfigFile.Config.SaveXML("COMPort" + n + "Add", add);
+        }
+
+        private FrmMain Start()
+        {
+            FrmMain main = new FrmMain(new string[0]);
+            main.Show();
+            Application.DoEvents();
+            if (!File.Exists(Log))
+            {
+                DALSQLMain dal = new DALSQLMain(Log);
+                dal.WriteHeader(new DALHeader { ContestName = "CQ-WW-CW", Callsign = "DL1AAA" });
+                dal.Close();
+            }
+            Assert.True(main.OpenContestFile(Log));
+            return main;
+        }
+
+        private static void Click(FrmMain main, string item)
+        {
+            ((ToolStripItem)typeof(FrmMain).GetField(item, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(main)).PerformClick();
+        }
+
+        private static bool Checked(FrmMain main, string item)
+        {
+            return ((ToolStripMenuItem)typeof(FrmMain).GetField(item, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(main)).Checked;
+        }
+
+        private static bool Until(Func<bool> condition)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < 5000)
+            {
+                Application.DoEvents();
+                if (condition())
+                    return true;
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+
+        [Fact]
+        public void EntryLineFollowsTheRadioAndBandUpOrATypedFrequencyTunesIt()
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                Kenwood kenwood = new Kenwood();
+                radio.Reply = kenwood.Reply;
+                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                ConfigFile.Config.Save("Radio1PoolRate", 90);
+                FrmMain main = Start();
+                try
+                {
+                    DXQSO qso() => main.panelQSO.GetLogEntryLine(10).ActualQSO;
+                    Assert.True(Until(() => qso().Frequency_kHz == 14025m && qso().Band == "20"));
+
+                    // The operator turns the dial to 40 m.
+                    kenwood.FreqA = 7012000;
+                    Assert.True(Until(() => qso().Frequency_kHz == 7012m && main.ContestDataProvider.ActiveR1Band == "40"));
+
+                    // Commands ▸ band ▸ up: 40 m → 20 m, on the radio too.
+                    Click(main, "bandupToolStripMenuItem");
+                    Assert.Equal("20", qso().Band);
+                    Assert.True(Until(() => kenwood.FreqA >= 14000000 && kenwood.FreqA <= 14350000));
+                    Assert.True(Until(() => qso().Frequency_kHz == kenwood.FreqA / 1000m));
+
+                    // The toolbar's band down.
+                    Click(main, "tsbBandDown");
+                    Assert.True(Until(() => kenwood.FreqA >= 7000000 && kenwood.FreqA <= 7300000 && qso().Band == "40"));
+
+                    // A frequency typed into the callsign field tunes the radio; nothing is logged.
+                    qso().Callsign = "21025.5";
+                    main.handleKeyCommand("SAVE_QSO", main.panelQSO.GetLogEntryLine(10).Name, "txtCallSign");
+                    Assert.True(Until(() => kenwood.FreqA == 21025500 && qso().Band == "15"));
+                    Assert.Empty(main.ContestDataProvider.QSOList);
+                    Assert.Equal(string.Empty, qso().Callsign);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void InSO2VRadio2IsTheSecondVFOOfRadio1()
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                Kenwood kenwood = new Kenwood();
+                radio.Reply = kenwood.Reply;
+                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                FrmMain main = Start();
+                try
+                {
+                    Click(main, "techSO2VToolStripMenuItem");
+                    Assert.Equal(ContestData.Technique.SO2V, main.ContestDataProvider.OPTechnique);
+                    Assert.NotNull(main.panelQSO.GetLogEntryLine(11));
+
+                    main.SetFrequency(7030m, 2, "A");
+                    Assert.True(Until(() => kenwood.FreqB == 7030000));
+                    main.SetFrequency(3510m, 1, "A");
+                    Assert.True(Until(() => kenwood.FreqA == 3510000));
+                    Assert.Equal(7030000, kenwood.FreqB);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void TechniqueFocusListenAndScenarioReachTheBoxAndAreKept()
+        {
+            using (FakeRadio otrsp = FakeRadio.Serial())
+            {
+                ConfigurePort(2, otrsp.PortName, "OTRSP", new Hashtable());
+                FrmMain main = Start();
+                try
+                {
+                    Assert.Null(main.panelQSO.GetLogEntryLine(11));
+                    Click(main, "techSO2RToolStripMenuItem");
+                    Assert.Equal(ContestData.Technique.SO2R, main.ContestDataProvider.OPTechnique);
+                    Assert.NotNull(main.panelQSO.GetLogEntryLine(11));
+
+                    Click(main, "tsbRadio2");
+                    Assert.Equal(2, main.ContestDataProvider.FocusedRadio);
+                    Assert.Equal(2, main.COMMainProvider.SelectedRadio);
+                    Assert.True(Until(() => otrsp.ReceivedText.Contains("TX2\r")));
+
+                    Click(main, "listenBothRadio");
+                    Assert.Equal(COMMain.ListenMode.Stereo, main.COMMainProvider.Listen);
+                    Assert.True(Until(() => otrsp.ReceivedText.EndsWith("RX1S\r")));
+                    Click(main, "ListenFocusedRadio");
+                    Assert.Equal(COMMain.ListenMode.OnlyRadio2, main.COMMainProvider.Listen);
+                    Click(main, "tsbRadio1");
+                    Assert.Equal(COMMain.ListenMode.OnlyRadio1, main.COMMainProvider.Listen);
+                    Assert.True(Until(() => otrsp.ReceivedText.EndsWith("RX1\r")));
+
+                    Click(main, "scenario3ToolStripMenuItem");
+                    Assert.True(Checked(main, "scenario3ToolStripMenuItem"));
+                    Assert.False(Checked(main, "scenario1ToolStripMenuItem"));
+                    main.so2rScenarios[2].P_F1 = "CQ TEST";
+                    main.so2rScenarios[2].S_FINSERT = "5NN";
+                    main.SaveSO2Scenarios();
+                }
+                finally
+                {
+                    main.Close();
+                }
+
+                main = Start();
+                try
+                {
+                    Assert.Equal(ContestData.Technique.SO2R, main.ContestDataProvider.OPTechnique);
+                    Assert.True(Checked(main, "techSO2RToolStripMenuItem"));
+                    Assert.True(Checked(main, "ListenFocusedRadio"));
+                    Assert.True(Checked(main, "scenario3ToolStripMenuItem"));
+                    Assert.Equal("CQ TEST", main.so2rScenarios[2].P_F1);
+                    Assert.Equal("5NN", main.so2rScenarios[2].S_FINSERT);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void StationTypeAndPeriodAndModeCommands()
+        {
+            FrmMain main = Start();
+            try
+            {
+                Click(main, "stationTypeM");
+                Assert.Equal("M", main.ContestDataProvider.StationType);
+                Click(main, "changeStationTypeToolStripMenuItem");
+                Assert.Equal("R", main.ContestDataProvider.StationType);
+                Assert.True(Checked(main, "stationTypeR"));
+                Assert.Equal("R", main.panelQSO.GetLogEntryLine(10).ActualQSO.Stn);
+
+                // CQ WW CW has one mode; mode up stays on it.
+                Click(main, "modeupToolStripMenuItem");
+                Assert.Equal("CW", main.panelQSO.GetLogEntryLine(10).ActualQSO.Mode);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData("USB", "SSB")]
+        [InlineData("LSB", "SSB")]
+        [InlineData("CWR", "CW")]
+        [InlineData("CW", "CW")]
+        [InlineData("RTTY", null)]
+        public void RadioModeToContestMode(string catMode, string mode)
+        {
+            Assert.Equal(mode, FrmMain.ContestMode(new[] { "CW", "SSB" }, catMode));
+        }
+    }
+}
