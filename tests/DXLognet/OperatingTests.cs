@@ -19,6 +19,7 @@ namespace Tests.DXLognet
     /// Operating and Commands menus and the toolbar's radio buttons, through the main window as
     /// Program.Main creates it, with a Kenwood radio played on a socat pseudo-terminal pair.
     /// </summary>
+    [Collection("Config")]
     public class OperatingTests : IDisposable
     {
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
