@@ -737,10 +737,6 @@ namespace DXLog.net
             return false;
         }
 
-        public void RotatorSetAzimuth(string band, int radioNumber, DXCC dxcc, string pfx, int azimuth, bool longPath)
-        {
-        }
-
         public void ClearGab()
         {
         }

@@ -625,8 +625,46 @@ namespace DXLog.net
         internal void turnAntennaToLoggedCallShortPathToolStripMenuItem_Click(object sender, EventArgs e) => TurnAntennaToCall(false);
         internal void turnAntennaToLoggedCallLongPathToolStripMenuItem_Click(object sender, EventArgs e) => TurnAntennaToCall(true);
 
+        /// <summary>
+        /// The PST Rotator antennas (band, radio, address and UDP port of each).
+        /// </summary>
+        public Rotator PSTRotator = new Rotator();
+
+        private void SendToRotators(string band, int radioNumber, string message)
+        {
+            List<RotatorData> antennas = PSTRotator.GetBroadcastDataForBand(band, radioNumber, "PSTROTATOR");
+            if (antennas == null)
+                return;
+            byte[] data = Encoding.ASCII.GetBytes(message);
+            using (UdpClient udp = new UdpClient())
+                foreach (RotatorData ant in antennas)
+                    udp.Send(data, data.Length, ant.IPAddress, ant.Port);
+        }
+
+        /// <summary>
+        /// Turns the radio's antennas of the band to an azimuth; -1 turns them towards the
+        /// country (its opposite for the long path).
+        /// </summary>
+        public void RotatorSetAzimuth(string band, int radioNumber, DXLogCalculators.DXCC dxcc, string pfx, int azimuth, bool longPath)
+        {
+            if (azimuth < 0)
+            {
+                if (dxcc == null || ContestDataProvider?.activeContest.MyDXCC == null)
+                    return;
+                DXLogCalculators.DXCC my = ContestDataProvider.activeContest.MyDXCC;
+                azimuth = (int)DXLogCalculators.MaidenheadLocator.Azimuth(
+                    new DXLogCalculators.MaidenheadLocator.LatLong() { Lat = (double)my.Latitude, Long = -(double)my.Longitude },
+                    new DXLogCalculators.MaidenheadLocator.LatLong() { Lat = (double)dxcc.Latitude, Long = -(double)dxcc.Longitude });
+                if (longPath)
+                    azimuth = (azimuth + 180) % 360;
+            }
+            SendToRotators(band, radioNumber, "<PST><AZIMUTH>" + azimuth + "</AZIMUTH></PST>");
+        }
+
         private void stopAntennaToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (ContestDataProvider != null)
+                SendToRotators(ContestDataProvider.ActiveR12Band, ContestDataProvider.FocusedRadio, "<PST><STOP>1</STOP></PST>");
         }
 
         private void antSelectorChangeRXToolStripMenuItem_Click(object sender, EventArgs e)
