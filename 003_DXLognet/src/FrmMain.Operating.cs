@@ -593,6 +593,21 @@ namespace DXLog.net
             return null;
         }
 
+        /// <summary>
+        /// The call of a spot the band map chose goes to the entry line of its radio.
+        /// </summary>
+        private void BandMapCallsignSelected(int radioNumber, string callsign)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<int, string>(BandMapCallsignSelected), radioNumber, callsign);
+                return;
+            }
+            DXQSO qso = panelQSO?.GetLogEntryLine(radioNumber == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO;
+            if (qso != null)
+                qso.Callsign = callsign;
+        }
+
         private void grabCallsignFromActiveFrequencyToolStripMenuItem_Click(object sender, EventArgs e) => FocusedBandMap(false)?.GetCallsignFromActualFrequency();
         private void grabFirstValidLowerSpotToolStripMenuItem_Click(object sender, EventArgs e) => FocusedBandMap(false)?.GrabSpot(-1, false, true);
         private void grabFirstValidLowerSpotTo2ndVFOToolStripMenuItem_Click(object sender, EventArgs e) => FocusedBandMap(true)?.GrabSpot(-1, false, false);

@@ -240,6 +240,39 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void BandMapGrabsTheNextValidSpotAboveAndGoesToTheNextOccupiedBelow()
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                Kenwood kenwood = new Kenwood();
+                radio.Reply = kenwood.Reply;
+                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                FrmMain main = Start();
+                try
+                {
+                    DXQSO qso() => main.panelQSO.GetLogEntryLine(10).ActualQSO;
+                    Assert.True(Until(() => main.ContestDataProvider.Radio1_FreqA == 14025));
+                    DXCTable spots = (DXCTable)typeof(FrmMain).GetField("_dxcTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                    foreach (var s in new[] { Tuple.Create("K1ZZ", 14020.0), Tuple.Create("W1AW", 14031.0), Tuple.Create("DL2BBB", 14040.0) })
+                        spots.Add(new DXCDataTableData { Callsign = s.Item1, Frequency_kHz = s.Item2, Band = "20", Mode = "CW", Period = 1, UTC = DateTime.UtcNow });
+                    main.ShowWindow("FrmBandMap1");
+                    ((FrmBandMap)Application.OpenForms.OfType<FrmBandMap>().Single()).RefreshBandMap(false);
+                    Application.DoEvents();
+
+                    Click(main, "getFirstValidUpperSpotToolStripMenuItem");
+                    Assert.True(Until(() => kenwood.FreqA == 14031000 && qso().Callsign == "W1AW"));
+
+                    Click(main, "goToFirstLowerOccupiedFrequencyToolStripMenuItem");
+                    Assert.True(Until(() => kenwood.FreqA == 14020000));
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void StationTypeAndPeriodAndModeCommands()
         {
             FrmMain main = Start();
