@@ -693,8 +693,33 @@ namespace DXLog.net
 
         #region Operator, remote commands, double QSO time, propagation
 
+        /// <summary>
+        /// The operator at the keyboard, one of the log's operators or another call; the next
+        /// QSOs carry it.
+        /// </summary>
         private void operatorLoginToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (ContestDataProvider == null)
+                return;
+            using (Form f = new Form { Text = operatorLoginToolStripMenuItem.Text, Name = "FrmOperatorLogin", ClientSize = new System.Drawing.Size(240, 56), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            {
+                ComboBox operators = new ComboBox { Name = "cbOperator", Location = new System.Drawing.Point(8, 8), Width = 140, Text = ContestDataProvider.ActiveOperator };
+                operators.Items.AddRange((_dalHeader.ContestOperators ?? string.Empty).Split(new[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
+                Button ok = new Button { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(156, 7) };
+                f.Controls.Add(operators);
+                f.Controls.Add(ok);
+                f.AcceptButton = ok;
+                if (f.ShowDialog(this) != DialogResult.OK)
+                    return;
+                ContestDataProvider.ActiveOperator = operators.Text.Trim().ToUpper();
+            }
+            foreach (int lineNumber in new[] { RADIO1_ENTRY_LINE, 11 })
+            {
+                DXQSO qso = panelQSO?.GetLogEntryLine(lineNumber)?.ActualQSO;
+                if (qso != null)
+                    qso.Operator = ContestDataProvider.ActiveOperator;
+            }
+            ReturnFocus();
         }
 
         private void remoteCommandsToolStripMenuItem_Click(object sender, EventArgs e)

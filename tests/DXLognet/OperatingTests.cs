@@ -285,6 +285,17 @@ namespace Tests.DXLognet
                 Assert.True(Checked(main, "stationTypeR"));
                 Assert.Equal("R", main.panelQSO.GetLogEntryLine(10).ActualQSO.Stn);
 
+                // Operator login: the dialog is answered as a user would.
+                main.BeginInvoke(new Action(() =>
+                {
+                    Form login = Application.OpenForms.Cast<Form>().First(f => f.Name == "FrmOperatorLogin");
+                    login.Controls["cbOperator"].Text = "DL2CCC";
+                    ((Button)login.Controls["btnOK"]).PerformClick();
+                }));
+                Click(main, "operatorLoginToolStripMenuItem");
+                Assert.Equal("DL2CCC", main.ContestDataProvider.ActiveOperator);
+                Assert.Equal("DL2CCC", main.panelQSO.GetLogEntryLine(10).ActualQSO.Operator);
+
                 // CQ WW CW has one mode; mode up stays on it.
                 Click(main, "modeupToolStripMenuItem");
                 Assert.Equal("CW", main.panelQSO.GetLogEntryLine(10).ActualQSO.Mode);
