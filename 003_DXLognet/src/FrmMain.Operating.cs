@@ -573,8 +573,17 @@ namespace DXLog.net
             handle_ClusterChoiceEvent(ContestDataProvider.ActivePeriod, ContestDataProvider.activeContest.GetBandFromFreq((decimal)freq), qso.Mode, qso.Callsign, freq, 0, other, "A", string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, false);
         }
 
+        /// <summary>
+        /// Takes the log's sked that is due now (the nearest in time): the focused radio goes
+        /// to its frequency with its call on the entry line.
+        /// </summary>
         private void takeASkedToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (_dalMain == null)
+                return;
+            DXSked sked = _dalMain.ReadAllSkeds().Select(s => new DXSked(s)).OrderBy(s => Math.Abs((s.SkedTime - DateTime.UtcNow).Ticks)).FirstOrDefault();
+            if (sked != null)
+                handleSkedSelectedEvent(sked.Callsign, sked.Frequency, sked.Mode, false);
         }
         #endregion
 

@@ -264,6 +264,12 @@ namespace Tests.DXLognet
 
                     Click(main, "goToFirstLowerOccupiedFrequencyToolStripMenuItem");
                     Assert.True(Until(() => kenwood.FreqA == 14020000));
+
+                    // Commands ▸ take a sked: the one due now, from the log.
+                    main.ContestDataProvider.LogFile.WriteSKED(new DALSQLSKED { Callsign = "OH2XX", SkedTime = DateTime.UtcNow.AddHours(3), Frequency = 3525, Mode = "CW", Comments = "" });
+                    main.ContestDataProvider.LogFile.WriteSKED(new DALSQLSKED { Callsign = "G4AAA", SkedTime = DateTime.UtcNow.AddMinutes(1), Frequency = 7005, Mode = "CW", Comments = "" });
+                    Click(main, "takeASkedToolStripMenuItem");
+                    Assert.True(Until(() => kenwood.FreqA == 7005000 && qso().Callsign == "G4AAA"));
                 }
                 finally
                 {
