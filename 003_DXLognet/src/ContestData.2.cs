@@ -266,24 +266,24 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// The figures of clock hour i of the contest (from its first contact), for the
-        /// off-time/statistics window.
+        /// The figures of the loaded target file (a reference log) at clock hour i of the contest
+        /// (a later day adds 24); null without a target or for an hour it does not hold.
         /// </summary>
         public OBFInfo GetOBFInfo(int hour)
         {
-            if (OBFInfoList == null)
-                OBFInfoList = BuildOBFInfo();
-            return hour >= 0 && hour < OBFInfoList.Count ? OBFInfoList[hour] : new OBFInfo() { HOUR = hour };
+            return OBFInfoList?.FirstOrDefault(o => o.HOUR == hour);
         }
 
         public OBFInfo GetFinalOBFInfo()
         {
-            OBFInfoList = BuildOBFInfo();
-            return OBFInfoList.Count > 0 ? OBFInfoList[OBFInfoList.Count - 1] : new OBFInfo();
+            return OBFInfoList?.LastOrDefault();
         }
 
-        // Cumulative figures per clock hour.
-        private List<OBFInfo> BuildOBFInfo()
+        /// <summary>
+        /// The cumulative figures of the log per clock hour (a later day adds 24), as a target
+        /// file holds them.
+        /// </summary>
+        public List<OBFInfo> BuildOBFInfo()
         {
             var list = new List<OBFInfo>();
             lock (QSOList)
@@ -297,7 +297,7 @@ namespace DXLog.net
                 foreach (var g in QSOList.Where(q => !q.XQSO).GroupBy(q => (int)(q.QSOTime - start).TotalHours).OrderBy(g => g.Key))
                 {
                     while (list.Count < g.Key)
-                        list.Add(Copy(acc, list.Count));
+                        list.Add(Copy(acc, start.Hour + list.Count));
                     foreach (DXQSO q in g)
                     {
                         acc.QSO++;
@@ -312,7 +312,7 @@ namespace DXLog.net
                     acc.POINTS = UseMult ? acc.QSOPOINTS * acc.MULT : acc.QSOPOINTS;
                     acc.AVGPTS = acc.QSONODUPES > 0 ? (double)acc.QSOPOINTS / acc.QSONODUPES : 0;
                     acc.AVGKM = acc.QSONODUPES > 0 ? (double)acc.KILOMETERS / acc.QSONODUPES : 0;
-                    list.Add(Copy(acc, g.Key));
+                    list.Add(Copy(acc, start.Hour + g.Key));
                 }
             }
             return list;

@@ -787,14 +787,6 @@ namespace DXLog.net
         {
         }
 
-        public void ImportTargetFile()
-        {
-        }
-
-        public void ExportTargetFile()
-        {
-        }
-
         public void UpdateGab(List<NetworkGAB> msgList, int lastMsgReceived)
         {
         }

@@ -8,102 +8,6 @@ namespace DXLog.net
         // Menu and toolbar handlers the designer wires whose jobs other groups of the program own
         // (see the menu's groups); they do nothing until those jobs are written.
 
-        private void importCabrilloToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void importEDIToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void importADIFToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportCabrilloUTF8ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportCabrilloASCIIToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sendCabrilloToSCPToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportEDIToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportADIFToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void contestListToFileToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void morseRunnerDatabaseToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportTextFileToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportExcelCSVToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportPlainCSVToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportLogSearchFormatToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportSummaryToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void checkZonesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void callsignCheckToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportErrorsAndWarningsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void loadWindowLayoutToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void saveWindowLayoutToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cleanLogToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void mergeLogsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void updateContestToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void openConfigurationDirectoryToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void postcontestModeToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -329,14 +233,6 @@ namespace DXLog.net
         }
 
         private void scriptsManagerToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void loadATargetFileToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exportATargetFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
