@@ -81,7 +81,7 @@ namespace DXLog.net
                 List<QTCData> qtcs = new List<QTCData>();
                 List<DXQSO> qsos = new CabrilloWorker().ImportCabrilloFile(fileName, ContestDataProvider, qtcs, out int bad);
                 ContestDefinition cdef = ContestDataProvider.activeContest;
-                int id = cdef.QTCSentList.Values.Concat(cdef.QTCRecvList.Values).Sum(q => q.QTCList.Count);
+                int id = LastQTCID();
                 foreach (QTCData qtc in qtcs.Where(q => q.Callsign != null))
                 {
                     Dictionary<string, QTC> list = qtc.IsSentQTC ? cdef.QTCSentList : cdef.QTCRecvList;
