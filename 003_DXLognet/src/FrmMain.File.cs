@@ -179,7 +179,7 @@ namespace DXLog.net
         private void exportADIFToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Export("Export ADIF file", "ADIF files (*.adi)|*.adi", ".adi", f => new ADIFWorker().ExportADIFFile(f, ContestDataProvider,
-                false, true, ConfigFile.Config.Read("ADIFTimeInMinutesOnly", false), false, DateTime.MinValue, DateTime.MaxValue, false, string.Empty, string.Empty) + " QSOs exported to " + f);
+                false, true, QSOTimeInMinutesOnlyToolStripMenuItem.Checked, false, DateTime.MinValue, DateTime.MaxValue, false, string.Empty, string.Empty) + " QSOs exported to " + f);
         }
 
         private void contestListToFileToolStripMenuItem_Click(object sender, EventArgs e)
