@@ -242,7 +242,7 @@ namespace DXLog.net
         /// The F-keys of the main window and its log: F1-F7, INS and PLUS send their message,
         /// with Shift they open its editor (CW) or record it (phone).
         /// </summary>
-        private bool MessageKeyDown(KeyEventArgs e)
+        internal bool MessageKeyDown(KeyEventArgs e)
         {
             if (ContestDataProvider == null || e.Control || e.Alt)
                 return false;

@@ -218,6 +218,40 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void ShiftFKeyInPhoneRecordsTheMessageInEachKeyerBoxUnderItsNumber()
+        {
+            _main.CloseContestFile();
+            string[] boxes = { "EZMaster", "microHAM", "OTRSP" };
+            Tests.DralaZa.FakeRadio[] fakes = boxes.Select(b => Tests.DralaZa.FakeRadio.Serial()).ToArray();
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                ConfigFile.Config.Save("COMPort" + (i + 2) + "Name", fakes[i].PortName);
+                ConfigFile.Config.Save("COMPort" + (i + 2) + "Device", boxes[i]);
+                ConfigFile.Config.Save("COMPort" + (i + 2) + "Enable", true);
+            }
+            FrmMain main = new FrmMain(new[] { Path.Combine(_dir, "contest.dxn") });
+            try
+            {
+                main.Show();
+                Application.DoEvents();
+                main.ContestDataProvider.ActiveR1Mode = "SSB";
+                foreach (Keys key in new[] { Keys.F3, Keys.Insert, Keys.Add })
+                    main.MessageKeyDown(new KeyEventArgs(key | Keys.Shift));
+                Thread.Sleep(300);
+                // EZMaster records F1-F7 only; the others take INS as 8 and PLUS as 9.
+                Assert.Equal("DVKREC3\r", fakes[0].ReceivedText);
+                Assert.Equal("VR3\rVR8\rVR9\r", fakes[1].ReceivedText);
+                Assert.Equal("REC3\rREC8\rREC9\r", fakes[2].ReceivedText);
+            }
+            finally
+            {
+                main.Close();
+                foreach (Tests.DralaZa.FakeRadio fake in fakes)
+                    fake.Dispose();
+            }
+        }
+
+        [Fact]
         public void SerialNumbersAreAbbreviatedAsChosen()
         {
             var cases = new[]
