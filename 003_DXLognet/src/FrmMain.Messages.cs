@@ -48,7 +48,7 @@ namespace DXLog.net
                 item.Checked = item.Name == "QTCFontSize" + QTCFontSize().ToString("00") + "ToolStripMenuItem";
             for (int radio = 1; radio <= 2; radio++)
                 _cwKeyer.Keyer.SetCWSpeed(radio, ConfigFile.Config.Read("CWSpeed" + radio, _defaultCWSpeed[radio - 1]));
-            foreach (string pair in ConfigFile.Config.Read("CWCustomAbbreviations", string.Empty).Split(';').Where(p => p.Contains('=')))
+            foreach (string pair in ConfigFile.Config.Read("CWCustomAbbreviations", string.Empty).Split(';').Where(p => p.IndexOf('=') > 0))
                 customAbbreviationTable[pair.Substring(0, pair.IndexOf('='))] = pair.Substring(pair.IndexOf('=') + 1);
         }
 
@@ -313,8 +313,22 @@ namespace DXLog.net
             ConfigFile.Config.Save("CWCTSpaces", shortenedSpacesCTSpacesToolStripMenuItem.Checked);
         }
 
+        /// <summary>
+        /// Sets the CW speed of the focused radio (wpm), in the one-line message editor.
+        /// </summary>
         private void cwSpeedToolStripMenuItem1_Click(object sender, EventArgs e)
         {
+            int radioNumber = ContestDataProvider?.FocusedRadio ?? 1;
+            FrmCWMessage f = new FrmCWMessage("WPM", _cwKeyer.Keyer.CWSpeed(radioNumber).ToString());
+            int speed;
+            if (f.ShowDialog(this) != DialogResult.OK || !int.TryParse(f.MessageText.Trim(), out speed))
+                return;
+            speed = Math.Max(_cwKeyer.Key.CWMinimumSpeed, Math.Min(_cwKeyer.Key.CWMaximumSpeed, speed));
+            foreach (int radio in enableDifferentR1R2SpeedToolStripMenuItem.Checked ? new[] { radioNumber } : new[] { 1, 2 })
+            {
+                _cwKeyer.Keyer.SetCWSpeed(radio, speed);
+                ConfigFile.Config.Save("CWSpeed" + radio, speed);
+            }
         }
 
         /// <summary>
@@ -402,8 +416,19 @@ namespace DXLog.net
             SetAbbreviationItem(4);
         }
 
+        /// <summary>
+        /// The custom abbreviation pairs, edited in the one-line message editor as
+        /// "0=T;9=N": each text left of = is replaced by the one right of it, in that order.
+        /// </summary>
         private void setCustomAbbreviationTableToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            FrmCWMessage f = new FrmCWMessage("ABBR", string.Join(";", customAbbreviationTable.Select(p => p.Key + "=" + p.Value)));
+            if (f.ShowDialog(this) != DialogResult.OK)
+                return;
+            customAbbreviationTable.Clear();
+            foreach (string pair in f.MessageText.Split(';').Where(p => p.IndexOf('=') > 0))
+                customAbbreviationTable[pair.Substring(0, pair.IndexOf('='))] = pair.Substring(pair.IndexOf('=') + 1);
+            ConfigFile.Config.Save("CWCustomAbbreviations", string.Join(";", customAbbreviationTable.Select(p => p.Key + "=" + p.Value)));
         }
 
         private void cwleadingZerosToolStripMenuItem_Click(object sender, EventArgs e)

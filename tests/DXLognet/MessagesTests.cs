@@ -267,6 +267,11 @@ namespace Tests.DXLognet
                 Item(c.Item1).PerformClick();
                 Assert.Equal(c.Item3, _main.CWAbbrev(c.Item2));
             }
+            // The custom table, as typed in its editor: pairs applied in order.
+            Answer<FrmCWMessage>(f => f.Controls.OfType<TextBox>().Single().Text = "0=O;1=A;A9=X", "btnOK");
+            Item("setCustomAbbreviationTableToolStripMenuItem").PerformClick();
+            Item("cwCustomabbreviatedToolStripMenuItem").PerformClick();
+            Assert.Equal("XO", _main.CWAbbrev("190"));
             Item("useOInsteadTForZeroToolStripMenuItem").PerformClick();
             Item("cwabbreviatedToolStripMenuItem").PerformClick();
             Assert.Equal("O1ON", _main.CWAbbrev("0109"));
