@@ -238,10 +238,11 @@ namespace Tests.DXLognet
                 foreach (Keys key in new[] { Keys.F3, Keys.Insert, Keys.Add })
                     main.MessageKeyDown(new KeyEventArgs(key | Keys.Shift));
                 Thread.Sleep(300);
-                // EZMaster records F1-F7 only; the others take INS as 8 and PLUS as 9.
-                Assert.Equal("DVKREC3\r", fakes[0].ReceivedText);
-                Assert.Equal("VR3\rVR8\rVR9\r", fakes[1].ReceivedText);
-                Assert.Equal("REC3\rREC8\rREC9\r", fakes[2].ReceivedText);
+                // EZMaster records F1-F7 only; the others take INS as 8 and PLUS as 9 (after
+                // what the boxes are told at start).
+                Assert.EndsWith("\rDVKREC3\r", "\r" + fakes[0].ReceivedText);
+                Assert.EndsWith("\rVR3\rVR8\rVR9\r", "\r" + fakes[1].ReceivedText);
+                Assert.EndsWith("\rREC3\rREC8\rREC9\r", "\r" + fakes[2].ReceivedText);
             }
             finally
             {
