@@ -23,6 +23,7 @@ namespace DXLog.net
         private RTTYPanel rttyPanel1;
         private DigiButtonGrid digiButtonGrid1;
         private Panel panelRX;
+        private Panel panelButtons;
         private System.ComponentModel.IContainer components;
         private ContextMenuStrip contextMenuStrip2;
         private ToolStripMenuItem buttonsGridToolStripMenuItem;
@@ -53,6 +54,7 @@ namespace DXLog.net
             while (contextMenuStrip1.Items.Count > 0)
                 contextMenuStrip2.Items.Add(contextMenuStrip1.Items[0]);
             axMMVARI1.TextSent += (s, text) => rttyPanel1.DisplayString(getColorByType("TX text color"), text, true);
+            axMMVARI1.TextReceived += (s, text) => rttyPanel1.DisplayString(getColorByType("Stream text color"), text, false);
         }
 
         private void handle_FormLayoutChangeEvent()
@@ -152,7 +154,7 @@ namespace DXLog.net
                     Main?.EscStopKeying();
                     break;
                 case "CLEAR":
-                    rttyPanel1.TextBox.Clear();
+                    rttyPanel1.Clear();
                     break;
                 case "ALIGN":
                     rttyPanel1.ScrollToBottom();
@@ -193,22 +195,23 @@ namespace DXLog.net
             if (digiButtonGrid1 != null)
             {
                 digiButtonGrid1.State = state;
+                // The grid takes the client size of its parent: docked, the button panel at the
+                // bottom of this window; floating, its own window.
+                panelButtons.Visible = state == DigiButtonGrid.States.DOCKED;
                 switch (state)
                 {
                     case DigiButtonGrid.States.DOCKED:
-                        digiButtonGrid1.Dock = DockStyle.Bottom;
-                        digiButtonGrid1.Height = 60;
-                        this.Controls.Add(digiButtonGrid1);
+                        panelButtons.Controls.Add(digiButtonGrid1);
                         digiButtonGrid1.Visible = true;
+                        digiButtonGrid1.InitializeLayout();
                         break;
                     case DigiButtonGrid.States.FLOATING:
-                        this.Controls.Remove(digiButtonGrid1);
                         _floatingButtons = new FrmDigiButtons(_cdata);
                         _floatingButtons.MMVARIForm = this;
                         _floatingButtons.Owner = Main;
-                        digiButtonGrid1.Dock = DockStyle.Fill;
                         _floatingButtons.Controls.Add(digiButtonGrid1);
                         digiButtonGrid1.Visible = true;
+                        digiButtonGrid1.InitializeLayout();
                         _floatingButtons.Show();
                         break;
                     default:
@@ -250,6 +253,7 @@ namespace DXLog.net
             this.components = new System.ComponentModel.Container();
             this.axMMVARI1 = new AxMMVARI();
             this.panelRX = new Panel();
+            this.panelButtons = new Panel();
             this.rttyPanel1 = new RTTYPanel(this);
             this.contextMenuStrip2 = new ContextMenuStrip(this.components);
             this.buttonsGridToolStripMenuItem = new ToolStripMenuItem();
@@ -266,6 +270,9 @@ namespace DXLog.net
             this.panelRX.Dock = DockStyle.Fill;
             this.panelRX.Name = "panelRX";
             this.rttyPanel1.Name = "rttyPanel1";
+            this.panelButtons.Dock = DockStyle.Bottom;
+            this.panelButtons.Height = 60;
+            this.panelButtons.Name = "panelButtons";
             this.contextMenuStrip2.Items.AddRange(new ToolStripItem[] { this.clearToolStripMenuItem, this.buttonsGridToolStripMenuItem });
             this.contextMenuStrip2.Name = "contextMenuStrip2";
             this.clearToolStripMenuItem.Name = "clearToolStripMenuItem";
@@ -286,6 +293,7 @@ namespace DXLog.net
             this.ClientSize = new Size(560, 300);
             this.ContextMenuStrip = this.contextMenuStrip2;
             this.Controls.Add(this.panelRX);
+            this.Controls.Add(this.panelButtons);
             this.Controls.Add(this.axMMVARI1);
             this.Name = "FrmMMVARI";
             this.contextMenuStrip2.ResumeLayout(false);

@@ -728,10 +728,6 @@ namespace DXLog.net
         {
         }
 
-        public void SendDigiMsg(string msgId, FrmMMVARI mmVariForm, string text, bool addToQueue)
-        {
-        }
-
         public bool RunScript(Keys keyData)
         {
             return false;
@@ -739,27 +735,6 @@ namespace DXLog.net
 
         public void ClearGab()
         {
-        }
-
-        public Dictionary<string, DigiButton> GetDigiButtons(int radioNumber, string[] keys, string[] defaults)
-        {
-            Dictionary<string, DigiButton> buttons = new Dictionary<string, DigiButton>();
-            for (int i = 0; i < keys.Length; i++)
-                buttons[keys[i]] = new DigiButton { LabelText = defaults[i] };
-            return buttons;
-        }
-
-        public void SaveDigiButtons(int radioNumber, Dictionary<string, DigiButton> buttons)
-        {
-        }
-
-        public void SetAllDigiButtonsFontAs(DigiButton button, int radioNumber, Dictionary<string, DigiButton> buttons)
-        {
-        }
-
-        public string RequestMMVARIMsgString(FrmMMVARI mmVariForm, string buttonName)
-        {
-            return string.Empty;
         }
 
         public void SendOtherCWDigiMessage(int messageNumber, string text)

@@ -352,10 +352,6 @@ namespace DXLog.net
         {
         }
 
-        private void rttyConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void configureMicrohamPins_Click(object sender, EventArgs e)
         {
         }
