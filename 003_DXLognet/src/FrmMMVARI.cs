@@ -192,12 +192,12 @@ namespace DXLog.net
                 _floatingButtons.Close();
                 _floatingButtons = null;
             }
+            // The grid takes the client size of its parent: docked, the button panel at the
+            // bottom of this window; floating, its own window.
+            panelButtons.Visible = state == DigiButtonGrid.States.DOCKED;
             if (digiButtonGrid1 != null)
             {
                 digiButtonGrid1.State = state;
-                // The grid takes the client size of its parent: docked, the button panel at the
-                // bottom of this window; floating, its own window.
-                panelButtons.Visible = state == DigiButtonGrid.States.DOCKED;
                 switch (state)
                 {
                     case DigiButtonGrid.States.DOCKED:

@@ -31,14 +31,14 @@ namespace Tests.DXLognet
         }
 
         // A log file the way File ▸ New writes it: the header of the first shipped contest.
-        private void CreateLog(FrmMain main)
+        internal static void CreateLog(FrmMain main, string log)
         {
-            DALSQLMain dal = new DALSQLMain(Log);
+            DALSQLMain dal = new DALSQLMain(log);
             dal.WriteHeader(new DALHeader { ContestName = main.ContestDefinitions().Keys.First(), Callsign = "DL1AAA" });
             dal.Close();
         }
 
-        private static FrmMain Start(params string[] argv)
+        internal static FrmMain Start(params string[] argv)
         {
             FrmMain main = new FrmMain(argv);
             main.Show();
@@ -76,7 +76,7 @@ namespace Tests.DXLognet
         public void LoggedQSOsAreInTheLogAndTheFileAndComeBackAfterReopening()
         {
             FrmMain main = Start(Log);
-            CreateLog(main);
+            CreateLog(main, Log);
             main.Close();
 
             main = Start(Log);
