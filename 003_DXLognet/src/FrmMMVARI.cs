@@ -161,6 +161,8 @@ namespace DXLog.net
                     break;
                 default:
                     if (Main == null) return;
+                    // A message key of this window transmits on its radio.
+                    _cdata.TXOnRadio = _radioNumber;
                     string text = Main.RequestMMVARIMsgString(this, key);
                     if (text != string.Empty)
                         Main.SendDigiMsg(key, this, text, false);

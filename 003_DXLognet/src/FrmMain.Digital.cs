@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
-
-using DXLogDAL;
 
 namespace DXLog.net
 {
@@ -24,66 +21,15 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// The text of a message key (F1-F7, INS, PLUS) for the radio of a digital-mode window:
-        /// the run or S&amp;P message of the open log, its conditions and macros resolved. Keys
-        /// without a message give an empty string.
+        /// The text of a message key (F1-F7, INS, PLUS, ALT1-ALT12) for a digital-mode window:
+        /// the message of the open log with its conditions and macros expanded for the
+        /// transmitting radio. Keys without a message give an empty string.
         /// </summary>
         public string RequestMMVARIMsgString(FrmMMVARI mmVariForm, string buttonName)
         {
             if (ContestDataProvider == null || mmVariForm == null)
                 return string.Empty;
-            string text = GetDigiMessage(mmVariForm.RadioNumber, buttonName.ToUpper());
-            if (text == string.Empty)
-                return string.Empty;
-            text = new ConditionalParser(this, ContestDataProvider).Resolve(text);
-            return ExpandDigiMacros(text, mmVariForm.RadioNumber);
-        }
-
-        private string GetDigiMessage(int radioNumber, string msgId)
-        {
-            DALHeader h = ContestDataProvider.dalHeader;
-            bool run = (radioNumber == 2 ? ContestDataProvider.Radio2RSPMode : ContestDataProvider.Radio1RSPMode) == 0;
-            switch (msgId)
-            {
-                case "F1": return run ? h.CWMessage1 : h.SP_CWMessage1;
-                case "F2": return run ? h.CWMessage2 : h.SP_CWMessage2;
-                case "F3": return run ? h.CWMessage3 : h.SP_CWMessage3;
-                case "F4": return run ? h.CWMessage4 : h.SP_CWMessage4;
-                case "F5": return run ? h.CWMessage5 : h.SP_CWMessage5;
-                case "F6": return run ? h.CWMessage6 : h.SP_CWMessage6;
-                case "F7": return run ? h.CWMessage7 : h.SP_CWMessage7;
-                case "INS": return run ? h.CWMessageINS : h.SP_CWMessageINS;
-                case "PLUS": return run ? h.CWMessagePLUS : h.SP_CWMessagePLUS;
-                default: return string.Empty;
-            }
-        }
-
-        /// <summary>
-        /// Replaces the message macros with the station's data and the QSO on the radio's entry
-        /// line; $CR and $CORRECT are keyer commands and send nothing. Unknown macros stay as
-        /// written.
-        /// </summary>
-        private string ExpandDigiMacros(string text, int radioNumber)
-        {
-            DALHeader h = ContestDataProvider.dalHeader;
-            DXQSO qso = panelQSO?.GetLogEntryLine(radioNumber == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO;
-            return Regex.Replace(text, @"\$[A-Z0-9]+", m =>
-            {
-                switch (m.Value)
-                {
-                    case "$MYCALL": return h.Callsign;
-                    case "$LOGGEDCALL": return qso?.Callsign ?? string.Empty;
-                    case "$RST": return qso == null || qso.Sent == string.Empty ? "599" : qso.Sent;
-                    case "$SERIAL": return qso?.Nr.ToString() ?? string.Empty;
-                    case "$EXCHANGE": return h.Exchange;
-                    case "$F2": return ExpandDigiMacros(GetDigiMessage(radioNumber, "F2"), radioNumber);
-                    case "$CR":
-                    case "$CR1":
-                    case "$CR2":
-                    case "$CORRECT": return string.Empty;
-                    default: return m.Value;
-                }
-            });
+            return ExpandMacro("$" + buttonName.ToUpper(), false, 0);
         }
 
         /// <summary>

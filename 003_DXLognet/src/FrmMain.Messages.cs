@@ -76,7 +76,7 @@ namespace DXLog.net
             }
             else if (ContestDataProvider.IsDigiMode(mode))
             {
-                SendDigiMsg(msgId, GetMMVARIForm(radioNumber), GetMessageText(msgId, radioNumber), true);
+                SendDigiMsg(msgId, GetMMVARIForm(radioNumber), RequestMMVARIMsgString(GetMMVARIForm(radioNumber), msgId), true);
             }
             else
             {

@@ -100,17 +100,23 @@ namespace Tests.DXLognet
             Assert.Equal("EA3XX", _main.CurrentEntryLine.ActualQSO.Callsign);
         }
 
+        // In RTTY the function keys and the window's message buttons send through the modem.
         [Fact]
-        public void AMessageButtonSendsTheMessageWithItsMacrosThroughTheModem()
+        public void AFunctionKeyMessageGoesThroughTheModemWithItsMacrosExpanded()
         {
+            _main.ContestDataProvider.ActiveR1Mode = "RTTY";
+            _main.ContestDataProvider.dalHeader.CWMessage1 = "CQ $MYCALL TEST";
             _main.ContestDataProvider.dalHeader.CWMessage2 = "$LOGGEDCALL $RST $EXCHANGE DE $MYCALL";
             _main.ContestDataProvider.dalHeader.Exchange = "14";
             _main.CurrentEntryLine.ActualQSO.Callsign = "EA3XX";
             FrmMMVARI f = OpenDigitalWindow();
+            AxMMVARI modem = Find<AxMMVARI>(f, "axMMVARI1");
 
-            Find<Button>(f, "btnMsgF2").PerformClick();
-            Assert.Equal("EA3XX 599 14 DE DL1AAA", Find<AxMMVARI>(f, "axMMVARI1").Transmitted);
-            Assert.Contains("EA3XX 599 14 DE DL1AAA", Find<RichTextBox>(f, "_textBox").Text);
+            _main.SendMessage("F2", false, null);
+            Assert.Equal("EA3XX 599 14 DE DL1AAA", modem.Transmitted);
+            Find<Button>(f, "btnMsgF1").PerformClick();
+            Assert.Equal("EA3XX 599 14 DE DL1AAACQ DL1AAA TEST", modem.Transmitted);
+            Assert.Contains("EA3XX 599 14 DE DL1AAACQ DL1AAA TEST", Find<RichTextBox>(f, "_textBox").Text);
         }
 
         [Fact]
