@@ -739,6 +739,15 @@ namespace DXLog.net
 
         public void SendOtherCWDigiMessage(int messageNumber, string text)
         {
+            // In a digital mode the message goes through the focused radio's digital window.
+            FrmMMVARI mmVariForm = GetMMVARIForm(ContestDataProvider.FocusedRadio);
+            if (ContestDataProvider.IsDigiMode(ContestDataProvider.TXMode) && mmVariForm != null)
+            {
+                ContestDataProvider.TXOnRadio = ContestDataProvider.FocusedRadio;
+                text = new ConditionalParser(this, ContestDataProvider).Resolve(text);
+                SendDigiMsg("OTHER" + messageNumber, mmVariForm, System.Text.RegularExpressions.Regex.Replace(text, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, false, 0)), false);
+                return;
+            }
             SendCW("OTHER" + messageNumber, CWAbbrev(text), -1, true);
         }
 

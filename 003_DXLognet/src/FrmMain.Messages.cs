@@ -287,7 +287,7 @@ namespace DXLog.net
         private void modifyAdditionalMessagesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string mode = ContestDataProvider?.TXMode ?? "CW";
-            FrmOtherCWMsg f = new FrmOtherCWMsg(this, mode, _otherCWMessages, ContestDataProvider?.FocusedRadio ?? 1, ContestDataProvider != null && mode == "CW", LogFileDirectory, _activeFileName ?? "DXLog");
+            FrmOtherCWMsg f = new FrmOtherCWMsg(this, mode, _otherCWMessages, ContestDataProvider?.FocusedRadio ?? 1, ContestDataProvider != null && (mode == "CW" || ContestDataProvider.IsDigiMode(mode) && GetMMVARIForm(ContestDataProvider.FocusedRadio) != null), LogFileDirectory, _activeFileName ?? "DXLog");
             if (f.ShowDialog(this) == DialogResult.OK)
                 for (int i = 0; i < 12; i++)
                     ConfigFile.Config.Save("OtherCWMessage" + (i + 1), _otherCWMessages[i]);

@@ -119,6 +119,22 @@ namespace Tests.DXLognet
             Assert.Contains("EA3XX 599 14 DE DL1AAACQ DL1AAA TEST", Find<RichTextBox>(f, "_textBox").Text);
         }
 
+        // The additional messages dialog sends its messages through the digital window too.
+        [Fact]
+        public void AnAdditionalMessageIsSentThroughTheModem()
+        {
+            _main.ContestDataProvider.ActiveR1Mode = "RTTY";
+            AxMMVARI modem = Find<AxMMVARI>(OpenDigitalWindow(), "axMMVARI1");
+            Answer<FrmOtherCWMsg>(d =>
+            {
+                Find<TextBox>(d, "txtMsg1").Text = "TU $MYCALL";
+                Find<Button>(d, "btnF1").PerformClick();
+                Find<Button>(d, "btnCancel").PerformClick();
+            });
+            Item(_main.MainMenuStrip, "modifyAdditionalMessagesToolStripMenuItem").PerformClick();
+            Assert.Equal("TU DL1AAA", modem.Transmitted);
+        }
+
         [Fact]
         public void AnEditedButtonKeepsItsLabelAndColourAfterARestart()
         {
