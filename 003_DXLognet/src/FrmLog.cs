@@ -61,15 +61,30 @@ namespace DXLog.net
         /// </summary>
         public void InitializeLines()
         {
+            LayoutLines(true);
+            RefreshLog();
+            FocusEntryLine();
+        }
+
+        /// <summary>
+        /// Places the header and the lines for the columns and font size of the log options; the
+        /// first time the entry lines also get their new QSOs, later their texts are kept.
+        /// </summary>
+        private void LayoutLines(bool first)
+        {
             _header.Location = new Point(2, 2);
+            _header.Visible = ShowHeaders;
             _header.SetElementSize(_qsoFields);
-            int y = _header.Bottom + 2;
+            int y = ShowHeaders ? _header.Bottom + 2 : 2;
             foreach (UCQSO line in _lines.Where(l => l != null))
             {
                 int i = Array.IndexOf(_lines, line);
                 line.Visible = true;
-                line.SetElementSize(_qsoFields, _cdata);
-                if (i >= LOG_LINES)
+                if (first)
+                    line.SetElementSize(_qsoFields, _cdata);
+                else
+                    line.SetElementSizeNoClear(_qsoFields, _cdata);
+                if (i >= LOG_LINES && first)
                 {
                     line.RadioNumber = i - LOG_LINES + 1;
                     line.RadioVFO = "A";
@@ -78,15 +93,53 @@ namespace DXLog.net
                     line.ActiveNewLine = true;
                     y += 4;
                 }
-                else
+                else if (i < LOG_LINES)
                     line.Enabled = false;
+                else
+                    y += 4;
                 line.Location = new Point(2, y);
                 y += line.Height;
             }
             _message1.Location = new Point(2, y + 2);
             ClientSize = new Size(Math.Max(_header.Width, _lines.Where(l => l != null).Max(l => l.Width)) + 4, _message1.Bottom + 2);
+        }
+
+        /// <summary>
+        /// Shows the log header or not.
+        /// </summary>
+        public bool ShowHeaders = true;
+
+        /// <summary>
+        /// The log options (Options ▸ Log): font size, QSO numbers and their digits, the mode, date,
+        /// frequency and operator columns and the header; the lines are laid out anew.
+        /// </summary>
+        public void SetLogOptions(string fontType, bool showHeaders, bool showQSONumbers, int qsoDigits, bool showMode, bool showDate, bool showFrequency, bool showOperator)
+        {
+            ShowHeaders = showHeaders;
+            _qsoFields.idVisible = showQSONumbers;
+            _qsoFields.idDigits = qsoDigits;
+            _qsoFields.modeVisible = showMode;
+            _qsoFields.dateVisible = showDate;
+            _qsoFields.freqVisible = showFrequency;
+            _qsoFields.opVisible = showOperator;
+            _qsoFields.SetSize(fontType);
+            if (_lines[LOG_LINES].ActualQSO != null)
+            {
+                LayoutLines(false);
+                RefreshLog();
+            }
+        }
+
+        /// <summary>
+        /// The number of the logged QSO the log is moved to (Edit ▸ Go to QSO); 0 follows the
+        /// last QSO.
+        /// </summary>
+        public int ShownQSO { get; private set; }
+
+        public void GotoQSO(int qsoNumber)
+        {
+            ShownQSO = qsoNumber > 0 && qsoNumber <= _cdata.QSOList.Count ? qsoNumber : 0;
             RefreshLog();
-            FocusEntryLine();
         }
 
         /// <summary>
@@ -100,7 +153,8 @@ namespace DXLog.net
                 Invoke(new Action(RefreshLog));
                 return;
             }
-            List<DXQSO> last = _cdata.QSOList.Skip(Math.Max(0, _cdata.QSOList.Count - LOG_LINES)).ToList();
+            int end = ShownQSO > 0 ? Math.Min(ShownQSO, _cdata.QSOList.Count) : _cdata.QSOList.Count;
+            List<DXQSO> last = _cdata.QSOList.Take(end).Skip(Math.Max(0, end - LOG_LINES)).ToList();
             int first = LOG_LINES - last.Count;
             for (int i = 0; i < LOG_LINES; i++)
             {
@@ -110,7 +164,7 @@ namespace DXLog.net
                 {
                     line.ActualQSO = last[i - first];
                     line.refresh_screen_data("ALL");
-                    line.SetBackgroundColors(line.ActualQSO.DoubleQSO ? "Dupe" : "LoggedLine");
+                    line.SetBackgroundColors(ShownQSO > 0 && i == LOG_LINES - 1 ? "EntryLine" : line.ActualQSO.DoubleQSO ? "Dupe" : "LoggedLine");
                 }
             }
             foreach (UCQSO line in _lines.Skip(LOG_LINES).Where(l => l != null))

@@ -179,6 +179,7 @@ namespace DXLog.net
             bandplanSelected = ConfigFile.Config.Read("BandplanDefault", firstBandplan);
             loadContestAtStartupToolStripMenuItem.Checked = ConfigFile.Config.Read("LoadContestAtStartup", true);
             clusterReconnectAtStartToolStripMenuItem.Checked = ConfigFile.Config.Read("ClusterReconnectAtStart", false);
+            InitializeEditLogOptions();
         }
 
         #region Form events
@@ -365,6 +366,8 @@ namespace DXLog.net
 
                 panelQSO = new FrmLog(this, ContestDataProvider);
                 panelQSO.MdiParent = this;
+                ApplyLogOptions();
+                ApplyLogColors();
                 panelQSO.Show();
                 panelQSO.InitializeLines();
 
@@ -673,7 +676,7 @@ namespace DXLog.net
         private void SaveQSO(UCQSO line)
         {
             DXQSO qso = line.ActualQSO;
-            if (qso == null || qso.Callsign == string.Empty)
+            if (qso == null || qso.Callsign == string.Empty || !LogEditable())
                 return;
             if (QSYFromCallsign(line))
                 return;
@@ -700,6 +703,10 @@ namespace DXLog.net
             qso.Mode = radioNumber == 2 ? ContestDataProvider.ActiveR2Mode : ContestDataProvider.ActiveR1Mode;
             qso.Operator = ContestDataProvider.ActiveOperator;
             qso.Initialize();
+            // After the contest the QSOs are typed in from paper: a new one starts at the time of
+            // the last one.
+            if (postcontestModeToolStripMenuItem.Checked && ContestDataProvider.QSOList.Count > 0)
+                qso.QSOTime = ContestDataProvider.QSOList.Last().QSOTime;
             return qso;
         }
 

@@ -8,58 +8,6 @@ namespace DXLog.net
         // Menu and toolbar handlers the designer wires whose jobs other groups of the program own
         // (see the menu's groups); they do nothing until those jobs are written.
 
-        private void postcontestModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void restoreQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void initializeQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void editQSODateTimeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void editSerialNumberToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void addQSONoteToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void markXQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void forceLogQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void gotoQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void gotoLastQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void deleteAllQSOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void dxcConnectToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -100,14 +48,6 @@ namespace DXLog.net
         {
         }
 
-        private void setReadOnlyPasswordToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void readOnlyModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void sendGABToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -117,114 +57,6 @@ namespace DXLog.net
         }
 
         private void redefineKeyboardKeysToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exchGuessSpaceBarToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exchGuessAutoToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void exchGuessTimeoutToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void eSMModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void ChangeFocusAfterInsertToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void eSMModeCheckMinFieldLengthForRecinfoFieldsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void eSMModeNotOnPhoneToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableRunSPSwitchingToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableAutomaticRunSPSelectionToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void initializeQSORemembersAndRecallsCallsignToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableCWCutNumbersTranslation_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void useINSERTModeInRCVDFieldToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void clearExchangeFieldWhenTypingToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void separateRSTAndReceivedExchangeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableGrabCallFromDecoderWindowInDigiModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void spacebarReserveSerialNumberToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void insertF2ReservesSerialToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void cancelSerialNumberReservationOnlyIfCallsignFieldIsEmptyToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void f1KeyReturnsToRUNModeAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void f1KeyDoesNotOverrideMessageToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void runF1MessageSelfspotsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void altF4KeyTogglesBetweenCQAndSavedFrequenciesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void clearCQFrequencyOnBandChangeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logQSOImmediatelyWhenCRMacroFoundToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void refreshMultiplierListOnFocusedRadioChangeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void disableShiftPlusMessageEditToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void enableGrabFocusToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -468,14 +300,6 @@ namespace DXLog.net
         {
         }
 
-        private void callsignOnSpaceOrTabToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void callsignWhenChangedToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void receiveBroadcastsTooStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -596,82 +420,6 @@ namespace DXLog.net
         {
         }
 
-        private void logFontSmallToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logFontMediumToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logFontLargeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logFontExtraLargeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logFontExtraExtraLargeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logheadersshowToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logheadersshowEntryHeadersToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void hideClusterMultiplierWarnings_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void hideBeingSpottedOtherBandAlerts_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void hideNetworkAbortWarning_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void loghideQSONumbersToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void qSONumberDigits4ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void qSONumberDigits5ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void qSONumberDigits6ToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showModeInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showDateInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showFrequencyInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showOperatorNameInQSOLinesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logColorsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void horizontalLeftToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -717,38 +465,6 @@ namespace DXLog.net
         }
 
         private void logViewSeparateWindow_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void stayInFieldWhileMovingToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void restrictUpArrowMovementToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void inSO2RVUseDifferentBackgroundColorToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showPrevCurrentMessagesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showRXColorStatus_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showBorderOnTXToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showRXWaitBorderToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showCursorInEntryLineWithoutFocusToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
