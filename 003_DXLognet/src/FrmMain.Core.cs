@@ -703,10 +703,6 @@ namespace DXLog.net
             qso.Mode = radioNumber == 2 ? ContestDataProvider.ActiveR2Mode : ContestDataProvider.ActiveR1Mode;
             qso.Operator = ContestDataProvider.ActiveOperator;
             qso.Initialize();
-            // After the contest the QSOs are typed in from paper: a new one starts at the time of
-            // the last one.
-            if (postcontestModeToolStripMenuItem.Checked && ContestDataProvider.QSOList.Count > 0)
-                qso.QSOTime = ContestDataProvider.QSOList.Last().QSOTime;
             return qso;
         }
 

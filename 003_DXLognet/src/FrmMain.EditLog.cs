@@ -84,6 +84,10 @@ namespace DXLog.net
             ContestDataProvider.QSODigits = digits;
             ContestDataProvider.ClearExchangeField = clearExchangeFieldWhenTypingToolStripMenuItem.Checked;
             ContestDataProvider.SeparateRST = separateRSTAndReceivedExchangeToolStripMenuItem.Checked;
+            // In post-contest mode the entry lines' time is typed in and their clock stops.
+            foreach (UCQSO line in new[] { panelQSO?.GetLogEntryLine(RADIO1_ENTRY_LINE), panelQSO?.GetLogEntryLine(11) })
+                if (line != null && line.postContestMode != postcontestModeToolStripMenuItem.Checked)
+                    line.postContestMode = postcontestModeToolStripMenuItem.Checked;
             panelQSO?.SetLogOptions(LogFontTypes[Math.Max(0, Array.FindIndex(LogFontItems, i => i.Checked))],
                 logheadersshowToolStripMenuItem.Checked, !loghideQSONumbersToolStripMenuItem.Checked, digits,
                 showModeInQSOLinesToolStripMenuItem.Checked, showDateInQSOLinesToolStripMenuItem.Checked,
@@ -177,12 +181,12 @@ namespace DXLog.net
             if (line == null)
                 return;
             _wipedQSO[line.RadioNumber == 2 ? 1 : 0] = line.ActualQSO;
-            DXQSO qso = NewEntryQSO(line.RadioNumber, line.RadioVFO);
-            if (initializeQSORemembersAndRecallsCallsignToolStripMenuItem.Checked)
-                qso.Callsign = line.ActualQSO.Callsign;
-            line.ActualQSO = qso;
+            string callsign = line.ActualQSO.Callsign;
+            line.ActualQSO = NewEntryQSO(line.RadioNumber, line.RadioVFO);
             line.refresh_screen_data("ALL");
             line.ActiveNewLine = true;
+            if (initializeQSORemembersAndRecallsCallsignToolStripMenuItem.Checked)
+                line.ActualQSO.Callsign = callsign;
         }
 
         private void restoreQSOToolStripMenuItem_Click(object sender, EventArgs e)
@@ -193,7 +197,6 @@ namespace DXLog.net
             line.ActualQSO = _wipedQSO[line.RadioNumber == 2 ? 1 : 0];
             _wipedQSO[line.RadioNumber == 2 ? 1 : 0] = null;
             line.refresh_screen_data("ALL");
-            line.ActiveNewLine = true;
         }
 
         private void editQSODateTimeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -296,6 +299,7 @@ namespace DXLog.net
             {
                 line.ActualQSO = NewEntryQSO(line.RadioNumber, line.RadioVFO);
                 line.refresh_screen_data("ALL");
+                line.ActiveNewLine = true;
             }
         }
 

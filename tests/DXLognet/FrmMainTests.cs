@@ -46,7 +46,7 @@ namespace Tests.DXLognet
             return main;
         }
 
-        private static void Enter(FrmMain main, string callsign)
+        internal static void Enter(FrmMain main, string callsign)
         {
             UCQSO line = main.CurrentEntryLine;
             line.ActualQSO.Callsign = callsign;
