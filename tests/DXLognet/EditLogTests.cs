@@ -12,6 +12,7 @@ namespace Tests.DXLognet
     /// The Edit menu, the log window's options, the data entry options and read-only mode, clicked
     /// in a running log; the dialogs they open are answered as the user would.
     /// </summary>
+    [Collection("Config")]
     public class EditLogTests : IDisposable
     {
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
