@@ -24,9 +24,7 @@ namespace Tests.DXLognet
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
             _main = FrmMainTests.Start();
-            DALSQLMain dal = new DALSQLMain(Log);
-            dal.WriteHeader(new DALHeader { ContestName = _main.ContestDefinitions().Keys.First(), Callsign = "DL1AAA" });
-            dal.Close();
+            FrmMainTests.CreateLog(_main, Log);
             Assert.True(_main.OpenContestFile(Log));
         }
 
