@@ -108,6 +108,8 @@ namespace DXLog.net
 
         public FrmMain(string[] argv)
         {
+            InitializeSettingsStore();
+            SetLanguage();
             InitializeComponent();
 
             InitializeConfiguration();
@@ -118,6 +120,7 @@ namespace DXLog.net
             BCWorker = new BroadcastWorker(this);
             scheduler = new Scheduler();
             scheduler.Minute += new Scheduler.SchedulerDelegate(RefreshDupesPerMinutes);
+            scheduler.Minute += new Scheduler.SchedulerDelegate(OptionsMinute);
 
             COMMainProvider = new COMMain(new PortConfiguration());
             _cwKeyer = new CWKeyerWrapper(COMMainProvider);
@@ -154,7 +157,7 @@ namespace DXLog.net
         /// The settings store lives in the user's application-data folder: DXLog.net.exe.config
         /// is copied there from the program folder on the first start.
         /// </summary>
-        private void InitializeConfiguration()
+        private void InitializeSettingsStore()
         {
             string programDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string appdataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DXLog.net");
@@ -163,6 +166,12 @@ namespace DXLog.net
                 File.Copy(Path.Combine(programDir, "DXLog.net.exe.config"), Path.Combine(appdataDir, "DXLog.net.exe.config"));
             ConfigFile.Config.Initialize(Path.Combine(appdataDir, "DXLog.net.exe.config"));
             _appDataPath = appdataDir;
+        }
+
+        private void InitializeConfiguration()
+        {
+            string programDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            string appdataDir = _appDataPath;
 
             // The data readers join AppPath + @"Database\" + file name, so both end in a separator.
             AppPath = programDir + Path.DirectorySeparatorChar;
@@ -180,6 +189,7 @@ namespace DXLog.net
             loadContestAtStartupToolStripMenuItem.Checked = ConfigFile.Config.Read("LoadContestAtStartup", true);
             clusterReconnectAtStartToolStripMenuItem.Checked = ConfigFile.Config.Read("ClusterReconnectAtStart", false);
             InitializeEditLogOptions();
+            InitializeOptions();
         }
 
         #region Form events
@@ -370,6 +380,7 @@ namespace DXLog.net
                 ApplyLogColors();
                 panelQSO.Show();
                 panelQSO.InitializeLines();
+                ShowContestOptions(cdef);
 
                 AddRecentFile(fileName);
                 this.Text = "DXLog.net - " + _dalHeader.ContestName + " - " + fileName;

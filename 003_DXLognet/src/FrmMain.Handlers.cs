@@ -32,22 +32,6 @@ namespace DXLog.net
         {
         }
 
-        private void postAddressToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void livescore_band_selection_change(object sender, EventArgs e)
-        {
-        }
-
-        private void liveScoreEnableAutoPosting_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void postNowToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void sendGABToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -76,10 +60,6 @@ namespace DXLog.net
         {
         }
 
-        private void liveScoreDebugToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void dumpNowToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -96,91 +76,7 @@ namespace DXLog.net
         {
         }
 
-        private void resetInterfacesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void automaticBackupToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void language_Click(object sender, EventArgs e)
-        {
-        }
-
         private void keyboardSelectorToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void configureInterfacesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void allowDifferentTXRXAntennaToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void allowDifferentTXAndRXControllerAntennasToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void useDigitalDecoderFreqCorrectionToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void rightClickInDigitalDecoderWindowDoesESMToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void automaticallyOpencloseDigitalWindowOnModeChangeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void preventTXIfSameBand_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void useSPLITCommandInSO2VTechniqueToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void useDifferentBandmapBackgroundForActiveRadioToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void syncRadio12FreqModeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void changeBandBothVFOToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void selectFirstAvailableAntennaOnBandChangeToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void partnerAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sPAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void partnerPreferredToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sPPreferredToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void automaticToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void configureAntennaServerToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -193,14 +89,6 @@ namespace DXLog.net
         }
 
         private void configureWinKeyPins_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void configureMP3_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void pSTRotatorConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -360,39 +248,11 @@ namespace DXLog.net
         {
         }
 
-        private void hamcapInBackground_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void hamcapAlwaysOnTop_Click(object sender, EventArgs e)
-        {
-        }
-
         private void hamcapTabPage_Click(object sender, EventArgs e)
         {
         }
 
-        private void countryFilesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void updateSCPToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void updateDatabaseToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void hamQTHEnableToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void hamQTHConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void QRZEnableToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -468,14 +328,6 @@ namespace DXLog.net
         {
         }
 
-        private void transmitOnlyWithinAllocationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void frequencyAllocationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void windowMDIToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -492,23 +344,7 @@ namespace DXLog.net
         {
         }
 
-        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void releaseNotesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void onlineHelpToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void useGoogleToSearchForSupportToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void usePerplexityAIToSearchForSupportToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -517,18 +353,6 @@ namespace DXLog.net
         }
 
         private void helpCommandsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void contestInformationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void contestRulesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void contestWebToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 

@@ -752,6 +752,8 @@ namespace DXLog.net
 
             if (TXOnRadio == -1)
                 TXOnRadio = ContestDataProvider.TXOnRadio;
+            if (!TransmitAllowed(TXOnRadio))
+                return;
 
             // A leading $CR is removed from the text and turned into a macro command tagged with
             // the radio number, e.g. $CR2.

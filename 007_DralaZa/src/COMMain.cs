@@ -63,6 +63,17 @@ namespace DralaZa
         public COMMain(PortConfiguration portConfig)
         {
             _portConfig = portConfig;
+            OpenPorts();
+        }
+
+        /// <summary>
+        /// Opens the enabled ports of the configuration with their devices, radios and spectrum
+        /// sources; after ClosePorts it opens them again (Tools > Reset interfaces).
+        /// </summary>
+        public void OpenPorts()
+        {
+            _winKeyer = null;
+            _radio1Object = _radio2Object = null;
             for (int i = 0; i < 8; i++)
             {
                 string device = _portConfig.COMPortDevice[i];
