@@ -100,7 +100,7 @@ namespace DXLog.net
             }
         }
 
-        private void ToggleOption(object sender)
+        private void ToggleSetting(object sender)
         {
             ToolStripMenuItem item = (ToolStripMenuItem)sender;
             item.Checked = !item.Checked;
@@ -238,57 +238,57 @@ namespace DXLog.net
 
         private void allowDifferentTXRXAntennaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void allowDifferentTXAndRXControllerAntennasToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void useDigitalDecoderFreqCorrectionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void rightClickInDigitalDecoderWindowDoesESMToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void automaticallyOpencloseDigitalWindowOnModeChangeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void preventTXIfSameBand_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void useSPLITCommandInSO2VTechniqueToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void useDifferentBandmapBackgroundForActiveRadioToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void syncRadio12FreqModeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void changeBandBothVFOToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void selectFirstAvailableAntennaOnBandChangeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void SelectPartnerSP(object sender)
@@ -363,22 +363,22 @@ namespace DXLog.net
         #region HamCAP, data files and frequency allocation
         private void hamcapInBackground_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void hamcapAlwaysOnTop_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void hamQTHEnableToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void QRZEnableToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void countryFilesToolStripMenuItem_Click(object sender, EventArgs e)
@@ -419,7 +419,7 @@ namespace DXLog.net
 
         private void transmitOnlyWithinAllocationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         private void frequencyAllocationToolStripMenuItem_Click(object sender, EventArgs e)
@@ -463,7 +463,7 @@ namespace DXLog.net
 
         private void liveScoreEnableAutoPosting_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
             _liveScoreMinutes = 0;
         }
 
@@ -474,7 +474,7 @@ namespace DXLog.net
 
         private void liveScoreDebugToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ToggleOption(sender);
+            ToggleSetting(sender);
         }
 
         /// <summary>
