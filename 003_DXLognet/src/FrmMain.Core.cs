@@ -144,6 +144,7 @@ namespace DXLog.net
             acqThread.Start();
 
             WireWindowItems(windowsToolStripMenuItem);
+            InitializeClusterNet();
 
             // A log file named on the command line is opened at start instead of the last one.
             if (argv != null && argv.Length > 0 && File.Exists(argv[0]))
@@ -220,6 +221,8 @@ namespace DXLog.net
             for (int i = 0; i < 2; i++)
                 CATPollRequestExit[i].Set();
             COMMainProvider.ClosePorts();
+            _dxCluster?.Disconnect(false);
+            _networkUDPCommunicator?.SignalStopListen.Set();
         }
 
         private void LoadContestAtStartupToolStripMenuItem_Click(object sender, EventArgs e)
@@ -530,6 +533,7 @@ namespace DXLog.net
                 case "FrmSP1": f = new FrmSP(cdata); break;
                 case "FrmRate": f = new FrmRate(cdata); break;
                 case "FrmDXCAnn": f = new FrmDXCAnn(cdata, _dxcTable); break;
+                case "FrmDXCluster": f = new FrmDXCluster(cdata); break;
                 case "FrmBandMap1":
                 case "FrmBandMap2": f = new FrmBandMap(cdata, radioNumber, _dxcTable); ((FrmBandMap)f).CallsignSelectedEvent += (call, band, mode, rcvd4, recinfo, recinfo2, recinfo3, comment) => BandMapCallsignSelected(radioNumber, call); break;
                 case "FrmMMVARI1":
@@ -747,10 +751,6 @@ namespace DXLog.net
             return false;
         }
 
-        public void ClearGab()
-        {
-        }
-
         public void SendOtherCWDigiMessage(int messageNumber, string text)
         {
             // In a digital mode the message goes through the focused radio's digital window.
@@ -782,10 +782,6 @@ namespace DXLog.net
         }
 
         public void QTCSaveChanged(QTCData data)
-        {
-        }
-
-        public void UpdateGab(List<NetworkGAB> msgList, int lastMsgReceived)
         {
         }
 
@@ -854,14 +850,6 @@ namespace DXLog.net
             }
         }
 
-        private void ConnectDefaultDXC(bool showErrors)
-        {
-        }
-
-        private void AddDXCLine(bool refresh, bool addToBandmap, bool announce, DXCLine line)
-        {
-        }
-
         private void RefreshDXCLines(bool refreshBandmaps)
         {
             if (_activeForms.ContainsKey("FrmDXCAnn"))
@@ -871,29 +859,12 @@ namespace DXLog.net
                     ((FrmBandMap)_activeForms[bm]).RefreshBandMap(false);
         }
 
-        private bool CheckInterlockNotIfMsg()
-        {
-            return false;
-        }
-
         /// <summary>
         /// True when the other radio is on the same band as the given one.
         /// </summary>
         private bool CheckRadioSameBand(int radioNumber)
         {
             return ContestDataProvider.ActiveR1Band == ContestDataProvider.ActiveR2Band;
-        }
-
-        private void SetInterlockRequested()
-        {
-        }
-
-        private void RequestCWInterlockKeyboard(string message, int txOnRadio, bool addSpaceWhenStacking)
-        {
-        }
-
-        private void RequestCWUnblockKeyboard(string message, int txOnRadio, bool addSpaceWhenStacking)
-        {
         }
 
         private void DVKPlayingFinished()

@@ -8,38 +8,6 @@ namespace DXLog.net
         // Menu and toolbar handlers the designer wires whose jobs other groups of the program own
         // (see the menu's groups); they do nothing until those jobs are written.
 
-        private void dxcConnectToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcConnectOtherToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcDisconnectToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcTalkToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcSpotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void selfspotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sendGABToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sendKSTMessageToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void redefineKeyboardKeysToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -92,14 +60,6 @@ namespace DXLog.net
         {
         }
 
-        private void configureNetworkToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void networkEnabledToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void synchronizeCWMessagesToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -136,19 +96,7 @@ namespace DXLog.net
         {
         }
 
-        private void softwareInterlockEnabledToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void configureInterlockToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void interlocktype_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void interlockMsgSelectionToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -196,35 +144,7 @@ namespace DXLog.net
         {
         }
 
-        private void dxcPolicyStandardToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcPolicyCompleteToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcPolicyNoneToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void editConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void resetConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void dxcDefaultCommentToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void addFirstExchangeFieldToSpotToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void defaultOwnSpotCommentToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -356,19 +276,7 @@ namespace DXLog.net
         {
         }
 
-        private void tsbGabMessage_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbNote_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbDXCTalk_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbSpot_Click(object sender, EventArgs e)
         {
         }
 

@@ -754,6 +754,7 @@ namespace DXLog.net
                 TXOnRadio = ContestDataProvider.TXOnRadio;
             if (!TransmitAllowed(TXOnRadio))
                 return;
+            _interlockMsgId = msgId;
 
             // A leading $CR is removed from the text and turned into a macro command tagged with
             // the radio number, e.g. $CR2.

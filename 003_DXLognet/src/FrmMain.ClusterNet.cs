@@ -1,0 +1,666 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using DXLComm;
+
+namespace DXLog.net
+{
+    /// <summary>
+    /// The DX cluster connection, the station network (QSOs, status, GAB chat, cluster lines of the
+    /// cluster program, software interlock) and the ON4KST chat of the main window.
+    /// </summary>
+    public partial class FrmMain : Form
+    {
+        #region DX cluster
+        private DXCluster _dxCluster;
+        private DXCList _dxcList;
+
+        /// <summary>
+        /// The cluster list: the user's own list (Database\dxclist_custom.txt of the settings
+        /// folder) before the shipped one.
+        /// </summary>
+        private DXCList ClusterList()
+        {
+            return _dxcList ?? (_dxcList = new DXCList(_appDataPath + Path.DirectorySeparatorChar, "Database" + Path.DirectorySeparatorChar, "dxclist_custom.txt", "dxclist.txt"));
+        }
+
+        private void ConnectDefaultDXC(bool showErrors)
+        {
+            string name = ConfigFile.Config.Read("DXCDefault", ClusterList()._clusterList.Keys.FirstOrDefault() ?? string.Empty);
+            ConnectDXC(name, showErrors);
+        }
+
+        /// <summary>
+        /// Connects to the named cluster of the list, logging in with the log's callsign unless
+        /// the list gives a user name.
+        /// </summary>
+        private void ConnectDXC(string name, bool showErrors)
+        {
+            DXCParam dxc = ClusterList().GetDXC(name);
+            string callsign = ContestDataProvider?.dalHeader?.Callsign ?? string.Empty;
+            if (dxc == null || (dxc.UseDefaultUserPass && callsign == string.Empty))
+            {
+                if (showErrors)
+                    MessageBox.Show(dxc == null ? "No DX cluster selected." : "Open a log with your callsign first.", "DX cluster");
+                return;
+            }
+            _dxCluster?.Disconnect(false);
+            DXCluster cluster = dxc.UseDefaultUserPass
+                ? new DXCluster(dxc.Name, dxc.Address, dxc.Port, callsign, null, true)
+                : new DXCluster(dxc.Name, dxc.Address, dxc.Port, dxc.UserName, dxc.Password, true);
+            cluster.ConnectedEvent += (c) => DisableEnableDXCTalkSpot(true);
+            cluster.DisconnectedEvent += (c, reconnecting) => DisableEnableDXCTalkSpot(false);
+            cluster.NewDataReceivedEvent += DXCluster_NewDataReceived;
+            _dxCluster = cluster;
+        }
+
+        private void DXCluster_NewDataReceived(DXCluster dxc)
+        {
+            while (true)
+            {
+                string line;
+                lock (dxc.RecBuffer)
+                {
+                    int pos = dxc.RecBuffer.IndexOf('\r');
+                    if (pos < 0)
+                        return;
+                    line = dxc.RecBuffer.Substring(0, pos);
+                    dxc.RecBuffer = dxc.RecBuffer.Substring(pos + 1);
+                }
+                ProcessClusterLine(line);
+            }
+        }
+
+        /// <summary>
+        /// A line of the cluster (direct, or from the cluster program over the network): shown in
+        /// the cluster window; a spot line goes into the cluster table and the band maps.
+        /// </summary>
+        private void ProcessClusterLine(string text)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<string>(ProcessClusterLine), text);
+                return;
+            }
+            if (_activeForms.ContainsKey("FrmDXCluster"))
+                ((FrmDXCluster)_activeForms["FrmDXCluster"]).ShowData(text);
+            DXCLine line = DXCLine.FromClusterLine(text);
+            if (line != null)
+                AddDXCLine(true, true, true, line);
+        }
+
+        /// <summary>
+        /// Puts a spot into the cluster table (replacing an older spot of the call on that band
+        /// and mode) when the spot policy takes it: standard = the contest's bands, current = the
+        /// bands the radios are on, complete = every spot.
+        /// </summary>
+        private void AddDXCLine(bool refresh, bool addToBandmap, bool announce, DXCLine line)
+        {
+            ContestData cdata = ContestDataProvider;
+            if (cdata?.activeContest == null || line.Callsign == string.Empty)
+                return;
+            string band = line.Band != string.Empty ? line.Band : cdata.activeContest.GetBandFromFreq((decimal)line.Freq_kHz);
+            switch (ConfigFile.Config.Read("DXCSpotPolicy", 0))
+            {
+                case 0:
+                    if (!cdata.activeContest.cdata.Bands.Contains(band)) return;
+                    break;
+                case 1:
+                    if (band != cdata.ActiveR1Band && band != cdata.ActiveR2Band) return;
+                    break;
+            }
+            DXCDataTableData dd = new DXCDataTableData
+            {
+                Callsign = line.Callsign,
+                Frequency_kHz = line.Freq_kHz,
+                Band = band,
+                Mode = line.Mode,
+                Period = cdata.ActivePeriod,
+                UTC = line.UTC,
+                Sender = line.Sender,
+                Comment = line.Comment,
+                PreferredSpotter = bandMapProperties != null && bandMapProperties.PreferredSpotter.Contains(line.Sender)
+            };
+            lock (_dxcTable)
+            {
+                _dxcTable.RemoveAll(d => d.Callsign == dd.Callsign && d.Band == dd.Band && d.Mode == dd.Mode);
+                _dxcTable.Add(dd);
+            }
+            if (refresh)
+                RefreshDXCLines(addToBandmap);
+        }
+
+        /// <summary>
+        /// Sends a line to the cluster: straight when connected, else through the cluster program
+        /// on the network (DXS for spots, DXT for talk).
+        /// </summary>
+        internal void SendToDXC(string msgType, string text)
+        {
+            if (_dxCluster != null)
+                _dxCluster.SendToCluster(text);
+            else if (networkEnabled)
+                CreateNetworkMessage(msgType, "ALL", new NetworkMsgTxt { MsgTxt = text });
+        }
+
+        /// <summary>
+        /// Spots the call of the active entry line on its frequency; a self-spot spots the log's
+        /// own callsign on the transmitting radio's frequency.
+        /// </summary>
+        private void SpotCall(bool selfSpot)
+        {
+            if (ContestDataProvider == null)
+                return;
+            string call;
+            decimal freq;
+            string comment;
+            if (selfSpot)
+            {
+                call = ContestDataProvider.dalHeader.Callsign;
+                freq = GetFrequency(ContestDataProvider.TXOnRadio);
+                comment = ConfigFile.Config.Read("DXCDefaultOwnComment", string.Empty);
+            }
+            else
+            {
+                DXQSO qso = CurrentEntryLine?.ActualQSO;
+                if (qso == null || qso.Callsign == string.Empty)
+                    return;
+                call = qso.Callsign;
+                freq = qso.Frequency_kHz != 0 ? qso.Frequency_kHz : GetFrequency(qso.RadioNumber);
+                comment = ConfigFile.Config.Read("DXCDefaultComment", string.Empty);
+                if (addFirstExchangeFieldToSpotToolStripMenuItem.Checked && qso.Rcvd != string.Empty)
+                    comment = (qso.Rcvd + " " + comment).Trim();
+            }
+            comment = AskText("DX spot " + call, comment);
+            if (comment == null || call == string.Empty || freq <= 0)
+                return;
+            SendToDXC("DXS", string.Format(System.Globalization.CultureInfo.InvariantCulture, "DX {0:0.0} {1} {2}", freq, call, comment).Trim());
+        }
+
+        /// <summary>
+        /// A one-line question; null when cancelled.
+        /// </summary>
+        private string AskText(string title, string text)
+        {
+            using (Form f = new Form { Text = title, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(360, 36), MinimizeBox = false, MaximizeBox = false })
+            {
+                TextBox box = new TextBox { Text = text, Left = 6, Top = 8, Width = 270 };
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 282, Top = 6, Width = 72 };
+                f.Controls.AddRange(new Control[] { box, ok });
+                f.AcceptButton = ok;
+                return f.ShowDialog(this) == DialogResult.OK ? box.Text : null;
+            }
+        }
+
+        private void dxcConnectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ConnectDefaultDXC(true);
+        }
+
+        private void dxcConnectOtherToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (Form f = new Form { Text = "DX cluster", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(300, 36), MinimizeBox = false, MaximizeBox = false })
+            {
+                ComboBox list = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Left = 6, Top = 8, Width = 210 };
+                list.Items.AddRange(ClusterList()._clusterList.Keys.ToArray());
+                list.SelectedItem = ConfigFile.Config.Read("DXCDefault", string.Empty);
+                Button ok = new Button { Text = "Connect", DialogResult = DialogResult.OK, Left = 222, Top = 6, Width = 72 };
+                f.Controls.AddRange(new Control[] { list, ok });
+                f.AcceptButton = ok;
+                if (f.ShowDialog(this) != DialogResult.OK || list.SelectedItem == null)
+                    return;
+                ConfigFile.Config.Save("DXCDefault", (string)list.SelectedItem);
+                ConnectDXC((string)list.SelectedItem, true);
+            }
+        }
+
+        private void dxcDisconnectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            _dxCluster?.Disconnect(false);
+            _dxCluster = null;
+        }
+
+        private void dxcTalkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string text = AskText("DX cluster", string.Empty);
+            if (!string.IsNullOrEmpty(text))
+                SendToDXC("DXT", text);
+        }
+
+        private void tsbDXCTalk_Click(object sender, EventArgs e)
+        {
+            dxcTalkToolStripMenuItem_Click(sender, e);
+        }
+
+        private void dxcSpotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SpotCall(false);
+        }
+
+        private void tsbSpot_Click(object sender, EventArgs e)
+        {
+            SpotCall(false);
+        }
+
+        private void selfspotToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SpotCall(true);
+        }
+
+        private void SetSpotPolicy(int policy)
+        {
+            ConfigFile.Config.Save("DXCSpotPolicy", policy);
+            dxcPolicyStandardToolStripMenuItem.Checked = policy == 0;
+            dxcPolicyCurrentToolStripMenuItem.Checked = policy == 1;
+            dxcPolicyCompleteToolStripMenuItem.Checked = policy == 2;
+        }
+
+        private void dxcPolicyStandardToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SetSpotPolicy(0);
+        }
+
+        private void dxcPolicyCompleteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SetSpotPolicy(1);
+        }
+
+        private void dxcPolicyNoneToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SetSpotPolicy(2);
+        }
+
+        /// <summary>
+        /// The user's cluster list is a copy of the shipped one, opened in the text editor.
+        /// </summary>
+        private void editConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string custom = Path.Combine(_appDataPath, "Database", "dxclist_custom.txt");
+            if (!File.Exists(custom))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(custom));
+                File.Copy(Path.Combine(DBPath, "dxclist.txt"), custom);
+            }
+            try
+            {
+                System.Diagnostics.Process.Start(custom)?.WaitForExit();
+            }
+            catch (Exception)
+            {
+            }
+            _dxcList = null;
+        }
+
+        private void resetConnectionListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            File.Delete(Path.Combine(_appDataPath, "Database", "dxclist_custom.txt"));
+            _dxcList = null;
+        }
+
+        private void dxcDefaultCommentToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string text = AskText("Default comment", ConfigFile.Config.Read("DXCDefaultComment", string.Empty));
+            if (text != null)
+                ConfigFile.Config.Save("DXCDefaultComment", text);
+        }
+
+        private void defaultOwnSpotCommentToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string text = AskText("Default own spot comment", ConfigFile.Config.Read("DXCDefaultOwnComment", string.Empty));
+            if (text != null)
+                ConfigFile.Config.Save("DXCDefaultOwnComment", text);
+        }
+        #endregion
+
+        #region Station network
+        private UDPCommunicator _networkUDPCommunicator;
+        private int _networkMsgID = 1;
+        private readonly object _lockNetObject = new object();
+        private string NetworkStationID = "STN1";
+        private readonly Dictionary<string, NetStatusInfo> _networkStatusInfoList = new Dictionary<string, NetStatusInfo>();
+        private readonly List<NetworkGAB> _gabList = new List<NetworkGAB>();
+
+        /// <summary>
+        /// Starts or stops the network as "Network enabled" says; the address (a broadcast address
+        /// of the stations' network), port and station ID come from the settings.
+        /// </summary>
+        private void InitializeNetwork()
+        {
+            if (_networkUDPCommunicator != null)
+            {
+                _networkUDPCommunicator.UdpDataReceived -= ProcessNetworkMessage;
+                _networkUDPCommunicator.SignalStopListen.Set();
+                _networkUDPCommunicator = null;
+            }
+            networkEnabled = networkEnabledToolStripMenuItem.Checked;
+            NetworkStationID = ConfigFile.Config.Read("NetworkStationID", "STN1");
+            if (!networkEnabled)
+                return;
+            _networkUDPCommunicator = new UDPCommunicator(ConfigFile.Config.Read("NetworkIPAddress", "127.255.255.255"), ConfigFile.Config.Read("NetworkPort", 9888), true);
+            _networkUDPCommunicator.UdpDataReceived += ProcessNetworkMessage;
+        }
+
+        /// <summary>
+        /// At start: the network, the interlock options and the spot policy as last saved; logged
+        /// QSOs go to the other stations, the keyer's end frees the transmitter.
+        /// </summary>
+        private void InitializeClusterNet()
+        {
+            networkEnabledToolStripMenuItem.Checked = ConfigFile.Config.Read("NetworkEnabled", false);
+            softwareInterlockEnabledToolStripMenuItem.Checked = ConfigFile.Config.Read("SoftwareInterlock", false);
+            string interlockType = ConfigFile.Config.Read("InterlockType", interlockfirstOneWinsToolStripMenuItem.Name);
+            foreach (ToolStripMenuItem item in new[] { interlockfirstOneWinsToolStripMenuItem, interlocklastOneWinsToolStripMenuItem, interlocklastOneWinsIfNotMsgSelectionToolStripMenuItem, interlocklastOneWinsIfMsgIsSelectionToolStripMenuItem })
+                item.Checked = item.Name == interlockType;
+            foreach (ToolStripMenuItem item in ifnotmsgselectionToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
+                item.Checked = ConfigFile.Config.Read("Interlock_" + item.Name, false);
+            SetSpotPolicy(ConfigFile.Config.Read("DXCSpotPolicy", 0));
+            NewQSOSaved += NetworkQSOSaved;
+            _cwKeyer.Keyer.MessageFinishedEvent += ReleaseInterlock;
+            InitializeNetwork();
+        }
+
+        public void CreateNetworkMessage(string msgType, string msgDestination, object msgObject)
+        {
+            UDPCommunicator udp = _networkUDPCommunicator;
+            if (udp == null)
+                return;
+            lock (_lockNetObject)
+            {
+                byte[] txMessage = new NetworkMsgProcessor().PrepareMessage(msgType, _networkMsgID, NetworkStationID, msgDestination, msgObject);
+                _networkMsgID = _networkMsgID >= 9999 ? 1 : _networkMsgID + 1;
+                if (txMessage != null)
+                    udp.SendUdpData(txMessage);
+            }
+        }
+
+        /// <summary>
+        /// A datagram of the network: the small envelope (type at byte 64, "XXX") or the full one;
+        /// own messages and those for other stations are dropped, the rest handled on the window's
+        /// thread.
+        /// </summary>
+        private void ProcessNetworkMessage(byte[] rxMessage)
+        {
+            string msgType = Encoding.Unicode.GetString(rxMessage, 64, 8).Replace("\0", "");
+            if (msgType == "XXX")
+                return;
+            NetworkMessage netMessage = new NetworkMessage();
+            netMessage.GetMessageFromStructure(rxMessage);
+            if (netMessage.MsgSender == NetworkStationID || (netMessage.MsgDestination != "ALL" && netMessage.MsgDestination != NetworkStationID))
+                return;
+            ContestData cdata = ContestDataProvider;
+            if (netMessage.MsgType == "QSO" && cdata?.activeContest == null)
+                return;
+            object netObject = new NetworkMsgProcessor().ProcessMessage(rxMessage, cdata, 1);
+            if (netObject != null)
+                BeginInvoke(new Action<NetworkMessage, object>(HandleNetworkMessage), netMessage, netObject);
+        }
+
+        private void HandleNetworkMessage(NetworkMessage msg, object netObject)
+        {
+            switch (msg.MsgType)
+            {
+                case "QSO":
+                    if (ContestDataProvider?.activeContest == null)
+                        return;
+                    DXQSO qso = (DXQSO)netObject;
+                    DXQSO saved = ContestDataProvider.AddQSO(new DXQSO(ContestDataProvider.activeContest, qso));
+                    panelQSO?.RefreshLog();
+                    NewQSOSaved?.Invoke(saved);
+                    break;
+                case "STI":
+                    NetworkMsgStatusInfo si = (NetworkMsgStatusInfo)netObject;
+                    lock (_networkStatusInfoList)
+                        _networkStatusInfoList[si.StationID] = new NetStatusInfo
+                        {
+                            StationID = si.StationID, Band = si.Band, Mode = si.Mode, StationType = si.StationType, QSYFreq = si.QSYFreq,
+                            Radio1Freq = si.Radio1Freq, Radio2Freq = si.Radio2Freq, TimeReceived = DateTime.UtcNow, IsMyStation = false, LoggedOp = si.LoggedOp
+                        };
+                    break;
+                case "GAB":
+                    AddGab(msg.MsgSender, ((NetworkMsgTxt)netObject).MsgTxt);
+                    break;
+                case "DXR":
+                    ProcessClusterLine(((NetworkMsgTxt)netObject).MsgTxt);
+                    break;
+                case "BRQ":
+                case "BOK":
+                case "BNA":
+                case "BUN":
+                case "BST":
+                    HandleInterlock(msg.MsgType, msg.MsgSender, (NetworkMsgTXReq)netObject);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Status of this station (band, mode, frequencies, operator) for the other stations.
+        /// </summary>
+        private void SendStatusInfo()
+        {
+            ContestData cdata = ContestDataProvider;
+            if (!networkEnabled || cdata == null)
+                return;
+            CreateNetworkMessage("STI", "ALL", new NetworkMsgStatusInfo
+            {
+                StationID = NetworkStationID, Band = cdata.ActiveR1Band, Mode = cdata.ActiveR1Mode, StationType = cdata.StationType,
+                QSYFreq = string.Empty, Radio1Freq = cdata.Radio1_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                Radio2Freq = cdata.Radio2_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture), LoggedOp = cdata.ActiveOperator
+            });
+        }
+
+        private void NetworkQSOSaved(DXQSO qso)
+        {
+            if (networkEnabled && qso.OriginStnID == string.Empty)
+            {
+                qso.OriginStnID = NetworkStationID;
+                CreateNetworkMessage("QSO", "ALL", qso);
+            }
+        }
+
+        private void configureNetworkToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string text = AskText("Network: broadcast address;port;station ID", ConfigFile.Config.Read("NetworkIPAddress", "127.255.255.255") + ";" +
+                ConfigFile.Config.Read("NetworkPort", 9888) + ";" + ConfigFile.Config.Read("NetworkStationID", "STN1"));
+            string[] fields = text?.Split(';');
+            if (fields == null || fields.Length != 3 || !System.Net.IPAddress.TryParse(fields[0].Trim(), out _) || !int.TryParse(fields[1], out int port))
+                return;
+            ConfigFile.Config.Save("NetworkIPAddress", fields[0].Trim());
+            ConfigFile.Config.Save("NetworkPort", port);
+            ConfigFile.Config.Save("NetworkStationID", fields[2].Trim().ToUpper());
+            InitializeNetwork();
+        }
+
+        private void networkEnabledToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            networkEnabledToolStripMenuItem.Checked = !networkEnabledToolStripMenuItem.Checked;
+            ConfigFile.Config.Save("NetworkEnabled", networkEnabledToolStripMenuItem.Checked);
+            InitializeNetwork();
+            SendStatusInfo();
+        }
+        #endregion
+
+        #region GAB chat
+        private void AddGab(string sender, string text)
+        {
+            lock (_gabList)
+                _gabList.Add(new NetworkGAB { MsgSender = sender, MsgText = text, MsgTime = DateTime.UtcNow });
+            if (!_activeForms.ContainsKey("FrmGAB"))
+                ShowWindow("FrmGAB");
+            if (_activeForms.ContainsKey("FrmGAB"))
+            {
+                FrmGAB gab = (FrmGAB)_activeForms["FrmGAB"];
+                gab.MsgList = _gabList;
+                gab.RefreshList();
+                gab.StartFlash(false);
+            }
+        }
+
+        private void sendGABToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (!networkEnabled)
+                return;
+            List<NetworkGAB> list;
+            lock (_gabList)
+                list = new List<NetworkGAB>(_gabList);
+            using (FrmSendGAB f = new FrmSendGAB(NetworkStationID, _networkStatusInfoList, list, "ALL"))
+            {
+                if (f.ShowDialog(this) != DialogResult.OK || f.MessageText == string.Empty)
+                    return;
+                CreateNetworkMessage("GAB", f.MessageDestination == string.Empty ? "ALL" : f.MessageDestination, new NetworkMsgTxt { MsgTxt = f.MessageText });
+                AddGab(NetworkStationID, f.MessageText);
+            }
+        }
+
+        private void tsbGabMessage_Click(object sender, EventArgs e)
+        {
+            sendGABToolStripMenuItem_Click(sender, e);
+        }
+
+        /// <summary>
+        /// The GAB history is written to GAB.txt beside the logs, from the first unsaved message.
+        /// </summary>
+        public void UpdateGab(List<NetworkGAB> msgList, int lastMsgReceived)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = lastMsgReceived; i < msgList.Count; i++)
+                sb.AppendLine(msgList[i].MsgTime.ToString("yyyy-MM-dd HH:mm:ss") + " " + msgList[i].MsgSender + ": " + msgList[i].MsgText);
+            File.AppendAllText(Path.Combine(LogFileDirectory, "GAB.txt"), sb.ToString());
+        }
+
+        public void ClearGab()
+        {
+            File.Delete(Path.Combine(LogFileDirectory, "GAB.txt"));
+        }
+        #endregion
+
+        #region Software interlock
+        private string _interlockMsgId = string.Empty;
+        private string _interlockRequestID = string.Empty;
+        private Action _interlockPendingSend;
+
+        /// <summary>
+        /// True when the message being sent is one of the messages ticked under "if not message
+        /// selection".
+        /// </summary>
+        private bool CheckInterlockNotIfMsg()
+        {
+            foreach (ToolStripMenuItem item in ifnotmsgselectionToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
+                if (item.Checked && _interlockMsgId != string.Empty && _interlockMsgId.ToUpper().StartsWith(item.Name.Replace("interlock", "").Replace("ToolStripMenuItem", "").ToUpper()))
+                    return true;
+            return false;
+        }
+
+        private void SetInterlockRequested()
+        {
+            _interlockRequestID = NetworkStationID + DateTime.UtcNow.Ticks;
+        }
+
+        /// <summary>
+        /// Asks the other stations to hold their transmitters (BRQ); the message goes out when
+        /// one of them grants it (BOK).
+        /// </summary>
+        private void RequestCWInterlockKeyboard(string message, int txOnRadio, bool addSpaceWhenStacking)
+        {
+            string msgId = _interlockMsgId;
+            _interlockPendingSend = () => SendCW(msgId, message, txOnRadio, addSpaceWhenStacking);
+            CreateNetworkMessage("BRQ", "ALL", new NetworkMsgTXReq { StationID = NetworkStationID, Radio = txOnRadio.ToString(), RequestID = _interlockRequestID });
+        }
+
+        /// <summary>
+        /// Last one wins: takes the transmitter from the station that holds it (BST).
+        /// </summary>
+        private void RequestCWUnblockKeyboard(string message, int txOnRadio, bool addSpaceWhenStacking)
+        {
+            string msgId = _interlockMsgId;
+            _interlockMsgId = msgId;
+            _interlock_MeBlocked = false;
+            _interlockPendingSend = () => SendCW(msgId, message, txOnRadio, addSpaceWhenStacking);
+            CreateNetworkMessage("BST", "ALL", new NetworkMsgTXReq { StationID = NetworkStationID, Radio = txOnRadio.ToString(), RequestID = _interlockRequestID });
+        }
+
+        /// <summary>
+        /// BRQ: another station wants to transmit; granted (BOK) unless this one holds the
+        /// transmitter (BNA). BST: another station takes it. BOK: the pending message goes out.
+        /// BNA: it is dropped. BUN: the other station has finished.
+        /// </summary>
+        private void HandleInterlock(string msgType, string sender, NetworkMsgTXReq req)
+        {
+            switch (msgType)
+            {
+                case "BRQ":
+                    bool holding = _interlock_OtherBlocked;
+                    if (!holding)
+                        _interlock_MeBlocked = true;
+                    CreateNetworkMessage(holding ? "BNA" : "BOK", sender, new NetworkMsgTXReq { StationID = NetworkStationID, Radio = req.Radio, RequestID = req.RequestID });
+                    break;
+                case "BST":
+                    if (_interlock_OtherBlocked && _cwKeyer.Active)
+                        _cwKeyer.Stop();
+                    _interlock_OtherBlocked = false;
+                    _interlock_MeBlocked = true;
+                    CreateNetworkMessage("BOK", sender, new NetworkMsgTXReq { StationID = NetworkStationID, Radio = req.Radio, RequestID = req.RequestID });
+                    break;
+                case "BOK":
+                    if (req.RequestID != _interlockRequestID || _interlockPendingSend == null)
+                        return;
+                    _interlock_OtherBlocked = true;
+                    Action send = _interlockPendingSend;
+                    _interlockPendingSend = null;
+                    send();
+                    break;
+                case "BNA":
+                    if (req.RequestID == _interlockRequestID)
+                        _interlockPendingSend = null;
+                    break;
+                case "BUN":
+                    _interlock_MeBlocked = false;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The keyer has finished: the transmitter is free for the other stations again.
+        /// </summary>
+        private void ReleaseInterlock()
+        {
+            if (!_interlock_OtherBlocked)
+                return;
+            _interlock_OtherBlocked = false;
+            CreateNetworkMessage("BUN", "ALL", new NetworkMsgTXReq { StationID = NetworkStationID, Radio = ContestDataProvider?.TXOnRadio.ToString() ?? "1", RequestID = _interlockRequestID });
+        }
+
+        private void softwareInterlockEnabledToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            softwareInterlockEnabledToolStripMenuItem.Checked = !softwareInterlockEnabledToolStripMenuItem.Checked;
+            ConfigFile.Config.Save("SoftwareInterlock", softwareInterlockEnabledToolStripMenuItem.Checked);
+        }
+
+        private void interlocktype_Click(object sender, EventArgs e)
+        {
+            foreach (ToolStripMenuItem item in new[] { interlockfirstOneWinsToolStripMenuItem, interlocklastOneWinsToolStripMenuItem, interlocklastOneWinsIfNotMsgSelectionToolStripMenuItem, interlocklastOneWinsIfMsgIsSelectionToolStripMenuItem })
+                item.Checked = item == sender;
+            ConfigFile.Config.Save("InterlockType", ((ToolStripMenuItem)sender).Name);
+        }
+
+        private void interlockMsgSelectionToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ToolStripMenuItem item = (ToolStripMenuItem)sender;
+            item.Checked = !item.Checked;
+            ConfigFile.Config.Save("Interlock_" + item.Name, item.Checked);
+        }
+        #endregion
+
+        #region ON4KST chat
+        private void sendKSTMessageToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (!_activeForms.ContainsKey("FrmON4KST"))
+                return;
+            string text = AskText("ON4KST", string.Empty);
+            if (!string.IsNullOrEmpty(text))
+                ((FrmON4KST)_activeForms["FrmON4KST"]).SendText(text + "\r\n");
+        }
+        #endregion
+    }
+}
