@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DXLog.net
@@ -54,7 +55,7 @@ namespace DXLog.net
             }
             rtbRX.AppendText(text + "\n");
             if (rtbRX.Lines.Length > MaxLines)
-                rtbRX.Lines = rtbRX.Lines[rtbRX.Lines.Length - MaxLines..];
+                rtbRX.Lines = rtbRX.Lines.Skip(rtbRX.Lines.Length - MaxLines).ToArray();
             rtbRX.SelectionStart = rtbRX.TextLength;
             rtbRX.ScrollToCaret();
         }

@@ -110,7 +110,7 @@ namespace DXLog.net
             try
             {
                 // Any failure to connect is swallowed, so the status stays Offline.
-                telnetClient = new DXLComm.TelnetClientComm("www.on4kst.info", 23000);               
+                telnetClient = new DXLComm.TelnetClientComm(ConfigFile.Config.Read("ON4KSTHost", "www.on4kst.info"), ConfigFile.Config.Read("ON4KSTPort", 23000));               
                 telnetClient.DataReceived += new TelnetClientComm.DataReceivedDelegate(telnetClient_DataReceived);               
                 showStatus(true);
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-namespace DXLog.net.DXC
+namespace DXLog.net
 {
     /// <summary>
     /// One DX cluster of the list: where it is, and how to log in (with the user's callsign, or
