@@ -22,10 +22,11 @@ namespace DXLog.net
         public int Lp;
 
         // DX de SPOTTER:   14025.0  CALL         comment                        1234Z
-        private static readonly Regex SpotLine = new Regex(@"^DX de ([A-Z0-9/#\-]+)[:\s-]*\s+(\d+(?:\.\d*)?)\s+([A-Z0-9/]+)\s+(.*?)\s*(\d{4})Z", RegexOptions.IgnoreCase);
+        private static readonly Regex SpotLine = new Regex(@"\bDX de ([A-Z0-9/#\-]+)[:\s-]*\s+(\d+(?:\.\d*)?)\s+([A-Z0-9/]+)\s+(.*?)\s*(\d{4})Z", RegexOptions.IgnoreCase);
 
         /// <summary>
-        /// The spot of a cluster line, or null for any other line. The time is today's (UTC); the
+        /// The spot of a cluster line (a prompt without line end may stand before it), or null for
+        /// any other line. The time is today's (UTC); the
         /// mode comes from the comment when it names one.
         /// </summary>
         public static DXCLine FromClusterLine(string text)

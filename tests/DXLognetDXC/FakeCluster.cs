@@ -36,8 +36,9 @@ namespace Tests.DXLognetDXC
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
+                // the listener was stopped
             }
         }
 
