@@ -17,6 +17,7 @@ namespace DXLog.net
         #region DX cluster
         private DXCluster _dxCluster;
         private DXCList _dxcList;
+        private readonly List<DXCLine> _ownSpots = new List<DXCLine>();
 
         /// <summary>
         /// The cluster list: the user's own list (Database\dxclist_custom.txt of the settings
@@ -88,8 +89,16 @@ namespace DXLog.net
             if (_activeForms.ContainsKey("FrmDXCluster"))
                 ((FrmDXCluster)_activeForms["FrmDXCluster"]).ShowData(text);
             DXCLine line = DXCLine.FromClusterLine(text);
-            if (line != null)
-                AddDXCLine(true, true, true, line);
+            if (line == null)
+                return;
+            if (line.Callsign == ContestDataProvider?.dalHeader?.Callsign)
+            {
+                lock (_ownSpots)
+                    _ownSpots.Insert(0, line);
+                if (_activeForms.ContainsKey("FrmDXCOwn"))
+                    ((FrmDXCOwn)_activeForms["FrmDXCOwn"]).RefreshSpots();
+            }
+            AddDXCLine(true, true, true, line);
         }
 
         /// <summary>
@@ -405,9 +414,19 @@ namespace DXLog.net
                     if (ContestDataProvider?.activeContest == null)
                         return;
                     DXQSO qso = (DXQSO)netObject;
+                    if (qso.OriginStnID == string.Empty)
+                        qso.OriginStnID = msg.MsgSender;
+                    lock (ContestDataProvider.QSOList)
+                        if (ContestDataProvider.QSOList.Any(q => q.OriginStnID == qso.OriginStnID && q.OriginIDQSO == qso.OriginIDQSO && qso.OriginIDQSO != 0))
+                            return;
                     DXQSO saved = ContestDataProvider.AddQSO(new DXQSO(ContestDataProvider.activeContest, qso));
                     panelQSO?.RefreshLog();
                     NewQSOSaved?.Invoke(saved);
+                    break;
+                case "SRQ":
+                case "SRP":
+                case "SSQ":
+                    HandleSynch(msg.MsgType, msg.MsgSender, netObject);
                     break;
                 case "STI":
                     NetworkMsgStatusInfo si = (NetworkMsgStatusInfo)netObject;
@@ -455,8 +474,62 @@ namespace DXLog.net
             if (networkEnabled && qso.OriginStnID == string.Empty)
             {
                 qso.OriginStnID = NetworkStationID;
+                qso.OriginIDQSO = qso.IDQSO;
                 CreateNetworkMessage("QSO", "ALL", qso);
             }
+        }
+
+        /// <summary>
+        /// The QSOs this station logged itself (those of an older session carry no station ID).
+        /// </summary>
+        private List<DXQSO> OwnQSOs()
+        {
+            lock (ContestDataProvider.QSOList)
+                return ContestDataProvider.QSOList.Where(q => q.OriginStnID == string.Empty || q.OriginStnID == NetworkStationID).ToList();
+        }
+
+        /// <summary>
+        /// Log synchronisation. SRQ: a station asks the others for their QSOs; each answers one
+        /// SRP per QSO it logged itself (its QSO count and the QSO's ID). A QSO the asking station
+        /// does not hold is requested with SSQ and comes back as a QSO message to it alone.
+        /// </summary>
+        private void HandleSynch(string msgType, string sender, object netObject)
+        {
+            if (ContestDataProvider?.activeContest == null)
+                return;
+            switch (msgType)
+            {
+                case "SRQ":
+                    List<DXQSO> own = OwnQSOs();
+                    foreach (DXQSO q in own)
+                        CreateNetworkMessage("SRP", sender, new NetworkMsgSynch { StationID = NetworkStationID, QSOCount = own.Count.ToString(), QSOID = (q.OriginIDQSO != 0 ? q.OriginIDQSO : q.IDQSO).ToString() });
+                    break;
+                case "SRP":
+                    NetworkMsgSynch srp = (NetworkMsgSynch)netObject;
+                    int.TryParse(srp.QSOID, out int id);
+                    bool known;
+                    lock (ContestDataProvider.QSOList)
+                        known = ContestDataProvider.QSOList.Any(q => q.OriginStnID == srp.StationID && q.OriginIDQSO == id);
+                    if (!known)
+                        CreateNetworkMessage("SSQ", sender, new NetworkMsgSynch { StationID = NetworkStationID, QSOCount = string.Empty, QSOID = srp.QSOID });
+                    break;
+                case "SSQ":
+                    NetworkMsgSynch ssq = (NetworkMsgSynch)netObject;
+                    int.TryParse(ssq.QSOID, out int wanted);
+                    DXQSO found = OwnQSOs().FirstOrDefault(q => (q.OriginIDQSO != 0 ? q.OriginIDQSO : q.IDQSO) == wanted);
+                    if (found != null)
+                    {
+                        DXQSO copy = new DXQSO(ContestDataProvider.activeContest, found) { OriginStnID = NetworkStationID, OriginIDQSO = wanted };
+                        CreateNetworkMessage("QSO", sender, copy);
+                    }
+                    break;
+            }
+        }
+
+        private void synchronizeLogToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (networkEnabled && ContestDataProvider != null)
+                CreateNetworkMessage("SRQ", "ALL", new NetworkMsgSynchReq { StationID = NetworkStationID, QSOCount = ContestDataProvider.QSOList.Count.ToString() });
         }
 
         private void configureNetworkToolStripMenuItem_Click(object sender, EventArgs e)

@@ -534,6 +534,7 @@ namespace DXLog.net
                 case "FrmRate": f = new FrmRate(cdata); break;
                 case "FrmDXCAnn": f = new FrmDXCAnn(cdata, _dxcTable); break;
                 case "FrmDXCluster": f = new FrmDXCluster(cdata); break;
+                case "FrmDXCOwn": f = new FrmDXCOwn(cdata, _ownSpots); break;
                 case "FrmBandMap1":
                 case "FrmBandMap2": f = new FrmBandMap(cdata, radioNumber, _dxcTable); ((FrmBandMap)f).CallsignSelectedEvent += (call, band, mode, rcvd4, recinfo, recinfo2, recinfo3, comment) => BandMapCallsignSelected(radioNumber, call); break;
                 case "FrmMMVARI1":

@@ -64,10 +64,6 @@ namespace DXLog.net
         {
         }
 
-        private void synchronizeLogToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void dontLogQSOOnThisPCToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }

@@ -230,6 +230,45 @@ namespace Tests.DXLognet
             Assert.True(WaitFor(() => Heard("BRQ") != null));
         }
 
+        [Fact]
+        public void LogSynchronisationFetchesAMissingQSOOnce()
+        {
+            Start();
+            FrmMainTests.Enter(_main, "K1ZZ");
+            Click("synchronizeLogToolStripMenuItem");
+            Assert.True(WaitFor(() => Heard("SRQ") != null));
+
+            // RUN2 holds its QSO 7, which this station lacks: asked for with SSQ, then logged
+            Send("SRP", new NetworkMsgSynch { StationID = "RUN2", QSOCount = "1", QSOID = "7" }, "RUN1");
+            Assert.True(WaitFor(() => Heard("SSQ") != null));
+            var ssq = new NetworkMsgSynch();
+            ssq.GetHeaderFromStructure(Heard("SSQ").MsgData);
+            Assert.Equal("7", ssq.QSOID);
+            var missing = new DXQSO(_main.ContestDataProvider.activeContest) { Callsign = "OH2BH", Band = "20", Mode = "CW", QSOTime = DateTime.UtcNow, OriginStnID = "RUN2", OriginIDQSO = 7 };
+            Send("QSO", missing, "RUN1");
+            Send("QSO", missing, "RUN1");
+            Assert.True(WaitFor(() => _main.ContestDataProvider.QSOList.Any(q => q.Callsign == "OH2BH")));
+            Thread.Sleep(200);
+            Application.DoEvents();
+            Assert.Equal(2, _main.ContestDataProvider.QSOList.Count);
+
+            // a known QSO is not asked for again; RUN2's own request gets this station's QSO
+            lock (_heard)
+                _heard.Clear();
+            Send("SRP", new NetworkMsgSynch { StationID = "RUN2", QSOCount = "1", QSOID = "7" }, "RUN1");
+            Send("SRQ", new NetworkMsgSynchReq { StationID = "RUN2", QSOCount = "1" });
+            Assert.True(WaitFor(() => Heard("SRP") != null));
+            Assert.Null(Heard("SSQ"));
+            var srp = new NetworkMsgSynch();
+            srp.GetHeaderFromStructure(Heard("SRP").MsgData);
+            Send("SSQ", new NetworkMsgSynch { StationID = "RUN2", QSOCount = "", QSOID = srp.QSOID }, "RUN1");
+            Assert.True(WaitFor(() => Heard("QSO") != null));
+            var qso = new DXQSO(_main.ContestDataProvider.activeContest);
+            qso.GetHeaderFromStructure(Heard("QSO").MsgData);
+            Assert.Equal("K1ZZ", qso.Callsign);
+            Assert.Equal("RUN2", Heard("QSO").MsgDestination);
+        }
+
         [Theory]
         [InlineData("DX de K1ABC:     14025.0  DL1XYZ       CW 599                      1200Z", "K1ABC", 14025.0, "DL1XYZ", "CW 599", "CW")]
         [InlineData("DX de W1BAD-#:   7010.5   UA1AAA       RTTY 20 dB                 2359Z", "W1BAD-#", 7010.5, "UA1AAA", "RTTY 20 dB", "RTTY")]
