@@ -73,6 +73,9 @@ namespace DXLComm
             }
             catch (Exception ex)
             {
+                // A Disconnect during the pause has already told the callers.
+                if (_disconnected)
+                    return;
                 _disconnected = true;
                 SignalMessageEvent?.Invoke(this, "Connection to " + DXCName + " failed: " + ex.Message);
                 DisconnectedEvent?.Invoke(this, false);

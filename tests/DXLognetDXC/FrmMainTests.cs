@@ -294,10 +294,13 @@ namespace Tests.DXLognetDXC
             Assert.False(Ctl<Button>("btnConn2").Enabled);
 
             tabs.SelectedIndex = 1;
+            // the removed tab's connection stays open (the program keeps it): the test ends it
+            DXCluster second = Get<List<DXCluster>>("dxclusterConnList")[1];
             Menu("removeTabToolStripMenuItem");
             Assert.Equal(1, tabs.TabCount);
             Assert.Equal(1, Config.Read("MaxTabNumber", 0));
             Assert.False(Config.Exists("Cluster2"));
+            second.Disconnect(false);
         }
 
         [Fact]
