@@ -40,6 +40,7 @@ namespace DXLog.net
             if (Enum.TryParse(ConfigFile.Config.Read("OPTechnique", "SO1R"), out technique))
                 ContestDataProvider.OPTechnique = technique;
             ShowTechnique();
+            ContestDataProvider.activeContest.cdata.double_qso_minute_difference = ConfigFile.Config.Read("DoubleQSOTimeDifference_" + ContestDataProvider.activeContest.cdata.ContestName, ContestDataProvider.activeContest.cdata.double_qso_minute_difference);
             ContestDataProvider.StationType = ConfigFile.Config.Read("StationType", "R");
             ShowStationType();
             LoadSO2Scenarios();
@@ -735,8 +736,28 @@ namespace DXLog.net
         {
         }
 
+        /// <summary>
+        /// The minutes after which a call counts again on the same band and mode, for the
+        /// contests whose dupe rule is PER_MINUTE_DIFFERENCE; kept per contest.
+        /// </summary>
         private void setDoubleQSOTimeDifferenceToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (ContestDataProvider == null)
+                return;
+            ContestConfigData c = ContestDataProvider.activeContest.cdata;
+            using (Form f = new Form { Text = setDoubleQSOTimeDifferenceToolStripMenuItem.Text, Name = "FrmDoubleQSOTime", ClientSize = new System.Drawing.Size(200, 40), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent })
+            {
+                NumericUpDown minutes = new NumericUpDown { Name = "nudMinutes", Location = new System.Drawing.Point(8, 8), Width = 100, Minimum = 1, Maximum = 360, Value = Math.Max(1, Math.Min(360, c.double_qso_minute_difference)) };
+                Button ok = new Button { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(116, 7) };
+                f.Controls.Add(minutes);
+                f.Controls.Add(ok);
+                f.AcceptButton = ok;
+                if (f.ShowDialog(this) != DialogResult.OK)
+                    return;
+                c.double_qso_minute_difference = (int)minutes.Value;
+            }
+            ConfigFile.Config.Save("DoubleQSOTimeDifference_" + c.ContestName, c.double_qso_minute_difference);
+            RefreshDXCLines(true);
         }
 
         private void increaseSunspotsToolStripMenuItem_Click(object sender, EventArgs e)

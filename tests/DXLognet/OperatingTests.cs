@@ -302,6 +302,21 @@ namespace Tests.DXLognet
                 Assert.Equal("DL2CCC", main.ContestDataProvider.ActiveOperator);
                 Assert.Equal("DL2CCC", main.panelQSO.GetLogEntryLine(10).ActualQSO.Operator);
 
+                // The dupe time of a PER_MINUTE_DIFFERENCE contest.
+                main.BeginInvoke(new Action(() =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().First(f => f.Name == "FrmDoubleQSOTime");
+                    ((NumericUpDown)dialog.Controls["nudMinutes"]).Value = 30;
+                    ((Button)dialog.Controls["btnOK"]).PerformClick();
+                }));
+                Click(main, "setDoubleQSOTimeDifferenceToolStripMenuItem");
+                Assert.Equal(30, main.ContestDataProvider.activeContest.cdata.double_qso_minute_difference);
+                main.ContestDataProvider.activeContest.cdata.double_qso = "PER_MINUTE_DIFFERENCE";
+                DateTime t = DateTime.UtcNow;
+                main.ContestDataProvider.AddQSO(new DXQSO(main.ContestDataProvider.activeContest) { Callsign = "K1ZZ", Band = "20", Mode = "CW", Period = 1, QSOTime = t.AddMinutes(-40) });
+                Assert.Equal(0, main.ContestDataProvider.CheckDoubleQSO(0, "K1ZZ", 1, "20", "CW", "", "", t, true));
+                Assert.NotEqual(0, main.ContestDataProvider.CheckDoubleQSO(0, "K1ZZ", 1, "20", "CW", "", "", t.AddMinutes(-20), true));
+
                 // CQ WW CW has one mode; mode up stays on it.
                 Click(main, "modeupToolStripMenuItem");
                 Assert.Equal("CW", main.panelQSO.GetLogEntryLine(10).ActualQSO.Mode);
