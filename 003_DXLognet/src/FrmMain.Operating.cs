@@ -46,8 +46,11 @@ namespace DXLog.net
             LoadSO2Scenarios();
             SelectScenario(ConfigFile.Config.Read("SO2RScenario", 0));
             COMMain.ListenMode listen;
-            string listenMode = ConfigFile.Config.Read("ListenMode", "OnlyRadio1");
-            if (listenMode == "Focused")
+            // Nothing goes to the SO2R box until a listen mode was chosen.
+            string listenMode = ConfigFile.Config.Read("ListenMode", string.Empty);
+            if (listenMode == string.Empty)
+                listenRadio1.Checked = true;
+            else if (listenMode == "Focused")
                 ListenFocusedRadio_Click(ListenFocusedRadio, EventArgs.Empty);
             else if (Enum.TryParse(listenMode, out listen))
                 SetListenMode(listen);
