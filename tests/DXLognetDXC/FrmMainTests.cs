@@ -121,9 +121,9 @@ namespace Tests.DXLognetDXC
             };
         }
 
-        private void Send(string type, object payload)
+        private void Send(string type, object payload, string destination = "ALL")
         {
-            _station.SendUdpData(new NetworkMsgProcessor().PrepareMessage(type, 1, "RUN1", "ALL", payload));
+            _station.SendUdpData(new NetworkMsgProcessor().PrepareMessage(type, 1, "RUN1", destination, payload));
         }
 
         private List<string> Heard()
@@ -340,6 +340,25 @@ namespace Tests.DXLognetDXC
             Assert.Equal("DX 14025.0 K1ABC 599", Next(_cluster2));
             Assert.Equal("TALK K1ABC tnx", Next(_cluster2));
             Assert.Empty(_cluster.Received);
+        }
+
+        [Theory]
+        [InlineData("ALL", true)]
+        [InlineData("DXCLUSTER", true)]
+        [InlineData("SRV", false)]   // this client is no server
+        [InlineData("RUN2", false)]
+        public void StationCommandsFollowTheirDestination(string destination, bool reaches)
+        {
+            Start("ClusterCommands1", true);
+            Listen();
+            Ctl<Button>("btnConn1").PerformClick();
+            LoggedIn(_cluster, 1);
+
+            Send("DXS", new NetworkMsgTxt { MsgTxt = "DX 14025.0 K1ABC 599" }, destination);
+            Send("DXT", new NetworkMsgTxt { MsgTxt = "TALK K1ABC end" });
+            if (reaches)
+                Assert.Equal("DX 14025.0 K1ABC 599", Next(_cluster));
+            Assert.Equal("TALK K1ABC end", Next(_cluster));
         }
 
         [Fact]
