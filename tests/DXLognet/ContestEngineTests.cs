@@ -156,7 +156,8 @@ namespace Tests.DXLognet
                 + "DB_FILE1=ZONES.TXT\r\nDB_FILE1_TYPE=TXT\r\nDB_FILE1_COL_RCVD=1\r\n");
             DALHeader header = new DALHeader { Callsign = "DL1AAA", ContestCategory = "Single operator" };
             ContestDefinition cdef = Load(app, "ZONE.cfg", header);
-            for (int i = 0; i < 100 && cdef.dbFile[0] == null; i++)
+            // the prefill file loads on its own thread and then joins the check-partial list
+            for (int i = 0; i < 250 && (cdef.dbFile[0] == null || !cdef.SearchSCPForN1Call("K6XY", false).Contains("K6XX")); i++)
                 System.Threading.Thread.Sleep(20);
 
             string rcvd = "599 ", recinfo = "", recinfo2 = "", recinfo3 = "";
