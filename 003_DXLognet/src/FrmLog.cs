@@ -91,6 +91,8 @@ namespace DXLog.net
                     line.ActualQSO = _mainForm.NewEntryQSO(line.RadioNumber, line.RadioVFO);
                     line.refresh_screen_data("ALL");
                     line.ActiveNewLine = true;
+                    // A call typed on an entry line goes to the radio's N+1 window.
+                    line.CallChangedEvent += new UCQSO.CallChanged(_mainForm.handle_CallChanged);
                     y += 4;
                 }
                 else if (i < LOG_LINES)

@@ -145,6 +145,7 @@ namespace DXLog.net
 
             WireWindowItems(windowsToolStripMenuItem);
             InitializeClusterNet();
+            NewQSOSaved += RefreshWindowsOnQSO;
 
             // A log file named on the command line is opened at start instead of the last one.
             if (argv != null && argv.Length > 0 && File.Exists(argv[0]))
@@ -191,6 +192,9 @@ namespace DXLog.net
             clusterReconnectAtStartToolStripMenuItem.Checked = ConfigFile.Config.Read("ClusterReconnectAtStart", false);
             InitializeEditLogOptions();
             InitializeOptions();
+            windowFloatingToolStripMenuItem.Checked = ConfigFile.Config.Read("WindowsFloating", false);
+            windowMDIToolStripMenuItem.Checked = !windowFloatingToolStripMenuItem.Checked;
+            toolbarToolStripMenuItem.Checked = mainToolbar.Visible = ConfigFile.Config.Read("ShowToolbar", true);
         }
 
         #region Form events
@@ -388,6 +392,7 @@ namespace DXLog.net
                 AddRecentFile(fileName);
                 this.Text = "DXLog.net - " + _dalHeader.ContestName + " - " + fileName;
                 mainStatusLabel1.Text = fileName;
+                OpenContestWindows();
                 return true;
             }
             catch (Exception ex)
@@ -409,9 +414,7 @@ namespace DXLog.net
                 panelQSO.Close();
                 panelQSO = null;
             }
-            foreach (Form f in _activeForms.Values.OfType<Form>().ToList())
-                f.Close();
-            _activeForms.Clear();
+            CloseContestWindows();
             if (ContestDataProvider != null)
             {
                 ContestDataProvider.CloseLog();
@@ -498,15 +501,47 @@ namespace DXLog.net
                 ((Form)open).Activate();
                 return;
             }
-            Form f = CreateWindow(windowName);
-            if (f == null)
+            KForm f = null;
+            try
+            {
+                f = (KForm)CreateWindow(windowName);
+                if (f == null)
+                    return;
+                f.Name = windowName;
+                f.WindowName = windowName;
+                PlaceWindow(f);
+                f.FormClosed += (s, a) =>
+                {
+                    _activeForms.Remove(windowName);
+                    SaveWindowLayout(f, _closingContestWindows);
+                };
+                _activeForms[windowName] = f;
+                if (f is FrmSpectrumParams sp)
+                    sp.RadioNumber = windowName.EndsWith("2") ? 2 : 1;
+                f.InitializeLayout();
+                if (f is FrmCheckNPlusOne n1)
+                {
+                    n1.StartMainThread();
+                    f.FormClosed += (s, a) => n1.StopMainThread();
+                }
+                f.Show();
+            }
+            catch (Exception ex)
+            {
+                // A window that closes itself while it is laid out (the band-change window
+                // outside a multi-operator log) is not shown; any other failure is logged.
+                _activeForms.Remove(windowName);
+                if (f == null || !f.IsDisposed)
+                {
+                    ErrorLogger.ErrorLog.Error("Window " + windowName + " not opened", ex);
+                    mainStatusLabel1.Text = "Window " + windowName + " not opened: " + ex.Message;
+                    f?.Dispose();
+                }
                 return;
-            f.Name = windowName;
-            f.MdiParent = this;
-            f.FormClosed += (s, a) => _activeForms.Remove(windowName);
-            _activeForms[windowName] = f;
-            ((KForm)f).InitializeLayout();
-            f.Show();
+            }
+            ToolStripMenuItem item = windowsToolStripMenuItem.DropDownItems.Find("win" + windowName, true).OfType<ToolStripMenuItem>().FirstOrDefault();
+            if (item != null)
+                item.Checked = true;
         }
 
         /// <summary>
@@ -529,7 +564,7 @@ namespace DXLog.net
                 case "FrmPartner": f = new FrmPartner(cdata); break;
                 case "FrmQTCEditor": f = new FrmQTCEditor(cdata); break;
                 case "FrmStatistics": f = new FrmStatistics(cdata); break;
-                case "FrmWkdGridsquares": f = new FrmWkdGridsquares(cdata); break;
+                case "FrmWkdGridsquares": f = new FrmWkdGridsquares(cdata) { mapProperties = ReadGridsquareMapProperties() }; break;
                 case "FrmSP1": f = new FrmSP(cdata); break;
                 case "FrmRate": f = new FrmRate(cdata); break;
                 case "FrmDXCAnn": f = new FrmDXCAnn(cdata, _dxcTable); break;
@@ -550,11 +585,12 @@ namespace DXLog.net
                 case "FrmAntRotor1":
                 case "FrmAntRotor2": f = new FrmAntRotor(cdata) { RadioNumber = radioNumber }; break;
                 case "FrmSpectrumParams1":
-                case "FrmSpectrumParams2": f = new FrmSpectrumParams(cdata) { RadioNumber = radioNumber }; break;
+                case "FrmSpectrumParams2": f = new FrmSpectrumParams(cdata); break;
                 default:
                     return null;
             }
             f.FormID = Array.IndexOf(KForm.WindowNames, windowName);
+            f.FormLayout = cdata.dalHeader.GetWPOS(f.FormID);
             return f;
         }
         #endregion
@@ -769,10 +805,6 @@ namespace DXLog.net
         public List<string> GetLocatorsFromSpots(string band)
         {
             return new List<string>();
-        }
-
-        public void SaveGridsquareMapProperties(MapProperties mapProperties)
-        {
         }
 
         public void SetCallFromStack(string callsign)

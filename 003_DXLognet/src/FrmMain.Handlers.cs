@@ -244,22 +244,6 @@ namespace DXLog.net
         {
         }
 
-        private void windowMDIToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void windowFloatingToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void toolbarToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void restoreWindowsPositionsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void releaseNotesToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -288,10 +272,6 @@ namespace DXLog.net
         {
         }
 
-        private void tsbNPlusOne_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbStatus_Click(object sender, EventArgs e)
         {
         }
@@ -300,27 +280,11 @@ namespace DXLog.net
         {
         }
 
-        private void tsbRate_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbStatistics_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbGab_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbWorldMap_Click(object sender, EventArgs e)
         {
         }
 
         private void tsbDXCluster_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbDXCAnn_Click(object sender, EventArgs e)
         {
         }
 
