@@ -507,6 +507,7 @@ namespace DXLog.net
                 f = (KForm)CreateWindow(windowName);
                 if (f == null)
                     return;
+                DALHeader.StructFormLayout layout = f.FormLayout;
                 f.Name = windowName;
                 f.WindowName = windowName;
                 PlaceWindow(f);
@@ -525,6 +526,7 @@ namespace DXLog.net
                     f.FormClosed += (s, a) => n1.StopMainThread();
                 }
                 f.Show();
+                RestoreWindowPlace(f, layout);
             }
             catch (Exception ex)
             {
@@ -539,7 +541,7 @@ namespace DXLog.net
                 }
                 return;
             }
-            ToolStripMenuItem item = windowsToolStripMenuItem.DropDownItems.Find("win" + windowName, true).OfType<ToolStripMenuItem>().FirstOrDefault();
+            ToolStripMenuItem item = WindowItem(windowsToolStripMenuItem, "win" + windowName);
             if (item != null)
                 item.Checked = true;
         }

@@ -59,6 +59,30 @@ namespace DXLog.net
             }
         }
 
+        /// <summary>
+        /// The Windows menu item of a window, in the submenus too.
+        /// </summary>
+        private static ToolStripMenuItem WindowItem(ToolStripMenuItem menu, string name)
+        {
+            foreach (ToolStripMenuItem item in menu.DropDownItems.OfType<ToolStripMenuItem>())
+            {
+                ToolStripMenuItem found = item.Name == name ? item : WindowItem(item, name);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A shown window goes back to the place its layout held before showing (showing places a
+        /// new window itself, and every move is recorded in the layout).
+        /// </summary>
+        private static void RestoreWindowPlace(KForm f, DALHeader.StructFormLayout layout)
+        {
+            if (layout.FontName != null)
+                f.FormLayout = layout;
+        }
+
         private bool FloatingWindows
         {
             get { return windowFloatingToolStripMenuItem.Checked; }
