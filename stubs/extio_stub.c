@@ -2,7 +2,7 @@
  * with LoadLibrary), which cannot be had here. It is a plain receiver that hears one carrier at
  * 14.025 MHz over a little noise: after StartHW it calls the host's callback about 20 times a
  * second with 2048 IQ samples (16-bit, interleaved I/Q) at 192 kHz, mixed down by the LO that the
- * host set with StartHW/SetHWLO. Built by build.sh into stubs/bin/extio_stub.so. */
+ * host set with StartHW/SetHWLO. Built by stubs/Stubs.csproj (gcc) into stubs/bin/extio_stub.so. */
 #include <math.h>
 #include <pthread.h>
 #include <stdlib.h>

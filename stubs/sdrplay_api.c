@@ -4,7 +4,7 @@
  * a thread calls the stream callback about 50 times a second with 16-bit I and Q samples, at the
  * sample rate and decimation and around the RF frequency that the caller wrote into the parameter
  * block (read at the caller's field offsets). Only the entry points SDRPlayClient calls are here.
- * Built by build.sh into stubs/bin/libsdrplay_api.so. */
+ * Built by stubs/Stubs.csproj (gcc) into stubs/bin/libsdrplay_api.so. */
 #include <math.h>
 #include <pthread.h>
 #include <stdlib.h>

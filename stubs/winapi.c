@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Windows API entry points the tree imports (user32, kernel32, winmm, dwmapi,
- * gdi32), for running under Mono on Linux. Built by build.sh into stubs/bin/libwinapi.so and
+ * gdi32), for running under Mono on Linux. Built by stubs/Stubs.csproj (gcc) into stubs/bin/libwinapi.so and
  * mapped per assembly by dllmap lines in <Assembly>.dll.config / .exe.config.
  *
  * Timers and counters do real work (clock_gettime, one thread per multimedia timer).
