@@ -66,9 +66,7 @@ namespace DXLog.net
         /// </summary>
         private void ToggleOption(object sender)
         {
-            ToolStripMenuItem item = (ToolStripMenuItem)sender;
-            item.Checked = !item.Checked;
-            ConfigFile.Config.Save(item.Name, item.Checked);
+            ToggleSetting(sender);
             ApplyLogOptions();
         }
 
