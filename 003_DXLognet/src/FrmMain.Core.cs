@@ -527,6 +527,8 @@ namespace DXLog.net
                 }
                 f.Show();
                 RestoreWindowPlace(f, layout);
+                if (f is FrmAntSelector)
+                    RefreshAntSelectors();
             }
             catch (Exception ex)
             {
@@ -820,34 +822,10 @@ namespace DXLog.net
         {
         }
 
-        public void AntSelectorChangeTX(int radioNumber, int antenna, bool broadcast, bool silent)
-        {
-        }
-
-        public void AntSelectorChangeRX(int radioNumber, int antenna, bool broadcast, bool silent)
-        {
-        }
-
-        public void AntSelectorChangeRX1(int radioNumber, int antenna, bool broadcast, bool silent)
-        {
-        }
-
         /// <summary>
         /// An antenna controller's command (RX, RX1 or TX of a radio) was switched on or off.
         /// </summary>
         public void CtrlSelectionChanged(int radioNumber, string controllerId, string path, string command, bool status)
-        {
-        }
-
-        public void ReleaseAntTX(int radioNumber, int antenna)
-        {
-        }
-
-        public void ReleaseAntRX(int radioNumber, int antenna)
-        {
-        }
-
-        public void ReleaseAntRX1(int radioNumber, int antenna)
         {
         }
 

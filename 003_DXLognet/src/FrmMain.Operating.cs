@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using DralaZa;
+using DXLComm;
 
 namespace DXLog.net
 {
@@ -55,6 +56,7 @@ namespace DXLog.net
             else if (Enum.TryParse(listenMode, out listen))
                 SetListenMode(listen);
             BeforeRadioPolling = RadioPolled;
+            LoadAntennaServer();
         }
 
         private void SaveOperatingOption(object sender, EventArgs e)
@@ -695,13 +697,84 @@ namespace DXLog.net
                 SendToRotators(ContestDataProvider.ActiveR12Band, ContestDataProvider.FocusedRadio, "<PST><STOP>1</STOP></PST>");
         }
 
-        private void antSelectorChangeRXToolStripMenuItem_Click(object sender, EventArgs e)
+        private int AS_R1RXID = 3;
+        private int AS_R2RXID = 4;
+
+        /// <summary>
+        /// The antenna server of Options ▸ Antenna server ("host:port"), for both radios.
+        /// </summary>
+        private void LoadAntennaServer()
         {
+            ASClient1 = ASClient2 = null;
+            string address = ConfigFile.Config.Read("AntennaServerAddress", "127.0.0.1:12001");
+            int port;
+            if (!ConfigFile.Config.Read("AntennaServerEnabled", false) || !int.TryParse(address.Substring(address.LastIndexOf(':') + 1), out port))
+                return;
+            ASClient1 = ASClient2 = new ASClient(address.Substring(0, address.LastIndexOf(':')), port);
+            AS_R1ID = ConfigFile.Config.Read("AntennaServerR1ID", 1);
+            AS_R1RXID = ConfigFile.Config.Read("AntennaServerR1RXID", 3);
+            AS_R2ID = ConfigFile.Config.Read("AntennaServerR2ID", 2);
+            AS_R2RXID = ConfigFile.Config.Read("AntennaServerR2RXID", 4);
+            AS_ILOCK_PIN = ConfigFile.Config.Read("AntennaServerILockPin", 1);
+            RefreshAntSelectors();
         }
 
-        private void antSelectorChangeTXToolStripMenuItem_Click(object sender, EventArgs e)
+        private ASClient AntennaServer(int radioNumber) => radioNumber == 2 ? ASClient2 : ASClient1;
+
+        // RX1 antennas go by the radio's RX ID, RX and TX by its ID.
+        private int AntennaServerID(int radioNumber, string list) => list == "RX1" ? (radioNumber == 2 ? AS_R2RXID : AS_R1RXID) : (radioNumber == 2 ? AS_R2ID : AS_R1ID);
+
+        /// <summary>
+        /// The open antenna selectors show the server's lists.
+        /// </summary>
+        private void RefreshAntSelectors()
         {
+            for (int radio = 1; radio <= 2; radio++)
+            {
+                object f;
+                ASClient client = AntennaServer(radio);
+                if (client == null || !_activeForms.TryGetValue("FrmAntSelector" + radio, out f))
+                    continue;
+                List<AntennaObject> rx = client.GetAntennaList("RX"), tx = client.GetAntennaList("TX"), rx1 = client.GetAntennaList("RX1");
+                if (rx != null && tx != null && rx1 != null)
+                    ((FrmAntSelector)f).SetASCAntennaList(rx, tx, rx1, AntennaServerID(radio, "RX"), AntennaServerID(radio, "RX1"), false);
+            }
         }
+
+        private void ChangeAntenna(string command, string list, int radioNumber, int antenna)
+        {
+            ASClient client = AntennaServer(radioNumber);
+            if (client != null && client.SetAntenna(command, list, AntennaServerID(radioNumber, list), antenna))
+                RefreshAntSelectors();
+        }
+
+        public void AntSelectorChangeTX(int radioNumber, int antenna, bool broadcast, bool silent) => ChangeAntenna("SELECT", "TX", radioNumber, antenna);
+        public void AntSelectorChangeRX(int radioNumber, int antenna, bool broadcast, bool silent) => ChangeAntenna("SELECT", "RX", radioNumber, antenna);
+        public void AntSelectorChangeRX1(int radioNumber, int antenna, bool broadcast, bool silent) => ChangeAntenna("SELECT", "RX1", radioNumber, antenna);
+        public void ReleaseAntTX(int radioNumber, int antenna) => ChangeAntenna("RELEASE", "TX", radioNumber, antenna);
+        public void ReleaseAntRX(int radioNumber, int antenna) => ChangeAntenna("RELEASE", "RX", radioNumber, antenna);
+        public void ReleaseAntRX1(int radioNumber, int antenna) => ChangeAntenna("RELEASE", "RX1", radioNumber, antenna);
+
+        /// <summary>
+        /// The focused radio takes the next free antenna of the list after the one it holds.
+        /// </summary>
+        private void NextAntenna(string list)
+        {
+            int radio = ContestDataProvider == null ? 1 : ContestDataProvider.FocusedRadio;
+            List<AntennaObject> antennas = AntennaServer(radio)?.GetAntennaList(list);
+            if (antennas == null)
+                return;
+            int held = antennas.FindIndex(a => a.IsUsedBy(AntennaServerID(radio, list)));
+            for (int i = 1; i <= antennas.Count; i++)
+                if (antennas[(held + i) % antennas.Count].IsFree)
+                {
+                    ChangeAntenna("SELECT", list, radio, (held + i) % antennas.Count);
+                    return;
+                }
+        }
+
+        private void antSelectorChangeRXToolStripMenuItem_Click(object sender, EventArgs e) => NextAntenna("RX");
+        private void antSelectorChangeTXToolStripMenuItem_Click(object sender, EventArgs e) => NextAntenna("TX");
         #endregion
 
         #region Operator, remote commands, double QSO time, propagation

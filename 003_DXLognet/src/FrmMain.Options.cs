@@ -339,6 +339,7 @@ namespace DXLog.net
                 ConfigFile.Config.Save("AntennaServerR2RXID", f.R2RXID);
                 ConfigFile.Config.Save("AntennaServerILockPin", f.ILOCKPin);
             }
+            LoadAntennaServer();
         }
 
         private void configureMP3_Click(object sender, EventArgs e)

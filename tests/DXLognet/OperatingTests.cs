@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -46,6 +49,7 @@ namespace Tests.DXLognet
         {
             public long FreqA = 14025000, FreqB = 14025000;
             public char Mode = '3';
+            public bool Split;
 
             public byte[] Reply(byte[] data)
             {
@@ -55,6 +59,7 @@ namespace Tests.DXLognet
                     if (cmd.StartsWith("FA") && cmd.Length > 2) FreqA = long.Parse(cmd.Substring(2));
                     else if (cmd.StartsWith("FB") && cmd.Length > 2) FreqB = long.Parse(cmd.Substring(2));
                     else if (cmd.StartsWith("MD") && cmd.Length > 2) Mode = cmd[2];
+                    else if (cmd.StartsWith("FT") && cmd.Length > 2) Split = cmd[2] == '1';
                     else if (cmd == "IF") sb.Append("IF" + FreqA.ToString("D11") + "     +0000000000" + Mode + "0000000;");
                     else if (cmd == "FA") sb.Append("FA" + FreqA.ToString("D11") + ";");
                     else if (cmd == "FB") sb.Append("FB" + FreqB.ToString("D11") + ";");
@@ -317,6 +322,11 @@ namespace Tests.DXLognet
                 Assert.Equal(0, main.ContestDataProvider.CheckDoubleQSO(0, "K1ZZ", 1, "20", "CW", "", "", t, true));
                 Assert.NotEqual(0, main.ContestDataProvider.CheckDoubleQSO(0, "K1ZZ", 1, "20", "CW", "", "", t.AddMinutes(-20), true));
 
+                // The toolbar's grab focus turns the option on.
+                Click(main, "tsbGrabFocus");
+                Assert.True(Checked(main, "enableGrabFocusToolStripMenuItem"));
+                Assert.True(((ToolStripButton)typeof(FrmMain).GetField("tsbGrabFocus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main)).Checked);
+
                 // CQ WW CW has one mode; mode up stays on it.
                 Click(main, "modeupToolStripMenuItem");
                 Assert.Equal("CW", main.panelQSO.GetLogEntryLine(10).ActualQSO.Mode);
@@ -324,6 +334,203 @@ namespace Tests.DXLognet
             finally
             {
                 main.Close();
+            }
+        }
+
+        // Answers the next dialog of the given name once it shows.
+        private static void Answer(FrmMain main, string dialog, Action<Form> answer)
+        {
+            main.BeginInvoke(new Action(() => answer(Application.OpenForms.Cast<Form>().First(f => f.Name == dialog))));
+        }
+
+        [Fact]
+        public void SplitPutsTheFrequencyOnTheOtherVFOAndTheRadioInSplit()
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                Kenwood kenwood = new Kenwood();
+                radio.Reply = kenwood.Reply;
+                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                FrmMain main = Start();
+                try
+                {
+                    Assert.True(Until(() => main.ContestDataProvider.Radio1_FreqA == 14025));
+                    Answer(main, "FrmSplitFrequency", f => { f.Controls["txtFrequency"].Text = "14030"; ((Button)f.Controls["btnOK"]).PerformClick(); });
+                    Click(main, "tsbSplit");
+                    Assert.True(Until(() => kenwood.FreqB == 14030000 && kenwood.Split));
+                    Assert.Equal(14025000, kenwood.FreqA);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void PassFrequencyThenPassAStationSendsTheCallToTheOtherRadio()
+        {
+            FrmMain main = Start();
+            try
+            {
+                Click(main, "techSO2RToolStripMenuItem");
+                double freq = main.ContestDataProvider.FocusedRadioFreq;
+                // The pass frequency of the band, as the dialog offers it: the radio's.
+                Answer(main, "FrmPassFrequency", f => ((Button)f.Controls["btnOK"]).PerformClick());
+                Click(main, "passFrequencyForAnyBandToolStripMenuItem");
+                main.CurrentEntryLine.ActualQSO.Callsign = "K1ZZ";
+                Click(main, "passAStationToolStripMenuItem");
+                Assert.True(Until(() => main.panelQSO.GetLogEntryLine(11).ActualQSO.Callsign == "K1ZZ"));
+                Assert.Equal(freq, main.ContestDataProvider.Radio2_FreqA);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        /// <summary>
+        /// Radio 1 keys CW on RTS and PTT on DTR of a port that stays closed (COMPort keeps the
+        /// levels asked for).
+        /// </summary>
+        private FrmMain StartKeying()
+        {
+            ConfigurePort(1, "/nonexistent/ttyS99", "Radio 1", new Hashtable { { "CW", "RTS" }, { "PTT", "DTR" } });
+            ConfigFile.Config.Save("CWSpeed1", 50);
+            return Start();
+        }
+
+        [Fact]
+        public void CWKeyboardKeysWhatIsTyped()
+        {
+            FrmMain main = StartKeying();
+            StringBuilder sent = new StringBuilder();
+            global::CWKeyer.CWKey.CharSent onChar = (c, radio) => { lock (sent) sent.Append(c); };
+            main._cwKeyer.Keyer.CharSentEvent += onChar;
+            try
+            {
+                Click(main, "cwKeyboardModeToolStripMenuItem");
+                FrmCWKeyboard keyboard = Application.OpenForms.OfType<FrmCWKeyboard>().Single();
+                MethodInfo keyPress = typeof(FrmCWKeyboard).GetMethod("txtInput_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (char c in "tu")
+                    keyPress.Invoke(keyboard, new object[] { null, new KeyPressEventArgs(c) });
+                Assert.True(Until(() => { lock (sent) return sent.ToString().Replace(" ", "") == "TU"; }));
+            }
+            finally
+            {
+                main._cwKeyer.Keyer.CharSentEvent -= onChar;
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void CarrierKeysDownUntilClickedAgain()
+        {
+            FrmMain main = StartKeying();
+            try
+            {
+                COMPort port = main.COMMainProvider._com[0];
+                Click(main, "carrierToolStripMenuItem");
+                Assert.True(port.RTS && port.DTR);
+                Click(main, "carrierToolStripMenuItem");
+                Assert.False(port.RTS || port.DTR);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void AntennaTurnsToTheCallShortAndLongPathAndStops()
+        {
+            using (UdpClient rotator = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                rotator.Client.ReceiveTimeout = 3000;
+                FrmMain main = Start();
+                try
+                {
+                    main.PSTRotator.AntData.Add(new RotatorData(main.ContestDataProvider.ActiveR12Band, 0, 0, "127.0.0.1", ((IPEndPoint)rotator.Client.LocalEndPoint).Port, false, "PSTROTATOR"));
+                    IPEndPoint from = null;
+                    Func<string> received = () => Encoding.ASCII.GetString(rotator.Receive(ref from));
+                    main.CurrentEntryLine.ActualQSO.Callsign = "JA1AA";
+                    Click(main, "turnAntennaToLoggedCallShortPathToolStripMenuItem");
+                    string shortPath = received();
+                    Assert.Matches("^<PST><AZIMUTH>[0-9]+</AZIMUTH></PST>$", shortPath);
+                    int azimuth = int.Parse(shortPath.Substring(14, shortPath.IndexOf("</") - 14));
+                    // From Germany Japan lies to the north-east.
+                    Assert.InRange(azimuth, 10, 80);
+                    Click(main, "turnAntennaToLoggedCallLongPathToolStripMenuItem");
+                    Assert.Equal("<PST><AZIMUTH>" + (azimuth + 180) + "</AZIMUTH></PST>", received());
+                    Click(main, "stopAntennaToolStripMenuItem");
+                    Assert.Equal("<PST><STOP>1</STOP></PST>", received());
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An antenna server on 127.0.0.1 with three antennas in every list: LIST answers them
+        /// with the radio ID holding each, SELECT gives one to a radio ID.
+        /// </summary>
+        private sealed class AntennaServer : IDisposable
+        {
+            public readonly List<string> Received = new List<string>();
+            public readonly int[] UsedBy = new int[3];
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+            public AntennaServer()
+            {
+                _listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                            using (TcpClient client = _listener.AcceptTcpClient())
+                            using (StreamReader r = new StreamReader(client.GetStream()))
+                            using (StreamWriter w = new StreamWriter(client.GetStream()) { AutoFlush = true })
+                            {
+                                string[] cmd = r.ReadLine().Split(';');
+                                lock (Received)
+                                    Received.Add(string.Join(";", cmd));
+                                if (cmd[0] == "SELECT")
+                                    UsedBy[int.Parse(cmd[3])] = int.Parse(cmd[2]);
+                                w.WriteLine(cmd[0] == "LIST" ? string.Join(";", new[] { "Yagi", "Dipole", "Vertical" }.Select((a, i) => a + "=" + UsedBy[i])) : "OK");
+                            }
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true }.Start();
+            }
+
+            public void Dispose() => _listener.Stop();
+        }
+
+        [Fact]
+        public void AntennaSelectionTakesTheNextFreeAntennaOnTheAntennaServer()
+        {
+            using (AntennaServer server = new AntennaServer())
+            {
+                ConfigFile.Config.Save("AntennaServerEnabled", true);
+                ConfigFile.Config.Save("AntennaServerAddress", "127.0.0.1:" + server.Port);
+                FrmMain main = Start();
+                try
+                {
+                    // Another station holds the Yagi: radio 1 (ID 1) gets the dipole.
+                    server.UsedBy[0] = 7;
+                    Click(main, "antSelectorChangeTXToolStripMenuItem");
+                    lock (server.Received)
+                        Assert.Equal(new[] { "LIST;TX", "SELECT;TX;1;1" }, server.Received);
+                    Assert.Equal(1, server.UsedBy[1]);
+                }
+                finally
+                {
+                    main.Close();
+                }
             }
         }
 
