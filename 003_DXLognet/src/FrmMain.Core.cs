@@ -529,6 +529,11 @@ namespace DXLog.net
                 RestoreWindowPlace(f, layout);
                 if (f is FrmAntSelector)
                     RefreshAntSelectors();
+                if (f is FrmAntRotor rotor)
+                {
+                    string band = rotor.RadioNumber == 2 ? ContestDataProvider.ActiveR2Band : ContestDataProvider.ActiveR1Band;
+                    rotor.InitializeUDP(PSTRotator.GetBroadcastData(band, rotor.RadioNumber, 0, "PSTROTATOR"), band);
+                }
             }
             catch (Exception ex)
             {

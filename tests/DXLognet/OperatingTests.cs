@@ -464,6 +464,9 @@ namespace Tests.DXLognet
                     Assert.Equal("<PST><AZIMUTH>" + (azimuth + 180) + "</AZIMUTH></PST>", received());
                     Click(main, "stopAntennaToolStripMenuItem");
                     Assert.Equal("<PST><STOP>1</STOP></PST>", received());
+                    // The rotor window asks PST Rotator where the antenna points.
+                    main.ShowWindow("FrmAntRotor1");
+                    Assert.Equal("<PST>AZ?</PST>", received());
                 }
                 finally
                 {
