@@ -38,6 +38,7 @@ namespace DXLog.net
             for (int i = 0; i < 12; i++)
                 _otherCWMessages[i] = ConfigFile.Config.Read("OtherCWMessage" + (i + 1), string.Empty);
             _repeatTime = ConfigFile.Config.Read("RepeatTime", 3.0);
+            _quickQSL = ReadXmlSetting("QuickQSL", _quickQSL);
             SetAbbreviationItem(ConfigFile.Config.Read("CWAbbreviation", 1));
             useOInsteadTForZeroToolStripMenuItem.Checked = ConfigFile.Config.Read("CWUseOForZero", false);
             cwleadingZerosToolStripMenuItem.Checked = ConfigFile.Config.Read("CWLeadingZeros", true);
@@ -511,7 +512,10 @@ namespace DXLog.net
         {
             FrmQuickQSL f = new FrmQuickQSL(_quickQSL);
             if (f.ShowDialog(this) == DialogResult.OK)
+            {
                 _quickQSL = f.QuickConfig;
+                SaveXmlSetting("QuickQSL", _quickQSL);
+            }
         }
 
         private void enableSO2RScenarioOnTheFlyEditorToolStripMenuItem_Click(object sender, EventArgs e)

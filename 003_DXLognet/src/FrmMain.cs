@@ -695,9 +695,9 @@ namespace DXLog.net
 
                     try
                     {                        
-                        // Picks the entry line by the current transmitting radio; radio 2 uses
-                        // RADIO1_ENTRY_LINE, any other value uses line 11.
-                        UCQSO qsoLine = panelQSO.GetLogEntryLine(ContestDataProvider.TXOnRadio == 2 ? RADIO1_ENTRY_LINE : 11);
+                        // Picks the entry line of the current transmitting radio; radio 2 uses
+                        // line 11, any other value RADIO1_ENTRY_LINE.
+                        UCQSO qsoLine = panelQSO.GetLogEntryLine(ContestDataProvider.TXOnRadio == 2 ? 11 : RADIO1_ENTRY_LINE);
 
                         // acqKeyerDone is set before stopping and then waited on for at most 100
                         // ms, so the wait normally returns at once and only bounds the delay.

@@ -281,6 +281,63 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void TheRepeatLoopSendsF1AgainAfterTheInterval()
+        {
+            System.Collections.Generic.List<DateTime> finished = new System.Collections.Generic.List<DateTime>();
+            global::CWKeyer.CWKey.MessageFinished onFinished = () => { lock (finished) finished.Add(DateTime.UtcNow); };
+            _main._cwKeyer.Keyer.MessageFinishedEvent += onFinished;
+            try
+            {
+                Answer<FrmRepeatTimer>(f => f.Controls.Find("txtRptTime", true)[0].Text = "1.5", "btnOK");
+                Item("repeatLoopToolStripMenuItem").PerformClick();
+                for (int i = 0; i < 300 && finished.Count < 2; i++)
+                {
+                    Thread.Sleep(20);
+                    Application.DoEvents();
+                }
+                Item("repeatLoopToolStripMenuItem").PerformClick();
+                lock (finished)
+                {
+                    Assert.Equal(2, finished.Count);
+                    Assert.True(finished[1] - finished[0] >= TimeSpan.FromSeconds(1.5));
+                }
+                Assert.Equal(1.5, ConfigFile.Config.Read("RepeatTime", 0.0));
+            }
+            finally
+            {
+                _main._cwKeyer.Keyer.MessageFinishedEvent -= onFinished;
+            }
+        }
+
+        [Fact]
+        public void QuickQSLSettingsAreKeptAfterARestart()
+        {
+            Answer<FrmQuickQSL>(f =>
+            {
+                ((CheckBox)f.Controls.Find("chkEnableFixed", true)[0]).Checked = true;
+                ((NumericUpDown)f.Controls.Find("numQSO0", true)[0]).Value = 7;
+                f.Controls.Find("txtCWLong", true)[0].Text = "TU $MYCALL TEST";
+            }, "btnOK");
+            Item("intelligentQuickQSLToolStripMenuItem").PerformClick();
+            _main.Close();
+
+            ConfigFile.Config.Initialize(Path.Combine(_dir, "DXLog.net", "DXLog.net.exe.config"));
+            FrmMain main = new FrmMain(new[] { Path.Combine(_dir, "contest.dxn") });
+            try
+            {
+                main.Show();
+                string shown = null;
+                Answer<FrmQuickQSL>(f => shown = ((CheckBox)f.Controls.Find("chkEnableFixed", true)[0]).Checked + " " + ((NumericUpDown)f.Controls.Find("numQSO0", true)[0]).Value + " " + f.Controls.Find("txtCWLong", true)[0].Text, "btnCancel");
+                Find(main.MainMenuStrip.Items, "intelligentQuickQSLToolStripMenuItem").PerformClick();
+                Assert.Equal("True 7 TU $MYCALL TEST", shown);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void MacroConditionsKeepTheTextOfTrueBrackets()
         {
             var cases = new[]
