@@ -352,6 +352,7 @@ namespace DXLog.net
                 ContestDefinition cdef;
                 if (!ContestDefinitions().TryGetValue(_dalHeader.ContestName, out cdef))
                     throw new Exception("Contest definition " + _dalHeader.ContestName + " not found.");
+                cdef.cdata.dbFileDef = ReadXmlSetting("PrefillDatabases_" + cdef.cdata.ContestName, cdef.cdata.dbFileDef);
                 LoadCountryFile();
                 cdef.LoadDatabaseFiles(1, _dbLoader, _dxccSearcher);
                 _dxccSearcher.UseARRLList = cdef.cdata.dxcc_db_use_arrl_list;

@@ -40,19 +40,7 @@ namespace DXLog.net
         {
         }
 
-        private void checkContestDefinitionSyntaxToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
         private void keyboardSelectorToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void configureMicrohamPins_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void configureOTRSPPins_Click(object sender, EventArgs e)
         {
         }
 
@@ -164,35 +152,11 @@ namespace DXLog.net
         {
         }
 
-        private void hamcapTabPage_Click(object sender, EventArgs e)
-        {
-        }
-
         private void hamQTHConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
         private void QRZConfigurationToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void prefillDatabaseSettingsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void createMultiplierStatisticsToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void saveMultiplierStatisticsInFileToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void importExpectedMultFromLogFileToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void clearExpectedMultListToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 
@@ -241,14 +205,6 @@ namespace DXLog.net
         }
 
         private void logViewSeparateWindow_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void releaseNotesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void scorescomToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
 

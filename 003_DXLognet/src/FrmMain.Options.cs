@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DralaZa;
+using DXLogDAL;
 
 namespace DXLog.net
 {
@@ -46,6 +47,22 @@ namespace DXLog.net
             partnerAlwaysToolStripMenuItem, sPAlwaysToolStripMenuItem, partnerPreferredToolStripMenuItem, sPPreferredToolStripMenuItem, automaticToolStripMenuItem
         };
 
+        private ToolStripMenuItem[] HamCAPTabItems => new ToolStripMenuItem[]
+        {
+            hamcapTabParameters, hamcapTabChart, hamcapTabMap, hamcapTabSettings, hamcapTabAntennas
+        };
+
+        // The settings of a microHAM or OTRSP box that the program reads: "UseInternalDVK" = "1"
+        // when the box's own voice keyer plays the messages.
+        private class SO2RPins
+        {
+            public bool UseInternalDVK;
+        }
+
+        // Options > statistics files: the multiplier statistics (spots per multiplier, band and
+        // mode), with the expected multipliers imported from a statistics file.
+        private List<DALSQLMultStat> _multStats = new List<DALSQLMultStat>();
+
         /// <summary>
         /// The UI culture saved by Options > Language, set before the windows are built.
         /// </summary>
@@ -71,8 +88,13 @@ namespace DXLog.net
             string partnerSP = ConfigFile.Config.Read("PartnerSPSelection", automaticToolStripMenuItem.Name);
             foreach (ToolStripMenuItem item in PartnerSPItems)
                 item.Checked = item.Name == partnerSP;
+            string hamcapTab = ConfigFile.Config.Read("HamCAPTab", hamcapTabParameters.Name);
+            foreach (ToolStripMenuItem item in HamCAPTabItems)
+                item.Checked = item.Name == hamcapTab;
             _autoBackup = ReadXmlSetting("AutoBackupConfig", new AutoBackupConfig());
-            PSTRotator.IsEnabled = ConfigFile.Config.Read("PSTRotatorEnabled", false);
+            PSTRotator = ReadXmlSetting("PSTRotator", PSTRotator);
+            _microhamPinConfig["UseInternalDVK"] = ConfigFile.Config.Read("microHAMUseInternalDVK", "0");
+            _otrspPinConfig["UseInternalDVK"] = ConfigFile.Config.Read("OTRSPUseInternalDVK", "0");
         }
 
         private static T ReadXmlSetting<T>(string key, T defaultValue)
@@ -293,9 +315,15 @@ namespace DXLog.net
 
         private void SelectPartnerSP(object sender)
         {
-            foreach (ToolStripMenuItem item in PartnerSPItems)
+            SelectOne(PartnerSPItems, "PartnerSPSelection", sender);
+        }
+
+        // One item of a group checked, its name saved under the key.
+        private static void SelectOne(ToolStripMenuItem[] items, string key, object sender)
+        {
+            foreach (ToolStripMenuItem item in items)
                 item.Checked = item == sender;
-            ConfigFile.Config.Save("PartnerSPSelection", ((ToolStripMenuItem)sender).Name);
+            ConfigFile.Config.Save(key, ((ToolStripMenuItem)sender).Name);
         }
 
         private void partnerAlwaysToolStripMenuItem_Click(object sender, EventArgs e)
@@ -356,8 +384,30 @@ namespace DXLog.net
             using (FrmSettings f = new FrmSettings("PST rotator", PSTRotator))
             {
                 if (f.ShowDialog(this) == DialogResult.OK)
-                    ConfigFile.Config.Save("PSTRotatorEnabled", PSTRotator.IsEnabled);
+                    SaveXmlSetting("PSTRotator", PSTRotator);
             }
+        }
+
+        private void ConfigurePins(string box, Dictionary<string, object> pins)
+        {
+            SO2RPins config = new SO2RPins { UseInternalDVK = (string)pins["UseInternalDVK"] == "1" };
+            using (FrmSettings f = new FrmSettings(box + " pins", config))
+            {
+                if (f.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
+            pins["UseInternalDVK"] = config.UseInternalDVK ? "1" : "0";
+            ConfigFile.Config.Save(box + "UseInternalDVK", (string)pins["UseInternalDVK"]);
+        }
+
+        private void configureMicrohamPins_Click(object sender, EventArgs e)
+        {
+            ConfigurePins("microHAM", _microhamPinConfig);
+        }
+
+        private void configureOTRSPPins_Click(object sender, EventArgs e)
+        {
+            ConfigurePins("OTRSP", _otrspPinConfig);
         }
         #endregion
 
@@ -370,6 +420,11 @@ namespace DXLog.net
         private void hamcapAlwaysOnTop_Click(object sender, EventArgs e)
         {
             ToggleSetting(sender);
+        }
+
+        private void hamcapTabPage_Click(object sender, EventArgs e)
+        {
+            SelectOne(HamCAPTabItems, "HamCAPTab", sender);
         }
 
         private void hamQTHEnableToolStripMenuItem_Click(object sender, EventArgs e)
@@ -416,6 +471,98 @@ namespace DXLog.net
         private void updateDatabaseToolStripMenuItem_Click(object sender, EventArgs e)
         {
             UpdateDataFile("Database file", "Data files (*.dat;*.txt;*.json)|*.dat;*.txt;*.json|All files (*.*)|*.*", null);
+        }
+
+        /// <summary>
+        /// The prefill files (DB_FILE1..5) of the open contest, kept for it and used from the next
+        /// log of that contest on.
+        /// </summary>
+        private void prefillDatabaseSettingsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ContestDataProvider == null)
+                return;
+            ContestDefinition cdef = ContestDataProvider.activeContest;
+            using (FrmSettings f = new FrmSettings("Prefill databases", cdef.cdata.dbFileDef))
+            {
+                if (f.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
+            SaveXmlSetting("PrefillDatabases_" + cdef.cdata.ContestName, cdef.cdata.dbFileDef);
+            cdef.LoadPrefillDatabases();
+        }
+
+        private void createMultiplierStatisticsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (ContestDataProvider == null)
+                return;
+            List<DXCDataTableData> spots;
+            lock (_dxcTable)
+                spots = new List<DXCDataTableData>(_dxcTable);
+            _multStats = new List<DALSQLMultStat>();
+            foreach (DXCDataTableData spot in spots)
+            {
+                DXQSO q = new DXQSO(ContestDataProvider.activeContest) { Callsign = spot.Callsign, Band = spot.Band, Period = spot.Period, QSOTime = spot.UTC };
+                q.Mode = spot.Mode == string.Empty ? ContestDataProvider.ActiveR12Mode : spot.Mode;
+                string[] mults;
+                try
+                {
+                    mults = ContestDataProvider.CalculateMultipliers(q, false, false);
+                }
+                catch (Exception)
+                {
+                    // a call the contest cannot evaluate counts for no multiplier
+                    continue;
+                }
+                for (int n = 1; n <= 3; n++)
+                {
+                    if (string.IsNullOrEmpty(mults[n - 1]))
+                        continue;
+                    DALSQLMultStat stat = _multStats.Find(s => s.MultNumber == n && s.MultID == mults[n - 1] && s.Band == q.Band && s.Mode == q.Mode);
+                    if (stat == null)
+                        _multStats.Add(stat = new DALSQLMultStat { MultNumber = n, MultID = mults[n - 1], Band = q.Band, Mode = q.Mode });
+                    stat.SpotCount++;
+                    if (spot.UTC > stat.LastSpotTime)
+                        stat.LastSpotTime = spot.UTC;
+                }
+            }
+            mainStatusLabel1.Text = "Multiplier statistics: " + _multStats.Count + " entries";
+        }
+
+        private void saveMultiplierStatisticsInFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string fileName = AskFile(new SaveFileDialog { OverwritePrompt = true }, "Save multiplier statistics", "Statistics files (*.db)|*.db", "multstat.db");
+            if (fileName == null)
+                return;
+            DALSQLOther db = new DALSQLOther(fileName);
+            foreach (DALSQLMultStat stat in _multStats)
+                db.WriteMultStat(stat);
+            db.Close();
+            mainStatusLabel1.Text = "Multiplier statistics saved: " + fileName;
+        }
+
+        private void importExpectedMultFromLogFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string fileName = AskFile(new OpenFileDialog { CheckFileExists = true }, "Import expected multipliers", "Statistics files (*.db)|*.db", string.Empty);
+            if (fileName == null)
+                return;
+            try
+            {
+                DALSQLOther db = new DALSQLOther(fileName);
+                _multStats.AddRange(db.ReadAllMultStat());
+                db.Close();
+                mainStatusLabel1.Text = "Multiplier statistics: " + _multStats.Count + " entries";
+            }
+            catch (Exception ex)
+            {
+                mainStatusLabel1.Text = "Not a statistics file: " + fileName;
+                ErrorLogger.ErrorLog.Warn("Statistics file " + fileName + " not read", ex);
+            }
+        }
+
+        private void clearExpectedMultListToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            _multStats.Clear();
+            mainStatusLabel1.Text = "Multiplier statistics: 0 entries";
         }
 
         private void transmitOnlyWithinAllocationToolStripMenuItem_Click(object sender, EventArgs e)
@@ -544,6 +691,28 @@ namespace DXLog.net
                 ErrorLogger.ErrorLog.Warn("Cannot open " + url, ex);
                 return false;
             }
+        }
+
+        private void releaseNotesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenInBrowser(ConfigFile.Config.Read("ReleaseNotesAddress", string.Empty));
+        }
+
+        private void scorescomToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenInBrowser(ConfigFile.Config.Read("ScoresAddress", string.Empty));
+        }
+
+        /// <summary>
+        /// Reads a contest definition with the syntax check on: each faulty line is shown.
+        /// </summary>
+        private void checkContestDefinitionSyntaxToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string fileName = AskFile(new OpenFileDialog { CheckFileExists = true }, "Check contest definition syntax", "Contest definitions (*.cfg)|*.cfg", string.Empty);
+            if (fileName == null)
+                return;
+            new ContestDefinition(AppPath, fileName, false, true);
+            mainStatusLabel1.Text = "Syntax check done: " + fileName;
         }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)

@@ -89,6 +89,10 @@ namespace DXLog.net
         public int Port = -1;
         public bool Frequency = false;
         public string CTRLType = "PSTROTATOR";
+        public RotatorData()
+        {
+        }
+
         public RotatorData(string band, int position, int radioNumber,  string ipAddress, int port, bool frequency, string ctrlType)
         {
             Band = band;

@@ -304,5 +304,174 @@ namespace Tests.DXLognet
                 main.Close();
             }
         }
+
+        [Fact]
+        public void PSTRotatorAntennasAreSavedAndTurnedAfterARestart()
+        {
+            UdpClient rotator = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            FrmMain main = FrmMainTests.Start();
+            try
+            {
+                Answer<FrmSettings>(f =>
+                {
+                    ((CheckBox)f.Editor("IsEnabled")).Checked = true;
+                    ((DataGridView)f.Editor("AntData")).Rows.Add("20,40", 0, null, "127.0.0.1", ((IPEndPoint)rotator.Client.LocalEndPoint).Port, false, null);
+                    f.btnOK.PerformClick();
+                });
+                Click(main, "pSTRotatorConfigurationToolStripMenuItem");
+                main.Close();
+
+                main = FrmMainTests.Start();
+                Assert.True(main.PSTRotator.IsEnabled);
+                main.RotatorSetAzimuth("40", 2, null, "", 90, false);
+                rotator.Client.ReceiveTimeout = 2000;
+                IPEndPoint from = null;
+                Assert.Equal("<PST><AZIMUTH>90</AZIMUTH></PST>", Encoding.ASCII.GetString(rotator.Receive(ref from)));
+            }
+            finally
+            {
+                main.Close();
+                rotator.Close();
+            }
+        }
+
+        [Fact]
+        public void MicroHAMPinsAreKeptAndItsVoiceKeyerStopsBeforeCW()
+        {
+            TcpListener box = new TcpListener(IPAddress.Loopback, 0);
+            box.Start();
+            PortConfiguration config = new PortConfiguration();
+            config.COMPortName[0] = "TCP";
+            config.COMPortDevice[0] = "microHAM";
+            config.COMPortEnable[0] = true;
+            config.COMPortAdd[0] = new System.Collections.Hashtable { { "IPAddr", "127.0.0.1" }, { "Port", ((IPEndPoint)box.LocalEndpoint).Port.ToString() } };
+            FrmMain main = FrmMainTests.Start();
+            try
+            {
+                config.SaveConfiguration();
+                Answer<FrmSettings>(f =>
+                {
+                    ((CheckBox)f.Editor("UseInternalDVK")).Checked = true;
+                    f.btnOK.PerformClick();
+                });
+                Click(main, "configureMicrohamPins");
+                main.Close();
+
+                main = StartWithLog();
+                Assert.True(SpinWait.SpinUntil(box.Pending, 2000));
+                using (TcpClient port = box.AcceptTcpClient())
+                {
+                    main.SendCW("F1", "TEST", 1, false);
+                    port.ReceiveTimeout = 2000;
+                    byte[] buffer = new byte[3];
+                    Assert.Equal(3, port.GetStream().Read(buffer, 0, 3));
+                    Assert.Equal("VS\r", Encoding.ASCII.GetString(buffer));
+                }
+            }
+            finally
+            {
+                main.Close();
+                box.Stop();
+            }
+        }
+
+        [Fact]
+        public void PrefillDatabasesOfTheContestAreKeptAndLoaded()
+        {
+            FrmMain main = StartWithLog();
+            try
+            {
+                Answer<FrmSettings>(f =>
+                {
+                    DataGridViewRow row = ((DataGridView)f.Editor("Prefill databases")).Rows[0];
+                    row.Cells["DBFileName"].Value = "master.scp";
+                    row.Cells["DBColRcvd"].Value = 1;
+                    f.btnOK.PerformClick();
+                });
+                Click(main, "prefillDatabaseSettingsToolStripMenuItem");
+                main.Close();
+
+                main = StartWithLog();
+                ContestDefinition cdef = main.ContestDataProvider.activeContest;
+                Assert.Equal(new object[] { "master.scp", "TXT", 1 }, new object[] { cdef.cdata.dbFileDef[0].DBFileName, cdef.cdata.dbFileDef[0].DBFileType, cdef.cdata.dbFileDef[0].DBColRcvd });
+                Assert.True(SpinWait.SpinUntil(() => cdef.dbFile[0] != null, 5000));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void MultiplierStatisticsOfTheSpotsGoToAFileAndComeBack()
+        {
+            string[] files = new[] { "a.db", "b.db", "c.db" }.Select(f => Path.Combine(_dir, f)).ToArray();
+            FrmMain main = StartWithLog();
+            try
+            {
+                System.Reflection.MethodInfo spot = typeof(FrmMain).GetMethod("ProcessClusterLine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                spot.Invoke(main, new object[] { "DX de K1ABC:     14025.0  DL1XYZ       CW 599                      1200Z" });
+                spot.Invoke(main, new object[] { "DX de K1ABC:     14030.0  DL1ABC       CW 599                      1210Z" });
+                string file = null;
+                main.ShowFileDialog = d => { d.FileName = file; return DialogResult.OK; };
+                Click(main, "createMultiplierStatisticsToolStripMenuItem");
+                file = files[0];
+                Click(main, "saveMultiplierStatisticsInFileToolStripMenuItem");
+                Click(main, "clearExpectedMultListToolStripMenuItem");
+                file = files[1];
+                Click(main, "saveMultiplierStatisticsInFileToolStripMenuItem");
+                file = files[0];
+                Click(main, "importExpectedMultFromLogFileToolStripMenuItem");
+                file = files[2];
+                Click(main, "saveMultiplierStatisticsInFileToolStripMenuItem");
+
+                string[] rows(string name)
+                {
+                    DALSQLOther db = new DALSQLOther(name);
+                    string[] all = db.ReadAllMultStat().Select(m => $"{m.MultNumber} {m.MultID} {m.Band} {m.Mode} {m.SpotCount} {m.LastSpotTime:HHmm}").OrderBy(r => r).ToArray();
+                    db.Close();
+                    return all;
+                }
+                Assert.Contains(rows(files[0]), r => r == "1 DL1 20 CW 2 1210");
+                Assert.Empty(rows(files[1]));
+                Assert.Equal(rows(files[0]), rows(files[2]));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData("SCP_DATABASE_DISABLE=MAYBE", 1)]
+        [InlineData("SCP_DATABASE_DISABLE=NO", 0)]
+        public void ContestDefinitionSyntaxCheckShowsEachFaultyLine(string line, int errors)
+        {
+            string cfg = Path.Combine(_dir, "test.cfg");
+            File.WriteAllText(cfg, line + "\r\n");
+            FrmMain main = FrmMainTests.Start();
+            int shown = 0;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.Visible && f.Text == "Error").ToArray())
+                {
+                    shown++;
+                    box.Close();
+                }
+            };
+            try
+            {
+                main.ShowFileDialog = d => { d.FileName = cfg; return DialogResult.OK; };
+                timer.Start();
+                Click(main, "checkContestDefinitionSyntaxToolStripMenuItem");
+                Assert.Equal(errors, shown);
+            }
+            finally
+            {
+                timer.Dispose();
+                main.Close();
+            }
+        }
     }
 }
