@@ -94,6 +94,8 @@ namespace DXLog.net
         public override void InitializeLayout()
         {
             InitializeLayout(_windowFont);
+            // The font menu's choice: Courier by name, any other font at the layout's size.
+            _windowFont = FormLayout.FontName.Contains("Courier") ? new Font(FormLayout.FontName, FormLayout.FontSize, FontStyle.Regular) : Helper.GetSpecialFont(FontStyle.Regular, FormLayout.FontSize);
             _frmMain = (FrmMain)(ParentForm == null ? Owner : ParentForm);
             kPanelTabPageBandMap.BackColor = getColorByType("Background");
             kGridViewTabPageList.BackgroundColor = getColorByType("Background");
@@ -147,7 +149,7 @@ namespace DXLog.net
                 List<DXCDataTableData> spots = new List<DXCDataTableData>();
                 if (_spots != null)
                     lock (_spots)
-                        spots = _spots.Where(s => s.Band == _band).OrderBy(s => s.UTC).ToList();
+                        spots = _spots.Where(s => s.Band == _band && !Expired(s)).OrderBy(s => s.UTC).ToList();
 
                 List<BandmapSpot> list = new List<BandmapSpot>();
                 int serial = 0;
@@ -176,6 +178,17 @@ namespace DXLog.net
             }
             SetFreqMarker(false);
             RedrawBandMap();
+        }
+
+        /// <summary>
+        /// A spot leaves the map after its lifetime (band map properties, minutes): the own-spot
+        /// lifetime for the log's own spots, the cluster one for the others.
+        /// </summary>
+        private bool Expired(DXCDataTableData dd)
+        {
+            BandMapProperties p = _frmMain?.bandMapProperties ?? new BandMapProperties();
+            int lifetime = dd.Sender == _cdata.dalHeader.Callsign ? p.SpotsLifetimeOP : p.SpotsLifetimeDXC;
+            return dd.UTC < DateTime.UtcNow.AddMinutes(-lifetime);
         }
 
         /// <summary>
@@ -301,8 +314,12 @@ namespace DXLog.net
 
         private void kGridViewTabPageList_MouseDoubleClickedEvent(object sender, EventArgs e)
         {
-            if (kGridViewTabPageList.CurrentRow != null)
-                TuneToSpot(kGridViewTabPageList.CurrentRow.Tag as BandmapSpot);
+            // The grid never sees the button go down (KGridView keeps it), so the spot is the
+            // row under the mouse.
+            MouseEventArgs m = (MouseEventArgs)e;
+            int row = kGridViewTabPageList.HitTest(m.X, m.Y).RowIndex;
+            if (row >= 0)
+                TuneToSpot(kGridViewTabPageList.Rows[row].Tag as BandmapSpot);
         }
 
         private void kPanelTabPageBandMap_MouseDown(object sender, MouseEventArgs e)

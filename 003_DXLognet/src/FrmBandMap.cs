@@ -91,10 +91,13 @@ namespace DXLog.net
 
             // The callsign column takes what is left, minus 17 px.
             kGridViewTabPageList.Columns[2].Width = kGridViewTabPageList.Width - kGridViewTabPageList.Columns[0].Width - kGridViewTabPageList.Columns[1].Width - 17;
-            kGridViewTabPageList.RowTemplate.Height = freqWidth.Height + 3;
+            // Mono's grid draws a cell's text only when the whole line fits inside the cell's
+            // borders, which takes 2 px more than Windows needs.
+            int rowHeight = freqWidth.Height + (Type.GetType("Mono.Runtime") != null ? 5 : 3);
+            kGridViewTabPageList.RowTemplate.Height = rowHeight;
             for (int i = 0; i < kGridViewTabPageList.RowCount; i++)
             {
-                kGridViewTabPageList.Rows[i].Height = freqWidth.Height + 3;
+                kGridViewTabPageList.Rows[i].Height = rowHeight;
             }
         }
 

@@ -38,6 +38,8 @@ namespace DXLog.net
         public override void InitializeLayout()
         {
             InitializeLayout(_windowFont);
+            // The font menu's choice: Courier by name, any other font at the layout's size.
+            _windowFont = FormLayout.FontName.Contains("Courier") ? new Font(FormLayout.FontName, FormLayout.FontSize, FontStyle.Regular) : Helper.GetSpecialFont(FontStyle.Regular, FormLayout.FontSize);
             rtbRX.BackColor = getColorByType("Background");
             rtbRX.ForeColor = getColorByType("Text");
             rtbRX.Font = _windowFont;

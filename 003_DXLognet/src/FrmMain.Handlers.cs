@@ -212,10 +212,6 @@ namespace DXLog.net
         {
         }
 
-        private void tsbNote_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbCheckMultipliers_Click(object sender, EventArgs e)
         {
         }
@@ -237,10 +233,6 @@ namespace DXLog.net
         }
 
         private void tsbWorldMap_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbDXCluster_Click(object sender, EventArgs e)
         {
         }
 

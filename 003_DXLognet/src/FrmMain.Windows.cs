@@ -152,6 +152,8 @@ namespace DXLog.net
         private void tsbStatistics_Click(object sender, EventArgs e) => ShowWindow("FrmStatistics");
         private void tsbGab_Click(object sender, EventArgs e) => ShowWindow("FrmGAB");
         private void tsbDXCAnn_Click(object sender, EventArgs e) => ShowWindow("FrmDXCAnn");
+        private void tsbDXCluster_Click(object sender, EventArgs e) => ShowWindow("FrmDXCluster");
+        private void tsbNote_Click(object sender, EventArgs e) => addQSONoteToolStripMenuItem_Click(sender, e);
 
         /// <summary>
         /// The worked grid squares map's options, kept in the settings.

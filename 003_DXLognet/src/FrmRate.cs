@@ -44,6 +44,8 @@ namespace DXLog.net
         public override void InitializeLayout()
         {
             InitializeLayout(_windowFont);
+            // The font menu's choice: Courier by name, any other font at the layout's size.
+            _windowFont = FormLayout.FontName.Contains("Courier") ? new Font(FormLayout.FontName, FormLayout.FontSize, FontStyle.Regular) : Helper.GetSpecialFont(FontStyle.Regular, FormLayout.FontSize);
             this.BackColor = getColorByType("Background");
             lbRates.ForeColor = getColorByType("Text");
             lbListen.ForeColor = getColorByType("Listen");
@@ -72,18 +74,21 @@ namespace DXLog.net
             lock (_cdata.QSOList)
                 r = new RateCalculator(_cdata, -1, 0, string.Empty, string.Empty);
             lbRates.Text = string.Join(Environment.NewLine, new string[] {
-                string.Format("Last 10 QSOs   {0,8:0} /h", r.rate_last10QSO),
-                string.Format("Last 100 QSOs  {0,8:0} /h", r.rate_last100QSO),
+                string.Format("Last 10 QSOs   {0,8} /h", Rate(r.rate_last10QSO)),
+                string.Format("Last 100 QSOs  {0,8} /h", Rate(r.rate_last100QSO)),
                 string.Format("Last 60 min    {0,8:0}", r.rate_lastHour),
                 string.Format("Last 10 min    {0,8:0}", r.rate_last10min),
                 string.Format("Since {0,-8} {1,8:0}", r.since, r.rate_since_start_of_hour),
-                string.Format("Run / S&P      {0,4} / {1}", r.qso_run, r.qso_inband + r.qso_other),
+                string.Format("Run / S&&P      {0,4} / {1}", r.qso_run, r.qso_inband + r.qso_other),
                 string.Format("Avg. points    {0,8}", r.avg_pts),
                 string.Format("Avg. km        {0,8}", r.avg_km),
                 string.Format("ODX  {0}", r.odx),
                 string.Format("Off time       {0,5}:{1:00}", r.offHour, r.offMin),
                 string.Format("Projected      {0,8}", r.projectedScore) });
         }
+
+        // A rate over the last 10 or 100 QSOs is NaN until the log holds that many.
+        private static string Rate(double rate) => double.IsNaN(rate) ? "-" : rate.ToString("0");
 
         private void timerRefresh_Tick(object sender, EventArgs e)
         {

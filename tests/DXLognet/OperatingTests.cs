@@ -45,7 +45,7 @@ namespace Tests.DXLognet
         /// <summary>
         /// A Kenwood radio: FA/FB/MD set its VFOs and mode, IF;/FA;/FB;/MD; read them.
         /// </summary>
-        private sealed class Kenwood
+        internal sealed class Kenwood
         {
             public long FreqA = 14025000, FreqB = 14025000;
             public char Mode = '3';
@@ -70,7 +70,7 @@ namespace Tests.DXLognet
         }
 
         // The port settings as Options ▸ interfaces stores them.
-        private static void ConfigurePort(int n, string portName, string device, Hashtable add)
+        internal static void ConfigurePort(int n, string portName, string device, Hashtable add)
         {
             ConfigFile.Config.Save("COMPort" + n + "Name", portName);
             ConfigFile.Config.Save("COMPort" + n + "Device", device);

@@ -1,10 +1,17 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DXLog.net;
 using DXLogDAL;
+using Tests.DralaZa;
+using Tests.DXLognetDXC;
 using Xunit;
 
 namespace Tests.DXLognet
@@ -13,6 +20,7 @@ namespace Tests.DXLognet
     /// The Windows menu on an open log with QSOs: each tool window opens from its item, and the
     /// open windows come back at their place when the log is opened again.
     /// </summary>
+    [Collection("Config")]
     public class WindowsTests : IDisposable
     {
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
@@ -61,6 +69,37 @@ namespace Tests.DXLognet
         }
 
         private static Form Window(FrmMain main, string name) => main.MdiChildren.FirstOrDefault(f => f.Name == name && f.Visible);
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        private static bool Until(Func<bool> condition)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!condition() && sw.ElapsedMilliseconds < 5000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+
+        // The settings file, before the main window reads it.
+        private void Settings(params object[] keyValues)
+        {
+            Directory.CreateDirectory(Path.Combine(_dir, "DXLog.net", "Database"));
+            ConfigFile.Config.Initialize(Path.Combine(_dir, "DXLog.net", "DXLog.net.exe.config"));
+            for (int i = 0; i < keyValues.Length; i += 2)
+                ConfigFile.Config.Save((string)keyValues[i], keyValues[i + 1]);
+        }
+
+        // A left click at height y of the band map (30 pixels a kHz, the radio's frequency in the middle).
+        private static void ClickBandMap(FrmBandMap map, int y)
+        {
+            Control panel = Find<Control>(map, "kPanelTabPageBandMap");
+            panel.Refresh();
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 100, panel.ClientSize.Height / 2 + y, 0) });
+            Application.DoEvents();
+        }
 
         [Fact]
         public void EachToolWindowOpensFromItsMenuItemOnTheOpenLog()
@@ -117,6 +156,84 @@ namespace Tests.DXLognet
                 Application.DoEvents();
                 Assert.Equal(new Point(123, 45), Window(main, "FrmRate").Location);
                 Assert.Null(Window(main, "FrmOpInfo"));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void BandMapFollowsTheRadioShowsTheClusterSpotsAndAClickTunesToASpot()
+        {
+            string Spot(string freq, string call) => $"DX de K1ABC:     {freq}  {call}       CW                          {DateTime.UtcNow:HHmm}Z";
+            using (FakeRadio radio = FakeRadio.Serial())
+            using (FakeCluster cluster = new FakeCluster(Spot("14022.0", "DL1XYZ"), Spot("14027.5", "OH2BH ")))
+            {
+                OperatingTests.Kenwood kenwood = new OperatingTests.Kenwood { FreqA = 7012000, FreqB = 7012000 };
+                radio.Reply = kenwood.Reply;
+                Settings("Radio1PoolRate", 90, "DXCDefault", "Test cluster");
+                OperatingTests.ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                File.WriteAllText(Path.Combine(_dir, "DXLog.net", "Database", "dxclist_custom.txt"), $"Test cluster;127.0.0.1;{cluster.Port}\n");
+                FrmMain main = Start();
+                try
+                {
+                    Click(main, "winFrmBandMap1");
+                    FrmBandMap map = (FrmBandMap)Window(main, "FrmBandMap1");
+                    Label freqA = Find<Label>(map, "lbFreqA");
+                    Assert.True(Until(() => freqA.Text == "7012.0"));
+                    Click(main, "dxcConnectDefaultToolStripMenuItem");
+                    Assert.Equal("LOGIN DL1AAA", cluster.Received.Take());
+
+                    // The radio goes to 20 m: the map follows it and lists the band's spots.
+                    kenwood.FreqA = 14025000;
+                    Assert.True(Until(() => freqA.Text == "14025.0"));
+                    Find<TabControl>(map, "tabControl1").SelectedIndex = 1;
+                    DataGridView list = Find<DataGridView>(map, "kGridViewTabPageList");
+                    Assert.True(Until(() => list.Rows.Count == 2));
+                    Assert.Equal(new[] { "14022.0 +DL1XYZ", "14027.5 +OH2BH" }, list.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + " " + r.Cells[2].Value));
+                    Find<TabControl>(map, "tabControl1").SelectedIndex = 0;
+
+                    // A click on OH2BH, 2.5 kHz above the radio, tunes the radio there and puts
+                    // the call on the entry line.
+                    ClickBandMap(map, 75);
+                    Assert.True(Until(() => kenwood.FreqA == 14027500));
+                    Assert.Equal("OH2BH", main.CurrentEntryLine.ActualQSO.Callsign);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(14027.5, 0, false, true)]
+        [InlineData(14023.0, 20, false, true)]
+        [InlineData(14023.0, 40, false, false)]
+        [InlineData(14023.0, 40, true, true)]
+        [InlineData(14023.0, 70, true, false)]
+        [InlineData(14040.0, 0, false, false)]
+        public void BandMapPlacesSpotsByFrequencyAndDropsThemAfterTheirLifetime(double kHz, int minutesOld, bool ownSpot, bool shown)
+        {
+            // Cluster spots live 30 minutes, the log's own 60; 30 pixels a kHz around the radio's
+            // frequency, so 14040 is beyond the map.
+            Settings("BandMap_LifetimeDXC", 30, "BandMap_LifetimeOP", 60);
+            FrmMain main = Start();
+            try
+            {
+                main.ContestDataProvider.Radio1_FreqA = 14025;
+                Click(main, "winFrmBandMap1");
+                FrmBandMap map = (FrmBandMap)Window(main, "FrmBandMap1");
+                List<DXCDataTableData> spots = (List<DXCDataTableData>)typeof(FrmMain).GetField("_dxcTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                lock (spots)
+                {
+                    spots.Add(new DXCDataTableData { Callsign = "OH2BH", Frequency_kHz = kHz, Band = "20", Mode = "CW", UTC = DateTime.UtcNow.AddMinutes(-minutesOld), Sender = ownSpot ? "DL1AAA" : "K1ABC", Comment = "" });
+                    spots.Add(new DXCDataTableData { Callsign = "DL1XYZ", Frequency_kHz = kHz + 1, Band = "20", Mode = "CW", UTC = DateTime.UtcNow, Sender = "K1ABC", Comment = "" });
+                }
+                map.RefreshBandMap(false);
+                ClickBandMap(map, (int)Math.Round((kHz - 14025) * 30));
+                Assert.Equal(shown ? "OH2BH" : "", main.CurrentEntryLine.ActualQSO.Callsign);
             }
             finally
             {
