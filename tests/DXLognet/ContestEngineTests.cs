@@ -234,6 +234,47 @@ namespace Tests.DXLognet
             Assert.Equal("G4BUO IO91WM 929km", rate.odx);
         }
 
+        [Theory]
+        [InlineData(new[] { 5, 8, 30, 70 }, 3, 12)]
+        [InlineData(new[] { 15, 59 }, 2, 0)]
+        [InlineData(new[] { 65, 120 }, 0, 0)]
+        public void RatesCountTheQSOsOfTheLastHourAndTheLastTenMinutes(int[] minutesAgo, int lastHour, int last10MinPerHour)
+        {
+            DALHeader header = new DALHeader { Callsign = "DL1AAA", Exchange = "14", ContestName = "CQ-WW-CW", ContestCategory = "Single operator" };
+            ContestDefinition cdef = Load(AppPath, "CQWWCW.cfg", header);
+            ContestData cd = new ContestData(cdef, header);
+            string[] calls = { "K1AR", "K1ZZ", "G3TXF", "OH2BH" };
+            for (int i = 0; i < minutesAgo.Length; i++)
+            {
+                DXQSO q = QSO(cdef, calls[i], 14025, "0", "05");
+                q.QSOTime = DateTime.UtcNow.AddMinutes(-minutesAgo[i]);
+                cd.AddQSO(q);
+            }
+            // Ten minutes' QSOs are shown as an hourly rate (times 6).
+            RateCalculator rate = new RateCalculator(cd, -1, 60, string.Empty, string.Empty);
+            Assert.Equal(new double[] { lastHour, last10MinPerHour }, new[] { rate.rate_lastHour, rate.rate_last10min });
+        }
+
+        [Theory]
+        [InlineData("QSOWithDupes", 5, 1)]
+        [InlineData("QSOWithoutDupes", 4, 1)]
+        [InlineData("Dupes", 1, 0)]
+        public void StatisticsCountEachBandsQSOsPerHour(string displayType, int on20, int on15)
+        {
+            // The statistics window's table by band (all bands, detailed), without its chart.
+            ContestData cd = CQWWLog(out ContestDefinition cdef, Path.Combine(_dir, "ww.dxn"));
+            FrmStatistics stats = new FrmStatistics(cd);
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(FrmStatistics).GetField("_filterBand", flags).SetValue(stats, "ALLD");
+            System.Reflection.FieldInfo type = typeof(FrmStatistics).GetField("selectedDispType", flags);
+            type.SetValue(stats, Enum.Parse(type.FieldType, displayType));
+            var table = (System.Data.DataTable)typeof(FrmStatistics).GetMethod("CreateDataTable", flags).Invoke(stats, null);
+            decimal Count(string band) => (decimal)table.Rows.Cast<System.Data.DataRow>().Single(r => (string)r["Name"] == "00" && (string)r["Day"] == "0" && (string)r["Band"] == band)["Value"];
+            Assert.Equal(new decimal[] { on20, on15 }, new[] { Count("20"), Count("15") });
+            stats.Dispose();
+            cd.CloseLog();
+        }
+
         [Fact]
         public void MultiplierCountsAsOftenAsItsRepeatRule()
         {

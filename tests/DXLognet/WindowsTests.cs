@@ -164,6 +164,75 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void WindowMenuSetsFontColoursTitleBarAndSizeAndTheLogKeepsThem()
+        {
+            FrmMain main = Start();
+            try
+            {
+                Click(main, "winFrmBandMap1");
+                KForm map = (KForm)Window(main, "FrmBandMap1");
+                ToolStripItemCollection menu = map.ContextMenuStrip.Items;
+                Item(menu, "tsmi_fontsize12").PerformClick();
+                // Serif switches between Courier New and the program's own font.
+                string font = Item(menu, "serifToolStripMenuItem").Checked ? "Consolas" : "Courier New";
+                Item(menu, "serifToolStripMenuItem").PerformClick();
+                Item(menu, "tbColorGreenToolStripMenuItem").PerformClick();
+                Item(menu, "fixWindowSizeToolStripMenuItem").PerformClick();
+                // The colour picker: the background's swatch made navy, then OK.
+                var answer = new System.Windows.Forms.Timer { Interval = 50 };
+                answer.Tick += (s, e) =>
+                {
+                    FrmFormColorPicker picker = Application.OpenForms.OfType<FrmFormColorPicker>().FirstOrDefault();
+                    if (picker == null) return;
+                    answer.Stop();
+                    picker._colorValues[0] = Color.Navy;
+                    Find<Button>(picker, "btnOK").PerformClick();
+                };
+                answer.Start();
+                Item(menu, "colorsToolStripMenuItem").PerformClick();
+                answer.Dispose();
+
+                for (int pass = 0; pass < 2; pass++)
+                {
+                    Assert.Equal(12f, Find<DataGridView>(map, "kGridViewTabPageList").Font.Size);
+                    Assert.Equal(Color.Navy.ToArgb(), Find<Control>(map, "kPanelTabPageBandMap").BackColor.ToArgb());
+                    Assert.Equal(FormBorderStyle.FixedToolWindow, map.FormBorderStyle);
+                    Assert.Equal(new object[] { font, (byte)12, "2", (short)1 }, new object[] { map.FormLayout.FontName, map.FormLayout.FontSize, map.FormLayout.TitleBarColor, map.FormLayout.FixedSize });
+                    // The log keeps the window's layout: it comes back so when the log reopens.
+                    main.CloseContestFile();
+                    Assert.True(main.OpenContestFile(Log));
+                    Application.DoEvents();
+                    map = (KForm)Window(main, "FrmBandMap1");
+                }
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData("DL1ABC", new[] { "DL1ABD", "DL1BBC" })]
+        [InlineData("DL1AB", new[] { "DL1ABC", "DL1ABD" })]
+        [InlineData("OH2BHX", new[] { "OH2BH" })]
+        [InlineData("QQ9QQQ", new[] { "[UNIQUE]" })]
+        public void CheckNPlusOneListsTheMasterSCPCallsOneLetterAwayFromTheTypedCall(string typed, string[] calls)
+        {
+            FrmMain main = Start();
+            try
+            {
+                Click(main, "winFrmCheckNPlusOne1");
+                var list = Find<BrightIdeasSoftware.ObjectListView>(Window(main, "FrmCheckNPlusOne1"), "listView1");
+                Find<TextBox>(main.CurrentEntryLine, "txtCallSign").Text = typed;
+                Assert.True(Until(() => list.Objects != null && list.Objects.Cast<SCPCall>().Select(c => c.Callsign).SequenceEqual(calls)));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void BandMapFollowsTheRadioShowsTheClusterSpotsAndAClickTunesToASpot()
         {
             string Spot(string freq, string call) => $"DX de K1ABC:     {freq}  {call}       CW                          {DateTime.UtcNow:HHmm}Z";
