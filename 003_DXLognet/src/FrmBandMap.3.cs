@@ -283,7 +283,9 @@ namespace DXLog.net
                 DataGridViewRow row = kGridViewTabPageList.Rows[i];
                 row.Tag = s;
                 row.DefaultCellStyle.ForeColor = SpotColor(s);
-                if (s.SelectedActive) row.Selected = true;
+                // The first row added becomes the grid's current one, selected: only the spot
+                // under the VFO stays selected.
+                row.Selected = s.SelectedActive;
             }
         }
 

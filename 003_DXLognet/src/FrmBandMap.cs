@@ -91,9 +91,11 @@ namespace DXLog.net
 
             // The callsign column takes what is left, minus 17 px.
             kGridViewTabPageList.Columns[2].Width = kGridViewTabPageList.Width - kGridViewTabPageList.Columns[0].Width - kGridViewTabPageList.Columns[1].Width - 17;
-            // Mono's grid draws a cell's text only when the whole line fits inside the cell's
-            // borders, which takes 2 px more than Windows needs.
-            int rowHeight = freqWidth.Height + (Type.GetType("Mono.Runtime") != null ? 5 : 3);
+            // Mono's grid draws a cell's text only when the font's whole line fits inside the
+            // cell's borders (the top row's too), which can take more than the text's height.
+            int rowHeight = freqWidth.Height + 3;
+            if (Type.GetType("Mono.Runtime") != null)
+                rowHeight = Math.Max(rowHeight, kGridViewTabPageList.Font.Height + 4);
             kGridViewTabPageList.RowTemplate.Height = rowHeight;
             for (int i = 0; i < kGridViewTabPageList.RowCount; i++)
             {
