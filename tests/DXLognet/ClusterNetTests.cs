@@ -26,7 +26,7 @@ namespace Tests.DXLognet
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
         private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly FakeCluster _cluster = new FakeCluster(
-            "DX de K1ABC:     14025.0  DL1XYZ       CW 599                      1200Z",
+            $"DX de K1ABC:     14025.0  DL1XYZ       CW 599                      {DateTime.UtcNow:HHmm}Z",
             "DX de W1BAD-#:   10110.0  UA1AAA       CW 20 dB 22 WPM CQ          1200Z");
         private readonly int _port;
         private readonly List<NetworkMessage> _heard = new List<NetworkMessage>();
