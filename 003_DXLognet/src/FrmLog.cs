@@ -53,6 +53,22 @@ namespace DXLog.net
                 _lines[i] = line;
             }
             Controls.Add(_message1);
+            cdata.ActivePBMChangedEvent += ActivePBMChanged;
+        }
+
+        /// <summary>
+        /// A change of band shows that band's QSOs while the log shows one band only.
+        /// </summary>
+        private void ActivePBMChanged()
+        {
+            if (!ShowAllBands && IsHandleCreated && _lines[LOG_LINES].ActualQSO != null)
+                BeginInvoke(new Action(RefreshLog));
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            _cdata.ActivePBMChangedEvent -= ActivePBMChanged;
+            base.OnFormClosed(e);
         }
 
         /// <summary>
@@ -99,17 +115,42 @@ namespace DXLog.net
                     line.Enabled = false;
                 else
                     y += 4;
-                line.Location = new Point(2, y);
-                y += line.Height;
+                // In the side-by-side view radio 2's entry line stands right of radio 1's.
+                if (i == LOG_LINES + 1 && SideBySide)
+                    line.Location = new Point(_lines[LOG_LINES].Right + 8, _lines[LOG_LINES].Top);
+                else
+                {
+                    line.Location = new Point(2, y);
+                    y += line.Height;
+                }
             }
             _message1.Location = new Point(2, y + 2);
-            ClientSize = new Size(Math.Max(_header.Width, _lines.Where(l => l != null).Max(l => l.Width)) + 4, _message1.Bottom + 2);
+            ClientSize = new Size(Math.Max(_header.Width, _lines.Where(l => l != null).Max(l => l.Right)) + 4, _message1.Bottom + 2);
         }
 
         /// <summary>
         /// Shows the log header or not.
         /// </summary>
         public bool ShowHeaders = true;
+
+        /// <summary>
+        /// The logged QSOs of every band are shown, else only those on the focused radio's band.
+        /// </summary>
+        public bool ShowAllBands = true;
+
+        /// <summary>
+        /// The SO2R/SO2V view: the two entry lines side by side instead of one under the other.
+        /// </summary>
+        public bool SideBySide;
+
+        /// <summary>
+        /// The log view options (Options ▸ Log); they take effect with the next layout.
+        /// </summary>
+        public void SetLogView(bool showAllBands, bool sideBySide)
+        {
+            ShowAllBands = showAllBands;
+            SideBySide = sideBySide;
+        }
 
         /// <summary>
         /// The log options (Options ▸ Log): font size, QSO numbers and their digits, the mode, date,
@@ -156,7 +197,8 @@ namespace DXLog.net
                 return;
             }
             int end = ShownQSO > 0 ? Math.Min(ShownQSO, _cdata.QSOList.Count) : _cdata.QSOList.Count;
-            List<DXQSO> last = _cdata.QSOList.Take(end).Skip(Math.Max(0, end - LOG_LINES)).ToList();
+            List<DXQSO> shown = _cdata.QSOList.Take(end).Where(q => ShowAllBands || ShownQSO > 0 || q.Band == _cdata.ActiveR12Band).ToList();
+            List<DXQSO> last = shown.Skip(Math.Max(0, shown.Count - LOG_LINES)).ToList();
             int first = LOG_LINES - last.Count;
             for (int i = 0; i < LOG_LINES; i++)
             {

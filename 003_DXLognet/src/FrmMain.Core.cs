@@ -384,10 +384,10 @@ namespace DXLog.net
 
                 panelQSO = new FrmLog(this, ContestDataProvider);
                 panelQSO.MdiParent = this;
-                ApplyLogOptions();
                 ApplyLogColors();
                 panelQSO.Show();
                 panelQSO.InitializeLines();
+                ApplyLogOptions();
                 ShowContestOptions(cdef);
 
                 AddRecentFile(fileName);
@@ -714,6 +714,7 @@ namespace DXLog.net
         /// </summary>
         public void handleKeyCommand(string command, string ucName, string ctrlName)
         {
+            EditLogKeyCommand(command, ucName);
             switch (command)
             {
                 case "SAVE_QSO":

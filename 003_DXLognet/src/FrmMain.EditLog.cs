@@ -34,7 +34,19 @@ namespace DXLog.net
             showModeInQSOLinesToolStripMenuItem, showDateInQSOLinesToolStripMenuItem, showFrequencyInQSOLinesToolStripMenuItem,
             showOperatorNameInQSOLinesToolStripMenuItem, stayInFieldWhileMovingToolStripMenuItem, restrictUpArrowMovementToolStripMenuItem,
             inSO2RVUseDifferentBackgroundColorToolStripMenuItem, showPrevCurrentMessagesToolStripMenuItem, showRXColorStatus,
-            showBorderOnTXToolStripMenuItem, showRXWaitBorderToolStripMenuItem, showCursorInEntryLineWithoutFocusToolStripMenuItem };
+            showBorderOnTXToolStripMenuItem, showRXWaitBorderToolStripMenuItem, showCursorInEntryLineWithoutFocusToolStripMenuItem,
+            showQSOsAllBandsToolStripMenuItem };
+
+        /// <summary>
+        /// Choices of which one item is checked, kept in the settings under the group's name as the
+        /// index of the checked item (the log's position, the SO2R/SO2V view).
+        /// </summary>
+        private ToolStripMenuItem[] LogPositionItems => new ToolStripMenuItem[] {
+            horizontalLeftToolStripMenuItem, horizontalCenterToolStripMenuItem, horizontalRightToolStripMenuItem,
+            verticalTopToolStripMenuItem, verticalCenterToolStripMenuItem, verticalBottomToolStripMenuItem,
+            sideLeftToolStripMenuItem, sideCenterToolStripMenuItem, sideRightToolStripMenuItem };
+
+        private ToolStripMenuItem[] LogViewItems => new ToolStripMenuItem[] { logViewClassic, logViewSideBySide, logViewSeparateWindow };
 
         private ToolStripMenuItem[] LogFontItems => new ToolStripMenuItem[] {
             logFontSmallToolStripMenuItem, logFontMediumToolStripMenuItem, logFontLargeToolStripMenuItem,
@@ -52,7 +64,9 @@ namespace DXLog.net
         private void InitializeEditLogOptions()
         {
             foreach (ToolStripMenuItem item in EditLogOptions)
-                item.Checked = ConfigFile.Config.Read(item.Name, item == logheadersshowToolStripMenuItem);
+                item.Checked = ConfigFile.Config.Read(item.Name, item == logheadersshowToolStripMenuItem || item == showQSOsAllBandsToolStripMenuItem);
+            SelectItem(LogPositionItems, ConfigFile.Config.Read("LogPosition", 0), null);
+            SelectItem(LogViewItems, ConfigFile.Config.Read("LogView", 0), null);
             int font = ConfigFile.Config.Read("LogFontSize", 1);
             for (int i = 0; i < LogFontItems.Length; i++)
                 LogFontItems[i].Checked = i == font;
@@ -78,18 +92,53 @@ namespace DXLog.net
         {
             if (ContestDataProvider == null)
                 return;
+            // The log options are also the log window's right-click menu (the entry lines hand
+            // their right clicks to the window).
+            if (panelQSO != null)
+                panelQSO.ContextMenuStrip = contextMenuStrip1;
+            // Under Mono a click in one of its submenus leaves the right-click menu open.
+            if (contextMenuStrip1.Visible)
+                contextMenuStrip1.Close();
             int digits = Array.FindIndex(QSODigitItems, i => i.Checked) + 4;
             ContestDataProvider.QSODigits = digits;
             ContestDataProvider.ClearExchangeField = clearExchangeFieldWhenTypingToolStripMenuItem.Checked;
             ContestDataProvider.SeparateRST = separateRSTAndReceivedExchangeToolStripMenuItem.Checked;
+            // Ctrl+Tab changes run/S&P only while switching is on (the status window shows it locked).
+            ContestDataProvider.RadioModeChangeAllowed = enableRunSPSwitchingToolStripMenuItem.Checked;
+            if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
+            {
+                ((FrmOpInfo)opInfo).ShowRUNSPStatus();
+                ((FrmOpInfo)opInfo).UpdateESMAutoCW(eSMModeToolStripMenuItem.Checked, autoSendingToolStripMenuItem.Checked, intelligentQuickQSLToolStripMenuItem.Checked);
+            }
             // In post-contest mode the entry lines' time is typed in and their clock stops.
             foreach (UCQSO line in new[] { panelQSO?.GetLogEntryLine(RADIO1_ENTRY_LINE), panelQSO?.GetLogEntryLine(11) })
-                if (line != null && line.postContestMode != postcontestModeToolStripMenuItem.Checked)
+            {
+                if (line == null)
+                    continue;
+                if (line.postContestMode != postcontestModeToolStripMenuItem.Checked)
                     line.postContestMode = postcontestModeToolStripMenuItem.Checked;
+                // The received exchange is typed over unless INSERT mode is chosen.
+                ((KTBox)line.Controls["txtRcvd"]).OverWriteMode = !useINSERTModeInRCVDFieldToolStripMenuItem.Checked;
+                line.SetCutNumbersStatus(enableCWCutNumbersTranslation.Checked);
+            }
+            panelQSO?.SetLogView(showQSOsAllBandsToolStripMenuItem.Checked, logViewSideBySide.Checked);
             panelQSO?.SetLogOptions(LogFontTypes[Math.Max(0, Array.FindIndex(LogFontItems, i => i.Checked))],
                 logheadersshowToolStripMenuItem.Checked, !loghideQSONumbersToolStripMenuItem.Checked, digits,
                 showModeInQSOLinesToolStripMenuItem.Checked, showDateInQSOLinesToolStripMenuItem.Checked,
                 showFrequencyInQSOLinesToolStripMenuItem.Checked, showOperatorNameInQSOLinesToolStripMenuItem.Checked);
+        }
+
+        /// <summary>
+        /// Checks the item of a choice and, with a settings key, saves its index and applies it.
+        /// </summary>
+        private void SelectItem(ToolStripMenuItem[] items, int index, string key)
+        {
+            for (int i = 0; i < items.Length; i++)
+                items[i].Checked = i == index;
+            if (key == null)
+                return;
+            ConfigFile.Config.Save(key, index);
+            ApplyLogOptions();
         }
 
         private void SelectLogFont(int index)
@@ -368,6 +417,55 @@ namespace DXLog.net
         #endregion
 
         #region Data entry options
+        /// <summary>
+        /// The entry lines' commands that the data entry options steer: Space in the callsign
+        /// (CHECK_CALL) guesses the exchange when exchange guessing is on the space bar;
+        /// Ctrl+Tab (Ctrl+Shift+Tab) switches run/S&amp;P of the focused (other) radio while
+        /// switching is enabled.
+        /// </summary>
+        private void EditLogKeyCommand(string command, string ucName)
+        {
+            UCQSO line = panelQSO?.GetLine(ucName);
+            if (line == null || line.ActualQSO == null)
+                return;
+            switch (command)
+            {
+                case "CHECK_CALL":
+                    if (exchGuessSpaceBarToolStripMenuItem.Checked && line.ActualQSO.Callsign != string.Empty)
+                        GuessExchange(line.ActualQSO);
+                    break;
+                case "CHANGE_RUNSPMODE_PRIMARY":
+                case "CHANGE_RUNSPMODE_SECONDARY":
+                    if (!ContestDataProvider.RadioModeChangeAllowed)
+                        break;
+                    int radio = (command == "CHANGE_RUNSPMODE_PRIMARY") == (ContestDataProvider.FocusedRadio == 1) ? 1 : 2;
+                    if (radio == 1)
+                        ContestDataProvider.Radio1RSPMode = ContestDataProvider.Radio1RSPMode == 0 ? 1 : 0;
+                    else
+                        ContestDataProvider.Radio2RSPMode = ContestDataProvider.Radio2RSPMode == 0 ? 1 : 0;
+                    ContestDataProvider.Radios[radio].RunSP = (radio == 1 ? ContestDataProvider.Radio1RSPMode : ContestDataProvider.Radio2RSPMode) == 0 ? ContestData.RunSPMode.RUN : ContestData.RunSPMode.SP;
+                    if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
+                        ((FrmOpInfo)opInfo).ShowRUNSPStatus();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Fills the empty exchange fields of the QSO from an earlier contact, the contest's guess
+        /// rules and the country, then from the callsign itself.
+        /// </summary>
+        private void GuessExchange(DXQSO qso)
+        {
+            DXLogCalculators.DXCC dxcc = qso.QSODXCC ?? _dxccSearcher?.findDXCC(qso.Callsign);
+            string rcvd = qso.Rcvd, recInfo = qso.RecInfo, recInfo2 = qso.RecInfo2, recInfo3 = qso.RecInfo3;
+            ContestDataProvider.activeContest.ExchangeGuess(qso, dxcc, ref rcvd, ref recInfo, ref recInfo2, ref recInfo3);
+            ContestDataProvider.activeContest.ExchangeCallsignGuess(qso, ref rcvd, ref recInfo, ref recInfo2, ref recInfo3);
+            qso.Rcvd = rcvd;
+            qso.RecInfo = recInfo;
+            qso.RecInfo2 = recInfo2;
+            qso.RecInfo3 = recInfo3;
+        }
+
         private void exchGuessSpaceBarToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
         private void exchGuessAutoToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
         private void exchGuessTimeoutToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
@@ -426,6 +524,19 @@ namespace DXLog.net
         private void showBorderOnTXToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
         private void showRXWaitBorderToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
         private void showCursorInEntryLineWithoutFocusToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
+        private void showQSOsAllBandsToolStripMenuItem_Click(object sender, EventArgs e) => ToggleOption(sender);
+        private void horizontalLeftToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 0, "LogPosition");
+        private void horizontalCenterToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 1, "LogPosition");
+        private void horizontalRightToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 2, "LogPosition");
+        private void verticalTopToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 3, "LogPosition");
+        private void verticalCenterToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 4, "LogPosition");
+        private void verticalBottomToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 5, "LogPosition");
+        private void sideLeftToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 6, "LogPosition");
+        private void sideCenterToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 7, "LogPosition");
+        private void sideRightToolStripMenuItem_Click(object sender, EventArgs e) => SelectItem(LogPositionItems, 8, "LogPosition");
+        private void logViewClassic_Click(object sender, EventArgs e) => SelectItem(LogViewItems, 0, "LogView");
+        private void logViewSideBySide_Click(object sender, EventArgs e) => SelectItem(LogViewItems, 1, "LogView");
+        private void logViewSeparateWindow_Click(object sender, EventArgs e) => SelectItem(LogViewItems, 2, "LogView");
 
         /// <summary>
         /// The log window's colours (background, entry line, logged line, dupe, multiplier),

@@ -160,54 +160,6 @@ namespace DXLog.net
         {
         }
 
-        private void horizontalLeftToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void horizontalCenterToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void horizontalRightToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void verticalTopToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void verticalCenterToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void verticalBottomToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sideLeftToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sideCenterToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void sideRightToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logViewClassic_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logViewSideBySide_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void logViewSeparateWindow_Click(object sender, EventArgs e)
-        {
-        }
-
         private void helpCommandsToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
@@ -233,10 +185,6 @@ namespace DXLog.net
         }
 
         private void tsbWorldMap_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void showQSOsAllBandsToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
     }

@@ -274,8 +274,10 @@ namespace DXLog.net
                 panelQSO.Close();
                 panelQSO = new FrmLog(this, ContestDataProvider);
                 panelQSO.MdiParent = this;
+                ApplyLogColors();
                 panelQSO.Show();
                 panelQSO.InitializeLines();
+                ApplyLogOptions();
             }
             if (_activeForms.ContainsKey("FrmOpInfo"))
                 ((FrmOpInfo)_activeForms["FrmOpInfo"]).InitializeLayout();

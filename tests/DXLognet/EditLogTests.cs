@@ -195,5 +195,76 @@ namespace Tests.DXLognet
             Assert.Equal(6, Data.QSODigits);
             Assert.True(Data.ClearExchangeField);
         }
+
+        [Fact]
+        public void CopyAndPasteGoThroughTheFocusedField()
+        {
+            UCQSO line = _main.CurrentEntryLine;
+            TextBox call = (TextBox)line.Controls["txtCallSign"];
+            call.Text = "K1ZZ";
+            call.SelectAll();
+            Click("copyToolStripMenuItem");
+            call.Text = "DL";
+            call.Select(2, 0);
+            Click("pasteToolStripMenuItem");
+            Assert.Equal("DLK1ZZ", call.Text);
+        }
+
+        [Fact]
+        public void SpaceGuessesTheExchangeAndCtrlTabSwitchesRunSPOnlyWhenEnabled()
+        {
+            // A contest whose exchange (the CQ zone) is guessed from the country.
+            string ww = Path.Combine(_dir, "ww.dxn");
+            DALSQLMain dal = new DALSQLMain(ww);
+            dal.WriteHeader(new DALHeader { ContestName = "CQ-WW-CW", Callsign = "DL1AAA" });
+            dal.Close();
+            Assert.True(_main.OpenContestFile(ww));
+            UCQSO line = _main.CurrentEntryLine;
+            string rcvd = line.ActualQSO.Rcvd;
+            line.ActualQSO.Callsign = "K1ZZ";
+            _main.handleKeyCommand("CHECK_CALL", line.Name, "txtCallSign");
+            Assert.Equal(rcvd, line.ActualQSO.Rcvd);
+            Click("exchGuessSpaceBarToolStripMenuItem");
+            _main.handleKeyCommand("CHECK_CALL", line.Name, "txtCallSign");
+            // K1 is in CQ zone 5.
+            Assert.Equal(rcvd + "05", line.ActualQSO.Rcvd);
+
+            _main.handleKeyCommand("CHANGE_RUNSPMODE_PRIMARY", line.Name, "txtCallSign");
+            Assert.Equal(0, Data.Radio1RSPMode);
+            Click("enableRunSPSwitchingToolStripMenuItem");
+            _main.handleKeyCommand("CHANGE_RUNSPMODE_PRIMARY", line.Name, "txtCallSign");
+            Assert.Equal(1, Data.Radio1RSPMode);
+            Assert.Equal(ContestData.RunSPMode.SP, Data.Radios[1].RunSP);
+
+            Assert.True(((KTBox)line.Controls["txtRcvd"]).OverWriteMode);
+            Click("useINSERTModeInRCVDFieldToolStripMenuItem");
+            Assert.False(((KTBox)line.Controls["txtRcvd"]).OverWriteMode);
+        }
+
+        [Fact]
+        public void LogViewsShowOneBandAndTheEntryLinesSideBySideAndAreKept()
+        {
+            FrmMainTests.Enter(_main, "K1ZZ");
+            Click("bandupToolStripMenuItem");
+            FrmMainTests.Enter(_main, "K2ZZ");
+            Assert.True(_main.panelQSO.GetLogEntryLine(8).Visible);
+            Click("showQSOsAllBandsToolStripMenuItem");
+            Assert.False(_main.panelQSO.GetLogEntryLine(8).Visible);
+            Assert.Equal("K2ZZ", _main.panelQSO.GetLogEntryLine(9).ActualQSO.Callsign);
+
+            Click("techSO2RToolStripMenuItem");
+            Click("logViewSideBySide");
+            Click("sideRightToolStripMenuItem");
+            UCQSO r1 = _main.panelQSO.GetLogEntryLine(10), r2 = _main.panelQSO.GetLogEntryLine(11);
+            Assert.Equal(r1.Top, r2.Top);
+            Assert.True(r2.Left >= r1.Right);
+
+            _main.Close();
+            _main = FrmMainTests.Start(Log);
+            Assert.True(Checked("logViewSideBySide") && !Checked("logViewClassic"));
+            Assert.True(Checked("sideRightToolStripMenuItem"));
+            Assert.False(Checked("showQSOsAllBandsToolStripMenuItem"));
+            Assert.Equal(_main.panelQSO.GetLogEntryLine(10).Top, _main.panelQSO.GetLogEntryLine(11).Top);
+        }
     }
 }
