@@ -100,15 +100,19 @@ namespace DXLog.net
 
         /// <summary>
         /// MDI windows stay inside the main window, floating ones are owned by it; the open windows
-        /// move at once.
+        /// open again at once in the new mode, at their place (Mono cannot take a shown window out
+        /// of the main window or put it in).
         /// </summary>
         private void SetWindowsMode(bool floating)
         {
             windowMDIToolStripMenuItem.Checked = !floating;
             windowFloatingToolStripMenuItem.Checked = floating;
             ConfigFile.Config.Save("WindowsFloating", floating);
-            foreach (Form f in _activeForms.Values.OfType<Form>())
-                PlaceWindow(f);
+            foreach (string name in _activeForms.Keys.ToList())
+            {
+                ((Form)_activeForms[name]).Close();
+                ShowWindow(name);
+            }
         }
 
         private void PlaceWindow(Form f)

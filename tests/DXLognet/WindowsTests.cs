@@ -233,6 +233,57 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void OptionsMoveTheOpenWindowsOutAndBackHideTheToolbarAndRestoreTheWindowsPlaces()
+        {
+            FrmMain main = Start();
+            try
+            {
+                Click(main, "winFrmRate");
+                Point place = Window(main, "FrmRate").Location;
+                // Floating: the window leaves the main window and stays owned by it; MDI: back in.
+                Click(main, "windowFloatingToolStripMenuItem");
+                Form rate = Application.OpenForms["FrmRate"];
+                Assert.True(rate.Visible && rate.MdiParent == null && rate.Owner == main);
+                Click(main, "windowMDIToolStripMenuItem");
+                Assert.NotNull(Window(main, "FrmRate"));
+
+                ToolStrip toolbar = main.Controls.OfType<ToolStrip>().Single(t => t.Name == "mainToolbar");
+                Click(main, "toolbarToolStripMenuItem");
+                Assert.False(toolbar.Visible);
+                Assert.False(ConfigFile.Config.Read("ShowToolbar", true));
+
+                Window(main, "FrmRate").Location = new Point(300, 200);
+                Click(main, "restoreWindowsPositionsToolStripMenuItem");
+                Assert.Equal(place, Window(main, "FrmRate").Location);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void ToolbarButtonsOpenTheirWindows()
+        {
+            FrmMain main = Start();
+            try
+            {
+                ToolStrip toolbar = main.Controls.OfType<ToolStrip>().Single(t => t.Name == "mainToolbar");
+                foreach (string[] button in new[] { new[] { "tsbRate", "FrmRate" }, new[] { "tsbNPlusOne", "FrmCheckNPlusOne1" }, new[] { "tsbGab", "FrmGAB" },
+                    new[] { "tsbDXCluster", "FrmDXCluster" }, new[] { "tsbDXCAnn", "FrmDXCAnn" } })
+                {
+                    toolbar.Items[button[0]].PerformClick();
+                    Application.DoEvents();
+                    Assert.True(Window(main, button[1]) != null, button[0]);
+                }
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void BandMapFollowsTheRadioShowsTheClusterSpotsAndAClickTunesToASpot()
         {
             string Spot(string freq, string call) => $"DX de K1ABC:     {freq}  {call}       CW                          {DateTime.UtcNow:HHmm}Z";
