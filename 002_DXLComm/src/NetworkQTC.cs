@@ -5,7 +5,7 @@ namespace DXLComm
 {
     /// <summary>
     /// One QTC line (WAE traffic) sent or received by a station (QTC).
-    /// Packed like NetworkMsgTXStatus: 104 Unicode chars (208 bytes), zero-padded to 500.
+    /// Packed like NetworkMsgTXStatus: 106 Unicode chars (212 bytes), zero-padded to 500.
     /// </summary>
     public class NetworkQTC
     {
@@ -44,6 +44,9 @@ namespace DXLComm
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string QTCSerial;
+
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
+            public string Sent;
         }
 
         public string StationID;
@@ -56,6 +59,10 @@ namespace DXLComm
         public string QTCTime;
         public string QTCCallsign;
         public string QTCSerial;
+        /// <summary>
+        /// "1" for a QTC the station sent, "0" for one it received.
+        /// </summary>
+        public string Sent;
 
         public void CreateStruct()
         {
@@ -69,6 +76,7 @@ namespace DXLComm
             _structQTC.QTCTime = QTCTime;
             _structQTC.QTCCallsign = QTCCallsign;
             _structQTC.QTCSerial = QTCSerial;
+            _structQTC.Sent = Sent;
         }
 
         private void GetValuesFromStruct()
@@ -83,6 +91,7 @@ namespace DXLComm
             QTCTime = _structQTC.QTCTime;
             QTCCallsign = _structQTC.QTCCallsign;
             QTCSerial = _structQTC.QTCSerial;
+            Sent = _structQTC.Sent;
         }
 
         public byte[] StructToByteArray(Object _oStruct)

@@ -1,13 +1,15 @@
 using System;
 using System.Globalization;
 using System.Net.Sockets;
+using System.Security;
 using System.Text;
 
 namespace DXLog.net
 {
     /// <summary>
-    /// Sends the main window's broadcasts (radio information, spot removals) as small XML
-    /// datagrams over UDP to the address set as "BroadcastAddress" (default 127.0.0.1:12060).
+    /// Sends the main window's broadcasts (radio information, logged QSOs, antenna direction, spot
+    /// removals) as small datagrams over UDP to the address set as "BroadcastAddress" (default
+    /// 127.0.0.1:12060).
     /// </summary>
     public class BroadcastWorker
     {
@@ -37,6 +39,33 @@ namespace DXLog.net
             ContestData cdata = _mainForm.ContestDataProvider;
             double freq = radioNumber == 2 ? cdata.Radio2_FreqA : cdata.Radio1_FreqA;
             Send(string.Format(CultureInfo.InvariantCulture, "<?xml version=\"1.0\" encoding=\"utf-8\"?><RadioInfo><RadioNr>{0}</RadioNr><Freq>{1:0}</Freq></RadioInfo>", radioNumber, freq * 100));
+        }
+
+        /// <summary>
+        /// A logged QSO: in N1MM's contactinfo XML, else as its ADIF record.
+        /// </summary>
+        public void Handle_QSO(DXQSO qso, bool n1mmFormat, bool timeInMinutesOnly)
+        {
+            ContestData cdata = _mainForm.ContestDataProvider;
+            if (!n1mmFormat)
+            {
+                Send(cdata.activeContest.ADIFQSOLine(new DXQSO(cdata.activeContest, qso), false, false, timeInMinutesOnly, false, string.Empty, string.Empty));
+                return;
+            }
+            Func<string, string> x = SecurityElement.Escape;
+            Send(string.Format(CultureInfo.InvariantCulture, "<?xml version=\"1.0\" encoding=\"utf-8\"?><contactinfo><contestname>{0}</contestname><timestamp>{1:yyyy-MM-dd HH:mm:ss}</timestamp>" +
+                "<mycall>{2}</mycall><band>{3}</band><rxfreq>{4:0}</rxfreq><txfreq>{4:0}</txfreq><operator>{5}</operator><mode>{6}</mode><call>{7}</call><snt>{8}</snt>" +
+                "<sntnr>{9}</sntnr><rcv>{10}</rcv><exchange1>{11}</exchange1><radionr>{12}</radionr><ID>{13}</ID></contactinfo>",
+                x(cdata.activeContest.cdata.ContestName ?? string.Empty), qso.QSOTime, x(cdata.dalHeader.Callsign), x(qso.Band), qso.Frequency_kHz * 100, x(qso.Operator),
+                x(qso.Mode), x(qso.Callsign), x(qso.Sent), qso.Nr, x(qso.Rcvd), x(qso.RecInfo), qso.RadioNumber, qso.QSOGuid.ToString("N")));
+        }
+
+        /// <summary>
+        /// The azimuth a radio's antenna was turned to.
+        /// </summary>
+        public void Handle_AntennaDirection(int radioNumber, int azimuth)
+        {
+            Send(string.Format(CultureInfo.InvariantCulture, "<?xml version=\"1.0\" encoding=\"utf-8\"?><RotatorInfo><RadioNr>{0}</RadioNr><Azimuth>{1}</Azimuth></RotatorInfo>", radioNumber, azimuth));
         }
 
         public void BroadcastSpotRemove(string callsign, double frequency_kHz, DateTime utc)

@@ -19,6 +19,11 @@ namespace DXLog.net
         private ContextMenuStrip contextMenuStrip2;
         private ListView lvSpots;
 
+        /// <summary>
+        /// A spot to correct (double click) or to delete (Delete key, true).
+        /// </summary>
+        public event Action<DXCDataTableData, bool> RequestDXCCLineModifyEvent;
+
         public FrmDXCAnn()
         {
             InitializeComponent();
@@ -104,6 +109,12 @@ namespace DXLog.net
             return getColorByType("Text");
         }
 
+        private void RequestModify(bool delete)
+        {
+            if (lvSpots.SelectedItems.Count > 0)
+                RequestDXCCLineModifyEvent?.Invoke((DXCDataTableData)lvSpots.SelectedItems[0].Tag, delete);
+        }
+
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -122,6 +133,8 @@ namespace DXLog.net
             this.lvSpots.HideSelection = false;
             this.lvSpots.Name = "lvSpots";
             this.lvSpots.View = View.Details;
+            this.lvSpots.DoubleClick += (s, e) => RequestModify(false);
+            this.lvSpots.KeyDown += (s, e) => { if (e.KeyCode == Keys.Delete) RequestModify(true); };
             this.ClientSize = new Size(500, 200);
             this.ContextMenuStrip = this.contextMenuStrip2;
             this.Controls.Add(this.lvSpots);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -365,7 +366,10 @@ namespace DXLog.net
             foreach (ToolStripMenuItem item in ifnotmsgselectionToolStripMenuItem.DropDownItems.OfType<ToolStripMenuItem>())
                 item.Checked = ConfigFile.Config.Read("Interlock_" + item.Name, false);
             SetSpotPolicy(ConfigFile.Config.Read("DXCSpotPolicy", 0));
+            foreach (ToolStripMenuItem item in ClusterNetOptions)
+                item.Checked = ConfigFile.Config.Read(item.Name, item.Checked);
             NewQSOSaved += NetworkQSOSaved;
+            NewQSOSaved += BroadcastQSOSaved;
             _cwKeyer.Keyer.MessageFinishedEvent += ReleaseInterlock;
             InitializeNetwork();
         }
@@ -450,7 +454,87 @@ namespace DXLog.net
                 case "BST":
                     HandleInterlock(msg.MsgType, msg.MsgSender, (NetworkMsgTXReq)netObject);
                     break;
+                case "NRQ":
+                case "NRC":
+                    HandleNumberServer(msg.MsgType, msg.MsgSender, (NetworkMsgNRReq)netObject);
+                    break;
+                case "ABT":
+                    if (!allowOtherStationsToAbortSendingToolStripMenuItem.Checked)
+                        return;
+                    EscStopKeying();
+                    if (!hideNetworkAbortWarning.Checked)
+                        panelQSO?.SetMessage1("Sending aborted by " + msg.MsgSender);
+                    break;
+                case "INF":
+                    panelQSO?.SetMessage1(msg.MsgSender + ": " + ((NetworkMsgInfo)netObject).InfoText);
+                    break;
+                case "SKD":
+                    NetworkMsgSked sked = (NetworkMsgSked)netObject;
+                    DateTime.TryParse(sked.SkedTime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out DateTime skedTime);
+                    double.TryParse(sked.Frequency, NumberStyles.Float, CultureInfo.InvariantCulture, out double skedFreq);
+                    _dalMain?.WriteSKED(new DXSked { Callsign = sked.Callsign, SkedTime = skedTime, Frequency = skedFreq, Mode = sked.Mode, Comments = sked.Comments }.ConvertToDAL());
+                    break;
+                case "PAR":
+                    // a partner's call goes to the first free row of the partner window, when
+                    // it is for this band and mode or the window filters none
+                    NetworkPartnerMsg par = (NetworkPartnerMsg)netObject;
+                    if (_activeForms.ContainsKey("FrmPartner") && ContestDataProvider != null && (ContestDataProvider.Partner_NoBandModeFiltering ||
+                        (par.Band == ContestDataProvider.ActiveR12Band && par.Mode == ContestDataProvider.ActiveR12Mode)))
+                        ((FrmPartner)_activeForms["FrmPartner"]).NewData("-1", par.Callsign);
+                    break;
+                case "QTC":
+                    ReceiveQTC((NetworkQTC)netObject);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// Shift+Esc: this station stops sending and asks the others to stop too.
+        /// </summary>
+        private void SendNetworkAbort()
+        {
+            if (networkEnabled)
+                CreateNetworkMessage("ABT", "ALL", new NetworkMsgAbort { StationID = NetworkStationID, Radio = ContestDataProvider?.TXOnRadio.ToString() ?? "1" });
+        }
+
+        /// <summary>
+        /// A station's QTC line goes to the others (those it got from another station are not
+        /// sent on).
+        /// </summary>
+        private void SendQTC(QTCData d)
+        {
+            if (networkEnabled && string.IsNullOrEmpty(d.OriginSTNID))
+                CreateNetworkMessage("QTC", "ALL", new NetworkQTC
+                {
+                    StationID = NetworkStationID, IDQTC = d.IDQTC.ToString(), Callsign = d.Callsign, Band = d.Band, Mode = d.Mode, Group = d.Group.ToString(),
+                    Number = d.Number.ToString(), QTCTime = d.QTCTime, QTCCallsign = d.QTCCallsign, QTCSerial = d.QTCSerial, Sent = d.IsSentQTC ? "1" : "0"
+                });
+        }
+
+        /// <summary>
+        /// A QTC line another station logged goes once into this log's sent or received QTCs and
+        /// its file.
+        /// </summary>
+        private void ReceiveQTC(NetworkQTC rx)
+        {
+            ContestDefinition cdef = ContestDataProvider?.activeContest;
+            if (cdef == null || _dalMain == null)
+                return;
+            int.TryParse(rx.IDQTC, out int originID);
+            Dictionary<string, QTC> list = rx.Sent == "1" ? cdef.QTCSentList : cdef.QTCRecvList;
+            if (list.Values.SelectMany(q => q.QTCList).Any(q => q.OriginSTNID == rx.StationID && q.OriginIDQTC == originID))
+                return;
+            QTCData d = new QTCData
+            {
+                IDQTC = LastQTCID() + 1, IsSentQTC = rx.Sent == "1", Band = rx.Band, Mode = rx.Mode, Time = DateTime.UtcNow, Callsign = rx.Callsign, QTCTime = rx.QTCTime,
+                QTCCallsign = rx.QTCCallsign, QTCSerial = rx.QTCSerial, QTCBand = string.Empty, OriginSTNID = rx.StationID, OriginIDQTC = originID
+            };
+            int.TryParse(rx.Group, out d.Group);
+            int.TryParse(rx.Number, out d.Number);
+            if (!list.ContainsKey(d.Callsign))
+                list[d.Callsign] = new QTC { Callsign = d.Callsign };
+            list[d.Callsign].QTCList.Add(d);
+            _dalMain.WriteQTC(d.ConvertToDALSQL());
         }
 
         /// <summary>
@@ -554,6 +638,116 @@ namespace DXLog.net
         }
         #endregion
 
+        #region Number server
+        /// <summary>
+        /// A station that uses the number server asks for the serial of its entry line (NRQ) when
+        /// the option is ticked and after each QSO it logs.
+        /// </summary>
+        private void RequestNumber()
+        {
+            DXQSO qso = CurrentEntryLine?.ActualQSO;
+            if (useNumberServerToolStripMenuItem.Checked && qso != null)
+                CreateNetworkMessage("NRQ", "ALL", new NetworkMsgNRReq { StationID = NetworkStationID, Period = qso.Period.ToString(), Band = qso.Band, Mode = qso.Mode, Number = string.Empty });
+        }
+
+        /// <summary>
+        /// NRQ: a station that does not use the number server is the server: it reserves the next
+        /// serial of the period, band and mode and gives it to the asking station (NRC). NRC: the
+        /// serial becomes the entry line's, marked reserved.
+        /// </summary>
+        private void HandleNumberServer(string msgType, string sender, NetworkMsgNRReq req)
+        {
+            if (ContestDataProvider?.activeContest == null)
+                return;
+            int.TryParse(req.Period, out int period);
+            UCQSO line = CurrentEntryLine;
+            DXQSO qso = line != null && line.ActiveNewLine && line.ActualQSO.Period == period && line.ActualQSO.Band == req.Band && line.ActualQSO.Mode == req.Mode ? line.ActualQSO : null;
+            if (msgType == "NRQ" && !useNumberServerToolStripMenuItem.Checked)
+            {
+                ContestDataProvider.GetActiveQSONumber(period, req.Band, req.Mode, 1);
+                int reserved = ContestDataProvider.QSONumberServer.ReserveQSONumber(period, req.Band, req.Mode);
+                CreateNetworkMessage("NRC", sender, new NetworkMsgNRReq { StationID = NetworkStationID, Period = req.Period, Band = req.Band, Mode = req.Mode, Number = reserved.ToString() });
+                if (qso != null && !qso.NumberReserved)
+                    qso.Nr = ContestDataProvider.GetActiveQSONumber(period, req.Band, req.Mode, 1);
+            }
+            else if (msgType == "NRC" && useNumberServerToolStripMenuItem.Checked && qso != null && int.TryParse(req.Number, out int given))
+            {
+                qso.Nr = given;
+                qso.NumberReserved = true;
+            }
+        }
+
+        /// <summary>
+        /// With the number server, a QSO whose serial the server did not give is not logged when
+        /// the option says so.
+        /// </summary>
+        private bool NumberServerAllowsLogging(DXQSO qso)
+        {
+            return !useNumberServerToolStripMenuItem.Checked || !dontAllowQSOLoggingIfNumberIsntReservedToolStripMenuItem.Checked || qso.NumberReserved;
+        }
+
+        private void useNumberServerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ToggleSetting(sender);
+            RequestNumber();
+        }
+        #endregion
+
+        #region Broadcasts and options
+        /// <summary>
+        /// The on/off options of the network, broadcast and DX cluster menus, kept under the
+        /// item's name.
+        /// </summary>
+        private ToolStripMenuItem[] ClusterNetOptions => new ToolStripMenuItem[]
+        {
+            synchronizeCWMessagesToolStripMenuItem, dontLogQSOOnThisPCToolStripMenuItem, useNumberServerToolStripMenuItem,
+            dontAllowQSOLoggingIfNumberIsntReservedToolStripMenuItem, blockFkeysIfBandChangeViolationToolStripMenuItem,
+            showDifferentColorDuringWaitToolStripMenuItem, blockFkeysIfOperatorIsntLoggedToolStripMenuItem, showQSYNotificationInQSYWizardToolStripMenuItem,
+            showQSOStatusWhenBlockedToolStripMenuItem, useOptimisticsInterlockBlockingToolStripMenuItem, allowOtherStationsToAbortSendingToolStripMenuItem,
+            radioInformationToolStripMenuItem, reportSO2VAsTwoRadiosToolStripMenuItem, qSOsToolStripMenuItem, useN1MMQSOFormatToolStripMenuItem,
+            QSOTimeInMinutesOnlyToolStripMenuItem, antennaDirectionToolStripMenuItem, receiveBroadcastsToolStripMenuItem, spotWSJTXDecodesToolStripMenuItem,
+            addFirstExchangeFieldToSpotToolStripMenuItem, sendSpotsToSmartSDRToolStripMenuItem1, dontSendIneligibleSpotsToSmartSDRToolStripMenuItem,
+            showDXCTalkMsgInGabToolStripMenuItem, getExchangefromCommentsToolStripMenuItem, dontCreateLocalSpotWhenLoggingInRunToolStripMenuItem
+        };
+
+        /// <summary>
+        /// A logged QSO is broadcast when Broadcast ▸ QSOs is ticked; this station's own QSO also
+        /// asks the number server for the next serial.
+        /// </summary>
+        private void BroadcastQSOSaved(DXQSO qso)
+        {
+            if (qSOsToolStripMenuItem.Checked)
+                BCWorker.Handle_QSO(qso, useN1MMQSOFormatToolStripMenuItem.Checked, QSOTimeInMinutesOnlyToolStripMenuItem.Checked);
+            if (qso.OriginStnID == NetworkStationID)
+                RequestNumber();
+        }
+
+        private void synchronizeCWMessagesToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void dontLogQSOOnThisPCToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void dontAllowQSOLoggingIfNumberIsntReservedToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void blockFkeysIfBandChangeViolationToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void showDifferentActiveQSOLineColorDuringWaitStatusToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void blockFkeysIfOperatorIsntLoggedToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void showQSYNotificationInQSYWizardToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void showQSOStatusWhenBlockedToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void useOptimisticsInterlockBlockingMethodToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void allowOtherStationsToAbortSendingToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void radioInformationToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void reportSO2VAsTwoRadiosToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void qSOsToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void useN1MMQSOFormatToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void QSOTimeInMinutesOnlyToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void antennaDirectionToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void receiveBroadcastsTooStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void spotWSJTXDecodesToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void addFirstExchangeFieldToSpotToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void sendSpotsToSmartSDRToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void dontSendIneligibleSpotsToSmartSDRToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void showTalkMessagesFromDXCInGABWindowToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void getExchangefromCommentsToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        private void dontCreateLocalSpotWhenLoggingInRunToolStripMenuItem_Click(object sender, EventArgs e) => ToggleSetting(sender);
+        #endregion
+
         #region GAB chat
         private void AddGab(string sender, string text)
         {
@@ -625,9 +819,12 @@ namespace DXLog.net
             return false;
         }
 
+        /// <summary>
+        /// A new request ID: the milliseconds of the time, in the 7 characters the message holds.
+        /// </summary>
         private void SetInterlockRequested()
         {
-            _interlockRequestID = NetworkStationID + DateTime.UtcNow.Ticks;
+            _interlockRequestID = (DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond % 10000000).ToString();
         }
 
         /// <summary>
@@ -639,6 +836,14 @@ namespace DXLog.net
             string msgId = _interlockMsgId;
             _interlockPendingSend = () => SendCW(msgId, message, txOnRadio, addSpaceWhenStacking);
             CreateNetworkMessage("BRQ", "ALL", new NetworkMsgTXReq { StationID = NetworkStationID, Radio = txOnRadio.ToString(), RequestID = _interlockRequestID });
+            // optimistic: keys at once, a refusal (BNA) stops it
+            if (useOptimisticsInterlockBlockingToolStripMenuItem.Checked)
+            {
+                _interlock_OtherBlocked = true;
+                Action send = _interlockPendingSend;
+                _interlockPendingSend = null;
+                send();
+            }
         }
 
         /// <summary>
@@ -656,7 +861,7 @@ namespace DXLog.net
         /// <summary>
         /// BRQ: another station wants to transmit; granted (BOK) unless this one holds the
         /// transmitter (BNA). BST: another station takes it. BOK: the pending message goes out.
-        /// BNA: it is dropped. BUN: the other station has finished.
+        /// BNA: it is dropped (an optimistic send is stopped). BUN: the other station has finished.
         /// </summary>
         private void HandleInterlock(string msgType, string sender, NetworkMsgTXReq req)
         {
@@ -684,8 +889,14 @@ namespace DXLog.net
                     send();
                     break;
                 case "BNA":
-                    if (req.RequestID == _interlockRequestID)
-                        _interlockPendingSend = null;
+                    if (req.RequestID != _interlockRequestID)
+                        return;
+                    _interlockPendingSend = null;
+                    if (useOptimisticsInterlockBlockingToolStripMenuItem.Checked && _interlock_OtherBlocked)
+                    {
+                        _interlock_OtherBlocked = false;
+                        _cwKeyer.Stop();
+                    }
                     break;
                 case "BUN":
                     _interlock_MeBlocked = false;

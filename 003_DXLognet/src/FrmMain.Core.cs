@@ -577,7 +577,7 @@ namespace DXLog.net
                 case "FrmWkdGridsquares": f = new FrmWkdGridsquares(cdata) { mapProperties = ReadGridsquareMapProperties() }; break;
                 case "FrmSP1": f = new FrmSP(cdata); break;
                 case "FrmRate": f = new FrmRate(cdata); break;
-                case "FrmDXCAnn": f = new FrmDXCAnn(cdata, _dxcTable); break;
+                case "FrmDXCAnn": f = new FrmDXCAnn(cdata, _dxcTable); ((FrmDXCAnn)f).RequestDXCCLineModifyEvent += handleRequestDXCCLineModifyEvent; break;
                 case "FrmDXCluster": f = new FrmDXCluster(cdata); break;
                 case "FrmDXCOwn": f = new FrmDXCOwn(cdata, _ownSpots); break;
                 case "FrmBandMap1":
@@ -741,7 +741,7 @@ namespace DXLog.net
             DXQSO qso = line.ActualQSO;
             if (qso == null || qso.Callsign == string.Empty || !LogEditable())
                 return;
-            if (QSYFromCallsign(line))
+            if (QSYFromCallsign(line) || !NumberServerAllowsLogging(qso))
                 return;
             if (qso.QSOTime == DateTime.MinValue)
                 qso.QSOTime = DateTime.UtcNow;
@@ -788,6 +788,7 @@ namespace DXLog.net
         public void SendAbortMessage()
         {
             EscStopKeying();
+            SendNetworkAbort();
         }
 
         public void QtcSetSpeed()

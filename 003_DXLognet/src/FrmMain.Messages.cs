@@ -616,6 +616,7 @@ namespace DXLog.net
                 d.IsSentQTC = isSent;
                 d.Callsign = qtc.Callsign;
                 _dalMain.WriteQTC(d.ConvertToDALSQL());
+                SendQTC(d);
             }
             list[qtc.Callsign] = qtc;
         }

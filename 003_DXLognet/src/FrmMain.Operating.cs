@@ -690,6 +690,8 @@ namespace DXLog.net
                 if (longPath)
                     azimuth = (azimuth + 180) % 360;
             }
+            if (antennaDirectionToolStripMenuItem.Checked)
+                BCWorker.Handle_AntennaDirection(radioNumber, azimuth);
             SendToRotators(band, radioNumber, "<PST><AZIMUTH>" + azimuth + "</AZIMUTH></PST>");
         }
 

@@ -43,6 +43,7 @@ namespace Tests.DXLognet
         public void Dispose()
         {
             _main?.Close();
+            _cleanup.ForEach(a => a());
             _station?.SignalStopListen.Set();
             _cluster.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
@@ -226,8 +227,13 @@ namespace Tests.DXLognet
             // freed, it asks before keying
             Send("BUN", new NetworkMsgTXReq { StationID = "RUN2", Radio = "1", RequestID = "R1" });
             Assert.True(WaitFor(() => !Get<bool>(_main, "_interlock_MeBlocked")));
-            _main.SendCW("F1", "TEST", 1, false);
+            _main.SendCW("F1", "TEST TEST TEST TEST", 1, false);
             Assert.True(WaitFor(() => Heard("BRQ") != null));
+            Assert.False(Keyer.Active);
+            // granted, the message goes out
+            NetworkMsgTXReq brq = Payload<NetworkMsgTXReq>("BRQ", (o, d) => o.GetHeaderFromStructure(d));
+            Send("BOK", new NetworkMsgTXReq { StationID = "RUN2", Radio = "1", RequestID = brq.RequestID }, "RUN1");
+            Assert.True(WaitFor(() => Keyer.Active));
         }
 
         [Fact]
@@ -267,6 +273,173 @@ namespace Tests.DXLognet
             qso.GetHeaderFromStructure(Heard("QSO").MsgData);
             Assert.Equal("K1ZZ", qso.Callsign);
             Assert.Equal("RUN2", Heard("QSO").MsgDestination);
+        }
+
+        private T Payload<T>(string type, Action<T, byte[]> read) where T : new()
+        {
+            var o = new T();
+            read(o, Heard(type).MsgData);
+            return o;
+        }
+
+        private CWKeyerWrapper Keyer => Get<CWKeyerWrapper>(_main, "_cwKeyer");
+
+        /// <summary>
+        /// A UDP listener on 127.0.0.1 as the broadcast address; returns the texts it got.
+        /// </summary>
+        private List<string> ListenToBroadcasts(out string address)
+        {
+            var texts = new List<string>();
+            var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            address = "127.0.0.1:" + ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+            new Thread(() =>
+            {
+                try
+                {
+                    IPEndPoint from = null;
+                    while (true)
+                    {
+                        string text = System.Text.Encoding.UTF8.GetString(udp.Receive(ref from));
+                        lock (texts)
+                            texts.Add(text);
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            _cleanup.Add(udp.Close);
+            return texts;
+        }
+
+        private readonly List<Action> _cleanup = new List<Action>();
+
+        [Fact]
+        public void NumberServerGivesTheSerialOfTheAskingStation()
+        {
+            Start();
+            // this station asks: the serial given by RUN2 becomes its entry line's, reserved
+            Click("useNumberServerToolStripMenuItem");
+            Assert.True(WaitFor(() => Heard("NRQ") != null));
+            NetworkMsgNRReq nrq = Payload<NetworkMsgNRReq>("NRQ", (o, d) => o.GetHeaderFromStructure(d));
+            Send("NRC", new NetworkMsgNRReq { StationID = "RUN2", Period = nrq.Period, Band = nrq.Band, Mode = nrq.Mode, Number = "57" }, "RUN1");
+            DXQSO entry = _main.CurrentEntryLine.ActualQSO;
+            Assert.True(WaitFor(() => entry.Nr == 57 && entry.NumberReserved));
+
+            // without the option this station is the server: each request gets the next serial
+            Click("useNumberServerToolStripMenuItem");
+            lock (_heard)
+                _heard.Clear();
+            Send("NRQ", nrq);
+            Assert.True(WaitFor(() => Heard("NRC") != null));
+            Assert.Equal("RUN2", Heard("NRC").MsgDestination);
+            lock (_heard)
+                _heard.Clear();
+            Send("NRQ", nrq);
+            Assert.True(WaitFor(() => Heard("NRC") != null));
+            Assert.Equal("2", Payload<NetworkMsgNRReq>("NRC", (o, d) => o.GetHeaderFromStructure(d)).Number);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AbortFromAnotherStationStopsSendingWhenAllowed(bool allowed)
+        {
+            Start("allowOtherStationsToAbortSendingToolStripMenuItem", allowed);
+            _main.SendCW("F1", "TEST TEST TEST TEST", 1, false);
+            Assert.True(WaitFor(() => Keyer.Active));
+            Send("ABT", new NetworkMsgAbort { StationID = "RUN2", Radio = "1" });
+            Assert.Equal(allowed, WaitFor(() => !Keyer.Active, allowed ? 3000 : 500));
+            // Shift+Esc stops this station and asks the others to stop
+            _main.SendAbortMessage();
+            Assert.True(WaitFor(() => Heard("ABT") != null));
+        }
+
+        [Fact]
+        public void InfoSkedAndPartnerMessagesLandInTheirPlaces()
+        {
+            Start();
+            _main.ShowWindow("FrmPartner");
+            Send("INF", new NetworkMsgInfo { StationID = "RUN2", InfoText = "QRT 5 min" });
+            Send("SKD", new NetworkMsgSked { StationID = "RUN2", Callsign = "JA1ZZ", SkedTime = "2026-12-13 23:30", Frequency = "7010.5", Mode = "CW", Comments = "LP" });
+            Send("PAR", new NetworkPartnerMsg { StationID = "RUN2", Callsign = "OH2BH", Band = _main.ContestDataProvider.ActiveR12Band, Mode = "CW", Frequency = "14030.0" });
+            var message = Get<Label>(Get<FrmLog>(_main, "panelQSO"), "_message1");
+            Assert.True(WaitFor(() => message.Text == "RUN2: QRT 5 min"));
+            var dal = Get<global::DXLogDAL.DALSQLMain>(_main, "_dalMain");
+            Assert.True(WaitFor(() => dal.ReadAllSkeds().Any(k => k.Callsign == "JA1ZZ" && k.Frequency == 7010.5 && k.SkedTime.Hour == 23)));
+            Form partner = Application.OpenForms["FrmPartner"];
+            Assert.True(WaitFor(() => partner.Controls.Find("lb1", true)[0].Text == "OH2BH"));
+        }
+
+        [Fact]
+        public void QTCOfAnotherStationIsLoggedOnce()
+        {
+            Start();
+            var qtc = new NetworkQTC { StationID = "RUN2", IDQTC = "3", Callsign = "DL1XYZ", Band = "20", Mode = "CW", Group = "1", Number = "10", QTCTime = "1201", QTCCallsign = "W1AW", QTCSerial = "123", Sent = "1" };
+            Send("QTC", qtc);
+            Send("QTC", qtc);
+            ContestDefinition cdef = _main.ContestDataProvider.activeContest;
+            Assert.True(WaitFor(() => cdef.QTCSentList.ContainsKey("DL1XYZ")));
+            Thread.Sleep(200);
+            Application.DoEvents();
+            QTCData d = Assert.Single(cdef.QTCSentList["DL1XYZ"].QTCList);
+            Assert.Equal("W1AW", d.QTCCallsign);
+            Assert.Equal(10, d.Number);
+            Assert.Single(Get<global::DXLogDAL.DALSQLMain>(_main, "_dalMain").ReadAllQTC());
+            Assert.Empty(cdef.QTCRecvList);
+        }
+
+        [Fact]
+        public void OptimisticInterlockKeysAtOnceAndStopsWhenRefused()
+        {
+            Start("SoftwareInterlock", true, "useOptimisticsInterlockBlockingToolStripMenuItem", true);
+            _main.SendCW("F1", "TEST TEST TEST TEST", 1, false);
+            Assert.True(WaitFor(() => Heard("BRQ") != null && Keyer.Active));
+            NetworkMsgTXReq brq = Payload<NetworkMsgTXReq>("BRQ", (o, d) => o.GetHeaderFromStructure(d));
+            Send("BNA", new NetworkMsgTXReq { StationID = "RUN2", Radio = "1", RequestID = brq.RequestID }, "RUN1");
+            Assert.True(WaitFor(() => !Keyer.Active));
+        }
+
+        [Theory]
+        [InlineData(true, "<call>K1ZZ</call>")]
+        [InlineData(false, "<CALL:4>K1ZZ")]
+        public void BroadcastsGoToTheConfiguredAddress(bool n1mm, string qsoText)
+        {
+            List<string> texts = ListenToBroadcasts(out string address);
+            Start("BroadcastAddress", address, "qSOsToolStripMenuItem", true, "useN1MMQSOFormatToolStripMenuItem", n1mm, "antennaDirectionToolStripMenuItem", true);
+            FrmMainTests.Enter(_main, "K1ZZ");
+            _main.RotatorSetAzimuth("20", 1, null, string.Empty, 123, false);
+            Assert.True(WaitFor(() => { lock (texts) return texts.Any(t => t.Contains(qsoText)) && texts.Any(t => t.Contains("<Azimuth>123</Azimuth>")); }));
+        }
+
+        [Fact]
+        public void SpotIsCorrectedAndDeletedFromTheClusterWindow()
+        {
+            List<string> texts = ListenToBroadcasts(out string address);
+            Start("BroadcastAddress", address, "sendSpotsToSmartSDRToolStripMenuItem1", true);
+            Send("DXR", new NetworkMsgTxt { MsgTxt = "DX de OH2XX:     14010.0  OH2AA        CW 20 dB 22 WPM CQ          1200Z" });
+            Assert.True(WaitFor(() => Spots().Any(s => s.Callsign == "OH2AA")));
+            _main.ShowWindow("FrmDXCAnn");
+            var list = (ListView)Application.OpenForms["FrmDXCAnn"].Controls.Find("lvSpots", true)[0];
+            Assert.True(WaitFor(() => list.Items.Count == 1));
+            list.Items[0].Selected = true;
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.OfType<FrmDXCSpotModify>().FirstOrDefault();
+                if (f == null) return;
+                answer.Stop();
+                f.Controls.Find("txtCallsign", true)[0].Text = "OH2AB";
+                ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
+            };
+            answer.Start();
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Assert.True(WaitFor(() => Spots().Any(s => s.Callsign == "OH2AB" && s.Frequency_kHz == 14010.0)));
+            Assert.DoesNotContain(Spots(), s => s.Callsign == "OH2AA");
+
+            Assert.True(WaitFor(() => list.Items.Count == 1 && list.Items[0].SubItems[2].Text == "OH2AB"));
+            list.Items[0].Selected = true;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyEventArgs(Keys.Delete) });
+            Assert.True(WaitFor(() => !Spots().Any()));
+            Assert.True(WaitFor(() => { lock (texts) return texts.Any(t => t.Contains("<action>delete</action><dxcall>OH2AB</dxcall>")); }));
         }
 
         [Theory]
