@@ -20,7 +20,7 @@ namespace DXLog.net
         private ListView lvSpots;
 
         /// <summary>
-        /// A spot to correct (double click) or to delete (Delete key, true).
+        /// A spot to correct (double click) or to delete (its menu item, true).
         /// </summary>
         public event Action<DXCDataTableData, bool> RequestDXCCLineModifyEvent;
 
@@ -134,7 +134,7 @@ namespace DXLog.net
             this.lvSpots.Name = "lvSpots";
             this.lvSpots.View = View.Details;
             this.lvSpots.DoubleClick += (s, e) => RequestModify(false);
-            this.lvSpots.KeyDown += (s, e) => { if (e.KeyCode == Keys.Delete) RequestModify(true); };
+            this.contextMenuStrip2.Items.Add("Delete spot", null, (s, e) => RequestModify(true)).Name = "deleteSpotToolStripMenuItem";
             this.ClientSize = new Size(500, 200);
             this.ContextMenuStrip = this.contextMenuStrip2;
             this.Controls.Add(this.lvSpots);

@@ -394,6 +394,7 @@ namespace DXLog.net
                 this.Text = "DXLog.net - " + _dalHeader.ContestName + " - " + fileName;
                 mainStatusLabel1.Text = fileName;
                 OpenContestWindows();
+                RequestNumber();
                 return true;
             }
             catch (Exception ex)

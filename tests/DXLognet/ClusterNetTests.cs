@@ -437,7 +437,7 @@ namespace Tests.DXLognet
 
             Assert.True(WaitFor(() => list.Items.Count == 1 && list.Items[0].SubItems[2].Text == "OH2AB"));
             list.Items[0].Selected = true;
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyEventArgs(Keys.Delete) });
+            Application.OpenForms["FrmDXCAnn"].ContextMenuStrip.Items["deleteSpotToolStripMenuItem"].PerformClick();
             Assert.True(WaitFor(() => !Spots().Any()));
             Assert.True(WaitFor(() => { lock (texts) return texts.Any(t => t.Contains("<action>delete</action><dxcall>OH2AB</dxcall>")); }));
         }
