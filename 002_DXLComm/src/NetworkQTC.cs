@@ -5,7 +5,7 @@ namespace DXLComm
 {
     /// <summary>
     /// One QTC line (WAE traffic) sent or received by a station (QTC).
-    /// Packed like NetworkMsgTXStatus: 106 Unicode chars (212 bytes), zero-padded to 500.
+    /// Packed like NetworkMsgTXStatus: 108 Unicode chars (216 bytes), zero-padded to 500.
     /// </summary>
     public class NetworkQTC
     {
@@ -45,7 +45,7 @@ namespace DXLComm
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
             public string QTCSerial;
 
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
             public string Sent;
         }
 

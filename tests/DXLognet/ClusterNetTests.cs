@@ -434,6 +434,8 @@ namespace Tests.DXLognet
             typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
             Assert.True(WaitFor(() => Spots().Any(s => s.Callsign == "OH2AB" && s.Frequency_kHz == 14010.0)));
             Assert.DoesNotContain(Spots(), s => s.Callsign == "OH2AA");
+            // the program keeps the closed dialog undisposed; under Mono it stays in OpenForms
+            Application.OpenForms.OfType<FrmDXCSpotModify>().ToList().ForEach(f => f.Dispose());
 
             Assert.True(WaitFor(() => list.Items.Count == 1 && list.Items[0].SubItems[2].Text == "OH2AB"));
             list.Items[0].Selected = true;
