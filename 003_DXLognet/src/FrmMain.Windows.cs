@@ -125,6 +125,11 @@ namespace DXLog.net
             else
             {
                 f.Owner = null;
+                // Mono keeps the top-level window manager a form got with its handle, and such a
+                // form fails as an MDI child; a window that made its handle in its constructor
+                // (FrmOperatorStatistics lays itself out there) drops it to get the MDI area's.
+                if (f.IsHandleCreated && f.MdiParent == null)
+                    typeof(Form).GetField("window_manager", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(f, null);
                 f.MdiParent = this;
             }
         }

@@ -107,12 +107,7 @@ namespace Tests.DXLognet
             FrmMain main = Start();
             try
             {
-                foreach (string call in new[] { "K1ZZ", "DL2ABC" })
-                {
-                    UCQSO line = main.CurrentEntryLine;
-                    line.ActualQSO.Callsign = call;
-                    main.handleKeyCommand("SAVE_QSO", line.Name, "txtCallSign");
-                }
+                LogQSOs(main, "K1ZZ", "DL2ABC");
                 string[] windows = { "FrmRate", "FrmBandMap1", "FrmBandMap2", "FrmSpectrumParams1", "FrmSpectrumParams2", "FrmCheckNPlusOne1", "FrmCheckNPlusOne2",
                     "FrmWkdGridsquares", "FrmSP1", "FrmPartner", "FrmOpInfo", "FrmQTCEditor", "FrmAntSelector1", "FrmAntSelector2",
                     "FrmAntController1", "FrmAntController2", "FrmAntRotor1", "FrmAntRotor2" };
@@ -204,6 +199,52 @@ namespace Tests.DXLognet
                     Application.DoEvents();
                     map = (KForm)Window(main, "FrmBandMap1");
                 }
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        private static void LogQSOs(FrmMain main, params string[] calls)
+        {
+            foreach (string call in calls)
+            {
+                UCQSO line = main.CurrentEntryLine;
+                line.ActualQSO.Callsign = call;
+                main.handleKeyCommand("SAVE_QSO", line.Name, "txtCallSign");
+            }
+        }
+
+        [Fact]
+        public void StatisticsChartShowsTheLogsQSOsPerHour()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogQSOs(main, "K1ZZ", "DL2ABC", "G3TXF");
+                Click(main, "winFrmStatistics");
+                var chart = (System.Windows.Forms.DataVisualization.Charting.Chart)Find<Control>(Window(main, "FrmStatistics"), "flp1").Controls["Chart"];
+                // One column per hour of the log: the hour and its QSOs.
+                Assert.Equal(main.ContestDataProvider.QSOList.GroupBy(q => q.QSOTime.ToString("HH")).Select(g => g.Key + " " + g.Count()),
+                    chart.Series[0].Points.Where(p => p.YValues[0] > 0).Select(p => p.AxisLabel + " " + p.YValues[0]));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void OperatorStatisticsChartCountsEachOperatorsQSOs()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogQSOs(main, "K1ZZ", "DL2ABC");
+                Click(main, "winFrmOperatorStatistics");
+                var chart = Find<System.Windows.Forms.DataVisualization.Charting.Chart>(Window(main, "FrmOperatorStatistics"), "operatorStatisticsChart");
+                Assert.Equal(new[] { "DL1AAA 2" }, chart.Series["ALL"].Points.Select(p => p.AxisLabel + " " + p.YValues[0]));
             }
             finally
             {
