@@ -387,6 +387,8 @@ namespace DXLog.net
                     RedrawBandMap();
                 }
             }
+            if (spectrumToolStripMenuItem.Checked)
+                RequestSpectrum();
         }
         #endregion
 
@@ -587,6 +589,17 @@ namespace DXLog.net
         }
 
         /// <summary>
+        /// Asks the spectrum source for the shown range (Hz), one bin a pixel row; it answers
+        /// with frames of that range (SpectrumDataAvailable).
+        /// </summary>
+        private void RequestSpectrum()
+        {
+            double center = CenterFrequency, half = _bandmapRectangle.Height / 2.0 / _pixelsPerKHz;
+            if (_frmMain != null && center > 0 && half > 0)
+                _frmMain.SpectrumRequest(RadioNumber, (int)((center - half) * 1000), (int)((center + half) * 1000), (int)(center * 1000), 0, _bandmapRectangle.Height);
+        }
+
+        /// <summary>
         /// One FFT frame of the spectrum source (bytes 0..255): kept as the amplitude line that
         /// the next drawing shows, 0..1 of the space left of the divider.
         /// </summary>
@@ -601,6 +614,7 @@ namespace DXLog.net
                 _sigData.Hi_Hz = hi_Hz;
             }
             _spectrumLine = line;
+            _cdata.SpectrumFrames[RadioNumber - 1]++;
             RedrawBandMap();
         }
         #endregion

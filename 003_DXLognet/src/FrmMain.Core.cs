@@ -520,7 +520,10 @@ namespace DXLog.net
                 };
                 _activeForms[windowName] = f;
                 if (f is FrmSpectrumParams sp)
+                {
                     sp.RadioNumber = windowName.EndsWith("2") ? 2 : 1;
+                    sp.SetDeviceName(GetSpectrumDeviceName(sp.RadioNumber));
+                }
                 f.InitializeLayout();
                 if (f is FrmCheckNPlusOne n1)
                 {
