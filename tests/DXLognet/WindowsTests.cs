@@ -10,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DXLog.net;
 using DXLogDAL;
+using DralaZa.SpectrumSource;
 using Tests.DralaZa;
 using Tests.DXLognetDXC;
 using Xunit;
@@ -360,6 +361,40 @@ namespace Tests.DXLognet
                     ClickBandMap(map, 75);
                     Assert.True(Until(() => kenwood.FreqA == 14027500));
                     Assert.Equal("OH2BH", main.CurrentEntryLine.ActualQSO.Callsign);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void BandMapShowsTheSpectrumOfTheRadiosSourceWithTheCarrierAtItsFrequency()
+        {
+            // Radio 1 at 14.020 MHz with the SpyServer stand-in, whose receiver hears a carrier at
+            // 14.025 MHz.
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                radio.Reply = new OperatingTests.Kenwood { FreqA = 14020000, FreqB = 14020000 }.Reply;
+                Settings("Radio1PoolRate", 90);
+                OperatingTests.ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" }, { "SpectrumType", "SpyServer" },
+                    { "Spectrum_SpyServer_StartSS1", "false" }, { "Spectrum_SpyServer_IPaddr1", "127.0.0.1" } });
+                FrmMain main = Start();
+                try
+                {
+                    Click(main, "winFrmBandMap1");
+                    FrmBandMap map = (FrmBandMap)Window(main, "FrmBandMap1");
+                    Assert.True(Until(() => Find<Label>(map, "lbFreqA").Text == "14020.0"));
+                    Item(map.ContextMenuStrip.Items, "spectrumToolStripMenuItem").PerformClick();
+
+                    // The map's spectrum line covers the shown range, the carrier's peak at 14.025 MHz.
+                    FieldInfo lineField = typeof(FrmBandMap).GetField("_spectrumLine", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Assert.True(Until(() => lineField.GetValue(map) != null));
+                    SignalData range = (SignalData)typeof(FrmBandMap).GetField("_sigData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map);
+                    Assert.True(range.Lo_Hz < 14020000 && range.Hi_Hz > 14025000);
+                    var shown = new SpectrumSourceTests.Capture { Data = ((float[])lineField.GetValue(map)).Select(v => (byte)(v * 255)).ToArray(), Low = range.Lo_Hz, High = range.Hi_Hz };
+                    Assert.InRange(shown.Peak(), shown.BinOf(14025000) - 3, shown.BinOf(14025000) + 3);
                 }
                 finally
                 {
