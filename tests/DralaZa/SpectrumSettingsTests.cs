@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using DralaZa.SpectrumSource;
 using Xunit;
@@ -13,19 +14,21 @@ namespace Tests.DralaZa
     public class SpectrumSettingsTests
     {
         /// <summary>
-        /// Runs show, closes the first window that opens and returns it.
+        /// Runs show, closes the first window that opens and returns it (a window another test
+        /// left open is not it).
         /// </summary>
         static Form Opened(Action show)
         {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
             Form opened = null;
             bool visible = false;
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    if (Application.OpenForms.Count == 0) return;
+                    opened = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f));
+                    if (opened == null) return;
                     timer.Stop();
-                    opened = Application.OpenForms[0];
                     visible = opened.Visible;
                     opened.Close();
                 };
