@@ -45,6 +45,7 @@ namespace DXLog.net
                     break;
                 UCQSO line = new UCQSO(mainForm, 2);
                 line.Name = "ucQSO" + i;
+                line.ReservedNumberColor = Color.Red;
                 Controls.Add(line);
                 line.KeyCommandEvent += new UCQSO.KeyCommand(mainForm.handleKeyCommand);
                 line.LbMessageEvent += new UCQSO.LbMessage(LineMessage);

@@ -227,11 +227,21 @@ namespace DXLog.net
             UCQSO line = CurrentEntryLine;
             if (line == null)
                 return;
-            _wipedQSO[line.RadioNumber == 2 ? 1 : 0] = line.ActualQSO;
-            string callsign = line.ActualQSO.Callsign;
+            DXQSO wiped = line.ActualQSO;
+            _wipedQSO[line.RadioNumber == 2 ? 1 : 0] = wiped;
+            string callsign = wiped.Callsign;
+            // A reserved serial number is given back, unless it is kept while a call is typed.
+            bool keepNumber = wiped.NumberReserved && cancelSerialNumberReservationOnlyIfCallsignFieldIsEmptyToolStripMenuItem.Checked && callsign != string.Empty;
+            if (wiped.NumberReserved && !keepNumber)
+                ContestDataProvider.QSONumberServer.CancelReservation(wiped.Period, wiped.Band, wiped.Mode, wiped.Nr);
             line.ActualQSO = NewEntryQSO(line.RadioNumber, line.RadioVFO);
             line.refresh_screen_data("ALL");
             line.ActiveNewLine = true;
+            if (keepNumber)
+            {
+                line.ActualQSO.Nr = wiped.Nr;
+                line.ActualQSO.NumberReserved = true;
+            }
             if (initializeQSORemembersAndRecallsCallsignToolStripMenuItem.Checked)
                 line.ActualQSO.Callsign = callsign;
         }
@@ -433,6 +443,11 @@ namespace DXLog.net
                 case "CHECK_CALL":
                     if (exchGuessSpaceBarToolStripMenuItem.Checked && line.ActualQSO.Callsign != string.Empty)
                         GuessExchange(line.ActualQSO);
+                    if (spacebarReserveSerialNumberToolStripMenuItem.Checked && line.ActualQSO.Callsign != string.Empty)
+                        ReserveSerialNumber(line);
+                    break;
+                case "INITIALIZE_ROW_RETRIEVE":
+                    initializeQSOToolStripMenuItem_Click(null, EventArgs.Empty);
                     break;
                 case "CHANGE_RUNSPMODE_PRIMARY":
                 case "CHANGE_RUNSPMODE_SECONDARY":
@@ -448,6 +463,43 @@ namespace DXLog.net
                         ((FrmOpInfo)opInfo).ShowRUNSPStatus();
                     break;
             }
+        }
+
+        /// <summary>
+        /// The message keys that the data entry options steer: F2 and INS reserve the serial
+        /// number, F1 always returns the focused radio to RUN.
+        /// </summary>
+        internal void EditLogMessageKey(string msgId)
+        {
+            if ((msgId == "F2" || msgId == "INS") && insertF2ReservesSerialToolStripMenuItem.Checked && CurrentEntryLine != null)
+                ReserveSerialNumber(CurrentEntryLine);
+            if (msgId == "F1" && f1KeyReturnsToRUNModeAlwaysToolStripMenuItem.Checked)
+            {
+                if (ContestDataProvider.FocusedRadio == 2)
+                    ContestDataProvider.Radio2RSPMode = 0;
+                else
+                    ContestDataProvider.Radio1RSPMode = 0;
+                ContestDataProvider.Radios[ContestDataProvider.FocusedRadio].RunSP = ContestData.RunSPMode.RUN;
+                if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
+                    ((FrmOpInfo)opInfo).ShowRUNSPStatus();
+            }
+        }
+
+        /// <summary>
+        /// The new QSO of an entry line takes its serial number from the number server for good,
+        /// so that the other radio's line gets the next one.
+        /// </summary>
+        private void ReserveSerialNumber(UCQSO line)
+        {
+            DXQSO qso = line.ActualQSO;
+            if (qso == null || qso.NumberReserved || !line.ActiveNewLine)
+                return;
+            ContestDataProvider.GetActiveQSONumber(qso.Period, qso.Band, qso.Mode, qso.RadioNumber);
+            qso.Nr = ContestDataProvider.QSONumberServer.ReserveQSONumber(qso.Period, qso.Band, qso.Mode);
+            qso.NumberReserved = true;
+            UCQSO other = panelQSO.GetLogEntryLine(line.RadioNumber == 2 ? RADIO1_ENTRY_LINE : 11);
+            if (other?.ActualQSO != null && !other.ActualQSO.NumberReserved && other.ActiveNewLine)
+                other.ActualQSO.Nr = ContestDataProvider.GetActiveQSONumber(other.ActualQSO.Period, other.ActualQSO.Band, other.ActualQSO.Mode, other.RadioNumber);
         }
 
         /// <summary>

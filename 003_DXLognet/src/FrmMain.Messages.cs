@@ -273,7 +273,10 @@ namespace DXLog.net
                     EditSSBMessage(e.KeyCode);
             }
             else
+            {
+                EditLogMessageKey(msgId);
                 SendMessage(msgId, false, null);
+            }
             e.Handled = e.SuppressKeyPress = true;
             return true;
         }

@@ -266,5 +266,23 @@ namespace Tests.DXLognet
             Assert.False(Checked("showQSOsAllBandsToolStripMenuItem"));
             Assert.Equal(_main.panelQSO.GetLogEntryLine(10).Top, _main.panelQSO.GetLogEntryLine(11).Top);
         }
+
+        [Fact]
+        public void SpaceReservesTheSerialNumberAndInitializeGivesItBack()
+        {
+            Click("techSO2RToolStripMenuItem");
+            Click("spacebarReserveSerialNumberToolStripMenuItem");
+            UCQSO r1 = _main.panelQSO.GetLogEntryLine(10), r2 = _main.panelQSO.GetLogEntryLine(11);
+            r1.ActualQSO.Callsign = "K1ZZ";
+            _main.handleKeyCommand("CHECK_CALL", r1.Name, "txtCallSign");
+            Assert.True(r1.ActualQSO.NumberReserved);
+            Assert.Equal(1, r1.ActualQSO.Nr);
+            Assert.Equal(2, r2.ActualQSO.Nr);
+
+            // Alt+W (initialize) gives the number back.
+            _main.handleKeyCommand("INITIALIZE_ROW_RETRIEVE", r1.Name, "txtCallSign");
+            Assert.False(r1.ActualQSO.NumberReserved);
+            Assert.Equal(1, Data.GetActiveQSONumber(r1.ActualQSO.Period, r1.ActualQSO.Band, r1.ActualQSO.Mode, 1));
+        }
     }
 }
