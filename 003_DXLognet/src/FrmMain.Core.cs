@@ -534,6 +534,8 @@ namespace DXLog.net
                 RestoreWindowPlace(f, layout);
                 if (f is FrmAntSelector)
                     RefreshAntSelectors();
+                if (f is FrmOpInfo)
+                    ShowEntryStatus();
                 if (f is FrmAntRotor rotor)
                 {
                     string band = rotor.RadioNumber == 2 ? ContestDataProvider.ActiveR2Band : ContestDataProvider.ActiveR1Band;

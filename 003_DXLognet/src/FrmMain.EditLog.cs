@@ -105,11 +105,7 @@ namespace DXLog.net
             ContestDataProvider.SeparateRST = separateRSTAndReceivedExchangeToolStripMenuItem.Checked;
             // Ctrl+Tab changes run/S&P only while switching is on (the status window shows it locked).
             ContestDataProvider.RadioModeChangeAllowed = enableRunSPSwitchingToolStripMenuItem.Checked;
-            if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
-            {
-                ((FrmOpInfo)opInfo).ShowRUNSPStatus();
-                ((FrmOpInfo)opInfo).UpdateESMAutoCW(eSMModeToolStripMenuItem.Checked, autoSendingToolStripMenuItem.Checked, intelligentQuickQSLToolStripMenuItem.Checked);
-            }
+            ShowEntryStatus();
             // In post-contest mode the entry lines' time is typed in and their clock stops.
             foreach (UCQSO line in new[] { panelQSO?.GetLogEntryLine(RADIO1_ENTRY_LINE), panelQSO?.GetLogEntryLine(11) })
             {
@@ -459,8 +455,7 @@ namespace DXLog.net
                     else
                         ContestDataProvider.Radio2RSPMode = ContestDataProvider.Radio2RSPMode == 0 ? 1 : 0;
                     ContestDataProvider.Radios[radio].RunSP = (radio == 1 ? ContestDataProvider.Radio1RSPMode : ContestDataProvider.Radio2RSPMode) == 0 ? ContestData.RunSPMode.RUN : ContestData.RunSPMode.SP;
-                    if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
-                        ((FrmOpInfo)opInfo).ShowRUNSPStatus();
+                    ShowEntryStatus();
                     break;
             }
         }
@@ -480,9 +475,19 @@ namespace DXLog.net
                 else
                     ContestDataProvider.Radio1RSPMode = 0;
                 ContestDataProvider.Radios[ContestDataProvider.FocusedRadio].RunSP = ContestData.RunSPMode.RUN;
-                if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
-                    ((FrmOpInfo)opInfo).ShowRUNSPStatus();
+                ShowEntryStatus();
             }
+        }
+
+        /// <summary>
+        /// The status window shows run/S&amp;P of each radio (locked while switching is off) and ESM.
+        /// </summary>
+        internal void ShowEntryStatus()
+        {
+            if (!_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
+                return;
+            ((FrmOpInfo)opInfo).ShowRUNSPStatus();
+            ((FrmOpInfo)opInfo).UpdateESMAutoCW(eSMModeToolStripMenuItem.Checked, autoSendingToolStripMenuItem.Checked, intelligentQuickQSLToolStripMenuItem.Checked);
         }
 
         /// <summary>
