@@ -44,7 +44,7 @@ namespace DXLog.net
                 if (i == LOG_LINES + 1 && cdata.OPTechnique == ContestData.Technique.SO1R)
                     break;
                 UCQSO line = new UCQSO(mainForm, 2);
-                line.Name = "ucQSO" + i;
+                line.Name = "UCQSO" + i;
                 line.ReservedNumberColor = Color.Red;
                 Controls.Add(line);
                 line.KeyCommandEvent += new UCQSO.KeyCommand(mainForm.handleKeyCommand);

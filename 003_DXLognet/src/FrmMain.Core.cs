@@ -648,7 +648,7 @@ namespace DXLog.net
             get { return ContestDataProvider.FocusedRadio == 2 ? 11 : RADIO1_ENTRY_LINE; }
         }
 
-        public bool RightClickDigitalWindowDoesESM => false;
+        public bool RightClickDigitalWindowDoesESM => rightClickInDigitalDecoderWindowDoesESMToolStripMenuItem.Checked;
 
         public KeyboardModifiers Modifiers { get; } = new KeyboardModifiers();
 

@@ -100,6 +100,24 @@ namespace Tests.DXLognet
             Assert.Equal("EA3XX", _main.CurrentEntryLine.ActualQSO.Callsign);
         }
 
+        // With Options > right click in the decoder window does ESM, a right click logs the entry line's QSO.
+        [Fact]
+        public void ARightClickInTheDecodedPaneLogsTheQSOWhenItsOptionIsOn()
+        {
+            FrmMMVARI f = OpenDigitalWindow();
+            Find<AxMMVARI>(f, "axMMVARI1").ReceiveText("CQ TEST DE EA3XX EA3XX K\n");
+            RichTextBox text = Find<RichTextBox>(f, "_textBox");
+            Point p = text.GetPositionFromCharIndex(text.Text.IndexOf("EA3XX") + 2);
+            Mouse(text, "OnMouseDown", MouseButtons.Left, p);
+            Mouse(text, "OnMouseUp", MouseButtons.Left, p);
+            Item(_main.MainMenuStrip, "rightClickInDigitalDecoderWindowDoesESMToolStripMenuItem").PerformClick();
+            // the entry line's field that had the keyboard before the click
+            _main.CurrentEntryLine.ActiveControl = _main.CurrentEntryLine.Controls[0];
+            Mouse(text, "OnMouseDown", MouseButtons.Right, p);
+            Mouse(text, "OnMouseUp", MouseButtons.Right, p);
+            Assert.Contains(_main.ContestDataProvider.QSOList, q => q.Callsign == "EA3XX");
+        }
+
         // In RTTY the function keys and the window's message buttons send through the modem.
         [Fact]
         public void AFunctionKeyMessageGoesThroughTheModemWithItsMacrosExpanded()
