@@ -78,6 +78,28 @@ namespace Tests.DXLognet
             ConfigFile.Config.SaveXML("COMPort" + n + "Add", add);
         }
 
+        /// <summary>
+        /// Runs test on the started main window whose radio 1 is a fake Kenwood on a serial pair.
+        /// </summary>
+        private void WithKenwood(Action<FrmMain, Kenwood> test)
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                Kenwood kenwood = new Kenwood();
+                radio.Reply = kenwood.Reply;
+                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                FrmMain main = Start();
+                try
+                {
+                    test(main, kenwood);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
         private FrmMain Start()
         {
             FrmMain main = new FrmMain(new string[0]);
@@ -162,29 +184,18 @@ namespace Tests.DXLognet
         [Fact]
         public void InSO2VRadio2IsTheSecondVFOOfRadio1()
         {
-            using (FakeRadio radio = FakeRadio.Serial())
+            WithKenwood((main, kenwood) =>
             {
-                Kenwood kenwood = new Kenwood();
-                radio.Reply = kenwood.Reply;
-                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
-                FrmMain main = Start();
-                try
-                {
-                    Click(main, "techSO2VToolStripMenuItem");
-                    Assert.Equal(ContestData.Technique.SO2V, main.ContestDataProvider.OPTechnique);
-                    Assert.NotNull(main.panelQSO.GetLogEntryLine(11));
+                Click(main, "techSO2VToolStripMenuItem");
+                Assert.Equal(ContestData.Technique.SO2V, main.ContestDataProvider.OPTechnique);
+                Assert.NotNull(main.panelQSO.GetLogEntryLine(11));
 
-                    main.SetFrequency(7030m, 2, "A");
-                    Assert.True(Until(() => kenwood.FreqB == 7030000));
-                    main.SetFrequency(3510m, 1, "A");
-                    Assert.True(Until(() => kenwood.FreqA == 3510000));
-                    Assert.Equal(7030000, kenwood.FreqB);
-                }
-                finally
-                {
-                    main.Close();
-                }
-            }
+                main.SetFrequency(7030m, 2, "A");
+                Assert.True(Until(() => kenwood.FreqB == 7030000));
+                main.SetFrequency(3510m, 1, "A");
+                Assert.True(Until(() => kenwood.FreqA == 3510000));
+                Assert.Equal(7030000, kenwood.FreqB);
+            });
         }
 
         [Fact]
@@ -247,40 +258,29 @@ namespace Tests.DXLognet
         [Fact]
         public void BandMapGrabsTheNextValidSpotAboveAndGoesToTheNextOccupiedBelow()
         {
-            using (FakeRadio radio = FakeRadio.Serial())
+            WithKenwood((main, kenwood) =>
             {
-                Kenwood kenwood = new Kenwood();
-                radio.Reply = kenwood.Reply;
-                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
-                FrmMain main = Start();
-                try
-                {
-                    DXQSO qso() => main.panelQSO.GetLogEntryLine(10).ActualQSO;
-                    Assert.True(Until(() => main.ContestDataProvider.Radio1_FreqA == 14025));
-                    DXCTable spots = (DXCTable)typeof(FrmMain).GetField("_dxcTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-                    foreach (var s in new[] { Tuple.Create("K1ZZ", 14020.0), Tuple.Create("W1AW", 14031.0), Tuple.Create("DL2BBB", 14040.0) })
-                        spots.Add(new DXCDataTableData { Callsign = s.Item1, Frequency_kHz = s.Item2, Band = "20", Mode = "CW", Period = 1, UTC = DateTime.UtcNow });
-                    main.ShowWindow("FrmBandMap1");
-                    ((FrmBandMap)Application.OpenForms.OfType<FrmBandMap>().Single()).RefreshBandMap(false);
-                    Application.DoEvents();
+                DXQSO qso() => main.panelQSO.GetLogEntryLine(10).ActualQSO;
+                Assert.True(Until(() => main.ContestDataProvider.Radio1_FreqA == 14025));
+                DXCTable spots = (DXCTable)typeof(FrmMain).GetField("_dxcTable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                foreach (var s in new[] { Tuple.Create("K1ZZ", 14020.0), Tuple.Create("W1AW", 14031.0), Tuple.Create("DL2BBB", 14040.0) })
+                    spots.Add(new DXCDataTableData { Callsign = s.Item1, Frequency_kHz = s.Item2, Band = "20", Mode = "CW", Period = 1, UTC = DateTime.UtcNow });
+                main.ShowWindow("FrmBandMap1");
+                ((FrmBandMap)Application.OpenForms.OfType<FrmBandMap>().Single()).RefreshBandMap(false);
+                Application.DoEvents();
 
-                    Click(main, "getFirstValidUpperSpotToolStripMenuItem");
-                    Assert.True(Until(() => kenwood.FreqA == 14031000 && qso().Callsign == "W1AW"));
+                Click(main, "getFirstValidUpperSpotToolStripMenuItem");
+                Assert.True(Until(() => kenwood.FreqA == 14031000 && qso().Callsign == "W1AW"));
 
-                    Click(main, "goToFirstLowerOccupiedFrequencyToolStripMenuItem");
-                    Assert.True(Until(() => kenwood.FreqA == 14020000));
+                Click(main, "goToFirstLowerOccupiedFrequencyToolStripMenuItem");
+                Assert.True(Until(() => kenwood.FreqA == 14020000));
 
-                    // Commands ▸ take a sked: the one due now, from the log.
-                    main.ContestDataProvider.LogFile.WriteSKED(new DALSQLSKED { Callsign = "OH2XX", SkedTime = DateTime.UtcNow.AddHours(3), Frequency = 3525, Mode = "CW", Comments = "" });
-                    main.ContestDataProvider.LogFile.WriteSKED(new DALSQLSKED { Callsign = "G4AAA", SkedTime = DateTime.UtcNow.AddMinutes(1), Frequency = 7005, Mode = "CW", Comments = "" });
-                    Click(main, "takeASkedToolStripMenuItem");
-                    Assert.True(Until(() => kenwood.FreqA == 7005000 && qso().Callsign == "G4AAA"));
-                }
-                finally
-                {
-                    main.Close();
-                }
-            }
+                // Commands ▸ take a sked: the one due now, from the log.
+                main.ContestDataProvider.LogFile.WriteSKED(new DALSQLSKED { Callsign = "OH2XX", SkedTime = DateTime.UtcNow.AddHours(3), Frequency = 3525, Mode = "CW", Comments = "" });
+                main.ContestDataProvider.LogFile.WriteSKED(new DALSQLSKED { Callsign = "G4AAA", SkedTime = DateTime.UtcNow.AddMinutes(1), Frequency = 7005, Mode = "CW", Comments = "" });
+                Click(main, "takeASkedToolStripMenuItem");
+                Assert.True(Until(() => kenwood.FreqA == 7005000 && qso().Callsign == "G4AAA"));
+            });
         }
 
         [Fact]
@@ -346,25 +346,14 @@ namespace Tests.DXLognet
         [Fact]
         public void SplitPutsTheFrequencyOnTheOtherVFOAndTheRadioInSplit()
         {
-            using (FakeRadio radio = FakeRadio.Serial())
+            WithKenwood((main, kenwood) =>
             {
-                Kenwood kenwood = new Kenwood();
-                radio.Reply = kenwood.Reply;
-                ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
-                FrmMain main = Start();
-                try
-                {
-                    Assert.True(Until(() => main.ContestDataProvider.Radio1_FreqA == 14025));
-                    Answer(main, "FrmSplitFrequency", f => { f.Controls["txtFrequency"].Text = "14030"; ((Button)f.Controls["btnOK"]).PerformClick(); });
-                    Click(main, "tsbSplit");
-                    Assert.True(Until(() => kenwood.FreqB == 14030000 && kenwood.Split));
-                    Assert.Equal(14025000, kenwood.FreqA);
-                }
-                finally
-                {
-                    main.Close();
-                }
-            }
+                Assert.True(Until(() => main.ContestDataProvider.Radio1_FreqA == 14025));
+                Answer(main, "FrmSplitFrequency", f => { f.Controls["txtFrequency"].Text = "14030"; ((Button)f.Controls["btnOK"]).PerformClick(); });
+                Click(main, "tsbSplit");
+                Assert.True(Until(() => kenwood.FreqB == 14030000 && kenwood.Split));
+                Assert.Equal(14025000, kenwood.FreqA);
+            });
         }
 
         [Fact]
