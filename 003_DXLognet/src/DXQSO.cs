@@ -66,8 +66,14 @@ namespace DXLog.net
             get => _mode;
             set
             {
+                string oldRST = defaultRST;
                 Set(ref _mode, value ?? "", "Mode");
                 defaultRST = (_mode == "SSB" || _mode == "AM" || _mode == "FM") ? "59" : "599";
+                // Reports still at the old mode's default take the new mode's.
+                if (_sent == oldRST)
+                    Sent = defaultRST;
+                if (_rcvd.StartsWith(oldRST.PadRight(4)))
+                    Rcvd = defaultRST.PadRight(4) + _rcvd.Substring(4);
             }
         }
         public DateTime QSOTime { get => _qsoTime; set => Set(ref _qsoTime, value, "QSOTime"); }

@@ -735,6 +735,14 @@ namespace DXLog.net
                     if (qso != null && qso.Callsign != string.Empty)
                         panelQSO.SetMessage1(ContestDataProvider.CheckDoubleQSO(0, qso.Callsign, qso.Period, qso.Band, qso.Mode, qso.Rcvd4, qso.RecInfo, qso.QSOTime, true) != 0 ? qso.Callsign + " DUPE" : string.Empty);
                     break;
+                case "ADD_BANDMAP":
+                case "ADD_BANDMAP_NOCLEAR":
+                    AddEntryToBandMap(panelQSO?.GetLine(ucName), command == "ADD_BANDMAP");
+                    break;
+                case "BAND_UP":
+                case "BAND_DOWN":
+                    ChangeBand(command == "BAND_UP" ? "+" : "-");
+                    break;
             }
         }
 

@@ -55,6 +55,10 @@ namespace DXLog.net
                 ListenFocusedRadio_Click(ListenFocusedRadio, EventArgs.Empty);
             else if (Enum.TryParse(listenMode, out listen))
                 SetListenMode(listen);
+            // The opened log's entry lines show what the radios report now, not what the last
+            // log showed.
+            Array.Clear(_shownRadioFreq, 0, 2);
+            _shownRadioMode[0] = _shownRadioMode[1] = string.Empty;
             BeforeRadioPolling = RadioPolled;
             LoadAntennaServer();
         }
@@ -623,6 +627,22 @@ namespace DXLog.net
             DXQSO qso = panelQSO?.GetLogEntryLine(radioNumber == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO;
             if (qso != null)
                 qso.Callsign = callsign;
+        }
+
+        /// <summary>
+        /// The entry line's call goes into the band map as the log's own spot at its radio's
+        /// frequency (Ctrl+Enter, which then clears the line; Space with Operating ▸ bandmap add
+        /// with spacebar keeps it).
+        /// </summary>
+        private void AddEntryToBandMap(UCQSO line, bool clear)
+        {
+            DXQSO qso = line?.ActualQSO;
+            if (qso == null || qso.Callsign == string.Empty)
+                return;
+            decimal freq = qso.Frequency_kHz != 0 ? qso.Frequency_kHz : GetFrequency(line.RadioNumber);
+            AddDXCLine(true, true, false, new DXCLine { Callsign = qso.Callsign, Freq_kHz = (double)freq, Mode = qso.Mode, UTC = DateTime.UtcNow, Sender = ContestDataProvider.dalHeader.Callsign });
+            if (clear)
+                initializeQSOToolStripMenuItem_Click(null, EventArgs.Empty);
         }
 
         private void grabCallsignFromActiveFrequencyToolStripMenuItem_Click(object sender, EventArgs e) => FocusedBandMap(false)?.GetCallsignFromActualFrequency();

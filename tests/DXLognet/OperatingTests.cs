@@ -181,6 +181,80 @@ namespace Tests.DXLognet
             }
         }
 
+        // A key pressed in a field of an entry line, as the field gets it.
+        private static void Key(UCQSO line, string field, Keys keys)
+        {
+            Control box = line.Controls.Find(field, true).Single();
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(keys) });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void AnOpenedLogShowsWhatTheRadioIsOnWithTheReportOfItsMode()
+        {
+            WithKenwood((main, kenwood) =>
+            {
+                DXQSO qso() => main.panelQSO.GetLogEntryLine(10).ActualQSO;
+                // The radio on 2 m USB while the CQ WW CW log is open.
+                kenwood.FreqA = 144300000;
+                kenwood.Mode = '2';
+                Assert.True(Until(() => qso().Frequency_kHz == 144300m));
+
+                // File ▸ Open of a VHF log, whose entry line starts on CW with 599.
+                string vhf = Path.Combine(_dir, "vhf.dxn");
+                DALSQLMain dal = new DALSQLMain(vhf);
+                dal.WriteHeader(new DALHeader { ContestName = "VHF-QRB-LOC", Callsign = "DL1AAA" });
+                dal.Close();
+                Assert.True(main.OpenContestFile(vhf));
+                Assert.True(Until(() => qso().Mode == "SSB" && qso().Frequency_kHz == 144300m));
+                Assert.Equal("59", qso().Sent);
+                Assert.StartsWith("59  ", qso().Rcvd);
+            });
+        }
+
+        [Fact]
+        public void CtrlEnterPutsTheCallOnTheBandMapAndClearsTheLineSpaceKeepsIt()
+        {
+            WithKenwood((main, kenwood) =>
+            {
+                UCQSO line = main.panelQSO.GetLogEntryLine(10);
+                Assert.True(Until(() => line.ActualQSO.Frequency_kHz == 14025m));
+                main.ShowWindow("FrmBandMap1");
+                FrmBandMap map = Application.OpenForms.OfType<FrmBandMap>().Single();
+                Func<string, bool> shown = call => ((List<global::DXLog.net.BandMap.BandmapSpot>)typeof(FrmBandMap).GetField("_bmSpotList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(map))
+                    .Any(s => s.Callsign == call && s.Freq_kHz == 14025.0 && s.Sender == "DL1AAA");
+
+                line.ActualQSO.Callsign = "K1ZZ";
+                Key(line, "txtCallSign", Keys.Control | Keys.Return);
+                Assert.True(Until(() => shown("K1ZZ")));
+                Assert.Equal(string.Empty, line.ActualQSO.Callsign);
+
+                // Space adds it too with Operating ▸ Bandmap add with SPACEBAR, and keeps the call.
+                Click(main, "bandmapAddWithSPACEBARToolStripMenuItem");
+                line.ActualQSO.Callsign = "W1AW";
+                Key(line, "txtCallSign", Keys.Space);
+                Assert.True(Until(() => shown("W1AW")));
+                Assert.Equal("W1AW", line.ActualQSO.Callsign);
+            });
+        }
+
+        [Fact]
+        public void AltF2AndAltF1OnTheEntryLineStepTheBandAndTuneTheRadio()
+        {
+            WithKenwood((main, kenwood) =>
+            {
+                UCQSO line = main.panelQSO.GetLogEntryLine(10);
+                Assert.True(Until(() => line.ActualQSO.Band == "20"));
+                Key(line, "txtCallSign", Keys.Alt | Keys.F2);
+                Assert.Equal("15", line.ActualQSO.Band);
+                Assert.True(Until(() => kenwood.FreqA >= 21000000 && kenwood.FreqA <= 21450000));
+                Key(line, "txtCallSign", Keys.Alt | Keys.F1);
+                Key(line, "txtCallSign", Keys.Alt | Keys.F1);
+                Assert.Equal("40", line.ActualQSO.Band);
+                Assert.True(Until(() => kenwood.FreqA >= 7000000 && kenwood.FreqA <= 7300000));
+            });
+        }
+
         [Fact]
         public void InSO2VRadio2IsTheSecondVFOOfRadio1()
         {
