@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DXLogDAL;
 
@@ -87,6 +88,44 @@ namespace DXLog.net
             // For "160;180;5" the result is a 180 minute cap from the first QSO and a 5 minute
             // wait after the last.
             int.TryParse(brks[2], out minFromLastQSO);
+        }
+
+        /// <summary>
+        /// Fills the timers from the log (its last QSO, the band's first and last) and tells
+        /// whether a QSO on the band is allowed at the time now (UTC): not once maxMinutes have
+        /// passed since the band's first QSO, nor before minFromLastQSO minutes have passed since
+        /// its last one. LastMinute is set in the last minute of the allowed time.
+        /// </summary>
+        public BandLimitDataInfo Evaluate(IEnumerable<DXQSO> log, DateTime now)
+        {
+            Timers.FirstQSO = Timers.LastQSO = Timers.LastBandQSO = null;
+            foreach (DXQSO qso in log.OrderBy(q => q.QSOTime))
+            {
+                Timers.LastQSO = qso;
+                if (qso.Band != Band)
+                    continue;
+                Timers.FirstQSO = Timers.FirstQSO ?? qso;
+                Timers.LastBandQSO = qso;
+            }
+            BandLimitDataInfo info = new BandLimitDataInfo { Band = Band };
+            TimeSpan? left = maxMinutes > 0 && Timers.FirstQSO != null ? Timers.FirstQSO.QSOTime.AddMinutes(maxMinutes) - now : (TimeSpan?)null;
+            TimeSpan wait = minFromLastQSO > 0 && Timers.LastBandQSO != null ? Timers.LastBandQSO.QSOTime.AddMinutes(minFromLastQSO) - now : TimeSpan.Zero;
+            if (left <= TimeSpan.Zero)
+            {
+                info.QSOAllowed = false;
+                info.InfoText = Band + ": time is up";
+            }
+            else if (wait > TimeSpan.Zero)
+            {
+                info.QSOAllowed = false;
+                info.InfoText = string.Format("{0}: QSO in {1}:{2:00}", Band, (int)wait.TotalMinutes, wait.Seconds);
+            }
+            else
+            {
+                info.LastMinute = left <= TimeSpan.FromMinutes(1);
+                info.InfoText = Band + ": QSO allowed" + (left == null ? string.Empty : string.Format(", {0}:{1:00} left", (int)left.Value.TotalMinutes, left.Value.Seconds));
+            }
+            return info;
         }
     }
 }

@@ -602,6 +602,7 @@ namespace DXLog.net
                 case "FrmAntRotor2": f = new FrmAntRotor(cdata) { RadioNumber = radioNumber }; break;
                 case "FrmSpectrumParams1":
                 case "FrmSpectrumParams2": f = new FrmSpectrumParams(cdata); break;
+                case "FrmBandLimitQSY": f = new FrmBandLimitQSY(cdata); break;
                 default:
                     return null;
             }

@@ -217,6 +217,58 @@ namespace Tests.DXLognet
             }
         }
 
+        // QSOs on a band, logged at the time of logging.
+        private static void LogQSOsOn(FrmMain main, string band, params string[] calls)
+        {
+            foreach (string call in calls)
+            {
+                main.CurrentEntryLine.ActualQSO.Band = band;
+                main.CurrentEntryLine.ActualQSO.QSOTime = DateTime.UtcNow;
+                LogQSOs(main, call);
+            }
+        }
+
+        [Fact]
+        public void BandLimitWindowShowsForEachLimitedBandTheTimeUntilAQSOIsAllowed()
+        {
+            FrmMain main = Start();
+            try
+            {
+                main.ContestDataProvider.activeContest.bandMinLimits.AddRange(new[] { new BandMinLimits("40;180;5"), new BandMinLimits("20;60;2") });
+                LogQSOsOn(main, "40", "K1ZZ");
+                LogQSOsOn(main, "20", "G3TXF");
+                Click(main, "winFrmBandLimitQSY");
+                Form window = Window(main, "FrmBandLimitQSY");
+                Assert.Matches(@"^40: QSO in 4:[45]\d$", Find<Label>(window, "lbBand0").Text);
+                Assert.Matches(@"^20: QSO in 1:[45]\d$", Find<Label>(window, "lbBand1").Text);
+                Assert.Equal(Color.Red.ToArgb(), Find<Label>(window, "lbBand0").ForeColor.ToArgb());
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData(new[] { 1800, 120 }, false, false, "160: QSO in 3:00")]
+        [InlineData(new[] { 1200, 360 }, true, false, "160: QSO allowed, 160:00 left")]
+        [InlineData(new[] { 10770, 600 }, true, true, "160: QSO allowed, 0:30 left")]
+        [InlineData(new[] { 10860, 600 }, false, false, "160: time is up")]
+        [InlineData(new int[0], true, false, "160: QSO allowed")]
+        public void BandLimitAllowsAQSOWithinTheMaximumFromTheBandsFirstQSOAndAfterTheWaitSinceItsLast(int[] secondsAgo, bool allowed, bool lastMinute, string text)
+        {
+            DateTime now = new DateTime(2026, 12, 14, 12, 0, 0, DateTimeKind.Utc);
+            List<DXQSO> log = secondsAgo.Select(s => new DXQSO(null) { Band = "160", QSOTime = now.AddSeconds(-s) }).ToList();
+            log.Insert(0, new DXQSO(null) { Band = "80", QSOTime = now.AddSeconds(-60) });
+            BandMinLimits limit = new BandMinLimits("160;180;5");
+            BandLimitDataInfo info = limit.Evaluate(log, now);
+            Assert.Equal(new object[] { "160", allowed, lastMinute, text }, new object[] { info.Band, info.QSOAllowed, info.LastMinute, info.InfoText });
+            // The band's first and last QSO and the log's last, whatever band.
+            Assert.Equal(secondsAgo.Length == 0 ? null : (DateTime?)now.AddSeconds(-secondsAgo[0]), limit.Timers.FirstQSO?.QSOTime);
+            Assert.Equal(secondsAgo.Length == 0 ? null : (DateTime?)now.AddSeconds(-secondsAgo.Last()), limit.Timers.LastBandQSO?.QSOTime);
+            Assert.Equal("80", limit.Timers.LastQSO.Band);
+        }
+
         [Fact]
         public void StatisticsChartShowsTheLogsQSOsPerHour()
         {
