@@ -602,6 +602,8 @@ namespace DXLog.net
                 case "FrmAntRotor2": f = new FrmAntRotor(cdata) { RadioNumber = radioNumber }; break;
                 case "FrmSpectrumParams1":
                 case "FrmSpectrumParams2": f = new FrmSpectrumParams(cdata); break;
+                case "FrmWorldMap": f = new FrmWorldMap(cdata); break;
+                case "FrmAzimuthStatistics": f = new FrmAzimuthStatistics(cdata); break;
                 case "FrmBandLimitQSY": f = new FrmBandLimitQSY(cdata); break;
                 default:
                     return null;

@@ -83,9 +83,5 @@ namespace DXLog.net
         private void tsbSkeds_Click(object sender, EventArgs e)
         {
         }
-
-        private void tsbWorldMap_Click(object sender, EventArgs e)
-        {
-        }
     }
 }

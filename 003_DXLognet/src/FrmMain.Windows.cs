@@ -162,6 +162,7 @@ namespace DXLog.net
         private void tsbGab_Click(object sender, EventArgs e) => ShowWindow("FrmGAB");
         private void tsbDXCAnn_Click(object sender, EventArgs e) => ShowWindow("FrmDXCAnn");
         private void tsbDXCluster_Click(object sender, EventArgs e) => ShowWindow("FrmDXCluster");
+        private void tsbWorldMap_Click(object sender, EventArgs e) => ShowWindow("FrmWorldMap");
         private void tsbNote_Click(object sender, EventArgs e) => addQSONoteToolStripMenuItem_Click(sender, e);
 
         /// <summary>
@@ -207,6 +208,8 @@ namespace DXLog.net
         /// </summary>
         public void handle_CallChanged(int radioNumber, string callsign)
         {
+            if (radioNumber == ContestDataProvider.FocusedRadio && _activeForms.TryGetValue("FrmWorldMap", out object map))
+                ((FrmWorldMap)map).ShowCall(callsign);
             if (_activeForms.TryGetValue("FrmCheckNPlusOne" + (radioNumber == 2 ? 2 : 1), out object f))
             {
                 FrmCheckNPlusOne n1 = (FrmCheckNPlusOne)f;

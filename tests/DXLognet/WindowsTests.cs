@@ -228,6 +228,84 @@ namespace Tests.DXLognet
             }
         }
 
+        // A pixel of about the colour within two pixels of x, y.
+        private static bool Near(Bitmap map, int x, int y, Color color)
+        {
+            for (int dx = -2; dx <= 2; dx++)
+                for (int dy = -2; dy <= 2; dy++)
+                {
+                    Color c = map.GetPixel(x + dx, y + dy);
+                    if (Math.Abs(c.R - color.R) + Math.Abs(c.G - color.G) + Math.Abs(c.B - color.B) < 90)
+                        return true;
+                }
+            return false;
+        }
+
+        [Fact]
+        public void WorldMapMarksTheOwnStationAndTheEntryLinesCountryWithTheShortPathBetween()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogQSOsOn(main, "40", "JA1ABC");
+                LogQSOsOn(main, "20", "G3TXF");
+                main.Controls.OfType<ToolStrip>().Single(t => t.Name == "mainToolbar").Items["tsbWorldMap"].PerformClick();
+                Application.DoEvents();
+                Find<TextBox>(main.CurrentEntryLine, "txtCallSign").Text = "K1ZZ";
+                Application.DoEvents();
+                Bitmap map = (Bitmap)Find<PictureBox>(Window(main, "FrmWorldMap"), "worldMapPictureBox").Image;
+                // Two pixels a degree from 180°W and 90°N: DL (51°N 10°E) and K (37.5°N 91.7°W);
+                // the great circle between them passes 56.8°N 48.9°W, north of the straight line.
+                Assert.True(Near(map, 380, 78, Color.Red));
+                Assert.True(Near(map, 177, 105, Color.Blue));
+                Assert.True(Near(map, 262, 66, Color.Yellow));
+                Assert.False(Near(map, 262, 91, Color.Yellow));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void AzimuthStatisticsCountTheLogsQSOsPerBeamHeadingAndFollowNewQSOs()
+        {
+            FrmMain main = Start();
+            try
+            {
+                // From DL: K 303°, JA 40°, G 289°, VK 81°; OH is not in the country file.
+                LogQSOsOn(main, "40", "K1ZZ", "JA1ABC");
+                LogQSOsOn(main, "20", "G3TXF", "VK2XX", "OH2BH");
+                Click(main, "winFrmAzimuthStatistics");
+                Func<IEnumerable<string>> columns = () => Find<System.Windows.Forms.DataVisualization.Charting.Chart>(Window(main, "FrmAzimuthStatistics"), "Chart")
+                    .Series[0].Points.Where(p => p.YValues[0] > 0).Select(p => p.AxisLabel + " " + p.YValues[0]);
+                Assert.Equal(new[] { "30 1", "60 1", "270 1", "300 1" }, columns());
+                LogQSOsOn(main, "20", "K1AR");
+                Assert.True(Until(() => columns().Contains("300 2")));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData(80, 10, 0)]
+        [InlineData(80, 9, 11)]
+        [InlineData(51, 40, 2)]
+        [InlineData(-23.7, 132.33, 2)]
+        [InlineData(37.53, -91.67, 10)]
+        public void AzimuthSectorsAreThirtyDegreesFromNorthAndLeaveOutQSOsOfUnknownCountry(double lat, double lon, int sector)
+        {
+            // The country file counts longitudes west positive.
+            global::DXLogCalculators.DXCC own = new global::DXLogCalculators.DXCC { Latitude = 51, Longitude = -10 };
+            DXQSO[] log = { new DXQSO(null) { QSODXCC = new global::DXLogCalculators.DXCC { Latitude = (decimal)lat, Longitude = (decimal)-lon } }, new DXQSO(null) };
+            int[] expected = new int[12];
+            expected[sector] = 1;
+            Assert.Equal(expected, FrmAzimuthStatistics.CountSectors(log, own));
+            Assert.Equal(new int[12], FrmAzimuthStatistics.CountSectors(log, null));
+        }
+
         [Fact]
         public void BandLimitWindowShowsForEachLimitedBandTheTimeUntilAQSOIsAllowed()
         {
