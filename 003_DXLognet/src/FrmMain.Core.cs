@@ -532,7 +532,7 @@ namespace DXLog.net
                 }
                 f.Show();
                 RestoreWindowPlace(f, layout);
-                if (f is FrmAntSelector)
+                if (f is FrmAntSelector || f is FrmRadioAntStatus)
                     RefreshAntSelectors();
                 if (f is FrmOpInfo)
                     ShowEntryStatus();
@@ -605,6 +605,7 @@ namespace DXLog.net
                 case "FrmWorldMap": f = new FrmWorldMap(cdata); break;
                 case "FrmAzimuthStatistics": f = new FrmAzimuthStatistics(cdata); break;
                 case "FrmBandLimitQSY": f = new FrmBandLimitQSY(cdata); break;
+                case "FrmRadioAntStatus": f = new FrmRadioAntStatus(cdata); break;
                 default:
                     return null;
             }

@@ -763,6 +763,19 @@ namespace DXLog.net
                 if (rx != null && tx != null && rx1 != null)
                     ((FrmAntSelector)f).SetASCAntennaList(rx, tx, rx1, AntennaServerID(radio, "RX"), AntennaServerID(radio, "RX1"), false);
             }
+            if (_activeForms.TryGetValue("FrmRadioAntStatus", out object status))
+                for (int radio = 1; radio <= 2; radio++)
+                    ((FrmRadioAntStatus)status).SetAntennas(radio, HeldAntennas(radio));
+        }
+
+        /// <summary>
+        /// The antennas of the server's RX and TX lists that the radio holds.
+        /// </summary>
+        private string HeldAntennas(int radio)
+        {
+            ASClient client = AntennaServer(radio);
+            return client == null ? string.Empty : string.Join("  ", new[] { "RX", "TX" }.Select(list => list + " " +
+                string.Join(", ", (client.GetAntennaList(list) ?? new List<AntennaObject>()).Where(a => a.IsUsedBy(AntennaServerID(radio, list))).Select(a => a.AntennaName))));
         }
 
         private void ChangeAntenna(string command, string list, int radioNumber, int antenna)

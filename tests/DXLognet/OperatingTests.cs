@@ -542,7 +542,7 @@ namespace Tests.DXLognet
         /// An antenna server on 127.0.0.1 with three antennas in every list: LIST answers them
         /// with the radio ID holding each, SELECT gives one to a radio ID.
         /// </summary>
-        private sealed class AntennaServer : IDisposable
+        internal sealed class AntennaServer : IDisposable
         {
             public readonly List<string> Received = new List<string>();
             public readonly int[] UsedBy = new int[3];

@@ -348,6 +348,32 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void RadioAntStatusShowsEachPolledRadioAndTheAntennasItHolds()
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            using (OperatingTests.AntennaServer server = new OperatingTests.AntennaServer())
+            {
+                radio.Reply = new OperatingTests.Kenwood { FreqA = 7012000, FreqB = 7012000 }.Reply;
+                // Radio 1 (ID 1) holds the Yagi, radio 2 (ID 2) the dipole.
+                server.UsedBy[0] = 1;
+                server.UsedBy[1] = 2;
+                Settings("Radio1PoolRate", 90, "AntennaServerEnabled", true, "AntennaServerAddress", "127.0.0.1:" + server.Port);
+                OperatingTests.ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" } });
+                FrmMain main = Start();
+                try
+                {
+                    Click(main, "winFrmRadioAntStatus");
+                    Label status = Find<Label>(Window(main, "FrmRadioAntStatus"), "lbStatus");
+                    Assert.True(Until(() => System.Text.RegularExpressions.Regex.IsMatch(status.Text, @"^Radio 1 +7012\.0 kHz +40 CW\r?\n  RX Yagi  TX Yagi\r?\nRadio 2 .*\r?\n  RX Dipole  TX Dipole$")), status.Text);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void StatisticsChartShowsTheLogsQSOsPerHour()
         {
             FrmMain main = Start();
