@@ -603,6 +603,8 @@ namespace DXLog.net
                 case "FrmSpectrumParams1":
                 case "FrmSpectrumParams2": f = new FrmSpectrumParams(cdata); break;
                 case "FrmWorldMap": f = new FrmWorldMap(cdata); break;
+                case "FrmContestRecorder": f = new FrmContestRecorder(cdata); break;
+                case "FrmSSBBargraph": f = new FrmSSBBargraph(cdata); break;
                 case "FrmAzimuthStatistics": f = new FrmAzimuthStatistics(cdata); break;
                 case "FrmBandLimitQSY": f = new FrmBandLimitQSY(cdata); break;
                 case "FrmRadioAntStatus": f = new FrmRadioAntStatus(cdata); break;

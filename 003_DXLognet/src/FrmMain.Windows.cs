@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using DralaZa;
 using DXLogDAL;
 
 namespace DXLog.net
@@ -219,6 +220,21 @@ namespace DXLog.net
                     n1.scpDoWork.Set();
                 }
             }
+        }
+
+        /// <summary>
+        /// A recorder for the contest recorder window, with Options ▸ Configure MP3's settings; its
+        /// volume levels go to the SSB bargraph window.
+        /// </summary>
+        public SoundRecorder NewContestRecorder()
+        {
+            SoundRecorder recorder = new SoundRecorder(ReadXmlSetting("MP3Configuration", new MP3Configuration()));
+            recorder.NewVolumeLevelEvent += (channel, level) =>
+            {
+                if (_activeForms.TryGetValue("FrmSSBBargraph", out object bars))
+                    ((FrmSSBBargraph)bars).ShowLevel(channel, level);
+            };
+            return recorder;
         }
 
         /// <summary>

@@ -228,6 +228,16 @@ namespace Tests.DXLognet
             }
         }
 
+        private static void Pump(int ms)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
         // A pixel of about the colour within two pixels of x, y.
         private static bool Near(Bitmap map, int x, int y, Color color)
         {
@@ -370,6 +380,64 @@ namespace Tests.DXLognet
                 {
                     main.Close();
                 }
+            }
+        }
+
+        [Fact]
+        public void SSBBargraphShowsTheRecordersTwoLevels()
+        {
+            FrmMain main = Start();
+            try
+            {
+                Click(main, "winFrmSSBBargraph");
+                Click(main, "winFrmContestRecorder");
+                Form recorder = Window(main, "FrmContestRecorder");
+                Find<Button>(recorder, "btnRecord").PerformClick();
+                // The stand-in sound card records a tone at a quarter of full scale on both channels.
+                float[] levels = (float[])typeof(FrmSSBBargraph).GetField("_levels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Window(main, "FrmSSBBargraph"));
+                Assert.True(Until(() => levels.All(l => l > 0.2 && l < 0.3)), string.Join(" ", levels));
+                Find<Button>(recorder, "btnRecord").PerformClick();
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void ContestRecorderRecordsToAnMP3FileAndPlaysItFromTheSelectedQSO()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogQSOsOn(main, "40", "K1ZZ");
+                Click(main, "winFrmContestRecorder");
+                Form recorder = Window(main, "FrmContestRecorder");
+                Label status = Find<Label>(recorder, "lbStatus");
+                Find<Button>(recorder, "btnRecord").PerformClick();
+                Pump(1200);
+                LogQSOsOn(main, "20", "G3TXF");
+                Pump(1200);
+                Assert.StartsWith("Recording DL1AAA_CQ-WW-CW_", status.Text);
+                Find<Button>(recorder, "btnRecord").PerformClick();
+                Assert.Equal("Not recording", status.Text);
+                Assert.Single(Directory.GetFiles(main.LogFileDirectory, "DL1AAA_CQ-WW-CW_*.mp3"));
+
+                // G3TXF was logged during the recording: it plays from there, and pauses.
+                main.panelQSO.GotoQSO(2);
+                Find<Button>(recorder, "btnPlay").PerformClick();
+                Assert.Contains("Playing 00:00:0", status.Text);
+                Find<Button>(recorder, "btnPause").PerformClick();
+                Assert.Equal("Resume", Find<Button>(recorder, "btnPause").Text);
+                Find<Button>(recorder, "btnStop").PerformClick();
+                // K1ZZ was logged before it.
+                main.panelQSO.GotoQSO(1);
+                Find<Button>(recorder, "btnPlay").PerformClick();
+                Assert.EndsWith("No recording of the QSO with K1ZZ", status.Text);
+            }
+            finally
+            {
+                main.Close();
             }
         }
 
