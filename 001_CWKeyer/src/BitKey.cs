@@ -117,6 +117,8 @@ namespace CWKeyer
         public void SetCWSpeed(int radioNumber, int newSpeed)
         {
             UpdateSpeed(radioNumber, newSpeed);
+            if (_comMain.CWSmartActive)
+                _comMain.SetBaseSpeed(radioNumber, newSpeed);
 
             if (radioNumber == _cwKey.ActiveRadio)
             {
@@ -138,6 +140,8 @@ namespace CWKeyer
                 // a base of 44 plus a delta of 8 keys at 50.
                 _wrkCWSpeed = Math.Max(Math.Min(value, _cwKey.CWMaximumSpeed), _cwKey.CWMinimumSpeed);
                 _wrkCWDotLen = 1200.0 / _wrkCWSpeed;
+                // A WinKeyer sends the characters that follow at this speed.
+                if (_cwKey.Active) _comMain.SetCWSmartSpeed(_wrkCWSpeed, true);
             }
         }
 
@@ -219,6 +223,8 @@ namespace CWKeyer
         {
             _comMain = comMain;
             _cwKey = cwKey;
+            // The WinKeyer echoes each character it sends: the next one may go.
+            _comMain.WKYEchoReceivedEvent += echo => { if (_cwKey.Active && !_ignoreEcho) CWKeyerNextChar.Set(); };
 
             // CW Transmit thread processor.
             CWSendingThread = new Thread(CWKeyerThreadProc)
@@ -373,6 +379,8 @@ namespace CWKeyer
             // Passing true restores listen mode on a user stop. The normal end of a message in
             // HandleMsgOver passes false.
             SetCWTotOff(this.PhysicalRadio, true);
+            if (_comMain.CWSmartActive)
+                _comMain.NM_CWStop(this.PhysicalRadio);
             _comMain.SignalRadioTXStatusChange(_cwKey.ActiveRadio, false);
             _cwKey.Active = false;
             // Stopped is signalled before MessageStoppedEvent, so a waiter can resume before the
@@ -677,7 +685,13 @@ namespace CWKeyer
                                     CharSentEvent?.Invoke(c, _cwKey.ActiveRadio);
 
                                     // TX/RX control for SO2R when using CW with Winkeyer
-                                    if (_pttIsOn || c == ' ')         // wait PTT XON before sending the first character
+                                    if (_pttIsOn && _comMain.CWSmartActive)
+                                    {
+                                        // The WinKeyer keys the character ('|' is its half space); its
+                                        // echo moves on to the next one (CWKeyerNextChar).
+                                        _comMain.NM_SendCWSmart(this.PhysicalRadio, (byte)(c == '^' ? '|' : c));
+                                    }
+                                    else if (_pttIsOn || c == ' ')         // wait PTT XON before sending the first character
                                     {
                                         SendCWLetter(c);
                                         cwPosition++;

@@ -253,6 +253,59 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void WithAWinKeyerTheFKeyMessageAndTheSpeedGoToIt()
+        {
+            _main.CloseContestFile();
+            using (Tests.DralaZa.FakeRadio winKeyer = Tests.DralaZa.FakeRadio.Serial())
+            {
+                // The WinKeyer keys the text it gets and echoes each character; commands below
+                // 0x20 take one byte (0x0A none). Speeds set with 0x02 are kept.
+                StringBuilder keyed = new StringBuilder();
+                var speeds = new System.Collections.Generic.List<int>();
+                int command = -1, skip = 0;
+                winKeyer.Reply = data =>
+                {
+                    var echo = new System.Collections.Generic.List<byte>();
+                    foreach (byte b in data)
+                    {
+                        if (skip > 0)
+                        {
+                            skip--;
+                            if (command == 0x02)
+                                lock (speeds) speeds.Add(b);
+                        }
+                        else if (b < 0x20)
+                            skip = (command = b) == 0x0A ? 0 : 1;
+                        else
+                        {
+                            lock (keyed) keyed.Append((char)b);
+                            echo.Add(b);
+                        }
+                    }
+                    return echo.ToArray();
+                };
+                ConfigFile.Config.Save("COMPort2Name", winKeyer.PortName);
+                ConfigFile.Config.Save("COMPort2Device", "WinKeyer");
+                ConfigFile.Config.Save("COMPort2Enable", true);
+                FrmMain main = new FrmMain(new[] { Path.Combine(_dir, "contest.dxn") });
+                try
+                {
+                    main.Show();
+                    Application.DoEvents();
+                    main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                    Assert.True(Tests.DralaZa.FakeRadio.WaitFor(() => { lock (keyed) return keyed.ToString() == "CQ K1A"; }));
+                    Assert.True(Tests.DralaZa.FakeRadio.WaitFor(() => !main._cwKeyer.Active));
+                    Find(main.MainMenuStrip.Items, "cwspeedincreaseToolStripMenuItem").PerformClick();
+                    Assert.True(Tests.DralaZa.FakeRadio.WaitFor(() => { lock (speeds) return speeds.LastOrDefault() == 52; }));
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void SerialNumbersAreAbbreviatedAsChosen()
         {
             var cases = new[]
