@@ -9,7 +9,7 @@
  * message to Mono's own Windows Forms message queue. The sound card is a device with no Linux
  * counterpart here: waveOut plays buffers into nothing at real-time pace, and waveIn records a
  * 1 kHz test tone at real-time pace; both return the buffers the way winmm does (WHDR_DONE, then
- * the callback function or a window message). Window decoration, caret, key state and font
+ * the callback function, a window message or the event). Window decoration, caret, key state and font
  * registration answer as a system without those features would.
  */
 #define _GNU_SOURCE
@@ -245,6 +245,7 @@ typedef struct {
 #define CALLBACK_TYPEMASK 0x70000
 #define CALLBACK_WINDOW 0x10000
 #define CALLBACK_FUNCTION 0x30000
+#define CALLBACK_EVENT 0x50000
 #define WOM_DONE 0x3BD
 #define WIM_DATA 0x3C0
 #define MMSYSERR_BADDEVICEID 2
@@ -289,6 +290,19 @@ static void fill_tone(WAVEDEV *d, WAVEHDR *h)
 	h->dwBytesRecorded = h->dwBufferLength;
 }
 
+/* the event of CALLBACK_EVENT is a handle of Mono's own wait handles: set by Mono */
+static void set_event(void *handle)
+{
+	void *(*corlib)(void) = mono_fn("mono_get_corlib");
+	void *(*klass)(void *, const char *, const char *) = mono_fn("mono_class_from_name");
+	void *(*method)(void *, const char *, int) = mono_fn("mono_class_get_method_from_name");
+	void *(*invoke)(void *, void *, void **, void **) = mono_fn("mono_runtime_invoke");
+	void *k, *m, *exc = NULL, *args[1] = { &handle };
+	if (corlib && klass && method && invoke && (k = klass(corlib(), "System.Threading", "NativeEventCalls"))
+	    && (m = method(k, "SetEvent_internal", 1)))
+		invoke(m, NULL, args, &exc);
+}
+
 static void *wave_thread(void *arg)
 {
 	WAVEDEV *d = arg;
@@ -319,6 +333,8 @@ static void *wave_thread(void *arg)
 			((WAVEPROC)d->callback)(d, msg, d->instance, (uintptr_t)h, 0);
 		else if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_WINDOW && d->callback)
 			xplatui_call("PostMessage", (void *)d->callback, msg, (intptr_t)d, (intptr_t)h);
+		else if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_EVENT && d->callback)
+			set_event((void *)d->callback);
 		leave_mono(thread);
 		pthread_mutex_lock(&d->lock);
 	}

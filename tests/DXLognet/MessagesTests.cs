@@ -306,6 +306,51 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void AVoiceMessageRecordedForThreeSecondsPlaysThreeSeconds()
+        {
+            _main.CloseContestFile();
+            ConfigFile.Config.Save("SoundCardEnabled", true);
+            FrmMain main = new FrmMain(new[] { Path.Combine(_dir, "contest.dxn") });
+            try
+            {
+                main.Show();
+                Application.DoEvents();
+                main.ContestDataProvider.ActiveR1Mode = "SSB";
+                object dvk = typeof(FrmMain).GetField("_dvkPlayer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(main);
+                Func<string, bool> state = name => (bool)dvk.GetType().GetProperty(name).GetValue(dvk);
+                // The sound card hands its buffers back through the window's message loop.
+                Func<Func<bool>, double> pumpWhile = condition =>
+                {
+                    var sw = System.Diagnostics.Stopwatch.StartNew();
+                    while (condition() && sw.ElapsedMilliseconds < 8000)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(5);
+                    }
+                    return sw.Elapsed.TotalSeconds;
+                };
+
+                // Shift+F1 records F1 from the sound card (8 kHz, 16 bits) until Esc.
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1 | Keys.Shift));
+                var recording = System.Diagnostics.Stopwatch.StartNew();
+                pumpWhile(() => recording.ElapsedMilliseconds < 3000);
+                main.EscStopKeying();
+                pumpWhile(() => state("IsRecording"));
+                string file = Directory.GetFiles(_dir, "*_F1.wav", SearchOption.AllDirectories).Single();
+                Assert.InRange((new FileInfo(file).Length - 44) / 16000.0, 2.8, 3.3);
+
+                // F1 plays it as long.
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                Assert.True(state("IsPlaying"));
+                Assert.InRange(pumpWhile(() => state("IsPlaying")), 2.8, 3.6);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void SerialNumbersAreAbbreviatedAsChosen()
         {
             var cases = new[]
