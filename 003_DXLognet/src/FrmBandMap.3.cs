@@ -109,6 +109,9 @@ namespace DXLog.net
                 enableMovingWaterfallamplitudeDividerToolStripMenuItem.Checked = _cdata.BandmapSpectrumEnableMoveCline[r];
                 useHighPerformanceBufferToolStripMenuItem.Checked = _cdata.BandmapUseBitmap[r];
             }
+            // The Spectrum check is kept with the window's layout (its flag).
+            if (FormLayout.Flag == "1" && !spectrumToolStripMenuItem.Checked)
+                spectrumToolStripMenuItem_Click(this, EventArgs.Empty);
             SetFrequencyWindowFont();
             timerMarker.Enabled = true;
             flowLayoutPanel1_Resize(this, EventArgs.Empty);
@@ -575,6 +578,7 @@ namespace DXLog.net
         private unsafe void spectrumToolStripMenuItem_Click(object sender, EventArgs e)
         {
             spectrumToolStripMenuItem.Checked = !spectrumToolStripMenuItem.Checked;
+            UpdateFlag(spectrumToolStripMenuItem.Checked ? "1" : "0");
             if (_frmMain != null)
             {
                 if (spectrumToolStripMenuItem.Checked)

@@ -6,19 +6,22 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DralaZa;
+using DralaZa.SpectrumSource;
 
 namespace DXLog.net
 {
     /// <summary>
     /// Options > Configure interfaces: the eight ports of the PortConfiguration (port name or TCP,
-    /// device, radio type, serial or TCP settings, PTT/CW lines, radio flags) and the sound card.
-    /// OK saves the configuration; the caller then reopens the ports.
+    /// device, radio type, the radio's spectrum source and its own settings window, serial or TCP
+    /// settings, PTT/CW lines, radio flags) and the sound card. OK saves the configuration; the
+    /// caller then reopens the ports.
     /// </summary>
     public class FrmInterfaces : Form
     {
         public static readonly string[] Devices = new string[] { "-", "Radio 1", "Radio 2", "WinKeyer", "EZMaster", "microHAM", "OTRSP" };
 
         private readonly PortConfiguration _config;
+        private readonly COMMain _comMain;
         public readonly DataGridView gridPorts = new DataGridView();
         public readonly CheckBox chkSoundCard = new CheckBox();
         public readonly TextBox txtSoundCard = new TextBox();
@@ -28,24 +31,26 @@ namespace DXLog.net
         public readonly Button btnOK = new Button();
 
         // Grid column = key in the port's Add hashtable (the first three columns are the port itself).
-        private static readonly string[] AddKeys = new string[] { "RadioType", "BaudRate", "DataBits", "StopBits", "Parity", "IPAddr", "Port", "PTT", "CW", "TXDontPoll", "InternalDVK", "UseReverseCW" };
+        private static readonly string[] AddKeys = new string[] { "RadioType", "SpectrumType", "BaudRate", "DataBits", "StopBits", "Parity", "IPAddr", "Port", "PTT", "CW", "TXDontPoll", "InternalDVK", "UseReverseCW" };
 
-        public FrmInterfaces(PortConfiguration config)
+        public FrmInterfaces(PortConfiguration config, COMMain comMain = null)
         {
             _config = config;
+            _comMain = comMain;
             Text = "Configure interfaces";
-            ClientSize = new Size(1180, 330);
+            ClientSize = new Size(1310, 330);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = MaximizeBox = false;
 
-            gridPorts.SetBounds(8, 8, 1164, 230);
+            gridPorts.SetBounds(8, 8, 1294, 230);
             gridPorts.AllowUserToAddRows = gridPorts.AllowUserToDeleteRows = false;
             gridPorts.RowHeadersVisible = false;
             gridPorts.Columns.Add(new DataGridViewTextBoxColumn { Name = "Name", HeaderText = "Port (COMn, /dev/..., TCP)", Width = 130 });
             gridPorts.Columns.Add(Combo("Device", "Device", 90, Devices));
             gridPorts.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Enable", HeaderText = "On", Width = 35 });
-            gridPorts.Columns.Add(Combo("RadioType", "Radio type", 170, new[] { string.Empty }.Concat(RadioIDs()).ToArray()));
+            gridPorts.Columns.Add(Combo("RadioType", "Radio type", 140, new[] { string.Empty }.Concat(RadioIDs()).ToArray()));
+            gridPorts.Columns.Add(Combo("SpectrumType", "Spectrum", 100, new[] { string.Empty }.Concat(SpectrumIDs()).ToArray()));
             gridPorts.Columns.Add(Combo("BaudRate", "Baud", 70, new[] { "1200", "2400", "4800", "9600", "19200", "38400", "57600", "115200" }));
             gridPorts.Columns.Add(Combo("DataBits", "Data", 45, new[] { "7", "8" }));
             gridPorts.Columns.Add(Combo("StopBits", "Stop", 45, new[] { "1", "1.5", "2" }));
@@ -57,6 +62,8 @@ namespace DXLog.net
             gridPorts.Columns.Add(new DataGridViewCheckBoxColumn { Name = "TXDontPoll", HeaderText = "No poll on TX", Width = 80 });
             gridPorts.Columns.Add(new DataGridViewCheckBoxColumn { Name = "InternalDVK", HeaderText = "Radio DVK", Width = 70 });
             gridPorts.Columns.Add(new DataGridViewCheckBoxColumn { Name = "UseReverseCW", HeaderText = "Reverse CW", Width = 70 });
+            gridPorts.Columns.Add(new DataGridViewButtonColumn { Name = "SpectrumSetup", HeaderText = "Spectrum", Text = "Setup...", UseColumnTextForButtonValue = true, Width = 60 });
+            gridPorts.CellContentClick += new DataGridViewCellEventHandler(gridPorts_CellContentClick);
             for (int i = 0; i < 8; i++)
             {
                 Hashtable add = _config.COMPortAdd[i] ?? new Hashtable();
@@ -93,10 +100,10 @@ namespace DXLog.net
             numRadio1Poll.Value = Math.Min(5000, Math.Max(0, _config.Radio1PollRate));
             numRadio2Poll.Value = Math.Min(5000, Math.Max(0, _config.Radio2PollRate));
 
-            btnOK.SetBounds(1000, 290, 80, 28);
+            btnOK.SetBounds(1130, 290, 80, 28);
             btnOK.Text = "OK";
             btnOK.Click += new EventHandler(btnOK_Click);
-            Button btnCancel = new Button { Text = "Cancel", Bounds = new Rectangle(1090, 290, 80, 28), DialogResult = DialogResult.Cancel };
+            Button btnCancel = new Button { Text = "Cancel", Bounds = new Rectangle(1220, 290, 80, 28), DialogResult = DialogResult.Cancel };
             AcceptButton = btnOK;
             CancelButton = btnCancel;
             Controls.AddRange(new Control[] { gridPorts, chkSoundCard, txtSoundCard, lblPTT, numPTTDelay, lblPoll, numRadio1Poll, numRadio2Poll, btnOK, btnCancel });
@@ -140,6 +147,37 @@ namespace DXLog.net
             }
             ids.Sort(StringComparer.OrdinalIgnoreCase);
             return ids;
+        }
+
+        /// <summary>
+        /// The SpectrumIDs of the spectrum sources (IsSpectrumDevice), sorted.
+        /// </summary>
+        public static List<string> SpectrumIDs()
+        {
+            List<string> ids = new List<string>();
+            foreach (Type t in typeof(ISpectrumSource).Assembly.GetTypes())
+            {
+                FieldInfo isDevice = t.GetField("IsSpectrumDevice", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                FieldInfo id = t.GetField("SpectrumID", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+                if (typeof(ISpectrumSource).IsAssignableFrom(t) && isDevice != null && id != null && (bool)isDevice.GetValue(null))
+                    ids.Add((string)id.GetValue(null));
+            }
+            ids.Sort(StringComparer.OrdinalIgnoreCase);
+            return ids;
+        }
+
+        /// <summary>
+        /// A port's Setup... opens the settings window of the spectrum source chosen in its row;
+        /// the source keeps its settings in the port's settings, with the radio number as suffix.
+        /// </summary>
+        private void gridPorts_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || gridPorts.Columns[e.ColumnIndex].Name != "SpectrumSetup")
+                return;
+            DataGridViewRow row = gridPorts.Rows[e.RowIndex];
+            int radio = Convert.ToString(row.Cells["Device"].Value) == "Radio 2" ? 2 : 1;
+            using (ISpectrumSource source = COMMain.CreateSpectrum(Convert.ToString(row.Cells["SpectrumType"].Value)))
+                source?.Setup(_config.COMPortAdd[e.RowIndex] ?? (_config.COMPortAdd[e.RowIndex] = new Hashtable()), _comMain?.RadioObject(radio), radio);
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -236,7 +236,7 @@ namespace DXLog.net
         #region Interfaces
         private void configureInterfacesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (FrmInterfaces f = new FrmInterfaces(COMMainProvider._portConfig))
+            using (FrmInterfaces f = new FrmInterfaces(COMMainProvider._portConfig, COMMainProvider))
             {
                 if (f.ShowDialog(this) == DialogResult.OK)
                     ResetInterfaces();

@@ -122,6 +122,46 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void ConfigureInterfacesChoosesTheRadiosSpectrumSourceWhoseSetupKeepsItsSettings()
+        {
+            using (Tests.DralaZa.FakeRadio radio = Tests.DralaZa.FakeRadio.Serial())
+            {
+                radio.Reply = new OperatingTests.Kenwood().Reply;
+                FrmMain main = FrmMainTests.Start();
+                try
+                {
+                    Answer<FrmInterfaces>(f =>
+                    {
+                        DataGridViewRow row = f.gridPorts.Rows[0];
+                        row.Cells["Name"].Value = radio.PortName;
+                        row.Cells["Device"].Value = "Radio 1";
+                        row.Cells["Enable"].Value = true;
+                        row.Cells["RadioType"].Value = "Kenwood";
+                        row.Cells["SpectrumType"].Value = "SpyServer";
+                        // The row's Setup... opens the SpyServer's own window: started by hand.
+                        Answer<global::DralaZa.SpectrumSource.FrmSpectrumSourceSpyServerConfig>(c =>
+                        {
+                            ((RadioButton)c.Controls.Find("rbManualStartSS", true).Single()).Checked = true;
+                            ((Button)c.Controls.Find("btnOK", true).Single()).PerformClick();
+                        });
+                        typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(f.gridPorts, new object[] { new DataGridViewCellEventArgs(f.gridPorts.Columns["SpectrumSetup"].Index, 0) });
+                        f.btnOK.PerformClick();
+                    });
+                    Click(main, "configureInterfacesToolStripMenuItem");
+                    Assert.IsType<global::DralaZa.SpectrumSource.SpectrumSourceSpyServer>(main.COMMainProvider._spectrum1Object);
+                }
+                finally
+                {
+                    main.Close();
+                }
+                PortConfiguration saved = new PortConfiguration();
+                Assert.Equal("SpyServer", saved.COMPortAdd[0]["SpectrumType"]);
+                Assert.Equal("false", saved.COMPortAdd[0]["Spectrum_SpyServer_StartSS1"]);
+            }
+        }
+
+        [Fact]
         public void ResetInterfacesReopensThePortsWithTheSavedSettings()
         {
             TcpListener radio = new TcpListener(IPAddress.Loopback, 0);

@@ -619,6 +619,13 @@ namespace Tests.DXLognet
                     Assert.True(range.Lo_Hz < 14020000 && range.Hi_Hz > 14025000);
                     var shown = new SpectrumSourceTests.Capture { Data = ((float[])lineField.GetValue(map)).Select(v => (byte)(v * 255)).ToArray(), Low = range.Lo_Hz, High = range.Hi_Hz };
                     Assert.InRange(shown.Peak(), shown.BinOf(14025000) - 3, shown.BinOf(14025000) + 3);
+
+                    // The Spectrum check is kept with the window: the log opened again shows it.
+                    main.CloseContestFile();
+                    Assert.True(main.OpenContestFile(Log));
+                    map = (FrmBandMap)Window(main, "FrmBandMap1");
+                    Assert.True(Item(map.ContextMenuStrip.Items, "spectrumToolStripMenuItem").Checked);
+                    Assert.True(Until(() => lineField.GetValue(map) != null));
                 }
                 finally
                 {
