@@ -228,6 +228,14 @@ namespace DXLog.net
 
         public void FocusEntryLine()
         {
+            // Mono gives the keys only to the active MDI child, which it raises to the top: the log
+            // is activated and goes back to its place behind the windows in front of it.
+            if (IsMdiChild && MdiParent.ActiveMdiChild != this)
+            {
+                int place = Parent.Controls.GetChildIndex(this);
+                Activate();
+                Parent.Controls.SetChildIndex(this, place);
+            }
             FocusLine(GetLogEntryLine(_cdata.FocusedRadio == 2 && _lines[LOG_LINES + 1] != null ? LOG_LINES + 1 : LOG_LINES));
         }
 

@@ -255,12 +255,23 @@ namespace DXLog.net
 
         /// <summary>
         /// Whenever the main window becomes active the keyboard goes back to the entry line,
-        /// after the window has handed the focus to its active child.
+        /// after the window has handed the focus to its active child. Mono keeps the main window
+        /// active while a dialog is shown, so no Activated follows the dialog: this looks at the
+        /// activation message itself, and, as no message comes without a window manager, at the
+        /// main window being enabled again when the dialog closes.
         /// </summary>
-        protected override void OnActivated(EventArgs e)
+        protected override void WndProc(ref Message m)
         {
-            base.OnActivated(e);
-            BeginInvoke(new Action(ReturnFocus));
+            base.WndProc(ref m);
+            if (m.Msg == 0x06 && ((int)m.WParam & 0xFFFF) != 0) // WM_ACTIVATE, not WA_INACTIVE
+                BeginInvoke(new Action(ReturnFocus));
+        }
+
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            if (Enabled && IsHandleCreated)
+                BeginInvoke(new Action(ReturnFocus));
         }
 
         private void mainToolbar_Paint(object sender, PaintEventArgs e)
@@ -517,6 +528,9 @@ namespace DXLog.net
                 {
                     _activeForms.Remove(windowName);
                     SaveWindowLayout(f, _closingContestWindows);
+                    // The MDI area activates the next window without telling it (Mono).
+                    if (!_closingContestWindows)
+                        BeginInvoke(new Action(ReturnFocus));
                 };
                 _activeForms[windowName] = f;
                 if (f is FrmSpectrumParams sp)
@@ -558,6 +572,8 @@ namespace DXLog.net
             ToolStripMenuItem item = WindowItem(windowsToolStripMenuItem, "win" + windowName);
             if (item != null)
                 item.Checked = true;
+            // A shown window takes the keyboard, also where no activation hands it back (Mono).
+            ReturnFocus();
         }
 
         /// <summary>

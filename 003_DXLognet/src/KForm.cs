@@ -684,8 +684,12 @@ namespace DXLog.net
                             break;
                     }
                     System.Threading.Thread.Sleep(10);
-                    if (Form.ActiveForm == this)
+                    // Form.ActiveForm is the main window while one of its MDI children is active.
+                    if ((IsMdiChild ? MdiParent.ActiveMdiChild : Form.ActiveForm) == this)
                     {
+                        // A box the user types in (the cluster command line) keeps the keyboard.
+                        if (ActiveControl is TextBoxBase box && !box.ReadOnly)
+                            return;
                         System.Windows.Forms.ContextMenuStrip cms = this.ContextMenuStrip;
                         if (cms == null || !cms.Visible)
                         {

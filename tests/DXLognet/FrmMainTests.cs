@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DXLog.net;
 using DXLogDAL;
@@ -116,6 +118,52 @@ namespace Tests.DXLognet
             try
             {
                 Assert.Equal(2, main.ContestDataProvider.QSOList.Count);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        // Keys typed one by one, as the X server hands them to Mono, which gives them to the control
+        // that has the keyboard focus.
+        private static void Type(FrmMain main, string keys)
+        {
+            Queue queue = (Queue)typeof(SendKeys).GetField("keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (System.Text.RegularExpressions.Match key in System.Text.RegularExpressions.Regex.Matches(keys, "{[A-Z]+}|."))
+            {
+                typeof(SendKeys).GetMethod("Parse", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { key.Value });
+                typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { main.Handle, queue });
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+        }
+
+        [Fact]
+        public void EntryLineTakesTheKeysAgainAfterAWindowOpensOrClosesAndAfterADialog()
+        {
+            DALSQLMain dal = new DALSQLMain(Log);
+            dal.WriteHeader(new DALHeader { ContestName = "CQ-WPX-CW", Callsign = "DL1AAA" });
+            dal.Close();
+            FrmMain main = Start(Log);
+            try
+            {
+                main.ShowWindow("FrmRate");
+                Type(main, "OK1AB 5{ENTER}");
+                main.MdiChildren.Single(f => f.Name == "FrmRate").Close();
+                Type(main, "SP9ZZ 7{ENTER}");
+                using (Timer close = new Timer { Interval = 100 })
+                using (Form dialog = new Form())
+                {
+                    close.Tick += (s, e) => dialog.Close();
+                    close.Start();
+                    dialog.ShowDialog(main);
+                }
+                Type(main, "HA8AA 9{ENTER}");
+                Assert.Equal(new[] { "OK1AB", "SP9ZZ", "HA8AA" }, main.ContestDataProvider.QSOList.Select(q => q.Callsign));
             }
             finally
             {
