@@ -538,7 +538,9 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Status of this station (band, mode, frequencies, operator) for the other stations.
+        /// Status of this station (band, mode, frequencies, operator) for the other stations and
+        /// the cluster program's skimmer tracking: sent when the network is switched on, a log
+        /// opens, and on each change of band, mode, period, frequency, operator or station type.
         /// </summary>
         private void SendStatusInfo()
         {

@@ -392,6 +392,9 @@ namespace DXLog.net
                     ContestDataProvider.Radio1_FreqA = (double)cdef.GetFreqFromBand(band);
                 if (COMMainProvider.RadioObject(2) == null && band != string.Empty)
                     ContestDataProvider.Radio2_FreqA = (double)cdef.GetFreqFromBand(band);
+                // the other stations hear of this station's band, mode and period, now and on each change
+                ContestDataProvider.ActivePBMChangedEvent += SendStatusInfo;
+                SendStatusInfo();
 
                 panelQSO = new FrmLog(this, ContestDataProvider);
                 panelQSO.MdiParent = this;

@@ -116,6 +116,7 @@ namespace DXLog.net
         /// <summary>
         /// Shows a radio's frequency, band and mode on its entry line when the radio reports a
         /// change; changes the program made itself stay until the radio reports something new.
+        /// A new frequency goes to the other stations (a new band or mode through its event).
         /// </summary>
         internal void ShowRadioInfo(int radioNumber)
         {
@@ -154,6 +155,8 @@ namespace DXLog.net
                     else
                         cdata.ActiveR1Band = band;
                 }
+                else
+                    SendStatusInfo();
             }
             if (!string.IsNullOrEmpty(catMode) && _shownRadioMode[radioNumber - 1] != catMode)
             {
@@ -477,6 +480,7 @@ namespace DXLog.net
             ContestDataProvider.StationType = stationType;
             ConfigFile.Config.Save("StationType", stationType);
             ShowStationType();
+            SendStatusInfo();
             foreach (int lineNumber in new[] { RADIO1_ENTRY_LINE, 11 })
             {
                 UCQSO line = panelQSO?.GetLogEntryLine(lineNumber);
@@ -836,6 +840,7 @@ namespace DXLog.net
                     return;
                 ContestDataProvider.ActiveOperator = operators.Text.Trim().ToUpper();
             }
+            SendStatusInfo();
             foreach (int lineNumber in new[] { RADIO1_ENTRY_LINE, 11 })
             {
                 DXQSO qso = panelQSO?.GetLogEntryLine(lineNumber)?.ActualQSO;

@@ -188,6 +188,17 @@ namespace Tests.DXLognet
             Assert.True(WaitFor(() => Spots().Any(s => s.Callsign == "OH2AA" && s.Band == "15")));
         }
 
+        [Fact]
+        public void BandChangeGoesToTheOtherStationsAsStatus()
+        {
+            Start();
+            string band = _main.ContestDataProvider.ActiveR1Band;
+            _main.Controls.OfType<ToolStrip>().Single(t => t.Name == "mainToolbar").Items["tsbBandUp"].PerformClick();
+            string newBand = _main.ContestDataProvider.ActiveR1Band, freq = _main.ContestDataProvider.Radio1_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Assert.NotEqual(band, newBand);
+            Assert.True(WaitFor(() => All<NetworkMsgStatusInfo>("STI", (o, d) => o.GetHeaderFromStructure(d)).Any(si => si.StationID == "RUN1" && si.Band == newBand && si.Radio1Freq == freq)));
+        }
+
         [Theory]
         [InlineData(0, true, false)]
         [InlineData(1, false, false)]
@@ -280,6 +291,12 @@ namespace Tests.DXLognet
             var o = new T();
             read(o, Heard(type).MsgData);
             return o;
+        }
+
+        private List<T> All<T>(string type, Action<T, byte[]> read) where T : new()
+        {
+            lock (_heard)
+                return _heard.Where(m => m.MsgType == type).Select(m => { var o = new T(); read(o, m.MsgData); return o; }).ToList();
         }
 
         private CWKeyerWrapper Keyer => Get<CWKeyerWrapper>(_main, "_cwKeyer");
