@@ -92,6 +92,26 @@ namespace DXLog.net
             }
         }
 
+        /// <summary>
+        /// The short-path heading (degrees) from our country to another.
+        /// </summary>
+        internal int BeamHeading(DXCC dxcc)
+        {
+            // Longitudes are negated before the azimuth call, so the calculator takes the
+            // other sign for longitude.
+            DXLogCalculators.MaidenheadLocator.LatLong mylat = new DXLogCalculators.MaidenheadLocator.LatLong()
+            {
+                Lat = (double)ContestDataProvider.activeContest.MyDXCC.Latitude,
+                Long = -(double)ContestDataProvider.activeContest.MyDXCC.Longitude
+            };
+            DXLogCalculators.MaidenheadLocator.LatLong otherlat = new DXLogCalculators.MaidenheadLocator.LatLong()
+            {
+                Lat = (double)dxcc.Latitude,
+                Long = -(double)dxcc.Longitude
+            };
+            return (int)DXLogCalculators.MaidenheadLocator.Azimuth(mylat, otherlat);
+        }
+
         public void handleRequestDXCCLineModifyEvent(DXCDataTableData dd, bool DeleteSpot)
         {
             DXCLine d = new DXCLine();
@@ -118,19 +138,7 @@ namespace DXLog.net
 
                 if (dxcc != null)
                 {
-                    // Longitudes are negated before the azimuth call, so the calculator takes the
-                    // other sign for longitude.
-                    DXLogCalculators.MaidenheadLocator.LatLong mylat = new DXLogCalculators.MaidenheadLocator.LatLong()
-                    {
-                        Lat = (double)ContestDataProvider.activeContest.MyDXCC.Latitude,
-                        Long = -(double)ContestDataProvider.activeContest.MyDXCC.Longitude
-                    };
-                    DXLogCalculators.MaidenheadLocator.LatLong otherlat = new DXLogCalculators.MaidenheadLocator.LatLong()
-                    {
-                        Lat = (double)dxcc.Latitude,
-                        Long = -(double)dxcc.Longitude
-                    };
-                    int az = (int)DXLogCalculators.MaidenheadLocator.Azimuth(mylat, otherlat);
+                    int az = BeamHeading(dxcc);
                     d.Az = az;
                     // Long path is the opposite direction, e.g. azimuth 300 gives (300+180)%360 =
                     // 120.

@@ -734,10 +734,12 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Sends the looked-up callsign of an entry line to the other stations and windows.
+        /// The entry line's call, on Space or Tab or as it changes (Broadcast ▸ callsign on space or
+        /// tab / when changed), goes with its lookup to the broadcast address.
         /// </summary>
         public void handle_LookupInfoBroadcast(DXQSO qso, string reason)
         {
+            BCWorker.Handle_LookupInfo(qso);
         }
 
         /// <summary>

@@ -428,6 +428,18 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void CallTypedWithSpaceGoesOutWithItsLookup()
+        {
+            List<string> texts = ListenToBroadcasts(out string address);
+            Start("BroadcastAddress", address, "callsignOnSpaceOrTabToolStripMenuItem", true);
+            Control call = _main.CurrentEntryLine.Controls["txtCallSign"];
+            call.Text = "K1ZZ";
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(call, new object[] { new KeyEventArgs(Keys.Space) });
+            // Germany to the United States: 303° on the short path
+            Assert.True(WaitFor(() => { lock (texts) return texts.Any(t => t.Contains("<call>K1ZZ</call><countryprefix>K</countryprefix><country>United States</country><zone>05</zone><continent>NA</continent><beamheading>303<")); }));
+        }
+
+        [Fact]
         public void SpotIsCorrectedAndDeletedFromTheClusterWindow()
         {
             List<string> texts = ListenToBroadcasts(out string address);
