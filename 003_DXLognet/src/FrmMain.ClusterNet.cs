@@ -468,6 +468,11 @@ namespace DXLog.net
                 case "INF":
                     panelQSO?.SetMessage1(msg.MsgSender + ": " + ((NetworkMsgInfo)netObject).InfoText);
                     break;
+                case "TXS":
+                    // what another station sends shows on the info line while its transmitter is on
+                    NetworkMsgTXStatus txs = (NetworkMsgTXStatus)netObject;
+                    panelQSO?.SetMessage1(txs.Transmit == "0" ? string.Empty : msg.MsgSender + " TX: " + txs.MessageText);
+                    break;
                 case "SKD":
                     NetworkMsgSked sked = (NetworkMsgSked)netObject;
                     DateTime.TryParse(sked.SkedTime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out DateTime skedTime);
@@ -552,6 +557,32 @@ namespace DXLog.net
                 StationID = NetworkStationID, Band = cdata.ActiveR1Band, Mode = cdata.ActiveR1Mode, StationType = cdata.StationType,
                 QSYFreq = string.Empty, Radio1Freq = cdata.Radio1_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture),
                 Radio2Freq = cdata.Radio2_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture), LoggedOp = cdata.ActiveOperator
+            });
+        }
+
+        private string _cwMessageText = string.Empty;
+
+        /// <summary>
+        /// The keyer keyed or released a radio: its TX status for the Op info window, and for the
+        /// other stations (TXS) the transmitting radio ("0" when off), the interlock option, the
+        /// calls and serials of the entry lines and the message being sent.
+        /// </summary>
+        private void handle_RadioTXStatusChange(int radioNumber, bool txStatus)
+        {
+            if (ContestDataProvider == null)
+                return;
+            ContestDataProvider.Radios[radioNumber].TXStatus = txStatus;
+            if (_activeForms.TryGetValue("FrmOpInfo", out object opInfo))
+                ((FrmOpInfo)opInfo).ShowRadioTXStatus();
+            if (!networkEnabled || panelQSO == null)
+                return;
+            DXQSO q1 = panelQSO.GetLogEntryLine(RADIO1_ENTRY_LINE)?.ActualQSO, q2 = panelQSO.GetLogEntryLine(RADIO1_ENTRY_LINE + 1)?.ActualQSO;
+            CreateNetworkMessage("TXS", "ALL", new NetworkMsgTXStatus
+            {
+                StationID = NetworkStationID, Version = NetworkMsgProcessor.ProtocolVersion.ToString(), Transmit = txStatus ? radioNumber.ToString() : "0",
+                Interlock = softwareInterlockEnabledToolStripMenuItem.Checked ? "1" : "0", Callsign1 = q1?.Callsign, Callsign2 = q2?.Callsign,
+                Serial1 = q1?.Nr.ToString(), Serial2 = q2?.Nr.ToString(), Serial1Reserved = q1?.NumberReserved == true ? "1" : "0",
+                Serial2Reserved = q2?.NumberReserved == true ? "1" : "0", MessageID = _cwKeyer.MessageID, MessageText = _cwMessageText
             });
         }
 

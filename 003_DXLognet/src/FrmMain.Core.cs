@@ -125,6 +125,7 @@ namespace DXLog.net
             COMMainProvider = new COMMain(new PortConfiguration());
             _cwKeyer = new CWKeyerWrapper(COMMainProvider);
             COMMainProvider.TXRadioChangedEvent += new COMMain.TXRadioChange(handle_TXRadioChanged);
+            COMMainProvider.RadioTXStatusChangeEvent += handle_RadioTXStatusChange;
             _cwKeyer.Keyer.CWSpeedChange += new CWKeyer.CWKey.CWSpeedChangeDelegate(handle_CWSpeedChange);
             InitializeMessages();
 

@@ -755,6 +755,7 @@ namespace DXLog.net
             if (!TransmitAllowed(TXOnRadio))
                 return;
             _interlockMsgId = msgId;
+            _cwMessageText = message;
 
             // A leading $CR is removed from the text and turned into a macro command tagged with
             // the radio number, e.g. $CR2.

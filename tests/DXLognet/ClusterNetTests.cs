@@ -371,6 +371,23 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void TransmittingShowsOnTheOtherStations()
+        {
+            Start();
+            FrmMainTests.Enter(_main, "K1ZZ");
+            _main.SendCW("F1", "TEST", 1, false);
+            Assert.True(WaitFor(() => All<NetworkMsgTXStatus>("TXS", (o, d) => o.GetHeaderFromStructure(d)).Any(t => t.StationID == "RUN1" && t.Transmit == "1" && t.MessageID == "F1" && t.MessageText == "TEST" && t.Serial1 == "2")));
+            Assert.True(WaitFor(() => All<NetworkMsgTXStatus>("TXS", (o, d) => o.GetHeaderFromStructure(d)).Any(t => t.Transmit == "0"), 5000));
+
+            // the other station's transmitter shows on the info line while it is on
+            var message = Get<Label>(Get<FrmLog>(_main, "panelQSO"), "_message1");
+            Send("TXS", new NetworkMsgTXStatus { StationID = "RUN2", Transmit = "1", MessageText = "CQ TEST" });
+            Assert.True(WaitFor(() => message.Text == "RUN2 TX: CQ TEST"));
+            Send("TXS", new NetworkMsgTXStatus { StationID = "RUN2", Transmit = "0" });
+            Assert.True(WaitFor(() => message.Text == string.Empty));
+        }
+
+        [Fact]
         public void InfoSkedAndPartnerMessagesLandInTheirPlaces()
         {
             Start();
