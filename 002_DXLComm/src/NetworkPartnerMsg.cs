@@ -4,8 +4,9 @@ using System.Runtime.InteropServices;
 namespace DXLComm
 {
     /// <summary>
-    /// A partner's callsign (PAR, and the keep-alive XXX in the small envelope); 64 chars, so it fits the small envelope's 200 bytes.
-    /// Packed like NetworkMsgTXStatus: 64 Unicode chars (128 bytes), zero-padded to 500.
+    /// A partner's callsign (PAR, and the keep-alive XXX in the small envelope) for a slot (A, B or C)
+    /// of the partner window; 68 chars, so it fits the small envelope's 200 bytes.
+    /// Packed like NetworkMsgTXStatus: 68 Unicode chars (136 bytes), zero-padded to 500.
     /// </summary>
     public class NetworkPartnerMsg
     {
@@ -29,6 +30,9 @@ namespace DXLComm
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
             public string Frequency;
+
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)]
+            public string Slot;
         }
 
         public string StationID;
@@ -36,6 +40,7 @@ namespace DXLComm
         public string Band;
         public string Mode;
         public string Frequency;
+        public string Slot;
 
         public void CreateStruct()
         {
@@ -44,6 +49,7 @@ namespace DXLComm
             _structPartnerMsg.Band = Band;
             _structPartnerMsg.Mode = Mode;
             _structPartnerMsg.Frequency = Frequency;
+            _structPartnerMsg.Slot = Slot;
         }
 
         private void GetValuesFromStruct()
@@ -53,6 +59,7 @@ namespace DXLComm
             Band = _structPartnerMsg.Band;
             Mode = _structPartnerMsg.Mode;
             Frequency = _structPartnerMsg.Frequency;
+            Slot = _structPartnerMsg.Slot;
         }
 
         public byte[] StructToByteArray(Object _oStruct)

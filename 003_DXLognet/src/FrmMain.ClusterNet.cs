@@ -480,12 +480,12 @@ namespace DXLog.net
                     _dalMain?.WriteSKED(new DXSked { Callsign = sked.Callsign, SkedTime = skedTime, Frequency = skedFreq, Mode = sked.Mode, Comments = sked.Comments }.ConvertToDAL());
                     break;
                 case "PAR":
-                    // a partner's call goes to the first free row of the partner window, when
-                    // it is for this band and mode or the window filters none
+                    // a partner's call goes to the real-time slot it names in the partner window,
+                    // when it is for this band and mode or the window filters none
                     NetworkPartnerMsg par = (NetworkPartnerMsg)netObject;
                     if (_activeForms.ContainsKey("FrmPartner") && ContestDataProvider != null && (ContestDataProvider.Partner_NoBandModeFiltering ||
                         (par.Band == ContestDataProvider.ActiveR12Band && par.Mode == ContestDataProvider.ActiveR12Mode)))
-                        ((FrmPartner)_activeForms["FrmPartner"]).NewData("-1", par.Callsign);
+                        ((FrmPartner)_activeForms["FrmPartner"]).NewData(par.Slot, par.Callsign);
                     break;
                 case "QTC":
                     ReceiveQTC((NetworkQTC)netObject);
@@ -557,6 +557,24 @@ namespace DXLog.net
                 StationID = NetworkStationID, Band = cdata.ActiveR1Band, Mode = cdata.ActiveR1Mode, StationType = cdata.StationType,
                 QSYFreq = string.Empty, Radio1Freq = cdata.Radio1_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture),
                 Radio2Freq = cdata.Radio2_FreqA.ToString(System.Globalization.CultureInfo.InvariantCulture), LoggedOp = cdata.ActiveOperator
+            });
+        }
+
+        /// <summary>
+        /// The call typed on an entry line goes in real time to the partner stations (PAR), for
+        /// the slot of the partner window's "As support ▸ send to first/second/third slot": while
+        /// that window is open with real time enabled, or always with "Always send data".
+        /// </summary>
+        private void SendPartnerCall(int radioNumber, string callsign)
+        {
+            ContestData cdata = ContestDataProvider;
+            DXQSO qso = panelQSO?.GetLogEntryLine(radioNumber == 2 ? RADIO1_ENTRY_LINE + 1 : RADIO1_ENTRY_LINE)?.ActualQSO;
+            if (!networkEnabled || qso == null || !(cdata.Partner_AlwaysSendData || (cdata.Partner_RealTime && _activeForms.ContainsKey("FrmPartner"))))
+                return;
+            CreateNetworkMessage("PAR", "ALL", new NetworkPartnerMsg
+            {
+                StationID = NetworkStationID, Callsign = callsign, Band = qso.Band, Mode = qso.Mode,
+                Frequency = qso.Frequency_kHz.ToString("0.0", CultureInfo.InvariantCulture), Slot = ((char)('A' + cdata.Partner_SupportSendTo - 1)).ToString()
             });
         }
 

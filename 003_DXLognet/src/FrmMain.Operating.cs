@@ -30,11 +30,19 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Puts the opened log on the technique, listen mode, station type and SO2R scenario the
-        /// settings keep, and lets the radios' polling show what they report on the entry lines.
+        /// Puts the opened log on the technique, listen mode, station type, SO2R scenario and
+        /// partner window options the settings keep, and lets the radios' polling show what they
+        /// report on the entry lines.
         /// </summary>
         private void ApplyOperatingSettings()
         {
+            ContestData cdata = ContestDataProvider;
+            cdata.Partner_RealTime = ConfigFile.Config.Read("Partner_RealTime", cdata.Partner_RealTime);
+            cdata.Partner_AlwaysSendData = ConfigFile.Config.Read("Partner_AlwaysSendData", cdata.Partner_AlwaysSendData);
+            cdata.Partner_NoBandModeFiltering = ConfigFile.Config.Read("Partner_NoBandModeFiltering", cdata.Partner_NoBandModeFiltering);
+            cdata.Partner_GrabDeletesOnPartner = ConfigFile.Config.Read("Partner_GrabDeletesOnPartner", cdata.Partner_GrabDeletesOnPartner);
+            cdata.Partner_SupportSendTo = ConfigFile.Config.Read("Partner_SupportSendTo", cdata.Partner_SupportSendTo);
+            cdata.Partner_RunnerDisplay = ConfigFile.Config.Read("Partner_RunnerDisplay", cdata.Partner_RunnerDisplay);
             foreach (string option in OperatingOptions)
                 OperatingOption(option).Checked = ConfigFile.Config.Read("Operating_" + option, OperatingOption(option).Checked);
             ContestData.Technique technique;

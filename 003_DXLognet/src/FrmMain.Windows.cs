@@ -204,11 +204,12 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// A call typed on an entry line goes to the radio's N+1 window, which searches the
-        /// master SCP file for it.
+        /// A call typed on an entry line goes to the partner stations, the world map (the focused
+        /// radio's) and the radio's N+1 window, which searches the master SCP file for it.
         /// </summary>
         public void handle_CallChanged(int radioNumber, string callsign)
         {
+            SendPartnerCall(radioNumber, callsign);
             if (radioNumber == ContestDataProvider.FocusedRadio && _activeForms.TryGetValue("FrmWorldMap", out object map))
                 ((FrmWorldMap)map).ShowCall(callsign);
             if (_activeForms.TryGetValue("FrmCheckNPlusOne" + (radioNumber == 2 ? 2 : 1), out object f))

@@ -394,13 +394,23 @@ namespace Tests.DXLognet
             _main.ShowWindow("FrmPartner");
             Send("INF", new NetworkMsgInfo { StationID = "RUN2", InfoText = "QRT 5 min" });
             Send("SKD", new NetworkMsgSked { StationID = "RUN2", Callsign = "JA1ZZ", SkedTime = "2026-12-13 23:30", Frequency = "7010.5", Mode = "CW", Comments = "LP" });
-            Send("PAR", new NetworkPartnerMsg { StationID = "RUN2", Callsign = "OH2BH", Band = _main.ContestDataProvider.ActiveR12Band, Mode = "CW", Frequency = "14030.0" });
+            Send("PAR", new NetworkPartnerMsg { StationID = "RUN2", Callsign = "OH2BH", Band = _main.ContestDataProvider.ActiveR12Band, Mode = "CW", Frequency = "14030.0", Slot = "B" });
             var message = Get<Label>(Get<FrmLog>(_main, "panelQSO"), "_message1");
             Assert.True(WaitFor(() => message.Text == "RUN2: QRT 5 min"));
             var dal = Get<global::DXLogDAL.DALSQLMain>(_main, "_dalMain");
             Assert.True(WaitFor(() => dal.ReadAllSkeds().Any(k => k.Callsign == "JA1ZZ" && k.Frequency == 7010.5 && k.SkedTime.Hour == 23)));
             Form partner = Application.OpenForms["FrmPartner"];
-            Assert.True(WaitFor(() => partner.Controls.Find("lb1", true)[0].Text == "OH2BH"));
+            Assert.True(WaitFor(() => partner.Controls.Find("lbReal2", true)[0].Text == "OH2BH"));
+        }
+
+        [Fact]
+        public void CallTypedGoesToThePartnersSlot()
+        {
+            Start("Partner_RealTime", true);
+            _main.ShowWindow("FrmPartner");
+            Get<ToolStripMenuItem>(Application.OpenForms["FrmPartner"], "sendToSecondSlotToolStripMenuItem").PerformClick();
+            _main.CurrentEntryLine.Controls["txtCallSign"].Text = "OH2BH";
+            Assert.True(WaitFor(() => All<NetworkPartnerMsg>("PAR", (o, d) => o.GetHeaderFromStructure(d)).Any(p => p.StationID == "RUN1" && p.Callsign == "OH2BH" && p.Slot == "B")));
         }
 
         [Fact]
