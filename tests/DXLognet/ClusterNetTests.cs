@@ -500,6 +500,22 @@ namespace Tests.DXLognet
             Assert.True(WaitFor(() => { lock (texts) return texts.Any(t => t.Contains("<action>delete</action><dxcall>OH2AB</dxcall>")); }));
         }
 
+        [Fact]
+        public void ON4KSTShowsTheReceivedLinesOneUnderAnother()
+        {
+            Start("ON4KSTHost", "127.0.0.1", "ON4KSTPort", _cluster.Port);
+            _main.ShowWindow("FrmON4KST");
+            var kst = (FrmON4KST)Application.OpenForms["FrmON4KST"];
+            var box = (TextBox)kst.Controls["txtReceive"];
+            // its Connect button acts on the mouse press
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(kst.Controls["btnConnect"], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            Assert.True(WaitFor(() => box.Text.EndsWith("login: ")));
+            kst.SendText("DL1AAA\r\n");
+            Assert.True(WaitFor(() => box.Lines.Any(l => l.StartsWith("DX de W1BAD"))));
+            Assert.Equal("Welcome", box.Lines[0]);
+            Assert.True(box.Multiline && box.ClientSize.Height > 10 * box.Font.Height);
+        }
+
         [Theory]
         [InlineData("DX de K1ABC:     14025.0  DL1XYZ       CW 599                      1200Z", "K1ABC", 14025.0, "DL1XYZ", "CW 599", "CW")]
         [InlineData("DX de W1BAD-#:   7010.5   UA1AAA       RTTY 20 dB                 2359Z", "W1BAD-#", 7010.5, "UA1AAA", "RTTY 20 dB", "RTTY")]
