@@ -715,10 +715,7 @@ namespace DXLog.net
             {
                 if (dxcc == null || ContestDataProvider?.activeContest.MyDXCC == null)
                     return;
-                DXLogCalculators.DXCC my = ContestDataProvider.activeContest.MyDXCC;
-                azimuth = (int)DXLogCalculators.MaidenheadLocator.Azimuth(
-                    new DXLogCalculators.MaidenheadLocator.LatLong() { Lat = (double)my.Latitude, Long = -(double)my.Longitude },
-                    new DXLogCalculators.MaidenheadLocator.LatLong() { Lat = (double)dxcc.Latitude, Long = -(double)dxcc.Longitude });
+                azimuth = BeamHeading(dxcc);
                 if (longPath)
                     azimuth = (azimuth + 180) % 360;
             }
