@@ -628,6 +628,14 @@ namespace DXLog.net
                 case "FrmAzimuthStatistics": f = new FrmAzimuthStatistics(cdata); break;
                 case "FrmBandLimitQSY": f = new FrmBandLimitQSY(cdata); break;
                 case "FrmRadioAntStatus": f = new FrmRadioAntStatus(cdata); break;
+                case "FrmSummary": f = new FrmSummary(cdata); break;
+                case "FrmCustomMultList1":
+                case "FrmCustomMultList2":
+                case "FrmCustomMultList3": f = new FrmCustomMultList(cdata, windowName.Last() - '0'); break;
+                case "FrmWkdDXCC": f = new FrmWkdDXCC(cdata); break;
+                case "FrmWkdPrefixList": f = new FrmWkdPrefixList(cdata); break;
+                case "FrmSkeds": f = new FrmSkeds(cdata); ((FrmSkeds)f).SkedSelected += s => handleSkedSelectedEvent(s.Callsign, s.Frequency, s.Mode, false); break;
+                case "FrmClock": f = new FrmClock(cdata); break;
                 default:
                     return null;
             }

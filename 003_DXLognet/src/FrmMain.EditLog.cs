@@ -191,6 +191,7 @@ namespace DXLog.net
             {
                 ContestDataProvider.UpdateQSO(qso);
                 panelQSO.RefreshLog();
+                RefreshWindowsOnQSO(qso);
             }
             else
                 CurrentEntryLine.refresh_screen_data("ALL");

@@ -268,14 +268,8 @@ namespace DXLog.net
                 ContestData cdata = ContestDataProvider;
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine(cdata.dalHeader.ContestName + " - " + cdata.dalHeader.Callsign);
-                sb.AppendLine(string.Format("{0,-10}{1,8}{2,10}{3,8}{4,10}", "", "QSOs", "Points", "Mult", "Avg"));
-                foreach (string key in cdata.activeContest.cdata.Bands.Concat(cdata.activeContest.cdata.Modes).Concat(cdata.SummaryTableData.Keys).Distinct()
-                    .Where(k => k != "TOTAL" && cdata.SummaryTableData.ContainsKey(k)).Concat(new[] { "TOTAL" }))
-                {
-                    SummaryData d = cdata.SummaryTableData.ContainsKey(key) ? cdata.SummaryTableData[key] : new SummaryData();
-                    sb.AppendLine(string.Format("{0,-10}{1,8}{2,10}{3,8}{4,10:0.00}", key, d.ValidQSO, d.Points, d.Mult, d.AVGR));
-                }
-                sb.AppendLine("Score: " + cdata.Score);
+                foreach (string line in FrmSummary.SummaryLines(cdata))
+                    sb.AppendLine(line);
                 File.WriteAllText(f, sb.ToString());
                 return "Summary written to " + f;
             });

@@ -68,19 +68,11 @@ namespace DXLog.net
         {
         }
 
-        private void tsbSummary_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbPartials_Click(object sender, EventArgs e)
         {
         }
 
         private void tsbStatus_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbSkeds_Click(object sender, EventArgs e)
         {
         }
     }

@@ -165,6 +165,8 @@ namespace DXLog.net
         private void tsbDXCluster_Click(object sender, EventArgs e) => ShowWindow("FrmDXCluster");
         private void tsbWorldMap_Click(object sender, EventArgs e) => ShowWindow("FrmWorldMap");
         private void tsbNote_Click(object sender, EventArgs e) => addQSONoteToolStripMenuItem_Click(sender, e);
+        private void tsbSummary_Click(object sender, EventArgs e) => ShowWindow("FrmSummary");
+        private void tsbSkeds_Click(object sender, EventArgs e) => ShowWindow("FrmSkeds");
 
         /// <summary>
         /// The worked grid squares map's options, kept in the settings.
@@ -239,10 +241,12 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// A logged QSO redraws the windows that show the log.
+        /// A logged or edited QSO redraws the windows that show the log.
         /// </summary>
         private void RefreshWindowsOnQSO(DXQSO qso)
         {
+            foreach (KLinesForm w in _activeForms.Values.OfType<KLinesForm>().ToList())
+                w.RefreshLines();
             if (_activeForms.TryGetValue("FrmWkdGridsquares", out object map))
                 ((FrmWkdGridsquares)map).ActiveBandChanged();
             if (_activeForms.TryGetValue("FrmStatistics", out object stats))

@@ -22,7 +22,7 @@ namespace Tests.DXLognet
     /// open windows come back at their place when the log is opened again.
     /// </summary>
     [Collection("Config")]
-    public class WindowsTests : IDisposable
+    public partial class WindowsTests : IDisposable
     {
         private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
         private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
