@@ -183,6 +183,20 @@ namespace DXLog.net
 			return result;
 		}
 
+		/// <summary>
+		/// The check-partial calls: those of the check-partial list and of the log that contain
+		/// the typed part; none for an empty part.
+		/// </summary>
+		public List<string> SearchSCPForPartial(string part)
+		{
+			string p = part.ToUpper().Trim();
+			if (p == string.Empty)
+				return new List<string>();
+			IEnumerable<string> log = LogCallsigns?.Invoke() ?? Enumerable.Empty<string>();
+			lock (_masterSCP ?? new object())
+				return (_masterSCP?.CallList ?? new List<string>()).Concat(log).Where(c => c.Contains(p)).Distinct().OrderBy(c => c).ToList();
+		}
+
 		private static bool IsN1(string a, string b)
 		{
 			if (Math.Abs(a.Length - b.Length) > 1 || a.Length == 0)

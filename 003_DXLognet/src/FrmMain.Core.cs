@@ -542,6 +542,8 @@ namespace DXLog.net
                     sp.RadioNumber = windowName.EndsWith("2") ? 2 : 1;
                     sp.SetDeviceName(GetSpectrumDeviceName(sp.RadioNumber));
                 }
+                if (f is KLinesForm lines)
+                    lines.EntryLine = () => EntryLineQSO(lines.RadioNumber);
                 f.InitializeLayout();
                 if (f is FrmCheckNPlusOne n1)
                 {
@@ -629,6 +631,10 @@ namespace DXLog.net
                 case "FrmBandLimitQSY": f = new FrmBandLimitQSY(cdata); break;
                 case "FrmRadioAntStatus": f = new FrmRadioAntStatus(cdata); break;
                 case "FrmSummary": f = new FrmSummary(cdata); break;
+                case "FrmCheckCall": f = new FrmCheckCall(cdata); break;
+                case "FrmCheckMultipliers": f = new FrmCheckMultipliers(cdata); break;
+                case "FrmCheckPartials1":
+                case "FrmCheckPartials2": f = new FrmCheckPartials(cdata, radioNumber); ((FrmCheckPartials)f).CallsignClicked += call => BandMapCallsignSelected(radioNumber, call); break;
                 case "FrmCustomMultList1":
                 case "FrmCustomMultList2":
                 case "FrmCustomMultList3": f = new FrmCustomMultList(cdata, windowName.Last() - '0'); break;

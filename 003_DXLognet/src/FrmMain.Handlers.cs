@@ -64,14 +64,6 @@ namespace DXLog.net
         {
         }
 
-        private void tsbCheckMultipliers_Click(object sender, EventArgs e)
-        {
-        }
-
-        private void tsbPartials_Click(object sender, EventArgs e)
-        {
-        }
-
         private void tsbStatus_Click(object sender, EventArgs e)
         {
         }

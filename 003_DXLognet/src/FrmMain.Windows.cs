@@ -166,6 +166,8 @@ namespace DXLog.net
         private void tsbWorldMap_Click(object sender, EventArgs e) => ShowWindow("FrmWorldMap");
         private void tsbNote_Click(object sender, EventArgs e) => addQSONoteToolStripMenuItem_Click(sender, e);
         private void tsbSummary_Click(object sender, EventArgs e) => ShowWindow("FrmSummary");
+        private void tsbCheckMultipliers_Click(object sender, EventArgs e) => ShowWindow("FrmCheckMultipliers");
+        private void tsbPartials_Click(object sender, EventArgs e) => ShowWindow(ContestDataProvider?.FocusedRadio == 2 ? "FrmCheckPartials2" : "FrmCheckPartials1");
         private void tsbSkeds_Click(object sender, EventArgs e) => ShowWindow("FrmSkeds");
 
         /// <summary>
@@ -223,6 +225,18 @@ namespace DXLog.net
                     n1.scpDoWork.Set();
                 }
             }
+            // The check windows follow their radio's entry line, or the focused one.
+            foreach (KLinesForm w in _activeForms.Values.OfType<KLinesForm>().Where(w => w.FollowsEntryLine && (w.RadioNumber == 0 ? ContestDataProvider.FocusedRadio : w.RadioNumber) == radioNumber).ToList())
+                w.RefreshLines();
+        }
+
+        /// <summary>
+        /// The QSO on a radio's entry line; radio 0 is the focused one.
+        /// </summary>
+        private DXQSO EntryLineQSO(int radioNumber)
+        {
+            int radio = radioNumber == 0 ? ContestDataProvider.FocusedRadio : radioNumber;
+            return panelQSO?.GetLogEntryLine(radio == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO;
         }
 
         /// <summary>

@@ -43,6 +43,8 @@ namespace Tests.DXLognet
             Application.DoEvents();
         }
 
+        private static void TypeCall(FrmMain main, string call) => Find<TextBox>(main.CurrentEntryLine, "txtCallSign").Text = call;
+
         // A click on the window's line that holds text.
         private static void ClickLine(FrmMain main, string window, string text)
         {
@@ -68,6 +70,85 @@ namespace Tests.DXLognet
                 Assert.Equal("Score: " + main.ContestDataProvider.Score, lines.Last());
                 LogOn(main, "20", "VK2IA");
                 Assert.Equal("6", Words(Lines(main, "FrmSummary").Single(l => l.StartsWith("TOTAL")))[1]);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void CheckCallMarksTheBandsWhereTheTypedCallIsInTheLog()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogTwoBands(main);
+                Click(main, "winFrmCheckCall");
+                TypeCall(main, "DL2ABC");
+                Assert.Equal(new[] { "DL2ABC", "160", "80", "40", "20", "15", "10" }, Words(Lines(main, "FrmCheckCall")[0]));
+                Assert.Equal(new[] { "CW", "-", "-", "X", "-", "-", "-" }, Words(Lines(main, "FrmCheckCall")[1]));
+                TypeCall(main, "K1ZZ");
+                Assert.Equal(new[] { "CW", "-", "-", "X", "X", "-", "-" }, Words(Lines(main, "FrmCheckCall")[1]));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void CheckMultipliersShowsTheNewMultipliersOfTheTypedCallOnEachBand()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogTwoBands(main);
+                TypeCall(main, "W1AW");
+                Toolbar(main, "tsbCheckMultipliers");
+                // Zone 5 and the USA are worked on 40 and 20 m; K1ZZ itself is a dupe there.
+                Assert.Equal(new[] { "W1AW", "160   05 K", "80    05 K", "40    -", "20    -", "15    05 K", "10    05 K" }, Lines(main, "FrmCheckMultipliers"));
+                TypeCall(main, "K1ZZ");
+                Assert.Equal("40    dupe", Lines(main, "FrmCheckMultipliers")[3]);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void CheckPartialsListsTheCallsWithTheTypedPartAndAClickTakesOne()
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogTwoBands(main);
+                TypeCall(main, "ZZ");
+                Toolbar(main, "tsbPartials");
+                Assert.Equal(new[] { "K1ZZ" }, Lines(main, "FrmCheckPartials1"));
+                TypeCall(main, "2A");
+                ClickLine(main, "FrmCheckPartials1", "DL2ABC");
+                Assert.Equal("DL2ABC", main.CurrentEntryLine.ActualQSO.Callsign);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData("dl1ab", new[] { "DL1ABC", "DL1ABD" })]
+        [InlineData("2ABC", new[] { "DL2ABC" })]
+        [InlineData("ABC", new[] { "DL1ABC", "DL2ABC" })]
+        [InlineData(" ", new string[0])]
+        public void PartialSearchTakesTheCheckPartialListAndTheLogsCalls(string part, string[] calls)
+        {
+            FrmMain main = Start();
+            try
+            {
+                LogQSOs(main, "DL2ABC");
+                Assert.Equal(calls, main.ContestDataProvider.activeContest.SearchSCPForPartial(part));
             }
             finally
             {
