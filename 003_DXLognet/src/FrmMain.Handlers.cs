@@ -5,8 +5,7 @@ namespace DXLog.net
 {
     public partial class FrmMain : Form
     {
-        // Menu and toolbar handlers the designer wires whose jobs other groups of the program own
-        // (see the menu's groups); they do nothing until those jobs are written.
+        // Menu and toolbar handlers the designer wires; nothing in the tree defines what they do.
 
         private void redefineKeyboardKeysToolStripMenuItem_Click(object sender, EventArgs e)
         {
