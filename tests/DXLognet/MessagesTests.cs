@@ -287,7 +287,10 @@ namespace Tests.DXLognet
                 ConfigFile.Config.Save("COMPort2Name", winKeyer.PortName);
                 ConfigFile.Config.Save("COMPort2Device", "WinKeyer");
                 ConfigFile.Config.Save("COMPort2Enable", true);
-                FrmMain main = new FrmMain(new[] { Path.Combine(_dir, "contest.dxn") });
+                // A copy of the log of its own, away from the first window's.
+                string log = Path.Combine(_dir, "winkeyer.dxn");
+                File.Copy(Path.Combine(_dir, "contest.dxn"), log);
+                FrmMain main = new FrmMain(new[] { log });
                 try
                 {
                     main.Show();
@@ -310,7 +313,10 @@ namespace Tests.DXLognet
         {
             _main.CloseContestFile();
             ConfigFile.Config.Save("SoundCardEnabled", true);
-            FrmMain main = new FrmMain(new[] { Path.Combine(_dir, "contest.dxn") });
+            // A copy of the log of its own, away from the first window's.
+            string log = Path.Combine(_dir, "voice.dxn");
+            File.Copy(Path.Combine(_dir, "contest.dxn"), log);
+            FrmMain main = new FrmMain(new[] { log });
             try
             {
                 main.Show();
