@@ -28,6 +28,9 @@ namespace DXLog.net
         internal static extern bool RemoveFontMemResourceEx(IntPtr fh);
 
         private static readonly PrivateFontCollection m_pfc = new PrivateFontCollection();
+        // The one monospace family of the Mono stand-in fonts: a family made for each font and left
+        // to the finalizer is freed by libgdiplus while another font is being made from it.
+        private static readonly FontFamily m_monoFamily = Type.GetType("Mono.Runtime") != null ? FontFamily.GenericMonospace : null;
         #region Functions
         /// <summary>
         /// Builds a new DXQSO for ctDef and copies every public property by name. Values are copied
@@ -140,8 +143,11 @@ namespace DXLog.net
             }
             // Under Mono, libgdiplus draws the glyphs of a PrivateFontCollection font as empty
             // boxes, so there a monospace system font stands in for the embedded one.
-            if (fnt != null && Type.GetType("Mono.Runtime") != null)
-                fnt = new Font(FontFamily.GenericMonospace, size, style);
+            if (fnt != null && m_monoFamily != null)
+            {
+                fnt.Dispose();
+                fnt = new Font(m_monoFamily, size, style);
+            }
             // Null when the resource is missing and no loaded family contains the key.
             return fnt;
         }
