@@ -648,7 +648,7 @@ namespace DXLog.net
                     InitialDirectory = _mainForm.LogFileDirectory
                     };
 
-                if (sfd.ShowDialog() == DialogResult.OK &&
+                if (_mainForm.ShowFileDialog(sfd) == DialogResult.OK &&
                             sfd.FileName != string.Empty)
                     {
                     _fileName = sfd.FileName;

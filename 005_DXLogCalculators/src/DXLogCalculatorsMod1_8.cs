@@ -44,6 +44,7 @@ namespace DXLogCalculators
         public String MainPrefix = string.Empty;
         public String CQZone = string.Empty;
         public String ITUZone = string.Empty;
+        public String Continent = string.Empty;
         public int CTYIndex = -1;
         public decimal Latitude = 0;
         public decimal Longitude = 0;
@@ -176,6 +177,7 @@ namespace DXLogCalculators
 
                 _dxcc.CQZone = _pfxList.CQZone;
                 _dxcc.ITUZone = _pfxList.ITUZone;
+                _dxcc.Continent = _pfxList.Continent;
 
                 _dxcc.Latitude = _pfxList.Latitude;
                 _dxcc.Longitude = _pfxList.Longitude;
@@ -303,6 +305,7 @@ namespace DXLogCalculators
 
                     _dxcc.CQZone = _pfxList.CQZone;
                     _dxcc.ITUZone = _pfxList.ITUZone;
+                    _dxcc.Continent = _pfxList.Continent;
 
                     _dxcc.Latitude = _pfxList.Latitude;
                     _dxcc.Longitude = _pfxList.Longitude;
@@ -728,6 +731,19 @@ namespace DXLogCalculators
                         }
                     }
 
+                    // A "{XX}" override sets the continent.
+                    if (_pfx.Contains("{"))
+                    {
+                        int posi = _pfx.IndexOf("{");
+                        int posf = _pfx.IndexOf("}");
+
+                        if (posf > -1)
+                        {
+                            dxccPrefix.Continent = _pfx.Substring(posi + 1, posf - posi - 1);
+                            _pfx = _pfx.Replace("{" + dxccPrefix.Continent + "}", "");
+                        }
+                    }
+
                     if (_pfx.Contains("<"))
                     {
 
@@ -768,6 +784,7 @@ namespace DXLogCalculators
 
                     if (dxccPrefix.CQZone == string.Empty) dxccPrefix.CQZone = _lastDXCC.CQZone;
                     if (dxccPrefix.ITUZone == string.Empty) dxccPrefix.ITUZone = _lastDXCC.ITUZone;
+                    if (dxccPrefix.Continent == string.Empty) dxccPrefix.Continent = _lastDXCC.Continent;
 
                     // A latitude or longitude of exactly 0 counts as unset and is taken from the
                     // country, so a real coordinate of 0 cannot be given per prefix.

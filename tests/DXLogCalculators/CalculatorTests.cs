@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DXLogCalculators;
 using Xunit;
 
 namespace Tests.DXLogCalculators
 {
-    // Country lookup, band plan and frequency allocation on the Database files the program ships.
+    // Country lookup on the tests' own small country file (and the shipped one loaded whole); band
+    // plan and frequency allocation on the Database files the program ships.
     public class CalculatorTests
     {
         static readonly string AppPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
@@ -34,6 +36,32 @@ namespace Tests.DXLogCalculators
             Assert.Equal(cq, dxcc.CQZone);
             Assert.Equal(itu, dxcc.ITUZone);
             Assert.Equal(continent, dxcc.Continent);
+        }
+
+        [Fact]
+        public void ExactCallTakesItsOverrides()
+        {
+            // =UA9AAA(17)[30]{AS}<55.00/-73.40>~-6.0~ under European Russia (16, 29, EU)
+            DXCCSearcher s = Searcher();
+            DXCC dxcc = s.findDXCC("UA9AAA");
+            Assert.Equal(new object[] { "UA", "17", "30", "AS", 55.00m, -73.40m },
+                new object[] { dxcc.MainPrefix, dxcc.CQZone, dxcc.ITUZone, dxcc.Continent, dxcc.Latitude, dxcc.Longitude });
+            dxcc = s.findDXCC("UA3AAA");
+            Assert.Equal(new object[] { "UA", "16", "29", "EU", -41.37m },
+                new object[] { dxcc.MainPrefix, dxcc.CQZone, dxcc.ITUZone, dxcc.Continent, dxcc.Longitude });
+        }
+
+        [Fact]
+        public void ShippedCountryFileLoadsEveryEntityAndPrefix()
+        {
+            // An entity line starts in the first column, its prefix lines are indented.
+            string[] lines = System.IO.File.ReadAllLines(AppPath + "Database/Shipped/CTY.DAT");
+            var loader = new DBLoader(AppPath, @"Database\Shipped\", "CTY", "CTY.DAT");
+            Assert.Equal(lines.Count(l => !l.StartsWith(" ")), loader.DXCCList.Count);
+            Assert.Equal(lines.Where(l => l.StartsWith(" ")).Sum(l => l.Split(',', ';').Count(p => p.Trim() != string.Empty)), loader.DXCCPrefixList.Count);
+            var searcher = new DXCCSearcher(loader.DXCCList, loader.DXCCPrefixList, loader.DXCCExceptionList);
+            searcher.UseARRLList = true;
+            Assert.Equal(new[] { "9A", "S5", "OH", "OK" }, new[] { "9A1AA", "S50A", "OH2BH", "OK1ABC" }.Select(c => searcher.findDXCC(c).MainPrefix));
         }
 
         [Fact]

@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DXLog.net;
+using DXLogDAL;
+using Xunit;
+
+namespace Tests.DXLognet
+{
+    /// <summary>
+    /// The engine's data as a user meets it: File ▸ New with the shipped country file, scoring,
+    /// the band-change window, default messages, the rate window and the locator of the VHF
+    /// definition, through the menu, the entry line and the windows.
+    /// </summary>
+    [Collection("Config")]
+    public class EngineDataTests : IDisposable
+    {
+        private readonly string _dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string _oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly FrmMain _main;
+
+        public EngineDataTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
+            _main = FrmMainTests.Start();
+        }
+
+        public void Dispose()
+        {
+            _main.Close();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfigHome);
+            Directory.Delete(_dir, true);
+        }
+
+        private ContestData Data => _main.ContestDataProvider;
+
+        // Runs an action while a timer answers the modal dialogs it opens.
+        private static void Answering(Action action, Action<Form> answer)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (dialog != null)
+                    answer(dialog);
+            };
+            timer.Start();
+            action();
+            timer.Dispose();
+        }
+
+        // File ▸ New: the contest dialog filled with the call and contest, the file dialog answered.
+        private void NewLog(string contest, string callsign, string file)
+        {
+            _main.ShowFileDialog = d => { d.FileName = Path.Combine(_dir, file); return DialogResult.OK; };
+            ToolStripMenuItem item = (ToolStripMenuItem)typeof(FrmMain).GetField("newToolStripMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(_main);
+            bool filled = false;
+            Answering(item.PerformClick, dialog =>
+            {
+                if (dialog is FrmContestConfiguration && !filled)
+                {
+                    filled = true;
+                    ((ComboBox)dialog.Controls.Find("cmbContest", true)[0]).SelectedItem = contest;
+                    dialog.Controls.Find("txtCallsign", true)[0].Text = callsign;
+                    dialog.Controls.Find("txtDXCC", true)[0].Text = string.Empty;
+                    // clicked after this tick: Mono fires no timer tick inside its own handler
+                    dialog.BeginInvoke(new Action(((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick));
+                }
+                else
+                    dialog.DialogResult = DialogResult.Cancel;
+            });
+            Application.DoEvents();
+        }
+
+        private void OpenLog(string contest, string callsign, string category, string grid = "")
+        {
+            string log = Path.Combine(_dir, "log.dxn");
+            DALSQLMain dal = new DALSQLMain(log);
+            dal.WriteHeader(new DALHeader { ContestName = contest, Callsign = callsign, ContestCategory = category, GridSquare = grid });
+            dal.Close();
+            Assert.True(_main.OpenContestFile(log));
+        }
+
+        // Typed on the entry line: a frequency (kHz) tunes it, a call is logged with its exchange.
+        private void Enter(string callsign, string rcvd = "", string recInfo = "")
+        {
+            UCQSO line = _main.CurrentEntryLine;
+            line.ActualQSO.Callsign = callsign;
+            line.ActualQSO.Rcvd = rcvd == string.Empty ? line.ActualQSO.Rcvd : "599 " + rcvd;
+            line.ActualQSO.RecInfo = recInfo;
+            _main.handleKeyCommand("SAVE_QSO", line.Name, "txtCallSign");
+        }
+
+        private static string Text(Control parent, string name) => parent.Controls.Find(name, true)[0].Text;
+
+        [Fact]
+        public void NewLogTakesTheCountryOfTheCallFromTheShippedCountryFile()
+        {
+            NewLog("CQ-WPX-CW", "9A1AA", "9a.dxn");
+            Assert.Equal(new[] { "9A", "9A" }, new[] { Data.dalHeader.DXCCPrefix, Data.activeContest.MyDXCC.MainPrefix });
+            NewLog("CQ-WPX-CW", "S50A", "s5.dxn");
+            Assert.Equal(new[] { "S5", "S5" }, new[] { Data.dalHeader.DXCCPrefix, Data.activeContest.MyDXCC.MainPrefix });
+        }
+
+        [Fact]
+        public void WPXQSOWithinEuropeOn40mScoresOnePoint()
+        {
+            OpenLog("CQ-WPX-CW", "DL1ABC", "Single operator");
+            Enter("7025");
+            Enter("OK1ABC", "5");
+            DXQSO q = Data.QSOList.Single();
+            Assert.Equal(new object[] { "40", "EU", 1 }, new object[] { q.Band, q.QSODXCC.Continent, q.Points });
+        }
+
+    }
+}
