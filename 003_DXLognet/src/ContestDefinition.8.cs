@@ -170,6 +170,17 @@ namespace DXLog.net
 		}
 
 		/// <summary>
+		/// The calls of the check-partial list.
+		/// </summary>
+		public List<string> MasterSCPCalls()
+		{
+			if (_masterSCP == null)
+				return new List<string>();
+			lock (_masterSCP)
+				return _masterSCP.CallList.ToList();
+		}
+
+		/// <summary>
 		/// The N+1 calls: those of the check-partial list (or only of the log) that differ from
 		/// callsign by one changed, added or missing character.
 		/// </summary>

@@ -44,7 +44,7 @@ namespace DXLog.net
 
         private List<string> MasterSCPCalls()
         {
-            return _dbLoader?.masterSCP?.CallList.ToList() ?? new List<string>();
+            return ContestDataProvider?.activeContest.MasterSCPCalls() ?? new List<string>();
         }
 
         private void ShowFileResult(string text)

@@ -175,7 +175,9 @@ namespace Tests.DXLognet
                 ("zoneCheckToolStripMenuItem", "JA1ABC       15    rcvd zone 14, JA is zone 25"),
                 ("exportErrorsAndWarningsToolStripMenuItem", "K1ZZ         dupe"),
                 ("morseRunnerDatabaseToolStripMenuItem", "JA1ABC,14"),
+                ("callsignCheckToolStripMenuItem", "JA1ABC       not in SCP"),
                 ("sendCabrilloToSCPToolStripMenuItem", "JA1ABC"),
+                ("sendCabrilloToSCPToolStripMenuItem", "3V8SS"),   // master.scp's
                 ("contestListToFileToolStripMenuItem", "VHF-QRB-LOC"),
             };
             foreach (var job in jobs)
@@ -184,6 +186,7 @@ namespace Tests.DXLognet
                 Assert.Contains(job.text, File.ReadAllText(F(job.item + ".txt")));
             }
             Assert.DoesNotContain("K1ZZ", File.ReadAllText(F("zoneCheckToolStripMenuItem.txt")));
+            Assert.DoesNotContain("K1ZZ", File.ReadAllText(F("callsignCheckToolStripMenuItem.txt")));
         }
 
         [Fact]
