@@ -186,18 +186,69 @@ namespace DXLog.net
         #region Band changes, 10-minute rule, off-time
 
         /// <summary>
-        /// The position of the category in the MULTIOP_BANDCHANGES tables.
+        /// The position of the category (Cabrillo operator and transmitter) in the
+        /// MULTIOP_BANDCHANGES tables, -1 when it is not listed.
         /// </summary>
-        public int GetCABTxPos
+        private int MultiOpBCPos()
         {
-            get
+            ContestConfigData c = activeContest.cdata;
+            for (int i = 0; i < c.MultiOp_BandChanges_Type.Length; i++)
+                if (i < c.MultiOp_BandChanges_CBR_Categories.Length && i < c.MultiOp_BandChanges_CBR_Transmitters.Length
+                    && c.MultiOp_BandChanges_CBR_Categories[i] == CabrilloCategory(c.cabrillo_operator)
+                    && c.MultiOp_BandChanges_CBR_Transmitters[i] == CabrilloCategory(c.cabrillo_transmitter))
+                    return i;
+            return -1;
+        }
+
+        public int GetCABTxPos => Math.Max(0, MultiOpBCPos());
+
+        // The log's category in one of the definition's lists that run parallel to CATEGORIES.
+        private string CabrilloCategory(string[] list)
+        {
+            int i = dalHeader == null ? -1 : Array.IndexOf(activeContest.cdata.categories, dalHeader.ContestCategory);
+            return i >= 0 && i < list.Length ? list[i] : string.Empty;
+        }
+
+        /// <summary>
+        /// The multi-op rules of the log's category: the 10-minute rule for multi-single
+        /// (MULTISINGLE_RULE10_*) and multi-two (MULTITWO_RULE10_ENABLED), else the band-change
+        /// counter where the category is listed in MULTIOP_BANDCHANGES_CBR_CATEGORIES/_TRANSMITTERS.
+        /// </summary>
+        private void SetMultiOpRules()
+        {
+            ContestConfigData c = activeContest.cdata;
+            int pos = MultiOpBCPos();
+            string op = CabrilloCategory(c.cabrillo_operator), tx = CabrilloCategory(c.cabrillo_transmitter);
+            MultiOp10_Enabled = op == "MULTI-OP" && (tx == "ONE" ? c.MultiSingle_Rule10_Enabled : tx == "TWO" && c.MultiTwo_Rule10_Enabled);
+            MultiOpBC_Enabled = !MultiOp10_Enabled && c.MultiOp_BandChangeCounter_Enabled && pos >= 0;
+            MultiOp10_Multiplier = MultiOp10_Enabled && (tx == "TWO" || c.Multisingle_Rule10_For_Mult);
+            MultiOpCheckMode = (MultiOpBC_Enabled ? c.MultiOp_BandChanges_CheckMode : c.MultiSingle_Rule10_CheckMode) == "PER_BAND_MODE";
+            lock (BC)
+                foreach (BandChange bc in BC)
+                {
+                    bc.Band = bc.Mode = null;
+                    bc.QSOTime = DateTime.MinValue;
+                    bc.Changes = 0;
+                    bc.Allowed = MultiOpBC_Enabled ? c.MultiOp_BandChanges_Allowed[Math.Min(pos, c.MultiOp_BandChanges_Allowed.Length - 1)] : 0;
+                }
+        }
+
+        /// <summary>
+        /// A contact of a station (run, or "M"/"R2") on another band (or mode, where the rule
+        /// checks it) than its last one: the time of the change, and the changes in its clock hour.
+        /// </summary>
+        private void UpdateBandChange(DXQSO qso)
+        {
+            lock (BC)
             {
-                ContestConfigData c = activeContest.cdata;
-                for (int i = 0; i < c.MultiOp_BandChanges_Type.Length; i++)
-                    if (i < c.MultiOp_BandChanges_CBR_Categories.Length && dalHeader != null && c.categories.Contains(dalHeader.ContestCategory)
-                        && c.cabrillo_operator[Array.IndexOf(c.categories, dalHeader.ContestCategory)] == c.MultiOp_BandChanges_CBR_Categories[i])
-                        return i;
-                return 0;
+                BandChange bc = BC[qso.Stn == "M" || qso.Stn == "R2" ? 1 : 0];
+                if (bc.Band == qso.Band && (!MultiOpCheckMode || bc.Mode == qso.Mode))
+                    return;
+                bool sameHour = bc.QSOTime.Date == qso.QSOTime.Date && bc.QSOTime.Hour == qso.QSOTime.Hour;
+                bc.Changes = bc.Band == null ? 0 : sameHour ? bc.Changes + 1 : 1;
+                bc.Band = qso.Band;
+                bc.Mode = qso.Mode;
+                bc.QSOTime = qso.QSOTime;
             }
         }
 

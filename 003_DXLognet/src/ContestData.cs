@@ -176,6 +176,7 @@ namespace DXLog.net
             lock (QSOList)
             {
                 _callsWorked.Clear();
+                SetMultiOpRules();
                 foreach (var m in _multWorked)
                     m.Clear();
                 QSONumberServer = new NumberServer(activeContest, new Dictionary<string, int>());
@@ -206,6 +207,7 @@ namespace DXLog.net
             CalculateMultipliers(qso, false, true);
             if (qso.XQSO)
                 return;
+            UpdateBandChange(qso);
             string call = qso.Callsign.ToUpper();
             if (!_callsWorked.ContainsKey(call))
                 _callsWorked.Add(call, new DXCallsWorked() { Callsign = call });

@@ -265,6 +265,8 @@ namespace DXLog.net
                 ((FrmWkdGridsquares)map).ActiveBandChanged();
             if (_activeForms.TryGetValue("FrmStatistics", out object stats))
                 ((FrmStatistics)stats).RefreshChart();
+            if (_activeForms.TryGetValue("FrmBandChangeInfo", out object bc))
+                ((FrmBandChangeInfo)bc).SetBandChanges();
         }
     }
 }

@@ -90,6 +90,40 @@ namespace Tests.DXLognet
             cd.CloseLog();
         }
 
+        // CQ WW's defaults: multi-single keeps the 10-minute rule (run and multiplier station),
+        // multi-two counts band changes (8 an hour), multi-multi and single operators have none.
+        [Theory]
+        [InlineData("Multi-operator, single transmitter", false, true, true, 0)]
+        [InlineData("Multi-operator, two transmitters", true, false, false, 8)]
+        [InlineData("Multi-operator, multi-transmitter", false, false, false, 0)]
+        [InlineData("Single operator", false, false, false, 0)]
+        public void MultiOpRulesFollowTheCategory(string category, bool counter, bool rule10, bool multStation, int allowed)
+        {
+            DALHeader header = new DALHeader { Callsign = "DL1AAA", Exchange = "14", ContestName = "CQ-WW-CW", ContestCategory = category };
+            ContestData cd = new ContestData(Load(AppPath, "CQWWCW.cfg", header), header);
+            Assert.Equal(new object[] { counter, rule10, multStation, allowed }, new object[] { cd.MultiOpBC_Enabled, cd.MultiOp10_Enabled, cd.MultiOp10_Multiplier, cd.BC[0].Allowed });
+        }
+
+        [Fact]
+        public void BandChangesOfAStationAreTimedAndCountedFromItsQSOs()
+        {
+            DALHeader header = new DALHeader { Callsign = "DL1AAA", Exchange = "14", ContestName = "CQ-WW-CW", ContestCategory = "Multi-operator, single transmitter" };
+            ContestDefinition cdef = Load(AppPath, "CQWWCW.cfg", header);
+            ContestData cd = new ContestData(cdef, header);
+            foreach (var (call, kHz, stn) in new[] { ("K1AR", 14025m, "R"), ("K1ZZ", 21025m, "R"), ("JA1XXX", 7025m, "M") })
+            {
+                DXQSO q = QSO(cdef, call, kHz, "0", "05");
+                q.QSOTime = DateTime.UtcNow;
+                q.Stn = stn;
+                cd.AddQSO(q);
+            }
+            // The run station came to 15 m just now: it waits to leave it; the multiplier station
+            // keeps its own band (40 m).
+            Assert.Equal(new[] { "15", "WAIT", "OK", "40" }, new[] { cd.BC[0].Band, cd.GetTimer_AvailableQSY("R", "20", "CW"),
+                cd.GetTimer_AvailableQSY("R", "15", "CW"), cd.BC[1].Band });
+            Assert.Equal(1, cd.BC[0].Changes);
+        }
+
         [Fact]
         public void DupeIsPerTheDefinitionsRule()
         {

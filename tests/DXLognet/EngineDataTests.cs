@@ -113,5 +113,20 @@ namespace Tests.DXLognet
             Assert.Equal(new object[] { "40", "EU", 1 }, new object[] { q.Band, q.QSODXCC.Continent, q.Points });
         }
 
+        [Fact]
+        public void MultiTwoLogOpensTheBandChangeWindowThatCountsTheChanges()
+        {
+            OpenLog("CQ-WW-CW", "DL1ABC", "Multi-operator, two transmitters");
+            _main.ShowWindow("FrmBandChangeInfo");
+            Form bc = _main.MdiChildren.Single(f => f.Name == "FrmBandChangeInfo");
+            Assert.True(bc.Visible);
+            Assert.Equal(new[] { "RUN 1", "8" }, new[] { Text(bc, "lxStationType1"), Text(bc, "lb_TimeOrBC1") });
+            Enter("14025");
+            Enter("K1ZZ", "05");
+            Enter("21025");
+            Enter("K1AR", "05");
+            Assert.Equal(new[] { "15", "7" }, new[] { Text(bc, "lb_Band1"), Text(bc, "lb_TimeOrBC1") });
+        }
+
     }
 }
