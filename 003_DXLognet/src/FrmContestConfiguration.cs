@@ -677,6 +677,12 @@ namespace DXLog.net
                 // Default keyer messages are written only for new contests, so editing a log keeps
                 // its messages. The exchange text is passed in for building the defaults.
                 DALMSG df = _cdef.cdata.GetDefaultMessages(txtExchange.Text);
+                // A message edited in an earlier log of this contest takes the definition's place.
+                DALMSG saved = _mainForm.SavedMessages(_dalHeader.ContestName);
+                if (saved != null)
+                    foreach (System.Reflection.FieldInfo fi in typeof(DALMSG).GetFields())
+                        if ((string)fi.GetValue(saved) != string.Empty)
+                            fi.SetValue(df, fi.GetValue(saved));
                 _dalHeader.CWMessage1 = df.CWMessage1;
                 _dalHeader.CWMessage2 = df.CWMessage2;
                 _dalHeader.CWMessage3 = df.CWMessage3;

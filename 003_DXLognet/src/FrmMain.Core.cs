@@ -337,6 +337,17 @@ namespace DXLog.net
                 OpenContestFile(f._fileName);
         }
 
+        /// <summary>
+        /// The keyer messages edited in earlier logs of a contest (the message editor keeps them
+        /// per contest), null when there are none.
+        /// </summary>
+        internal DALMSG SavedMessages(string contestName)
+        {
+            if (_dalSQLMsgDB == null)
+                _dalSQLMsgDB = new DALSQLMSGDB(_appDataPath);
+            return _dalSQLMsgDB.GetMSGList(contestName);
+        }
+
         private void OpenContestFileDialog()
         {
             OpenFileDialog ofd = new OpenFileDialog
@@ -379,7 +390,8 @@ namespace DXLog.net
                 ApplyOperatingSettings();
                 _dalMain = ContestDataProvider.LogFile;
                 LoadQTCs();
-                _dalSQLMsgDB = new DALSQLMSGDB(_appDataPath);
+                if (_dalSQLMsgDB == null)
+                    _dalSQLMsgDB = new DALSQLMSGDB(_appDataPath);
                 _activeFileName = fileName;
 
                 // The entry lines start on the band and mode of the last QSO, else on the

@@ -128,5 +128,21 @@ namespace Tests.DXLognet
             Assert.Equal(new[] { "15", "7" }, new[] { Text(bc, "lb_Band1"), Text(bc, "lb_TimeOrBC1") });
         }
 
+        [Fact]
+        public void AnEditedMessageIsInTheNextNewLogOfTheContest()
+        {
+            NewLog("CQ-WPX-CW", "9A1AA", "a.dxn");
+            Answering(() => _main.MessageKeyDown(new KeyEventArgs(Keys.F2 | Keys.Shift)), dialog =>
+            {
+                if (!(dialog is FrmCWMessage))
+                    return;
+                dialog.Controls["txtMessage"].Text = "TU 5NN #";
+                ((Button)dialog.Controls["btnOK"]).PerformClick();
+            });
+            NewLog("CQ-WPX-CW", "9A1AA", "b.dxn");
+            Assert.Equal("b.dxn", Path.GetFileName(_main.Text));
+            Assert.Equal("TU 5NN #", Data.dalHeader.CWMessage2);
+        }
+
     }
 }
