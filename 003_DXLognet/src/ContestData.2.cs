@@ -25,7 +25,10 @@ namespace DXLog.net
         public bool ClearExchangeField = false;
         public bool SeparateRST = false;
         public int QSODigits = 4;
-        public int ActiveIDQSO = 0;
+        /// <summary>
+        /// The number the next contact takes in the log, shown on the entry line.
+        /// </summary>
+        public int ActiveIDQSO => QSOList.Count + 1;
         public RateUnits RatesUnitsType = RateUnits.QSOPerHour;
 
         public double Radio1_FreqA, Radio1_FreqB, Radio2_FreqA, Radio2_FreqB;

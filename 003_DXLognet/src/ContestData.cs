@@ -202,7 +202,8 @@ namespace DXLog.net
             qso.QSODXCC = activeContest.FindDXCC(qso.Callsign);
             qso.ChangeSilent("DoubleQSO", !qso.XQSO && CheckDoubleQSO(qso.IDQSO, qso.Callsign, qso.Period, qso.Band, qso.Mode, qso.Rcvd4, qso.RecInfo, qso.QSOTime, true) != 0);
             int points = activeContest.CalculateQSOPoints(qso);
-            qso.ChangeSilent("Points", points);
+            // A dupe or X-QSO scores nothing, as the log line shows it.
+            qso.ChangeSilent("Points", points > 0 && (qso.DoubleQSO || qso.XQSO) ? 0 : points);
             qso.ChangeSilent("InvalidQSO", points == -1);
             CalculateMultipliers(qso, false, true);
             if (qso.XQSO)

@@ -80,7 +80,7 @@ namespace Tests.DXLognet
         public void LoggedQSOsScoreByTheContestRules()
         {
             ContestData cd = CQWWLog(out ContestDefinition cdef, Path.Combine(_dir, "ww.dxn"));
-            Assert.Equal(new[] { 3, 3, 0, 1, 3, 3 }, cd.QSOList.Select(q => q.Points));
+            Assert.Equal(new[] { 3, 3, 0, 1, 0, 3 }, cd.QSOList.Select(q => q.Points));
             Assert.Equal(new[] { 3, 0, 3, 2, 0, 3 }, cd.QSOList.Select(q => q.MultKey));
             Assert.Equal("05 K", cd.QSOList[0].Mult);
             Assert.True(cd.QSOList[4].DoubleQSO);

@@ -144,5 +144,16 @@ namespace Tests.DXLognet
             Assert.Equal("TU 5NN #", Data.dalHeader.CWMessage2);
         }
 
+        [Fact]
+        public void EntryLineShowsTheNextQSONumberAndADupeScoresNothing()
+        {
+            OpenLog("CQ-WW-CW", "DL1AAA", "Single operator");
+            Assert.Equal("1", Text(_main.CurrentEntryLine, "lbIDQSO"));
+            Enter("K1ZZ", "05");
+            Enter("K1ZZ", "05");
+            Assert.Equal("3", Text(_main.CurrentEntryLine, "lbIDQSO"));
+            Assert.Equal(new[] { 3, 0 }, Data.QSOList.Select(q => q.Points));
+            Assert.Equal(6, Data.Score);
+        }
     }
 }
