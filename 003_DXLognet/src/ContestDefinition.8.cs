@@ -170,6 +170,26 @@ namespace DXLog.net
 		}
 
 		/// <summary>
+		/// The name of the first shown received field of a locator type (GRID, GRID4, GRID6)
+		/// whose value is no locator of that type, or is empty while the field is mandatory; null
+		/// when the contact's locators can be logged.
+		/// </summary>
+		public string InvalidLocatorField(DXQSO qso)
+		{
+			var fields = new[]
+			{
+				(true, ConditionalExchangeType(qso, cdata), cdata.field_rcvd_mandatory, cdata.field_rcvd_name, qso.Rcvd4),
+				(cdata.field_recinfo_visible_flag > 0, cdata.field_recinfo_type, cdata.field_recinfo_mandatory, cdata.field_recinfo_name, qso.RecInfo),
+				(cdata.field_recinfo2_visible_flag > 0, cdata.field_recinfo2_type, cdata.field_recinfo2_mandatory, cdata.field_recinfo2_name, qso.RecInfo2),
+				(cdata.field_recinfo3_visible_flag > 0, cdata.field_recinfo3_type, cdata.field_recinfo3_mandatory, cdata.field_recinfo3_name, qso.RecInfo3),
+			};
+			foreach (var (shown, type, mandatory, name, value) in fields)
+				if (shown && type.StartsWith("GRID") && (mandatory || value.Trim() != string.Empty) && !ADIFvalid(value.Trim(), type))
+					return name;
+			return null;
+		}
+
+		/// <summary>
 		/// The calls of the check-partial list.
 		/// </summary>
 		public List<string> MasterSCPCalls()

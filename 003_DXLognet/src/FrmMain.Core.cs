@@ -801,7 +801,8 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Logs the QSO of an entry line: an empty callsign is refused; the QSO goes to the log and
+        /// Logs the QSO of an entry line: an empty callsign or a locator that does not fit its field
+        /// is refused; the QSO goes to the log and
         /// the log file, and the line starts a new QSO with the next serial number.
         /// </summary>
         private void SaveQSO(UCQSO line)
@@ -811,6 +812,12 @@ namespace DXLog.net
                 return;
             if (QSYFromCallsign(line) || !NumberServerAllowsLogging(qso))
                 return;
+            string badLocator = ContestDataProvider.activeContest.InvalidLocatorField(qso);
+            if (badLocator != null)
+            {
+                panelQSO.SetMessage1(badLocator + ": invalid locator");
+                return;
+            }
             if (qso.QSOTime == DateTime.MinValue)
                 qso.QSOTime = DateTime.UtcNow;
             DXQSO saved = ContestDataProvider.AddQSO(new DXQSO(ContestDataProvider.activeContest, qso));

@@ -145,6 +145,29 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void RateShowsTheAveragePointsOfTheFocusedBand()
+        {
+            OpenLog("VHF-QRB-LOC", "DL1AAA", "Single operator", "JO62QM");
+            Enter("G4BUO", "1", "IO91WM");
+            _main.ShowWindow("FrmRate");
+            Form rate = _main.MdiChildren.Single(f => f.Name == "FrmRate");
+            Assert.Contains("Avg. points         929", Text(rate, "lbRates"));
+        }
+
+        [Fact]
+        public void VHFExchangeLogsSerialAndLocatorAndRefusesAShortLocator()
+        {
+            OpenLog("VHF-QRB-LOC", "DL1AAA", "Single operator", "JN58TD");
+            Enter("S51AA", "2", "JO60AA");
+            DXQSO q = Data.QSOList.Single();
+            Assert.Equal(new[] { "2", "JO60AA" }, new[] { q.Rcvd4, q.RecInfo });
+            Enter("S52BB", "3", "3");
+            Enter("S52BB", "3", "");
+            Assert.Single(Data.QSOList);
+            Assert.Equal("S52BB", _main.CurrentEntryLine.ActualQSO.Callsign);
+        }
+
+        [Fact]
         public void EntryLineShowsTheNextQSONumberAndADupeScoresNothing()
         {
             OpenLog("CQ-WW-CW", "DL1AAA", "Single operator");
