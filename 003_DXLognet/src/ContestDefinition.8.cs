@@ -224,8 +224,7 @@ namespace DXLog.net
 			if (p == string.Empty)
 				return new List<string>();
 			IEnumerable<string> log = LogCallsigns?.Invoke() ?? Enumerable.Empty<string>();
-			lock (_masterSCP ?? new object())
-				return (_masterSCP?.CallList ?? new List<string>()).Concat(log).Where(c => c.Contains(p)).Distinct().OrderBy(c => c).ToList();
+			return MasterSCPCalls().Concat(log).Where(c => c.Contains(p)).Distinct().OrderBy(c => c).ToList();
 		}
 
 		private static bool IsN1(string a, string b)

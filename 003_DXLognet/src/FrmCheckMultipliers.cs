@@ -28,12 +28,12 @@ namespace DXLog.net
             foreach (string band in _cdata.activeContest.cdata.Bands)
             {
                 DXQSO b = new DXQSO(_cdata.activeContest, q) { IDQSO = 0, Band = band };
-                string[] mults = _cdata.CalculateMultipliers(b, false, false);
                 if (_cdata.CheckDoubleQSO(0, b.Callsign, b.Period, band, b.Mode, b.Rcvd4, b.RecInfo, b.QSOTime, true) != 0)
                 {
                     yield return new Line(band.PadRight(6) + "dupe");
                     continue;
                 }
+                string[] mults = _cdata.CalculateMultipliers(b, false, false);
                 int key = _cdata.CheckMultipliers(b);
                 string text = string.Join(" ", Enumerable.Range(0, 3).Where(i => (key & (1 << i)) != 0).Select(i => mults[i]));
                 yield return new Line(band.PadRight(6) + (text == string.Empty ? "-" : text), text == string.Empty ? "Text" : "Multiplier");

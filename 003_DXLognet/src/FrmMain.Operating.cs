@@ -636,7 +636,7 @@ namespace DXLog.net
                 BeginInvoke(new Action<int, string>(BandMapCallsignSelected), radioNumber, callsign);
                 return;
             }
-            DXQSO qso = panelQSO?.GetLogEntryLine(radioNumber == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO;
+            DXQSO qso = EntryLineQSO(radioNumber);
             if (qso != null)
                 qso.Callsign = callsign;
         }

@@ -221,7 +221,7 @@ namespace DXLog.net
                 FrmCheckNPlusOne n1 = (FrmCheckNPlusOne)f;
                 lock (n1.scpLock)
                 {
-                    n1.scpWork = new SCPData { scpCallsign = callsign == string.Empty ? null : callsign, scpQSO = panelQSO?.GetLogEntryLine(radioNumber == 2 ? 11 : RADIO1_ENTRY_LINE)?.ActualQSO };
+                    n1.scpWork = new SCPData { scpCallsign = callsign == string.Empty ? null : callsign, scpQSO = EntryLineQSO(radioNumber) };
                     n1.scpDoWork.Set();
                 }
             }
