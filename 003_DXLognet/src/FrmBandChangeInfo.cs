@@ -86,6 +86,10 @@ namespace DXLog.net
 
             this.flashOnCanChangeBandsToolStripMenuItem.Checked = cdata.activeContest.DalHeader.GetCustomParameter("MultiOpFlashOK", false);
             this.flashOnLowBandChangesToolStripMenuItem.Checked = cdata.activeContest.DalHeader.GetCustomParameter("MultiOpFlashLow", false);
+
+            // CheckTime runs once a second, so the countdown runs between QSOs too.
+            timerCheckTime = new System.Windows.Forms.Timer(components) { Interval = 1000, Enabled = true };
+            timerCheckTime.Tick += (sender, e) => CheckTime();
         }
 
         private void closeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -902,6 +906,7 @@ namespace DXLog.net
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Timer timerCheckTime;
 
         /// <summary> 
         /// Clean up any resources being used.

@@ -69,6 +69,9 @@ namespace DXLog.net
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             _cdata.ActivePBMChangedEvent -= ActivePBMChanged;
+            // The entry lines' clocks stop with the log: the scheduler keeps only the open log's.
+            foreach (UCQSO line in _lines.Where(l => l != null))
+                line.ActiveNewLine = false;
             base.OnFormClosed(e);
         }
 

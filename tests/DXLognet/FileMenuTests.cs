@@ -237,6 +237,20 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void EntryLineClockFollowsTheMinutesAfterASecondLogIsOpened()
+        {
+            Open("CQ-WW-CW", "a.dxn");
+            Open("CQ-WW-CW", "b.dxn");
+            DXQSO entry = _main.panelQSO.GetLogEntryLine(10).ActualQSO;
+            entry.QSOTime = new DateTime(2026, 8, 8, 12, 0, 0, DateTimeKind.Utc);
+            // the minute tick comes from a timer thread, as the scheduler's timer gives it
+            var tick = System.Threading.Tasks.Task.Run(() => typeof(Scheduler).GetMethod("Tick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(_main.scheduler, new object[] { null }));
+            while (!tick.IsCompleted)
+                Application.DoEvents();
+            Assert.True(DateTime.UtcNow - entry.QSOTime < TimeSpan.FromMinutes(1));
+        }
+
+        [Fact]
         public void UpdateContestReopensTheLogWithTheDefinitionReadAgain()
         {
             Open("CQ-WW-CW", "ww.dxn", "K1ZZ 20 CW 1200 5");
