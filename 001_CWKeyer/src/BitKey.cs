@@ -408,7 +408,6 @@ namespace CWKeyer
 
                 SetCWTotOff(this.PhysicalRadio, false);
                 _comMain.SignalRadioTXStatusChange(_cwKey.ActiveRadio, false);
-                CWTune(false);
                 CWKeyerStopped.Set();
                 _cwKey.Active = false;
             }

@@ -966,6 +966,12 @@ namespace DXLog.net
         private void DVKPlayingFinished()
         {
             _recordingMessageName = string.Empty;
+            int radio = System.Threading.Interlocked.Exchange(ref _dvkTXRadio, 0);
+            if (radio != 0)
+            {
+                COMMainProvider.SetPTTOff(radio);
+                COMMainProvider.SignalRadioTXStatusChange(radio, false);
+            }
         }
 
         /// <summary>

@@ -135,14 +135,25 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Plays a voice message: from the sound card's message files, else by the radio's own
-        /// voice keyer over CAT.
+        /// The radio a sound-card voice message keys; 0 when none plays.
+        /// </summary>
+        private int _dvkTXRadio = 0;
+
+        /// <summary>
+        /// Plays a voice message: from the sound card's message files with the radio's PTT on,
+        /// else by the radio's own voice keyer over CAT.
         /// </summary>
         private void SendVoiceMessage(string msgId, int radioNumber)
         {
             if (COMMainProvider._portConfig.SoundCardEnabled)
             {
-                _dvkPlayer.PlayAudioFile(msgId, ContestDataProvider.ActiveOperator);
+                // the radio transmits while the message plays: DVKPlayingFinished releases it
+                _cwMessageText = msgId;
+                _dvkTXRadio = radioNumber;
+                COMMainProvider.NM_SetCWPTTOn(radioNumber);
+                COMMainProvider.SignalRadioTXStatusChange(radioNumber, true);
+                if (!_dvkPlayer.PlayAudioFile(msgId, ContestDataProvider.ActiveOperator))
+                    DVKPlayingFinished();
                 return;
             }
             CATCommon radio = COMMainProvider.RadioObject(radioNumber);

@@ -551,6 +551,7 @@ namespace DXLog.net
             if (_carrierOn)
             {
                 EscStopKeying();
+                _cwMessageText = carrierToolStripMenuItem.Text.Replace("&", "");
                 COMMainProvider.NM_SetCWPTTOn(radio);
                 COMMainProvider.NM_SetCWStatus(radio, true);
                 COMMainProvider.NM_CWTune(radio);
@@ -560,6 +561,7 @@ namespace DXLog.net
                 COMMainProvider.NM_CWStop(radio);
                 COMMainProvider.NM_SetCWStatusTotalOff(radio, true);
             }
+            COMMainProvider.SignalRadioTXStatusChange(radio, _carrierOn);
             carrierToolStripMenuItem.Checked = _carrierOn;
         }
 

@@ -357,6 +357,53 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void AVoiceMessageKeysThePTTWhileItPlaysAndEscReleasesIt()
+        {
+            _main.CloseContestFile();
+            ConfigFile.Config.Save("SoundCardEnabled", true);
+            string log = Path.Combine(_dir, "voiceptt.dxn");
+            File.Copy(Path.Combine(_dir, "contest.dxn"), log);
+            FrmMain main = new FrmMain(new[] { log });
+            try
+            {
+                main.Show();
+                Application.DoEvents();
+                main.ContestDataProvider.ActiveR1Mode = "SSB";
+                COMPort port = main.COMMainProvider._com[0];
+                Func<Func<bool>, int, double> pumpWhile = (condition, ms) =>
+                {
+                    var sw = System.Diagnostics.Stopwatch.StartNew();
+                    while (condition() && sw.ElapsedMilliseconds < ms)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(5);
+                    }
+                    return sw.Elapsed.TotalSeconds;
+                };
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1 | Keys.Shift));
+                pumpWhile(() => true, 1000);
+                main.EscStopKeying();
+                pumpWhile(() => true, 300);
+
+                // F1 keys the radio's PTT line (DTR) for as long as the message plays.
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                Assert.True(port.DTR);
+                Assert.InRange(pumpWhile(() => port.DTR, 3000), 0.8, 1.6);
+
+                // Esc while it plays releases it at once.
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                pumpWhile(() => true, 300);
+                Assert.True(port.DTR);
+                main.EscStopKeying();
+                Assert.InRange(pumpWhile(() => port.DTR, 3000), 0, 0.3);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void SerialNumbersAreAbbreviatedAsChosen()
         {
             var cases = new[]
