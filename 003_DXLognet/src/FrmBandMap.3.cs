@@ -593,6 +593,15 @@ namespace DXLog.net
         }
 
         /// <summary>
+        /// Starts the radio's new spectrum source while Spectrum is checked (the ports were opened again).
+        /// </summary>
+        public unsafe void RestartSpectrum()
+        {
+            if (spectrumToolStripMenuItem.Checked)
+                _frmMain?.StartSpectrum(RadioNumber, SpectrumDataAvailable);
+        }
+
+        /// <summary>
         /// Asks the spectrum source for the shown range (Hz), one bin a pixel row; it answers
         /// with frames of that range (SpectrumDataAvailable).
         /// </summary>

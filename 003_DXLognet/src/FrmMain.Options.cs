@@ -244,13 +244,17 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// Closes the ports and opens them again with the saved configuration.
+        /// Closes the ports and opens them again with the saved configuration; the band maps that show
+        /// a spectrum start the new sources.
         /// </summary>
         public void ResetInterfaces()
         {
             COMMainProvider.ClosePorts();
             COMMainProvider._portConfig.ReadConfiguration();
             COMMainProvider.OpenPorts();
+            foreach (string bm in new[] { "FrmBandMap1", "FrmBandMap2" })
+                if (_activeForms.ContainsKey(bm))
+                    ((FrmBandMap)_activeForms[bm]).RestartSpectrum();
         }
 
         private void resetInterfacesToolStripMenuItem_Click(object sender, EventArgs e)

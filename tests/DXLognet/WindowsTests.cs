@@ -634,6 +634,38 @@ namespace Tests.DXLognet
             }
         }
 
+        [Fact]
+        public void BandMapSpectrumGoesOnAfterConfigureInterfacesOK()
+        {
+            using (FakeRadio radio = FakeRadio.Serial())
+            {
+                radio.Reply = new OperatingTests.Kenwood { FreqA = 14020000, FreqB = 14020000 }.Reply;
+                Settings("Radio1PoolRate", 90);
+                OperatingTests.ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" }, { "SpectrumType", "SpyServer" },
+                    { "Spectrum_SpyServer_StartSS1", "false" }, { "Spectrum_SpyServer_IPaddr1", "127.0.0.1" } });
+                FrmMain main = Start();
+                try
+                {
+                    Click(main, "winFrmBandMap1");
+                    FrmBandMap map = (FrmBandMap)Window(main, "FrmBandMap1");
+                    Item(map.ContextMenuStrip.Items, "spectrumToolStripMenuItem").PerformClick();
+                    FieldInfo lineField = typeof(FrmBandMap).GetField("_spectrumLine", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Assert.True(Until(() => lineField.GetValue(map) != null));
+
+                    // Options > Configure interfaces > OK with no change: the new source's frames are shown.
+                    main.BeginInvoke(new Action(() => Application.OpenForms.OfType<FrmInterfaces>().First().btnOK.PerformClick()));
+                    Click(main, "configureInterfacesToolStripMenuItem");
+                    Pump(500);
+                    lineField.SetValue(map, null);
+                    Assert.True(Until(() => lineField.GetValue(map) != null));
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
         [Theory]
         [InlineData(14027.5, 0, false, true)]
         [InlineData(14023.0, 20, false, true)]
