@@ -111,8 +111,9 @@ namespace DXLog.net
                     line.ActualQSO = _mainForm.NewEntryQSO(line.RadioNumber, line.RadioVFO);
                     line.refresh_screen_data("ALL");
                     line.ActiveNewLine = true;
-                    // A call typed on an entry line goes to the radio's N+1 window.
+                    // A call typed on an entry line goes to the radio's N+1 window; its exchange to Check multipliers.
                     line.CallChangedEvent += new UCQSO.CallChanged(_mainForm.handle_CallChanged);
+                    line.ExchangeChangedEvent += new UCQSO.ExchangeChanged(_mainForm.handle_ExchangeChanged);
                     y += 4;
                 }
                 else if (i < LOG_LINES)

@@ -231,6 +231,15 @@ namespace DXLog.net
         }
 
         /// <summary>
+        /// An exchange typed on an entry line (a locator, a zone, ...): Check multipliers follows it.
+        /// </summary>
+        public void handle_ExchangeChanged(UCQSO line, string exchangeType)
+        {
+            foreach (FrmCheckMultipliers w in _activeForms.Values.OfType<FrmCheckMultipliers>().Where(w => (w.RadioNumber == 0 ? ContestDataProvider.FocusedRadio : w.RadioNumber) == line.ActualQSO.RadioNumber).ToList())
+                w.RefreshLines();
+        }
+
+        /// <summary>
         /// The QSO on a radio's entry line; radio 0 is the focused one.
         /// </summary>
         private DXQSO EntryLineQSO(int radioNumber)

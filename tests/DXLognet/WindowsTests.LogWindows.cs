@@ -118,6 +118,30 @@ namespace Tests.DXLognet
         }
 
         [Fact]
+        public void CheckMultipliersFollowsTheLocatorTypedOnTheEntryLine()
+        {
+            string vhf = Path.Combine(_dir, "vhf.dxn");
+            DALSQLMain dal = new DALSQLMain(vhf);
+            dal.WriteHeader(new DALHeader { ContestName = "VHF-QRB-LOC", Callsign = "DL1AAA", GridSquare = "JO62QM" });
+            dal.Close();
+            FrmMain main = new FrmMain(new[] { vhf });
+            main.Show();
+            Application.DoEvents();
+            try
+            {
+                TypeCall(main, "SP6ABC");
+                Toolbar(main, "tsbCheckMultipliers");
+                Assert.Equal("144   -", Lines(main, "FrmCheckMultipliers")[1]);
+                Find<TextBox>(main.CurrentEntryLine, "txtRecInfo").Text = "JO80AA";
+                Assert.Equal("144   JO80", Lines(main, "FrmCheckMultipliers")[1]);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void CheckPartialsListsTheCallsWithTheTypedPartAndAClickTakesOne()
         {
             FrmMain main = Start();
