@@ -10,9 +10,10 @@ using DXLogCalculators;
 namespace DXLog.net
 {
     /// <summary>
-    /// The log's QSOs per beam heading from the own station, in sectors of 30 degrees (the
-    /// headings of the countries of the country lookup, as the rotator turns to them), drawn with
-    /// the statistics windows' chart; redrawn on each new QSO.
+    /// The log's QSOs per beam heading from the own station, in sectors of 30 degrees (from the
+    /// own locator to the QSO's locator where the QSO has one, else between the countries of the
+    /// country lookup, as the rotator turns to them), drawn with the statistics windows' chart;
+    /// redrawn on each new QSO.
     /// </summary>
     public class FrmAzimuthStatistics : KForm
     {
@@ -56,17 +57,39 @@ namespace DXLog.net
         }
 
         /// <summary>
-        /// The QSOs per sector (sector i: headings from i * 30 up to 30 more); QSOs whose country
-        /// is not known are left out.
+        /// The QSOs per sector (sector i: headings from i * 30 up to 30 more): from ownLocator to
+        /// the QSO's locator where both are valid, else between the country centres; QSOs of
+        /// neither are left out.
         /// </summary>
-        public static int[] CountSectors(IEnumerable<DXQSO> log, DXCC own)
+        public static int[] CountSectors(IEnumerable<DXQSO> log, DXCC own, string ownLocator = "", Func<DXQSO, string> locator = null)
         {
             int[] sectors = new int[360 / SectorDegrees];
-            if (own == null)
-                return sectors;
-            foreach (DXQSO qso in log.Where(q => q.QSODXCC != null))
-                sectors[(int)(MaidenheadLocator.Azimuth(FrmWorldMap.Position(own), FrmWorldMap.Position(qso.QSODXCC)) / SectorDegrees) % sectors.Length]++;
+            foreach (DXQSO qso in log)
+            {
+                double azimuth = -1;
+                string qsoLocator = locator?.Invoke(qso);
+                if (!string.IsNullOrEmpty(ownLocator) && !string.IsNullOrEmpty(qsoLocator))
+                {
+                    try
+                    {
+                        azimuth = MaidenheadLocator.Azimuth(MaidenheadLocator.LocatorToLatLong(ownLocator), MaidenheadLocator.LocatorToLatLong(qsoLocator));
+                    }
+                    catch (ArgumentException) { }
+                }
+                if (azimuth < 0 && own != null && qso.QSODXCC != null)
+                    azimuth = MaidenheadLocator.Azimuth(FrmWorldMap.Position(own), FrmWorldMap.Position(qso.QSODXCC));
+                if (azimuth >= 0)
+                    sectors[(int)(azimuth / SectorDegrees) % sectors.Length]++;
+            }
             return sectors;
+        }
+
+        // The QSO's locator: its first exchange field of a GRID type.
+        private string QSOLocator(DXQSO qso)
+        {
+            ContestConfigData c = _cdata.activeContest.cdata;
+            return c.field_rcvd_type.StartsWith("GRID") ? qso.Rcvd4 : c.field_recinfo_type.StartsWith("GRID") ? qso.RecInfo
+                : c.field_recinfo2_type.StartsWith("GRID") ? qso.RecInfo2 : c.field_recinfo3_type.StartsWith("GRID") ? qso.RecInfo3 : string.Empty;
         }
 
         private void RefreshChart(DXQSO qso)
@@ -78,7 +101,7 @@ namespace DXLog.net
             }
             int[] sectors;
             lock (_cdata.QSOList)
-                sectors = CountSectors(_cdata.QSOList, _cdata.activeContest.MyDXCC);
+                sectors = CountSectors(_cdata.QSOList, _cdata.activeContest.MyDXCC, _cdata.dalHeader.GridSquare, QSOLocator);
             DataTable dt = new DataTable();
             dt.Columns.Add("Name", typeof(string));
             dt.Columns.Add("Value", typeof(int));

@@ -299,6 +299,38 @@ namespace Tests.DXLognet
             }
         }
 
+        [Fact]
+        public void AzimuthStatisticsOfAVHFLogCountTheHeadingsToTheQSOsLocators()
+        {
+            string vhf = Path.Combine(_dir, "vhf.dxn");
+            DALSQLMain dal = new DALSQLMain(vhf);
+            dal.WriteHeader(new DALHeader { ContestName = "VHF-QRB-LOC", Callsign = "DL1AAA", GridSquare = "JO62QM" });
+            dal.Close();
+            FrmMain main = new FrmMain(new[] { vhf });
+            main.Show();
+            Application.DoEvents();
+            try
+            {
+                // From JO62QM: JO80AA 145°, JO31AA 255°, JN69AA 194° (the country centres: SP 80°, DL 0°, OK 103°).
+                foreach (string[] q in new[] { new[] { "SP6ABC", "JO80AA" }, new[] { "DL2ABC", "JO31AA" }, new[] { "OK1ABC", "JN69AA" } })
+                {
+                    UCQSO line = main.CurrentEntryLine;
+                    line.ActualQSO.Band = "144";
+                    line.ActualQSO.Rcvd = "599 1";
+                    line.ActualQSO.RecInfo = q[1];
+                    LogQSOs(main, q[0]);
+                }
+                Assert.Equal(3, main.ContestDataProvider.QSOList.Count);
+                Click(main, "winFrmAzimuthStatistics");
+                Assert.Equal(new[] { "120 1", "180 1", "240 1" }, Find<System.Windows.Forms.DataVisualization.Charting.Chart>(Window(main, "FrmAzimuthStatistics"), "Chart")
+                    .Series[0].Points.Where(p => p.YValues[0] > 0).Select(p => p.AxisLabel + " " + p.YValues[0]));
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
         [Theory]
         [InlineData(80, 10, 0)]
         [InlineData(80, 9, 11)]
