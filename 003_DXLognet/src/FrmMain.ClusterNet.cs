@@ -672,7 +672,7 @@ namespace DXLog.net
             string text = AskText("Network: broadcast address;port;station ID", ConfigFile.Config.Read("NetworkIPAddress", "127.255.255.255") + ";" +
                 ConfigFile.Config.Read("NetworkPort", 9888) + ";" + ConfigFile.Config.Read("NetworkStationID", "STN1"));
             string[] fields = text?.Split(';');
-            if (fields == null || fields.Length != 3 || !System.Net.IPAddress.TryParse(fields[0].Trim(), out _) || !int.TryParse(fields[1], out int port))
+            if (fields == null || fields.Length != 3 || !System.Net.IPAddress.TryParse(fields[0].Trim(), out _) || !int.TryParse(fields[1], out int port) || port < 1 || port > 65535)
                 return;
             ConfigFile.Config.Save("NetworkIPAddress", fields[0].Trim());
             ConfigFile.Config.Save("NetworkPort", port);
