@@ -883,7 +883,7 @@ namespace DXLog.net
             {
                 ContestDataProvider.TXOnRadio = ContestDataProvider.FocusedRadio;
                 text = new ConditionalParser(this, ContestDataProvider).Resolve(text);
-                SendDigiMsg("OTHER" + messageNumber, mmVariForm, System.Text.RegularExpressions.Regex.Replace(text, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, false, 0)), false);
+                SendDigiMsg("OTHER" + messageNumber, mmVariForm, ExpandMacros(text, false), false);
                 return;
             }
             SendCW("OTHER" + messageNumber, CWAbbrev(text), -1, true);
@@ -928,7 +928,7 @@ namespace DXLog.net
                 ContestSimulator sim = simulator[ContestDataProvider.TXOnRadio - 1];
                 if (sim != null)
                 {
-                    sim.SetMSGCQ(System.Text.RegularExpressions.Regex.Replace((string)message, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, true, 0)));
+                    sim.SetMSGCQ(ExpandMacros((string)message, true));
                     sim.SendKeyDown(Keys.F1);
                     while (sim.CheckTXStatus())
                         if (mrProcessingStop.WaitOne(10))

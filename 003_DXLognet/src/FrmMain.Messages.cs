@@ -226,7 +226,15 @@ namespace DXLog.net
             if (text == string.Empty || depth > 3)
                 return string.Empty;
             text = new ConditionalParser(this, ContestDataProvider).Resolve(text);
-            return Regex.Replace(text, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, first, depth + 1));
+            return ExpandMacros(text, first, depth + 1);
+        }
+
+        /// <summary>
+        /// The text with each of its $ macros expanded.
+        /// </summary>
+        internal string ExpandMacros(string text, bool first, int depth = 0)
+        {
+            return Regex.Replace(text, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, first, depth));
         }
 
         /// <summary>

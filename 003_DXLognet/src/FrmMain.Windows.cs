@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DralaZa;
@@ -225,9 +226,16 @@ namespace DXLog.net
                     n1.scpDoWork.Set();
                 }
             }
-            // The check windows follow their radio's entry line, or the focused one.
-            foreach (KLinesForm w in _activeForms.Values.OfType<KLinesForm>().Where(w => w.FollowsEntryLine && (w.RadioNumber == 0 ? ContestDataProvider.FocusedRadio : w.RadioNumber) == radioNumber).ToList())
+            foreach (KLinesForm w in EntryLineWindows<KLinesForm>(radioNumber))
                 w.RefreshLines();
+        }
+
+        /// <summary>
+        /// The check windows of type T that follow the radio's entry line (their radio's, or the focused one).
+        /// </summary>
+        private List<T> EntryLineWindows<T>(int radioNumber) where T : KLinesForm
+        {
+            return _activeForms.Values.OfType<T>().Where(w => w.FollowsEntryLine && (w.RadioNumber == 0 ? ContestDataProvider.FocusedRadio : w.RadioNumber) == radioNumber).ToList();
         }
 
         /// <summary>
@@ -235,7 +243,7 @@ namespace DXLog.net
         /// </summary>
         public void handle_ExchangeChanged(UCQSO line, string exchangeType)
         {
-            foreach (FrmCheckMultipliers w in _activeForms.Values.OfType<FrmCheckMultipliers>().Where(w => (w.RadioNumber == 0 ? ContestDataProvider.FocusedRadio : w.RadioNumber) == line.ActualQSO.RadioNumber).ToList())
+            foreach (FrmCheckMultipliers w in EntryLineWindows<FrmCheckMultipliers>(line.ActualQSO.RadioNumber))
                 w.RefreshLines();
         }
 

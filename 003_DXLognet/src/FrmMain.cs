@@ -755,7 +755,7 @@ namespace DXLog.net
             if (!TransmitAllowed(TXOnRadio))
                 return;
             _interlockMsgId = msgId;
-            _cwMessageText = System.Text.RegularExpressions.Regex.Replace(message, @"\$[A-Z0-9_]+", m => ExpandMacro(m.Value, false, 0));
+            _cwMessageText = ExpandMacros(message, false);
 
             // A leading $CR is removed from the text and turned into a macro command tagged with
             // the radio number, e.g. $CR2.
