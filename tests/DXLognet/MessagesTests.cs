@@ -309,7 +309,7 @@ namespace Tests.DXLognet
         }
 
         [Fact]
-        public void AVoiceMessageRecordedForThreeSecondsPlaysThreeSeconds()
+        public void AVoiceMessageRecordedForThreeSecondsPlaysThreeSecondsWithThePTTOn()
         {
             _main.CloseContestFile();
             ConfigFile.Config.Save("SoundCardEnabled", true);
@@ -345,57 +345,21 @@ namespace Tests.DXLognet
                 string file = Directory.GetFiles(_dir, "*_F1.wav", SearchOption.AllDirectories).Single();
                 Assert.InRange((new FileInfo(file).Length - 44) / 16000.0, 2.8, 3.3);
 
-                // F1 plays it as long.
+                // F1 plays it as long, with the radio's PTT line (DTR) on while it plays.
+                COMPort port = main.COMMainProvider._com[0];
                 main.MessageKeyDown(new KeyEventArgs(Keys.F1));
                 Assert.True(state("IsPlaying"));
+                Assert.True(port.DTR);
                 Assert.InRange(pumpWhile(() => state("IsPlaying")), 2.8, 3.6);
-            }
-            finally
-            {
-                main.Close();
-            }
-        }
+                Assert.InRange(pumpWhile(() => port.DTR), 0, 0.3);
 
-        [Fact]
-        public void AVoiceMessageKeysThePTTWhileItPlaysAndEscReleasesIt()
-        {
-            _main.CloseContestFile();
-            ConfigFile.Config.Save("SoundCardEnabled", true);
-            string log = Path.Combine(_dir, "voiceptt.dxn");
-            File.Copy(Path.Combine(_dir, "contest.dxn"), log);
-            FrmMain main = new FrmMain(new[] { log });
-            try
-            {
-                main.Show();
-                Application.DoEvents();
-                main.ContestDataProvider.ActiveR1Mode = "SSB";
-                COMPort port = main.COMMainProvider._com[0];
-                Func<Func<bool>, int, double> pumpWhile = (condition, ms) =>
-                {
-                    var sw = System.Diagnostics.Stopwatch.StartNew();
-                    while (condition() && sw.ElapsedMilliseconds < ms)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(5);
-                    }
-                    return sw.Elapsed.TotalSeconds;
-                };
-                main.MessageKeyDown(new KeyEventArgs(Keys.F1 | Keys.Shift));
-                pumpWhile(() => true, 1000);
-                main.EscStopKeying();
-                pumpWhile(() => true, 300);
-
-                // F1 keys the radio's PTT line (DTR) for as long as the message plays.
+                // Esc while it plays releases the PTT at once.
                 main.MessageKeyDown(new KeyEventArgs(Keys.F1));
-                Assert.True(port.DTR);
-                Assert.InRange(pumpWhile(() => port.DTR, 3000), 0.8, 1.6);
-
-                // Esc while it plays releases it at once.
-                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
-                pumpWhile(() => true, 300);
+                var playing = System.Diagnostics.Stopwatch.StartNew();
+                pumpWhile(() => playing.ElapsedMilliseconds < 300);
                 Assert.True(port.DTR);
                 main.EscStopKeying();
-                Assert.InRange(pumpWhile(() => port.DTR, 3000), 0, 0.3);
+                Assert.InRange(pumpWhile(() => port.DTR), 0, 0.3);
             }
             finally
             {

@@ -120,13 +120,7 @@ namespace Tests.DXLognet
         [Fact]
         public void CheckMultipliersFollowsTheLocatorTypedOnTheEntryLine()
         {
-            string vhf = Path.Combine(_dir, "vhf.dxn");
-            DALSQLMain dal = new DALSQLMain(vhf);
-            dal.WriteHeader(new DALHeader { ContestName = "VHF-QRB-LOC", Callsign = "DL1AAA", GridSquare = "JO62QM" });
-            dal.Close();
-            FrmMain main = new FrmMain(new[] { vhf });
-            main.Show();
-            Application.DoEvents();
+            FrmMain main = StartVHF();
             try
             {
                 TypeCall(main, "SP6ABC");

@@ -50,6 +50,19 @@ namespace Tests.DXLognet
             return main;
         }
 
+        // Starts the program on a new VHF-QRB-LOC log from JO62QM.
+        private FrmMain StartVHF()
+        {
+            string vhf = Path.Combine(_dir, "vhf.dxn");
+            DALSQLMain dal = new DALSQLMain(vhf);
+            dal.WriteHeader(new DALHeader { ContestName = "VHF-QRB-LOC", Callsign = "DL1AAA", GridSquare = "JO62QM" });
+            dal.Close();
+            FrmMain main = new FrmMain(new[] { vhf });
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
         private static ToolStripMenuItem Item(ToolStripItemCollection items, string name)
         {
             foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
@@ -302,13 +315,7 @@ namespace Tests.DXLognet
         [Fact]
         public void AzimuthStatisticsOfAVHFLogCountTheHeadingsToTheQSOsLocators()
         {
-            string vhf = Path.Combine(_dir, "vhf.dxn");
-            DALSQLMain dal = new DALSQLMain(vhf);
-            dal.WriteHeader(new DALHeader { ContestName = "VHF-QRB-LOC", Callsign = "DL1AAA", GridSquare = "JO62QM" });
-            dal.Close();
-            FrmMain main = new FrmMain(new[] { vhf });
-            main.Show();
-            Application.DoEvents();
+            FrmMain main = StartVHF();
             try
             {
                 // From JO62QM: JO80AA 145°, JO31AA 255°, JN69AA 194° (the country centres: SP 80°, DL 0°, OK 103°).
@@ -626,7 +633,7 @@ namespace Tests.DXLognet
         }
 
         [Fact]
-        public void BandMapShowsTheSpectrumOfTheRadiosSourceWithTheCarrierAtItsFrequency()
+        public void BandMapShowsTheSpectrumOfTheRadiosSourceWithTheCarrierAtItsFrequencyAlsoAfterConfigureInterfaces()
         {
             // Radio 1 at 14.020 MHz with the SpyServer stand-in, whose receiver hears a carrier at
             // 14.025 MHz.
@@ -657,31 +664,6 @@ namespace Tests.DXLognet
                     Assert.True(main.OpenContestFile(Log));
                     map = (FrmBandMap)Window(main, "FrmBandMap1");
                     Assert.True(Item(map.ContextMenuStrip.Items, "spectrumToolStripMenuItem").Checked);
-                    Assert.True(Until(() => lineField.GetValue(map) != null));
-                }
-                finally
-                {
-                    main.Close();
-                }
-            }
-        }
-
-        [Fact]
-        public void BandMapSpectrumGoesOnAfterConfigureInterfacesOK()
-        {
-            using (FakeRadio radio = FakeRadio.Serial())
-            {
-                radio.Reply = new OperatingTests.Kenwood { FreqA = 14020000, FreqB = 14020000 }.Reply;
-                Settings("Radio1PoolRate", 90);
-                OperatingTests.ConfigurePort(1, radio.PortName, "Radio 1", new Hashtable { { "RadioType", "Kenwood" }, { "SpectrumType", "SpyServer" },
-                    { "Spectrum_SpyServer_StartSS1", "false" }, { "Spectrum_SpyServer_IPaddr1", "127.0.0.1" } });
-                FrmMain main = Start();
-                try
-                {
-                    Click(main, "winFrmBandMap1");
-                    FrmBandMap map = (FrmBandMap)Window(main, "FrmBandMap1");
-                    Item(map.ContextMenuStrip.Items, "spectrumToolStripMenuItem").PerformClick();
-                    FieldInfo lineField = typeof(FrmBandMap).GetField("_spectrumLine", BindingFlags.Instance | BindingFlags.NonPublic);
                     Assert.True(Until(() => lineField.GetValue(map) != null));
 
                     // Options > Configure interfaces > OK with no change: the new source's frames are shown.
