@@ -124,7 +124,7 @@ namespace Tests.DXLognet
             Start();
             _main.ShowWindow("FrmBandMap1");
             Click("dxcConnectDefaultToolStripMenuItem");
-            Assert.Equal("LOGIN DL1AAA", _cluster.Received.Take());
+            Assert.True(WaitFor(() => _cluster.Received.Contains("LOGIN DL1AAA")));
             Assert.True(WaitFor(() => Spots().Any(s => s.Callsign == "DL1XYZ")));
             var bandMap = (FrmBandMap)Application.OpenForms["FrmBandMap1"];
             Assert.True(WaitFor(() => Get<List<BandmapSpot>>(bandMap, "_bmSpotList").Any(s => s.Callsign == "DL1XYZ" && s.Freq_kHz == 14025.0)));

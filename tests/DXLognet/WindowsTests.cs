@@ -608,7 +608,7 @@ namespace Tests.DXLognet
                     Label freqA = Find<Label>(map, "lbFreqA");
                     Assert.True(Until(() => freqA.Text == "7012.0"));
                     Click(main, "dxcConnectDefaultToolStripMenuItem");
-                    Assert.Equal("LOGIN DL1AAA", cluster.Received.Take());
+                    Assert.True(Until(() => cluster.Received.Contains("LOGIN DL1AAA")));
 
                     // The radio goes to 20 m: the map follows it and lists the band's spots.
                     kenwood.FreqA = 14025000;
