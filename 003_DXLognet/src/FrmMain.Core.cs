@@ -846,6 +846,8 @@ namespace DXLog.net
 
         public void EscStopKeying()
         {
+            if (carrierToolStripMenuItem.Checked)
+                carrierToolStripMenuItem_Click(this, EventArgs.Empty);
             if (_cwKeyer != null && _cwKeyer.Active)
                 _cwKeyer.Stop();
             if (_dvkPlayer != null && _dvkPlayer.IsPlaying)

@@ -353,11 +353,13 @@ namespace Tests.DXLognet
                 Assert.InRange(pumpWhile(() => state("IsPlaying")), 2.8, 3.6);
                 Assert.InRange(pumpWhile(() => port.DTR), 0, 0.3);
 
-                // Esc while it plays releases the PTT at once.
+                // A second F1 while it plays starts it again with the PTT kept on; Esc releases it at once.
                 main.MessageKeyDown(new KeyEventArgs(Keys.F1));
                 var playing = System.Diagnostics.Stopwatch.StartNew();
                 pumpWhile(() => playing.ElapsedMilliseconds < 300);
-                Assert.True(port.DTR);
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                pumpWhile(() => playing.ElapsedMilliseconds < 600);
+                Assert.True(port.DTR && state("IsPlaying"));
                 main.EscStopKeying();
                 Assert.InRange(pumpWhile(() => port.DTR), 0, 0.3);
             }

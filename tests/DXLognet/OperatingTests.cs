@@ -487,7 +487,7 @@ namespace Tests.DXLognet
         }
 
         [Fact]
-        public void CarrierKeysDownUntilClickedAgain()
+        public void CarrierKeysDownUntilClickedAgainOrEsc()
         {
             FrmMain main = StartKeying();
             try
@@ -496,6 +496,9 @@ namespace Tests.DXLognet
                 Click(main, "carrierToolStripMenuItem");
                 Assert.True(port.RTS && port.DTR);
                 Click(main, "carrierToolStripMenuItem");
+                Assert.False(port.RTS || port.DTR);
+                Click(main, "carrierToolStripMenuItem");
+                main.EscStopKeying();
                 Assert.False(port.RTS || port.DTR);
             }
             finally

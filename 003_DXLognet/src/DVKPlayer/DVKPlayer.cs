@@ -41,11 +41,14 @@ namespace DXLog.net.DVKPlayer
                 return false;
             try
             {
-                _reader = new WaveFileReader(file);
-                _waveOut = new WaveOutEvent();
+                WaveFileReader reader = _reader = new WaveFileReader(file);
+                WaveOutEvent waveOut = _waveOut = new WaveOutEvent();
+                // A stopped playback's handler may run after the next one has started: it ends only its own.
                 _waveOut.PlaybackStopped += (sender, e) =>
                 {
-                    _reader?.Dispose();
+                    reader.Dispose();
+                    if (_waveOut != waveOut)
+                        return;
                     _reader = null;
                     IsPlaying = false;
                     PlaybackFinished?.Invoke();

@@ -341,6 +341,12 @@ public partial class FrmSpectrumParams : KForm
         lb.BringToFront();
     }
 
+    protected override void OnFormClosed(FormClosedEventArgs e)
+    {
+        statisticsTimer.Stop();
+        base.OnFormClosed(e);
+    }
+
     private void UpdateStatistics(object sender, EventArgs e)
     {
         DateTime now = DateTime.Now;
