@@ -12,7 +12,6 @@ namespace DXLog.net.DVKPlayer
     {
         private readonly string _folder;
         private WaveOutEvent _waveOut;
-        private WaveFileReader _reader;
         private WaveInEvent _waveIn;
         private WaveFileWriter _writer;
         public bool IsRecording { get; private set; }
@@ -39,9 +38,10 @@ namespace DXLog.net.DVKPlayer
             string file = MessageFile(messageId, op);
             if (!File.Exists(file))
                 return false;
+            WaveFileReader reader = null;
             try
             {
-                WaveFileReader reader = _reader = new WaveFileReader(file);
+                reader = new WaveFileReader(file);
                 WaveOutEvent waveOut = _waveOut = new WaveOutEvent();
                 // A stopped playback's handler may run after the next one has started: it ends only its own.
                 _waveOut.PlaybackStopped += (sender, e) =>
@@ -49,11 +49,10 @@ namespace DXLog.net.DVKPlayer
                     reader.Dispose();
                     if (_waveOut != waveOut)
                         return;
-                    _reader = null;
                     IsPlaying = false;
                     PlaybackFinished?.Invoke();
                 };
-                _waveOut.Init(_reader);
+                _waveOut.Init(reader);
                 IsPlaying = true;
                 _waveOut.Play();
                 return true;
@@ -61,8 +60,7 @@ namespace DXLog.net.DVKPlayer
             catch (Exception)
             {
                 IsPlaying = false;
-                _reader?.Dispose();
-                _reader = null;
+                reader?.Dispose();
                 return false;
             }
         }
