@@ -362,6 +362,15 @@ namespace Tests.DXLognet
                 Assert.True(port.DTR && state("IsPlaying"));
                 main.EscStopKeying();
                 Assert.InRange(pumpWhile(() => port.DTR), 0, 0.3);
+
+                // Carrier while it plays, and a message sent under the carrier, leave the carrier keyed down.
+                ToolStripMenuItem carrier = Find(main.MainMenuStrip.Items, "carrierToolStripMenuItem");
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                carrier.PerformClick();
+                main.MessageKeyDown(new KeyEventArgs(Keys.F1));
+                pumpWhile(() => state("IsPlaying"));
+                pumpWhile(() => playing.ElapsedMilliseconds < 5000);
+                Assert.True(port.DTR && carrier.Checked);
             }
             finally
             {
