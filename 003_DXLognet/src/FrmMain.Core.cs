@@ -970,7 +970,7 @@ namespace DXLog.net
             _recordingMessageName = string.Empty;
             int radio = System.Threading.Interlocked.Exchange(ref _dvkTXRadio, 0);
             // the carrier keeps the radio it keys down on the air
-            if (radio != 0 && !(_carrierOn && radio == ContestDataProvider?.TXOnRadio))
+            if (radio != 0 && !(_carrierOn && radio == _carrierRadio))
             {
                 COMMainProvider.SetPTTOff(radio);
                 COMMainProvider.SignalRadioTXStatusChange(radio, false);

@@ -538,6 +538,7 @@ namespace DXLog.net
         private void tsbCWKeyboard_Click(object sender, EventArgs e) => cwKeyboardModeToolStripMenuItem_Click(sender, e);
 
         private bool _carrierOn = false;
+        private int _carrierRadio;
 
         /// <summary>
         /// Key down on the transmitting radio until the next click (or Esc).
@@ -546,7 +547,8 @@ namespace DXLog.net
         {
             if (ContestDataProvider == null)
                 return;
-            int radio = ContestDataProvider.TXOnRadio;
+            // the carrier releases the radio it keyed, wherever the focus has gone since
+            int radio = _carrierOn ? _carrierRadio : (_carrierRadio = ContestDataProvider.TXOnRadio);
             _carrierOn = !_carrierOn;
             if (_carrierOn)
             {

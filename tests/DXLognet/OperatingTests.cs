@@ -497,7 +497,10 @@ namespace Tests.DXLognet
                 Assert.True(port.RTS && port.DTR);
                 Click(main, "carrierToolStripMenuItem");
                 Assert.False(port.RTS || port.DTR);
+                // Esc after radio 2 took the focus releases radio 1, which the carrier keyed.
                 Click(main, "carrierToolStripMenuItem");
+                Click(main, "techSO2RToolStripMenuItem");
+                main.FocusRadio(2);
                 main.EscStopKeying();
                 Assert.False(port.RTS || port.DTR);
             }
