@@ -417,7 +417,7 @@ namespace CWKeyer
         /// <summary>
         /// Sends from cwPosition until the text and the queue are exhausted or the keyer is
         /// deactivated. Each loop pass handles one character or one control token. Any exception
-        /// ends the pass silently.
+        /// while sending stops the keyer as a user stop does (HandleStop).
         /// </summary>
         private void ProcessCWMessage()
         {
@@ -516,7 +516,7 @@ namespace CWKeyer
                                                     CWMessageStack.Clear();
                                                 }
 
-                                                done = true;
+                                                done = len > 0;
 
                                                 _activeMacro = String.Empty;
                                                 _macroPos = -1;
@@ -743,7 +743,13 @@ namespace CWKeyer
                     }
                 }
             }
-            catch { }
+            catch
+            {
+                if (_cwKey.Active)
+                {
+                    try { HandleStop(); } catch { }
+                }
+            }
         }
 
         public void Stop()
