@@ -348,7 +348,7 @@ namespace CWKeyer
         }
 
         /// <summary>
-        /// Runs on a 1 ms multimedia timer and does nothing when the queue is empty. STOP wins over
+        /// Runs on a 1 ms multimedia timer, which it ends once the queue is empty. STOP wins over
         /// everything queued, so a stop is never delayed behind START, NEXTEL, KICK or MSGOVER.
         /// </summary>
         private void ProcessCommandQueue(UInt32 uTimerID, UInt32 uMsg, UIntPtr dwUser, UIntPtr dw1, UIntPtr dw2)
@@ -356,7 +356,7 @@ namespace CWKeyer
             string command;
             lock (CWCommandQueue)
             {
-                if (CWCommandQueue.Count == 0) return;
+                if (CWCommandQueue.Count == 0) { timeKillEvent(uTimerID); return; }
                 // Contains is used instead of peeking at the head, so a STOP queued behind other
                 // commands still takes effect on the next tick.
                 if (CWCommandQueue.Contains("STOP"))
@@ -579,7 +579,7 @@ namespace CWKeyer
         /// <summary>
         /// Sends characters from CWText until one needs timing, then arms a timer and returns.
         /// Macros, speed changes and skipped spaces are consumed within the same call by looping.
-        /// Any exception is swallowed, so a bad character silently ends this step.
+        /// Any exception ends the current message.
         /// </summary>
         private void CBFunc(UInt32 uTimerID, UInt32 uMsg, UIntPtr dwUser, UIntPtr dw1, UIntPtr dw2)
         {  //needs to check STOP and not proceed
@@ -641,7 +641,8 @@ namespace CWKeyer
                             // Sorting puts the -1 of each missing delimiter first, which is why
                             // the first non-negative entry is taken.
                             if (cwMsg.IndexOf(' ', cwPosition + 1) < 0 && cwMsg.IndexOf('+', cwPosition + 1) < 0 && cwMsg.IndexOf('-', cwPosition + 1) < 0 &&
-                                cwMsg.IndexOf('$', cwPosition + 1) < 0 && cwMsg.IndexOf('~', cwPosition + 1) < 0 && cwMsg.IndexOf('^', cwPosition + 1) < 0)
+                                cwMsg.IndexOf('$', cwPosition + 1) < 0 && cwMsg.IndexOf('~', cwPosition + 1) < 0 && cwMsg.IndexOf('^', cwPosition + 1) < 0 &&
+                                cwMsg.IndexOf('?', cwPosition + 1) < 0 && cwMsg.IndexOf('/', cwPosition + 1) < 0)
                             {
                                 _activeMacro = cwMsg.Substring(cwPosition);
                             }
@@ -704,7 +705,7 @@ namespace CWKeyer
                                                         macroAlreadyProcessed = true;
                                                 }
                                                 lock (CWMessageStack) { CWMessageStack.Clear(); }
-                                                getAnotherLetter = true;
+                                                getAnotherLetter = CWText.Length > 0;
                                                 _activeMacro = string.Empty;
                                                 _macroPos = -1;
                                                 break;
@@ -950,7 +951,12 @@ namespace CWKeyer
             }
             catch
             {
-                // exception occured, continue anyway
+                // exception occured, end the message
+                lock (CWCommandQueue)
+                {
+                    if (Active) CWCommandQueue.Enqueue("MSGOVER");
+                }
+                id = timeSetEvent(1, 1, queueProcessor, dwUser, (uint)(FuEvent.TIME_PERIODIC | FuEvent.TIME_CALLBACK_FUNCTION));
             }
         }
 
