@@ -802,7 +802,7 @@ namespace CWKeyer
                                                 {
                                                     CWMessageStack.Clear();
                                                 }
-                                                charDone = true;
+                                                charDone = CWText.Length > 0;
                                                 _activeMacro = string.Empty;
                                                 _macroPos = -1;
                                                 break;
