@@ -115,7 +115,7 @@ namespace CWKeyer
         {
             _cwKey._comMain.NM_SetCWStatus(radioNumber, false);
 
-            if (_cwKey.SoundOn)
+            if (_cwKey.SoundOn && _speaker != null)
             {
                 _speaker.SpeakerOff();
             }
