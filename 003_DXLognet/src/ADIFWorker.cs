@@ -158,6 +158,8 @@ namespace DXLog.net
 						{
 							// A record may span several lines; the pieces are joined with no
 							// separator, so tags split across lines still rejoin.
+							do
+							{
 							curQSO += aline.Substring( 0, matchResult.Index );
 							DXQSO qso = _cdata.activeContest.CreateQSOFromADIFRecord( curQSO, _filterCall );
 							if ( qso != null )
@@ -174,8 +176,11 @@ namespace DXLog.net
 								string s = "Problem record ignored: " + ( curQSO.Length > 256 ? curQSO.Substring( 0, 256 ) + "..." : curQSO );
 								MessageBox.Show( s, "ADIF import error", MessageBoxButtons.OK, MessageBoxIcon.Error );
 							}
+							curQSO = string.Empty;
+							aline = aline.Substring( matchResult.Index + matchResult.Length );
+							} while ( ( matchResult = Regex.Match( aline, "(?i)<EOR>" ) ).Success );
 							// Start new QSO record if any remains - we've checked for Headers
-							curQSO = aline.Substring( matchResult.Index + matchResult.Length );
+							curQSO = aline;
 						}
 						else
 						{ // > continue building qso record
