@@ -926,6 +926,7 @@ namespace DXLog.net
 						// there with non-blank group text, up to row 10. Example: rows 1-2 read
 						// "4/2" and rows 3-5 read "5/3": the scan stops at row 2, so rows 3, 4 and
 						// 5 are sent after "QTC " + GroupNumber.
+						if (_last_qtc_line <= 1) break;
 						replaceTo = "QTC " + GroupNumber + "\r";
 						aFocusLine = _last_qtc_line - 1;
 						string currGRXX = ((TextBox)Controls["txtGRNum" + aFocusLine.ToString()]).Text.Trim();
