@@ -888,7 +888,7 @@ namespace DXLog.net
                 if ((_overWriteMode) && (e.KeyChar != (char)0x08))
                     this.SelectionLength = 1;
                 else
-                    if ((this.SelectionStart < this.Text.Length) && (this.Text.Substring(this.SelectionStart, 1) == "?"))
+                    if ((e.KeyChar != (char)0x08) && (this.SelectionStart < this.Text.Length) && (this.Text.Substring(this.SelectionStart, 1) == "?"))
                         this.SelectionLength = 1;
             }
 
