@@ -156,8 +156,7 @@ namespace DXLog.net
 									{
 										// Every VALUE{...} token is replaced by a distance before
 										// the formula is evaluated; a token whose key is neither
-										// QRB nor *QRB is never replaced and would loop without
-										// end.
+										// QRB nor *QRB leaves the QSO unscored.
 										while (cpcf.Contains("VALUE{")) {
 											int i = cpcf.IndexOf("VALUE{");
 											int k = cpcf.IndexOf("}", i);
@@ -214,6 +213,8 @@ namespace DXLog.net
 
 													cpcf = cpcf.Replace(vb, qrb.ToString());
 													break;
+												default:
+													return -1;
 											}
 										}
 										// The first matching formula returns directly, so its
@@ -283,7 +284,7 @@ namespace DXLog.net
 					{
 						case "RCVD":
 							// Received text is keyed from its fifth character onward.
-							Value2 = _qso.Rcvd.Substring(4);
+							Value2 = _qso.Rcvd.Length > 4 ? _qso.Rcvd.Substring(4) : string.Empty;
 							break;
 						case "RECINFO":
 							Value2 = _qso.RecInfo;
