@@ -232,9 +232,9 @@ namespace DXLog.net
 						Match m = Regex.Match(qso.Callsign, rgxharvest[1]);
 						if (m.Success)
 						{
-							// This assumes Rcvd is at least 4 characters; Substring throws
-							// otherwise.
-							Rcvd = Rcvd.Substring(0, 4) + Regex.Replace(m.Value, rgxharvest[2], "");
+							// Only the 4-character report prefix is kept; a shorter Rcvd is kept
+							// whole.
+							Rcvd = ((Rcvd.Length > 4) ? Rcvd.Substring(0, 4) : Rcvd.Substring(0, Rcvd.Length)) + Regex.Replace(m.Value, rgxharvest[2], "");
 							break;
 						}
 					}
