@@ -178,6 +178,7 @@ namespace DXLog.net
                 case 2: mult = _cdef.cdata.mult2_count; break;
             }
             int[] indexes = _cdef.GetNewMultKeyFilter(_qso.Period, _qso.Band, _qso.Mode, mult);
+            if (indexes.Contains(-1)) return new Dictionary<int, int>();
             return _pbmList[indexes[0], indexes[1], indexes[2]];
         }
 
