@@ -231,7 +231,7 @@ namespace DXLog.net.Forms
 			this.btnWaterfallColor9.Size = new System.Drawing.Size(23, 23);
 			this.btnWaterfallColor9.TabIndex = 9;
 			this.btnWaterfallColor9.UseVisualStyleBackColor = true;
-			this.btnWaterfallColor9.MouseCaptureChanged += new System.EventHandler(this.btnWaterfallColor_Click);
+			this.btnWaterfallColor9.Click += new System.EventHandler(this.btnWaterfallColor_Click);
 			// 
 			// gbWaterfall
 			// 
