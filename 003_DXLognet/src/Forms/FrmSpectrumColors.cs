@@ -54,11 +54,14 @@ namespace DXLog.net.Forms
 			// filled.
 			cbWaterfallColors.SelectedIndex = WaterfallColors.Length - 2;
 
-			// If the colors were not supplied, create them
-			if (AmplitudeColors == null || AmplitudeColors.Length < 2) {
-				// Eleven entries, in the order listed on AmplitudeColors. A supplied array needs
-				// all eleven, since indices 0 to 10 are read below.
-				AmplitudeColors = new Color[11] { Color.Blue, Color.Navy, Color.Blue, Color.Navy, Color.White, Color.PaleGreen, Color.White, Color.White, Color.White, Color.White, Color.WhiteSmoke };
+			// If the colors were not supplied or are incomplete, create or complete them
+			if (AmplitudeColors == null || AmplitudeColors.Length < 11) {
+				// Eleven entries, in the order listed on AmplitudeColors. A shorter supplied array
+				// is completed from these, since indices 0 to 10 are read below.
+				var defaultAmplitudeColors = new Color[11] { Color.Blue, Color.Navy, Color.Blue, Color.Navy, Color.White, Color.PaleGreen, Color.White, Color.White, Color.White, Color.White, Color.WhiteSmoke };
+				if (AmplitudeColors != null && AmplitudeColors.Length >= 2)
+					Array.Copy(AmplitudeColors, defaultAmplitudeColors, AmplitudeColors.Length);
+				AmplitudeColors = defaultAmplitudeColors;
 			}
 			btnAmplitudeBelowFill.BackColor = AmplitudeColors[0];
 			btnAmplitudeBelowOutline.BackColor = AmplitudeColors[1];
