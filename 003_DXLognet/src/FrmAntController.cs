@@ -417,8 +417,8 @@ namespace DXLog.net
                     }
 
                     // Where a controller has resetprevious set, the click always selects.
-                    // Otherwise it toggles the current status of that command. nextStatus is
-                    // shared by the TX and RX branches below.
+                    // Otherwise it toggles the current status of that command. The TX and RX
+                    // branches below each start from true.
                     bool nextStatus = true;
                                        
                     // The list is identified by the digit in its control name, so olvCtrl1/2/3
@@ -450,6 +450,7 @@ namespace DXLog.net
 
                         if ((t.Name.Contains("1") || _cdata.AntennaControllerSameRXTX) && idx < _aoRX.controllercmdlist.Count)
                         {
+                            nextStatus = true;
                             if (!_aoRX.resetprevious)
                             {
                                 nextStatus = !_aoRX.controllercmdstatus[idx];
