@@ -43,7 +43,7 @@ public partial class FrmAntSelector : KForm
     private ObjectListView rmolv = null;
 
     /// <summary>
-    /// Index of the last right-clicked tile, or -1 until a tile has been hit.
+    /// Index of the last right-clicked tile, or -1 when the last right-click hit no tile.
     /// </summary>
     private int rmidx = -1;
 
@@ -455,6 +455,7 @@ public partial class FrmAntSelector : KForm
                 // Click handler reads them.
                 rightMouseDownDetected = true;
                 rmolv = (ObjectListView)sender;
+                rmidx = -1;
                 OlvListViewHitTestInfo olvListViewHitTestInfo2 = rmolv.OlvHitTest(e.X, e.Y);
                 if (olvListViewHitTestInfo2 != null)
                 {
