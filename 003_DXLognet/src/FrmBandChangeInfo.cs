@@ -489,6 +489,12 @@ namespace DXLog.net
 
                                 _lastBand1 = _cdata.BC[0].Band;
                                 _lastMode1 = _cdata.BC[0].Mode;
+
+                                if (toChange != 0)
+                                {
+                                    lHead_TimeOrBC1.Text = _bcText;
+                                    _waiting1 = false;
+                                }
                             }
 
                             bool flash = false;
@@ -580,6 +586,12 @@ namespace DXLog.net
 
                                     _lastBand2 = _cdata.BC[1].Band;
                                     _lastMode2 = _cdata.BC[1].Mode;
+
+                                    if (toChange != 0)
+                                    {
+                                        lHead_TimeOrBC2.Text = _bcText;
+                                        _waiting2 = false;
+                                    }
                                 }
 
                                 bool flash = false;
