@@ -63,7 +63,7 @@ namespace DXLog.net
             lock (_sigDataLock)
             {
                 if (ShowInverse)
-                    foreach (var sig in _sigData.sigs)
+                    foreach (var sig in Enumerable.Reverse(_sigData.sigs))
                     {
                         if (sig.Freq_Hz < freq)
                         {
