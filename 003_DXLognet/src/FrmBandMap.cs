@@ -376,7 +376,7 @@ namespace DXLog.net
                             // The high word of WParam is the signed wheel delta. Dividing the
                             // signed 32-bit value by 65536 keeps the sign, so one notch up gives
                             // 120 and one notch down gives -120.
-                            int val = m.WParam.ToInt32() / 65536;
+                            int val = unchecked((int)m.WParam.ToInt64()) / 65536;
                             Control control = Control.FromHandle(hwndParent);
                             if (control is KGridView)
                             {
