@@ -940,7 +940,7 @@ namespace DXLog.net
 
         private void UpdateZoneDXCCfromCall(bool force)
             {
-            DXCC dxcc = _dxccSearcher.findDXCC(txtCallsign.Text);
+            DXCC dxcc = _dxccSearcher?.findDXCC(txtCallsign.Text);
             if (dxcc != null)
                 {
                 //auto suggest DX prefix if empty or invalid
@@ -965,7 +965,7 @@ namespace DXLog.net
 
         private void UpdateZonesFromPrefix(bool force)
             {
-            DXCC dxcc = _dxccSearcher.GetDXCC(txtDXCC.Text);
+            DXCC dxcc = _dxccSearcher?.GetDXCC(txtDXCC.Text);
             if (dxcc != null)
                 {
                 //auto suggest zones if empty or no numeric value
@@ -1006,7 +1006,7 @@ namespace DXLog.net
             UpdateDXCCPrefix();
 
             //check validity of prefixes after normalization
-            if (_dxccSearcher.GetDXCC(txtDXCC.Text) != null ||
+            if (_dxccSearcher == null || _dxccSearcher.GetDXCC(txtDXCC.Text) != null ||
                         txtDXCC.Text.Trim() == "-")
                 {
                 // This is also reached for "-", which is accepted without a lookup.
