@@ -31,6 +31,8 @@ namespace DXLog.net
             InitializeComponent();
             _midiManager = ContainerManager.Instance.GetInstance<IMidiManager>();
             _midiManager.MidiInMessageReceivedEvent += MidiManager_MidiInMessageReceivedEvent;
+            FormClosed += (s, ev) => _midiManager.MidiInMessageReceivedEvent -= MidiManager_MidiInMessageReceivedEvent;
+            Shown += (s, ev) => { _midiManager.MidiInMessageReceivedEvent -= MidiManager_MidiInMessageReceivedEvent; _midiManager.MidiInMessageReceivedEvent += MidiManager_MidiInMessageReceivedEvent; };
         }
 
         /// <summary>
