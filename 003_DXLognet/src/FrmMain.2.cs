@@ -409,7 +409,7 @@ namespace DXLog.net
                     case 2:
                         if (COMMainProvider.RadioObject(2) == null)
                         {
-                            if (ContestDataProvider.Radio2_ActiveVFO == "A") ContestDataProvider.Radio2_FreqA = (double)freq; else ContestDataProvider.Radio2_FreqB = (double)freq;
+                            if (vfo == "A") ContestDataProvider.Radio2_FreqA = (double)freq; else ContestDataProvider.Radio2_FreqB = (double)freq;
                         }
                         else SetCATFrequency(2, vfo, (double)freq - (double)GetMMVariFreqCorrection_kHz(2));
                         break;
