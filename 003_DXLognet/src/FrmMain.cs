@@ -628,17 +628,19 @@ namespace DXLog.net
 
                         lock (cwRequestQueue)
                         {
-                            // An empty queue ends the worker by returning, which skips setting
-                            // cwRequestThreadStopped and clearing cwRequestThread below; anything
-                            // waiting on that signal will not be released.
+                            // An empty queue clears the work signal and goes back to waiting.
                             if (cwRequestQueue.Count == 0)
-                                return;
+                            {
+                                cwRequestThreadNeeded.Reset();
+                                continue;
+                            }
 
                             // Only the oldest queued request is sent and the rest are discarded,
                             // so rapid key presses collapse into a single transmission rather than
                             // a backlog.
                             cw = cwRequestQueue.Dequeue();
                             cwRequestQueue.Clear();
+                            cwRequestThreadNeeded.Reset();
                         }
 
                         if (cw == null)
@@ -656,12 +658,9 @@ namespace DXLog.net
                             }
                         }
 
+                        // The work signal was cleared under the lock, so a request queued while
+                        // sending keeps its signal and is picked up on the next loop.
                         SendCW(cw.msgID, cw.msgText, cw.TXOnRadio, true);
-
-                        // The work signal is cleared only after SendCW returns, so a request
-                        // queued while sending may have its signal cleared here and stay in the
-                        // queue until the next signal.
-                        cwRequestThreadNeeded.Reset();
                     }
                 }
                 catch (Exception) { }
