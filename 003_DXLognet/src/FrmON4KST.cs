@@ -51,15 +51,19 @@ namespace DXLog.net
         {
             byte[] data;
             string payload;
+            // A disconnect on the window's thread may clear the field while a read is handed on.
+            TelnetClientComm client = telnetClient;
+            if (client == null)
+                return;
 
-            lock (telnetClient.RecBuffer)
+            lock (client.RecBuffer)
             {
-                data = new byte[telnetClient.RecBufOffSet];
-                Array.Copy(telnetClient.RecBuffer, 0, data, 0, data.Length);
+                data = new byte[client.RecBufOffSet];
+                Array.Copy(client.RecBuffer, 0, data, 0, data.Length);
                 byte[] recData = new byte[40960];
-                Array.Copy(telnetClient.RecBuffer, data.Length, recData, 0, telnetClient.RecBufOffSet - data.Length);
-                telnetClient.RecBuffer = recData;
-                telnetClient.RecBufOffSet = telnetClient.RecBufOffSet - data.Length;
+                Array.Copy(client.RecBuffer, data.Length, recData, 0, client.RecBufOffSet - data.Length);
+                client.RecBuffer = recData;
+                client.RecBufOffSet = client.RecBufOffSet - data.Length;
             }
 
             payload = Helper.GetString(data);
@@ -102,13 +106,14 @@ namespace DXLog.net
 
         private void FrmON4KST_FormClosing(object sender, FormClosingEventArgs e)
         {
-            btnDisconnect.PerformClick();
+            btnDisconnect_Click(sender, null);
         }
 
         private void btnConnect_Click(object sender, MouseEventArgs e)
         {
             try
             {
+                btnDisconnect_Click(sender, e);
                 // Any failure to connect is swallowed, so the status stays Offline.
                 telnetClient = new DXLComm.TelnetClientComm(ConfigFile.Config.Read("ON4KSTHost", "www.on4kst.info"), ConfigFile.Config.Read("ON4KSTPort", 23000));               
                 telnetClient.DataReceived += new TelnetClientComm.DataReceivedDelegate(telnetClient_DataReceived);               
@@ -122,7 +127,9 @@ namespace DXLog.net
         {
             if (telnetClient != null)
             {
+                telnetClient.DataReceived -= new TelnetClientComm.DataReceivedDelegate(telnetClient_DataReceived);
                 telnetClient.Disconnect();
+                telnetClient = null;
                 showStatus(false);
             }
         }       
