@@ -243,6 +243,7 @@ namespace DXLog.net
             {
                 // Save the chart image to the memory stream
                 operatorStatisticsChart.SaveImage(ms, ChartImageFormat.Png);
+                ms.Position = 0;
 
                 // Load the image from the memory stream and copy it to the clipboard
                 Image image = Image.FromStream(ms);
