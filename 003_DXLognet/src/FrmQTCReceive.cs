@@ -516,11 +516,19 @@ namespace DXLog.net
             for (int i = 1; i < _last_qtc_line; i++)
             {
                 QTCData qtc = editQTC.QTCList[i - 1];
-                // A logged line's group box must read "group/number" with both parts integers,
-                // because int.Parse throws otherwise.
+                // A logged line's group box must read "group/number" with both parts integers;
+                // otherwise the box is focused and nothing is saved.
                 string[] token = this.Controls["txtGRNum" + i.ToString()].Text.Split('/');
-                qtc.Group = int.Parse(token[0]);
-                qtc.Number = int.Parse(token[1]);
+                int group, number;
+                if (token.Length < 2 || !int.TryParse(token[0], out group) || !int.TryParse(token[1], out number))
+                {
+                    TextBox txt = (TextBox)this.Controls["txtGRNum" + i.ToString()];
+                    txt.Focus();
+                    txt.SelectAll();
+                    return false;
+                }
+                qtc.Group = group;
+                qtc.Number = number;
                 qtc.QTCTime = this.Controls["txtQTCTime" + i.ToString()].Text;
                 qtc.QTCCallsign = this.Controls["txtQTCCall" + i.ToString()].Text;
                 qtc.QTCSerial = this.Controls["txtQTCSerial" + i.ToString()].Text;
@@ -611,7 +619,10 @@ namespace DXLog.net
 
                 // This check runs inside the adding loop, so lines before a failing one are
                 // already in the list. The trim above removes them on the next save.
-                if (this.Controls["txtGRNum" + i.ToString()].Text.Contains("/") == false)
+                string[] grToken = this.Controls["txtGRNum" + i.ToString()].Text.Split('/');
+                int grValue;
+                if (this.Controls["txtGRNum" + i.ToString()].Text.Contains("/") == false
+                    || !int.TryParse(grToken[0], out grValue) || !int.TryParse(grToken[1], out grValue))
                 {
                     TextBox txt = (TextBox)this.Controls["txtGRNum" + i.ToString()];
                     txt.Focus();
@@ -838,7 +849,7 @@ namespace DXLog.net
                 switch (e.KeyCode)
                 {
                     case Keys.W:
-                        if (this.ActiveControl != null)
+                        if (this.ActiveControl is TextBox)
                         {
                             TextBox tb = (TextBox)this.ActiveControl;
                             tb.Clear();
@@ -1115,7 +1126,7 @@ namespace DXLog.net
                         int tmpRowNumber = 1;
                         string tmpGRNum = "";
                         if (tmpLineNumber > 0)
-                            tmpGRNum = ((TextBox)this.Controls["txtGRNum" + tmpLineNumber.ToString()]).Text;
+                            tmpGRNum = ((TextBox)this.Controls["txtGRNum" + lineWithFocus.ToString()]).Text;
                         while (tmpLineNumber > 0 && ((TextBox)this.Controls["txtGRNum" + tmpLineNumber.ToString()]).Text == tmpGRNum)
                         {
                             tmpRowNumber++;
