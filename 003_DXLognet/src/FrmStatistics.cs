@@ -772,6 +772,7 @@ namespace DXLog.net
                                 // Points and QSO counts are kept apart so the average can be taken
                                 // after totalling.
                                 case DispType.AvgPoints:
+                                case DispType.AvgKilometers:
                                     points_cnt[totalIndex, currentHour] += qso.Points;
                                     qso_dcnt[totalIndex, currentHour]++;
                                     break;
@@ -1221,6 +1222,7 @@ namespace DXLog.net
                                     qso_cnt[currentHour] += qso.Points;
                                     break;
                                 case DispType.AvgPoints:
+                                case DispType.AvgKilometers:
                                     points_cnt[currentHour] += qso.Points;
                                     qso_dcnt[currentHour]++;
                                     break;
@@ -1276,6 +1278,7 @@ namespace DXLog.net
                                     qso_tcnt[j] = oi.QSOPOINTS - (oiprev == null ? 0 : oiprev.QSOPOINTS);
                                     break;
                                 case DispType.AvgPoints:
+                                case DispType.AvgKilometers:
                                     // The average target is the plan's own cumulative ratio for
                                     // that hour, not a difference. It is rounded to one decimal,
                                     // and zero planned QSOs give 0.
@@ -1948,6 +1951,9 @@ namespace DXLog.net
                     SetLabelsAndFilters(0);
                     
                     // Second tab
+                    UncheckAllDisplayedData();
+                    UncheckAllBand();
+                    UncheckAllMode();
                     ((ToolStripMenuItem)tsDisplayedData.DropDownItems[ConfigFile.Config.Read("Stats1_DDSubItem", "ddQSOWithDupes")]).Checked = true;
                     ((ToolStripMenuItem)tsBand.DropDownItems[ConfigFile.Config.Read("Stats1_BandSubItem", "bandAllTotal")]).Checked = true;
                     ((ToolStripMenuItem)tsMode.DropDownItems[ConfigFile.Config.Read("Stats1_ModeSubItem", "modeAllTotal")]).Checked = true;
@@ -1955,6 +1961,9 @@ namespace DXLog.net
                     SetLabelsAndFilters(1);
 
                     // Third tab
+                    UncheckAllDisplayedData();
+                    UncheckAllBand();
+                    UncheckAllMode();
                     ((ToolStripMenuItem)tsDisplayedData.DropDownItems[ConfigFile.Config.Read("Stats2_DDSubItem", "ddQSOWithDupes")]).Checked = true;
                     ((ToolStripMenuItem)tsBand.DropDownItems[ConfigFile.Config.Read("Stats2_BandSubItem", "bandAllTotal")]).Checked = true;
                     ((ToolStripMenuItem)tsMode.DropDownItems[ConfigFile.Config.Read("Stats2_ModeSubItem", "modeAllTotal")]).Checked = true;
