@@ -333,10 +333,12 @@ namespace DXLog.net
             // A 3×3 pixel mark centred on the point.
             Rectangle markRect = new Rectangle(deltaLat - (1), deltaLng - (1), 3, 3);
 
-            Graphics g = Graphics.FromImage(pictureBox1.Image);
-            Color color = worked ? Color.Red : Color.Green;
-            Brush textBrush = new SolidBrush(color);
-            g.FillRectangle(textBrush, markRect);
+            using (Graphics g = Graphics.FromImage(pictureBox1.Image))
+            {
+                Color color = worked ? Color.Red : Color.Green;
+                using (Brush textBrush = new SolidBrush(color))
+                    g.FillRectangle(textBrush, markRect);
+            }
         }
 
         /// <summary>
@@ -367,12 +369,13 @@ namespace DXLog.net
             int height = mapProperties.scalePixDeg;
 
             Rectangle markRect = new Rectangle(coordHorizontal, coordVertical, width, height);
-            Graphics g = Graphics.FromImage(pictureBox1.Image);
-
-            // An alpha of 128 lets the map show through the shading.
-            Color color = Color.FromArgb(128, Color.Gray);
-            Brush textBrush = new SolidBrush(color);
-            g.FillRectangle(textBrush, markRect);
+            using (Graphics g = Graphics.FromImage(pictureBox1.Image))
+            {
+                // An alpha of 128 lets the map show through the shading.
+                Color color = Color.FromArgb(128, Color.Gray);
+                using (Brush textBrush = new SolidBrush(color))
+                    g.FillRectangle(textBrush, markRect);
+            }
         }
 
         /// <summary>
@@ -406,7 +409,7 @@ namespace DXLog.net
                 else if (cdata.activeContest.cdata.field_recinfo3_type.StartsWith("GRID"))
                     locator = obj.RecInfo3;
 
-                if (locator != string.Empty)
+                if (locator != null && locator.Length >= 4)
                 {
                     // A list is filled only while its option is enabled, so a change of options
                     // needs this method to run again.
@@ -476,9 +479,12 @@ namespace DXLog.net
 
             if (mapProperties.optDisplaySpots)
             {
-                foreach (string locator in this.notWorkedSpotLocators)
+                lock (notWorkedSpotLocators)
                 {
-                    this.MarkPosition(locator, false);
+                    foreach (string locator in this.notWorkedSpotLocators)
+                    {
+                        this.MarkPosition(locator, false);
+                    }
                 }
             }
 
@@ -503,7 +509,7 @@ namespace DXLog.net
             else if (cdata.activeContest.cdata.field_recinfo3_type.StartsWith("GRID"))
                 locator = qso.RecInfo3;
 
-            if (string.IsNullOrEmpty(locator))
+            if (string.IsNullOrEmpty(locator) || locator.Length < 4)
                 return;
 
             // This updates the lists for a single contact: an XQSO contact removes its square and
