@@ -106,10 +106,10 @@ namespace DXLog.net
                     break;
 
                 case WM_MOUSEWHEEL:
-                    // The upper 16 bits of WParam hold the signed wheel delta; dividing by 65536
+                    // The upper 16 bits of WParam hold the signed wheel delta; shifting right by 16
                     // recovers it, e.g. one notch up gives 120 and one notch down -120. The
                     // message is not passed on, so only this code scrolls.
-                    int rotation = m.WParam.ToInt32() / (int)Math.Pow(2, 16);
+                    int rotation = (short)(m.WParam.ToInt64() >> 16);
                     ScrollkGridViewTabPageList(rotation);
                     break;
 
