@@ -33,7 +33,7 @@ namespace DXLog.net
                 // the list scrolls normally.
                 if(MouseScroll!=null)
                 {
-                                    int rotation = m.WParam.ToInt32() / (int)Math.Pow(2, 16);
+                                    int rotation = unchecked((int)m.WParam.ToInt64()) / (int)Math.Pow(2, 16);
                                     MouseScroll(rotation);
                     return;
                 }
