@@ -16,8 +16,8 @@ namespace DXLog.net
         public string bandName = "Band";
         public string modeName = "Mode";
         /// <summary>
-        /// Stays -1 when the contest lists no modes, so new string('Q', maxModeLength) in SetSize
-        /// would then throw on the negative count.
+        /// Stays -1 when the contest lists no modes; SetSize then measures an empty sample string
+        /// for the mode column.
         /// </summary>
         public int maxModeLength = -1;
         public bool freqVisible = false;
@@ -200,7 +200,7 @@ namespace DXLog.net
             bandSize = Helper.MeasureDisplayStringWidth(g, bandName, fnt) + 7;
             modeSize = Helper.MeasureDisplayStringWidth(g, modeName, fnt) + 7;
             // 'Q' stands in for a wide character, so a mode of length 4 is sized as "QQQQ".
-            int modeSizeFF = Helper.MeasureDisplayStringWidth(g,new string('Q', maxModeLength), fnt) + 7;
+            int modeSizeFF = Helper.MeasureDisplayStringWidth(g,new string('Q', maxModeLength < 0 ? 0 : maxModeLength), fnt) + 7;
             // The header width wins unless the column is visible and the longest mode is wider.
             if (modeVisible && modeSizeFF > modeSize)
                 modeSize = modeSizeFF; // take width of if wider
