@@ -648,7 +648,9 @@ namespace DXLog.net
                             {
                                 // On time is credited to the mode that was active during the gap,
                                 // and is kept in seconds until the end.
-                                on_time[Array.IndexOf(cData.activeContest.cdata.Modes, lastmode)] += (int)on_auxtime.Subtract(qso_auxtime).TotalSeconds;
+                                int modeIdx = Array.IndexOf(cData.activeContest.cdata.Modes, lastmode);
+                                if (modeIdx >= 0)
+                                    on_time[modeIdx] += (int)on_auxtime.Subtract(qso_auxtime).TotalSeconds;
                                 // lm_change accumulates the seconds spent since the last mode
                                 // change.
                                 lm_change += (int)on_auxtime.Subtract(qso_auxtime).TotalSeconds;
