@@ -728,11 +728,14 @@ namespace DXLog.net
 
                 // Single operator in Run/S&P or Casual shows "R" plus the radio number (radio 2
                 // gives "R2"). Otherwise the contest's StationType is used.
-                if ((_ctdata.OPTechnique == ContestData.Technique.RunSP || _ctdata.OPTechnique == ContestData.Technique.Casual) && !_ctdata.IsMultiOperator())
-                    this.ActualQSO.Stn = string.Format("R{0}", ActualQSO.RadioNumber);
-                else
-                    this.ActualQSO.Stn = _ctdata.StationType;
-                this.lbStn.Text = this.ActualQSO.Stn;
+                if (ActualQSO != null)
+                {
+                    if ((_ctdata.OPTechnique == ContestData.Technique.RunSP || _ctdata.OPTechnique == ContestData.Technique.Casual) && !_ctdata.IsMultiOperator())
+                        this.ActualQSO.Stn = string.Format("R{0}", ActualQSO.RadioNumber);
+                    else
+                        this.ActualQSO.Stn = _ctdata.StationType;
+                    this.lbStn.Text = this.ActualQSO.Stn;
+                }
 
                 if (ActualQSO != null)
                 {
@@ -1372,11 +1375,11 @@ namespace DXLog.net
                             if (checkGRID.IsMatch(txtCallSign.Text) &&
                                 MaidenheadLocator.Distance(this._ctdata.dalHeader.GridSquare, txtCallSign.Text) < 4000)
                             {
-                                // The Rcvd branch keeps the first four columns (the RST part) and
-                                // needs the Rcvd text to be at least four characters long, or
-                                // Substring throws.
+                                // The Rcvd branch keeps the first four columns (the RST part),
+                                // padding shorter text. With the RST hidden the box holds only
+                                // the exchange.
                                 if (field_rcvd_grid_check)
-                                    this.txtRcvd.Text = txtRcvd.Text.Substring(0, 4) + txtCallSign.Text;
+                                    this.txtRcvd.Text = (_ctdata.activeContest.cdata.field_rst_visible ? txtRcvd.Text.PadRight(4).Substring(0, 4) : "") + txtCallSign.Text;
                                 else
                                     txtRecInfo.Text = txtCallSign.Text;
                                 // The callsign box is cleared and keeps focus, so the real
@@ -2355,7 +2358,7 @@ namespace DXLog.net
         /// </summary>
         private void txtSent_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.txtSent.SelectionStart < this.txtSent.Text.Length)
+            if (e.KeyChar != (char)0x08 && this.txtSent.SelectionStart < this.txtSent.Text.Length)
                 txtSent.SelectionLength = 1;
         }
 
@@ -2365,7 +2368,7 @@ namespace DXLog.net
         /// </summary>
         private void txtRcvd_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.txtRcvd.SelectionStart < (_ctdata.activeContest.cdata.field_rst_visible ? 4 : 0)
+            if (e.KeyChar != (char)0x08 && this.txtRcvd.SelectionStart < (_ctdata.activeContest.cdata.field_rst_visible ? 4 : 0)
              && this.txtRcvd.SelectionStart < this.txtRcvd.Text.Length)
                 txtRcvd.SelectionLength = 1;
         }
