@@ -64,6 +64,8 @@ namespace DXLog.net
         public Color getColor(int indx)
         {
             int numColors = cPoints.Length;
+            if (numColors == 1)
+                return cPoints[0];
             // With n colours the 0-255 range is split into n-1 equal spans of this width. With 3
             // colours basis is 128, so indx 200 gives i=1 and frac (200-128)/128 = 0.5625,
             // blending colours 1 and 2.
