@@ -523,13 +523,11 @@ public partial class FrmMain : Form
                                 }
                             }
 
-                            if (_activeForms.Keys.Contains("FrmMMVARI" + radioNumber.ToString()))
+                            int noteRadioNumber = ContestDataProvider.OPTechnique == Technique.SO2V ? 2 : radioNumber; //B radio controlled by second radio
+                            if (_activeForms.Keys.Contains("FrmMMVARI" + noteRadioNumber.ToString()))
                             {
                                 // In SO2V, VFO B's digital mode is read from radio 2's MMVARI
-                                // window. The check above tests this radio's window, so the lookup
-                                // throws if radio 2's window is not open, and the outer catch ends
-                                // this pass.
-                                int noteRadioNumber = ContestDataProvider.OPTechnique == Technique.SO2V ? 2 : radioNumber; //B radio controlled by second radio
+                                // window, and the check above tests that same window.
                                 FrmMMVARI f = (FrmMMVARI)_activeForms["FrmMMVARI" + noteRadioNumber.ToString()]; // CAT must not change ModeB in SO2V
                                 string mode = f.GetActiveMode();
                                 if (ContestDataProvider.activeContest.cdata.Modes.Contains(mode))
