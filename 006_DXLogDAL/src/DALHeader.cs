@@ -849,8 +849,8 @@ namespace DXLogDAL
         _structHeader.FormLayout = sh2.FormLayout;
       }
       /// <summary>
-      /// Upgrades a version 3 or 4 header with the same mapping as the version 2 upgrade. The
-      /// search-and-pounce messages, FormLayout2 and LiveScoreAutoSend stay null.
+      /// Upgrades a version 3 or 4 header with the same mapping as the version 2 upgrade, and
+      /// keeps the operation name. The search-and-pounce messages, FormLayout2 and LiveScoreAutoSend stay null.
       /// </summary>
       private void ConvertHeader(StructHeader_v4 sh4)
       {
@@ -873,7 +873,7 @@ namespace DXLogDAL
         _structHeader.ContestMode = sh4.ContestMode;
         _structHeader.ContestOverlay = sh4.ContestOverlay;
         _structHeader.ContestClass = sh4.ContestClass;
-        _structHeader.ContestOPName = "";
+        _structHeader.ContestOPName = sh4.ContestOPName;
         _structHeader.ContestPower = sh4.ContestPower;
         _structHeader.ContestOperators = sh4.ContestOperators;
         _structHeader.CWMessage1 = sh4.CWMessage1;
@@ -913,7 +913,7 @@ namespace DXLogDAL
         _structHeader.ContestMode = sh5.ContestMode;
         _structHeader.ContestOverlay = sh5.ContestOverlay;
         _structHeader.ContestClass = sh5.ContestClass;
-        _structHeader.ContestOPName = "";
+        _structHeader.ContestOPName = sh5.ContestOPName;
         _structHeader.ContestPower = sh5.ContestPower;
         _structHeader.ContestOperators = sh5.ContestOperators;
         _structHeader.CWMessage1 = sh5.CWMessage1;
@@ -960,7 +960,7 @@ namespace DXLogDAL
         _structHeader.ContestMode = sh7.ContestMode;
         _structHeader.ContestOverlay = sh7.ContestOverlay;
         _structHeader.ContestClass = sh7.ContestClass;
-        _structHeader.ContestOPName = "";
+        _structHeader.ContestOPName = sh7.ContestOPName;
         _structHeader.ContestPower = sh7.ContestPower;
         _structHeader.ContestOperators = sh7.ContestOperators;
         _structHeader.CWMessage1 = sh7.CWMessage1;
@@ -1011,7 +1011,7 @@ namespace DXLogDAL
         _structHeader.ContestMode = sh9.ContestMode;
         _structHeader.ContestOverlay = sh9.ContestOverlay;
         _structHeader.ContestClass = sh9.ContestClass;
-        _structHeader.ContestOPName = "";
+        _structHeader.ContestOPName = sh9.ContestOPName;
         _structHeader.ContestPower = sh9.ContestPower;
         _structHeader.ContestOperators = sh9.ContestOperators;
         _structHeader.CWMessage1 = sh9.CWMessage1;
