@@ -222,7 +222,7 @@ namespace DXLogDAL
             List<DALQSO> lstQSO = ReadAllQSO(startVersion);
 
             // for migration from below 9 to 9 or above, we need to delete the extra bytes at the end of file
-            if (int.Parse(_latestVersion) >= 9 && int.Parse(startVersion) < 9)
+            if (int.Parse(_latestVersion) >= 9 && int.Parse(startVersion == string.Empty ? _latestVersion : startVersion) < 9)
             {
               // Older records are shorter, so after the current-size records are rewritten, bytes
               // left past the new end would be read as extra records. Cutting the file back to the
