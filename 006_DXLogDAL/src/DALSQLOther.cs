@@ -76,9 +76,11 @@ namespace DXLogDAL
 		{
 			lock (lockObject)
 			{
-				SQLiteTransaction tran = dbConnection.BeginTransaction();
-				WriteMultStat(multstat, insertOnly: false, tran);
-				tran.Commit();
+				using (SQLiteTransaction tran = dbConnection.BeginTransaction())
+				{
+					WriteMultStat(multstat, insertOnly: false, tran);
+					tran.Commit();
+				}
 			}
 		}
 
