@@ -780,10 +780,12 @@ namespace DralaZa.CATTRX
                     {
                         // stop waiting if we need to
                         _inProgress = false;
-                        // After a timeout the change count is reset to zero. Queued changes still
-                        // lower it when sent, so it can go negative, and then readbacks are
-                        // dropped until it climbs back to zero.
+                        // After a timeout the change count is reset to the number of changes still
+                        // queued, so it reaches zero once they have all been sent.
                         _ignoreQueries = 0;
+                        foreach (QueEntry _queued in _cmdQueue)
+                            if (_queued.change)
+                                _ignoreQueries++;
 
                         // notify client we had a timeout
                         OnTimeout();
@@ -922,12 +924,13 @@ namespace DralaZa.CATTRX
                         string _VFOAMode = inputBuffer.Substring(31, 2);
                         switch (_VFOAMode)
                         {
-                            case "01": _VFOAMode = "LSB"; break;
-                            case "02": _VFOAMode = "USB"; break;
+                            case "00": _VFOAMode = "LSB"; break;
+                            case "01": _VFOAMode = "USB"; break;
                             case "03": _VFOAMode = "CWR"; break;
                             case "04": _VFOAMode = "CW"; break;
                             case "05": _VFOAMode = "FM"; break;
                             case "06": _VFOAMode = "AM"; break;
+                            case "09": _VFOAMode = "RTTY"; break;
                             case "10": _VFOAMode = "AM"; break;
                             default: _VFOAMode = String.Empty; break;
                         }
@@ -963,7 +966,7 @@ namespace DralaZa.CATTRX
 
                     case "ZZME": // VFO B Mode received
                         string _VFOBMode;
-                        // The VFO B mode codes differ from the ZZIF codes: here 00 is LSB and 01
+                        // The VFO B mode codes match the ZZIF codes: here 00 is LSB and 01
                         // is USB, matching the codes that SetVFOBMode sends.
                         switch (inputBuffer.Substring(4))
                         {
@@ -973,6 +976,7 @@ namespace DralaZa.CATTRX
                             case "04": _VFOBMode = "CW"; break;
                             case "05": _VFOBMode = "FM"; break;
                             case "06": _VFOBMode = "AM"; break;
+                            case "09": _VFOBMode = "RTTY"; break;
                             case "10": _VFOBMode = "AM"; break;
                             default: _VFOBMode = String.Empty; break;
                         }
@@ -1140,6 +1144,11 @@ namespace DralaZa.CATTRX
         {
             if (base.ActiveVFO == "A")
             {
+                if (!base.RitStatus)
+                {
+                    SetRitStatus(true);
+                }
+
                 base.RitOffSet = absRit;
                 // The offset is limited to ±9999 to fit the four digits plus sign. Example: 12000
                 // is sent as ZZRF+9999.
@@ -1149,11 +1158,6 @@ namespace DralaZa.CATTRX
                 string rit = String.Format("ZZRF{0:+0000;-0000};", base.RitOffSet);
 
                 Send(rit);
-
-                if (!base.RitStatus)
-                {
-                    SetRitStatus(true);
-                }
             }
         }
 
