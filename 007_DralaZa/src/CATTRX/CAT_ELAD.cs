@@ -98,6 +98,9 @@ namespace DralaZa.CATTRX
 								case "5":
 									tempMode = "AM";
 									break;
+								case "6":
+									tempMode = "RTTY";
+									break;
 								case "7":
 									tempMode = "CWR";
 									break;
@@ -111,8 +114,7 @@ namespace DralaZa.CATTRX
 								VFOAMode = VFOBMode = tempMode;
 							ActiveVFO = (commandString.Substring(30, 1) == "0") ? "A" : "B";
 							IsSplitMode = commandString.Substring(32, 1) == "1";
-							// Clarifier state is only tracked while VFO A is active.
-							RitStatus = commandString.Substring(23, 1) == "1" && ActiveVFO == "A";
+							RitStatus = commandString.Substring(23, 1) == "1";
 							TXStatus = commandString.Substring(28, 1) == "1";
 						}
 						break;
