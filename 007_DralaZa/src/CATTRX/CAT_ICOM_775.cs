@@ -10,12 +10,12 @@ namespace DralaZa.CATTRX
 
 
         /// <summary>
-        /// This shares address 0x1E with the IC-781 driver. The flags are set before Initialization
+        /// This uses the IC-775 default address 0x46. The flags are set before Initialization
         /// attaches the port.
         /// </summary>
         public CAT_ICOM_775(COMPort comPort)
         {
-            RadioAddress = 0x1E;
+            RadioAddress = 0x46;
             HasSplitMode = true;
             HasSubReceiver = true;
 

@@ -10,7 +10,7 @@ namespace DralaZa.CATTRX
 
 
         /// <summary>
-        /// This shares address 0x1E with the IC-775 driver. The flags are set before Initialization
+        /// This uses address 0x1E. The flags are set before Initialization
         /// attaches the port.
         /// </summary>
         public CAT_ICOM_781(COMPort comPort)
