@@ -235,6 +235,7 @@ namespace DralaZa.CATTRX
                         0x01 => "USB",
                         0x02 => "AM",
                         0x03 => "CW",
+                        0x04 => "RTTY",
                         0x05 => "FM",
                         _ => ""
                     };
