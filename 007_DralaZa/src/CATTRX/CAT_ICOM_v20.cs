@@ -80,11 +80,12 @@ namespace DralaZa.CATTRX {
 				Array.Copy(rxData, 0, _rxBuffer, _rxBufferOffset, rxData.GetLength(0));
 				_rxBufferOffset = _rxBufferOffset + rxData.GetLength(0);
 
-				// Frames addressed to this controller are found first. Broadcast frames, whose
-				// destination is 0x00, are tried only when none are found.
+				// The earliest frame is taken, whether it is addressed to this controller or is a
+				// broadcast frame, whose destination is 0x00.
 				int _cmdPos = ByteSearch(_rxBuffer, _rxSign);
-				if (_cmdPos < 0)
-					_cmdPos = ByteSearch(_rxBuffer, _rxSignCIV);
+				int _civPos = ByteSearch(_rxBuffer, _rxSignCIV);
+				if ((_cmdPos < 0) || ((_civPos >= 0) && (_civPos < _cmdPos)))
+					_cmdPos = _civPos;
 
 				if (_cmdPos >= 0) {
 
@@ -96,8 +97,9 @@ namespace DralaZa.CATTRX {
 						process_rx_buffer(_cmdPos, _cmdEnd);
 
 						_cmdPos = ByteSearch(_rxBuffer, _rxSign);
-						if (_cmdPos < 0)
-							_cmdPos = ByteSearch(_rxBuffer, _rxSignCIV);
+						_civPos = ByteSearch(_rxBuffer, _rxSignCIV);
+						if ((_cmdPos < 0) || ((_civPos >= 0) && (_civPos < _cmdPos)))
+							_cmdPos = _civPos;
 
 						if (_cmdPos >= 0)
 							_cmdEnd = ByteSearch(_rxBuffer, new byte[] { _endSign }, _cmdPos + 4);
@@ -657,6 +659,7 @@ namespace DralaZa.CATTRX {
 			SetSplitMode(false);
 			if (!Has2Receivers) {
 				ActiveVFO = "A";
+				swappedVFO = false;
 				SendCommand(new byte[] { _txSign[0], _txSign[1], _txSign[2], _txSign[3], (byte)0x07, (byte)0x00, _endSign });
 			} else {
 				swappedVFO = false;
