@@ -128,6 +128,7 @@ namespace DralaZa.CATTRX
                                 mode = "CW"; break;
                             case "4": mode = "FM"; break;
                             case "5": mode = "AM"; break;
+                            case "6": mode = "RTTY"; break;
                             // Others
                             default: mode = string.Empty; break;
                         }
