@@ -77,8 +77,7 @@ namespace DralaZa.CATTRX
                             if (currentCommand.Length < 37) { return; }
 
                             IsSplitMode = currentCommand.Substring(32, 1) == "1";
-                            // RIT is only counted as on while VFO A is active.
-                            RitStatus = currentCommand.Substring(23, 1) == "1" && ActiveVFO == "A";
+                            RitStatus = currentCommand.Substring(23, 1) == "1";
                             TXStatus = currentCommand.Substring(28, 1) == "1";
                             string radioMode;
                             switch (currentCommand.Substring(29, 1))
@@ -97,6 +96,9 @@ namespace DralaZa.CATTRX
                                     break;
                                 case "5":
                                     radioMode = "AM";
+                                    break;
+                                case "6":
+                                    radioMode = "RTTY";
                                     break;
                                 case "7":
                                     radioMode = "CWR";
