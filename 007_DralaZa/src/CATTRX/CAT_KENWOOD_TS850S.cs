@@ -87,7 +87,7 @@ namespace DralaZa.CATTRX
                         // position 30.
                         this.ActiveVFO = reply.Substring(30, 1) == "1" ? "B" : "A";
                         this.IsSplitMode = reply.Substring(32, 1) == "1";
-                        this.RitStatus = reply.Substring(23, 1) == "1" && this.ActiveVFO == "A";
+                        this.RitStatus = reply.Substring(23, 1) == "1";
                         this.TXStatus = reply.Substring(28, 1) == "1";
                         // Position 29 of the IF reply holds the mode of the VFO currently in use.
                         string mode;
@@ -107,6 +107,9 @@ namespace DralaZa.CATTRX
                                 break;
                             case "5":
                                 mode = "AM";
+                                break;
+                            case "6":
+                                mode = "RTTY";
                                 break;
                             case "7":
                                 mode = "CWR";
@@ -132,8 +135,8 @@ namespace DralaZa.CATTRX
                                 this.VFOBMode = vfoMode;
                             }
                         }
-                        // The offset is read only while RIT counts as on, which requires VFO A,
-                        // and is otherwise reset to 0.
+                        // The offset is read only while RIT counts as on, and is otherwise reset
+                        // to 0.
                         if (this.RitStatus && int.TryParse(reply.Substring(18, 5), out offset))
                         {
                             this.RitOffSet = offset;
