@@ -86,9 +86,7 @@ namespace DralaZa.CATTRX
                         if (reply.Length < 37)
                             break;
                         this.IsSplitMode = reply.Substring(32, 1) == "1";
-                        // RIT is counted as active only on VFO A, which matches how the offset is
-                        // read below.
-                        this.RitStatus = reply.Substring(23, 1) == "1" && this.ActiveVFO == "A";
+                        this.RitStatus = reply.Substring(23, 1) == "1";
                         this.TXStatus = reply.Substring(28, 1) == "1";
                         // Falling out of transmit marks a voice message as finished.
                         if (this.MessageIsPlaying && !this.TXStatus)
@@ -118,6 +116,9 @@ namespace DralaZa.CATTRX
                                 break;
                             case "5":
                                 mode = "AM";
+                                break;
+                            case "6":
+                                mode = "RTTY";
                                 break;
                             case "7":
                                 mode = "CWR";
