@@ -424,9 +424,8 @@ namespace DralaZa.CATTRX
         public override void SetSubRxStatus(bool subRxStatus)
         {
             SubRxStatus = subRxStatus;
-            // Goes straight to the port, skipping the network encoding and the log-on gate in
-            // Send.
-            if (_comPort.IsOpen) _comPort.Write(subRxStatus ? "SB1;" : "SB0;");
+            // Goes through Send, so the network encoding and the log-on gate apply.
+            if (_comPort.IsOpen) Send(subRxStatus ? "SB1;" : "SB0;", allowSending);
         }
 
         public override bool hasUserName() { return true; }
