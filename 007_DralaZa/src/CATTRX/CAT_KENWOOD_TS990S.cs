@@ -176,11 +176,11 @@ namespace DralaZa.CATTRX
                     break;
                 case "RF":
                     int ritOffset;
-                    // The RF value is parsed with its leading sign digit. For example, RF10120
-                    // reads as 10120, not -120.
-                    if (RitStatus && Int32.TryParse(commandString.Substring(2), out ritOffset))
+                    // The RF value carries a leading sign digit. For example, RF10120
+                    // reads as -120.
+                    if (RitStatus && Int32.TryParse(commandString.Substring(3), out ritOffset))
                     {
-                        RitOffSet = ritOffset;
+                        RitOffSet = commandString.Substring(2, 1) == "1" ? -ritOffset : ritOffset;
                     }
                     else
                     {
@@ -212,6 +212,7 @@ namespace DralaZa.CATTRX
                         "3" => CATDefinitions.CATMode.CW,
                         "4" => CATDefinitions.CATMode.FM,
                         "5" => CATDefinitions.CATMode.AM,
+                        "6" => CATDefinitions.CATMode.RTTY,
                         "7" => CATDefinitions.CATMode.CWR,
                         _ => String.Empty
                     };
@@ -338,7 +339,7 @@ namespace DralaZa.CATTRX
                 Send("SB0;", allowSending);
 
                 Send("MU00;", allowSending);
-                Send("MU11", allowSending);
+                Send("MU11;", allowSending);
 
                 Send("FT0;", allowSending);
             }
@@ -347,8 +348,8 @@ namespace DralaZa.CATTRX
                 Send("CB1;", allowSending);
                 Send("SB1;", allowSending);
 
-                Send("MU01", allowSending);
-                Send("MU10", allowSending);
+                Send("MU01;", allowSending);
+                Send("MU10;", allowSending);
 
                 Send("FT1;", allowSending);
             }
