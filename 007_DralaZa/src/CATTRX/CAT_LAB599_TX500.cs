@@ -114,6 +114,7 @@ namespace DralaZa.CATTRX
                             "3" => CATDefinitions.CATMode.CW,
                             "4" => CATDefinitions.CATMode.FM,
                             "5" => CATDefinitions.CATMode.AM,
+                            "6" => CATDefinitions.CATMode.RTTY,
                             _ => String.Empty
                         };
                         // The radio reports a single mode, so it is copied to both VFOs. Unlisted
