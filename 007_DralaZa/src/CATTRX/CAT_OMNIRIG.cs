@@ -82,17 +82,17 @@ namespace DralaZa.CATTRX
             {
                 omniRigObject = (OmniRig.IOmniRigX)Marshal.GetActiveObject("OmniRig.OmniRigX");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // A new server instance is created only when the failure message says the object
-                // is unavailable; on any other failure omniRigObject stays null and every method
-                // returns early.
-                if (ex.Message.ToUpper().Contains("UNAVAILABLE"))
+                // A new server instance is created whenever attaching to a running one fails. If
+                // that fails too, omniRigObject stays null and every method returns early.
+                try
                 {
                     Type omniRig = Marshal.GetTypeFromCLSID(new Guid("0839E8C6-ED30-4950-8087-966F970F0CAE"));
                     object omniRigInstance = Activator.CreateInstance(omniRig);
                     omniRigObject = (OmniRigX)omniRigInstance;
                 }
+                catch (Exception) { }
                 // Gives the server a moment to come up after the attach attempt before the first
                 // query.
                 Thread.Sleep(500);
@@ -152,7 +152,7 @@ namespace DralaZa.CATTRX
             if (omniRigObject == null) return;
 
             // PM_CW_L is only a starting value; with a RadioNumber other than 1 or 2 it is mapped
-            // to "CW" and stored.
+            // to "CWR" and stored.
             OmniRig.RigParamX currentMode = OmniRig.RigParamX.PM_CW_L;
 
             switch (_comPort.RadioNumber)
@@ -167,12 +167,12 @@ namespace DralaZa.CATTRX
                     break;
             }
 
-            // OmniRig's lower-sideband CW is reported as "CW" and upper-sideband CW as "CWR".
+            // OmniRig's upper-sideband CW is reported as "CW" and lower-sideband CW as "CWR".
             // Unknown modes give an empty string and leave the stored mode as it is.
             string mode = currentMode switch
             {
-                RigParamX.PM_CW_L => "CW",
-                RigParamX.PM_CW_U => "CWR",
+                RigParamX.PM_CW_U => "CW",
+                RigParamX.PM_CW_L => "CWR",
                 RigParamX.PM_SSB_L => "LSB",
                 RigParamX.PM_SSB_U => "USB",
                 RigParamX.PM_AM => "AM",
@@ -207,8 +207,8 @@ namespace DralaZa.CATTRX
 
             string mode = currentMode switch
             {
-                RigParamX.PM_CW_L => "CW",
-                RigParamX.PM_CW_U => "CWR",
+                RigParamX.PM_CW_U => "CW",
+                RigParamX.PM_CW_L => "CWR",
                 RigParamX.PM_SSB_L => "LSB",
                 RigParamX.PM_SSB_U => "USB",
                 RigParamX.PM_AM => "AM",
@@ -272,7 +272,7 @@ namespace DralaZa.CATTRX
             return true;
         }
         /// <summary>
-        /// Mapped the other way from reading: "CW" is sent as upper-sideband CW and "CWR" as lower.
+        /// Mapped as in reading: "CW" is sent as upper-sideband CW and "CWR" as lower.
         /// "RTTY" goes out as lower digital. Any other name returns without touching the rig,
         /// though VFOAMode has already been updated.
         /// </summary>
@@ -423,6 +423,7 @@ namespace DralaZa.CATTRX
         public override void ClearRit()
         {
             if (omniRigObject == null) return;
+            RitOffSet = 0;
 
             switch (_comPort.RadioNumber)
             {
@@ -469,14 +470,14 @@ namespace DralaZa.CATTRX
                 return;
             }
 
-            // The rig is given this call's change, not the accumulated total.
+            // The rig is given the accumulated total, not this call's change.
             switch (_comPort.RadioNumber)
             {
                 case 1:
-                    omniRigObject.Rig1.RitOffset = offsetChange;
+                    omniRigObject.Rig1.RitOffset = RitOffSet;
                     break;
                 case 2:
-                    omniRigObject.Rig2.RitOffset = offsetChange;
+                    omniRigObject.Rig2.RitOffset = RitOffSet;
                     break;
             }
         }
