@@ -56,7 +56,7 @@ namespace DralaZa.CATTRX
 
                 while (cmdEnd >= 0)
                 {
-                    // A false result means an 'A'/'B' binary frame is still incomplete. The loop
+                    // A false result means an 'A'/'B'/'L' binary frame is still incomplete. The loop
                     // stops here and waits for the next chunk instead of spinning on the same
                     // frame.
                     if (!Process_rx_buffer(0, cmdEnd))
@@ -78,7 +78,7 @@ namespace DralaZa.CATTRX
 
         /// <summary>
         /// Frames always start at index 0 (cmdPos is 0 from the only caller). Returns false only
-        /// when a binary frequency frame is not yet complete.
+        /// when a binary frequency or RIT frame is not yet complete.
         /// </summary>
         private bool Process_rx_buffer(int cmdPos, int cmdEnd)
         {
@@ -87,10 +87,12 @@ namespace DralaZa.CATTRX
                 // 'A' and 'B' replies carry four raw frequency bytes that can contain 13
                 // themselves, so their length is fixed at 6 bytes (letter, 4 bytes, CR) instead of
                 // ending at the first 13.
-                if ((rxBuffer[cmdPos] == (byte)'A') || (rxBuffer[cmdPos] == (byte)'B'))
+                // 'L' replies carry two raw offset bytes that can also contain 13, so their length
+                // is fixed at 5 bytes (letter, status, 2 bytes, CR).
+                if ((rxBuffer[cmdPos] == (byte)'A') || (rxBuffer[cmdPos] == (byte)'B') || (rxBuffer[cmdPos] == (byte)'L'))
                 {
-                    cmdEnd = cmdPos + 5;
-                    // Needs bytes 0..5 present, i.e. rxBufferOffset of at least 6.
+                    cmdEnd = cmdPos + ((rxBuffer[cmdPos] == (byte)'L') ? 4 : 5);
+                    // Needs bytes 0..cmdEnd present, i.e. rxBufferOffset greater than cmdEnd.
                     if (cmdEnd >= rxBufferOffset)
                     {
                         return false;
@@ -371,9 +373,8 @@ namespace DralaZa.CATTRX
         {
             byte[] prefix = new byte[] { (byte)'*', (byte)'T', (byte)0, (byte)0x02, 0x0D };
 
-            // The byte comes from the current TXStatus property, not from the txStatus argument: 4
-            // when TXStatus is true, 0 otherwise.
-            prefix[2] = (byte)(this.TXStatus ? 4 : 0);
+            // The byte comes from the txStatus argument: 4 when txStatus is true, 0 otherwise.
+            prefix[2] = (byte)(txStatus ? 4 : 0);
             Send(prefix);
         }
         private void Send(byte[] cmd)
