@@ -121,15 +121,15 @@ namespace DralaZa.CATTRX
                     case 'M':
                         {
                             string modeB = string.Empty;
-                            // Byte 2 is decoded into VFO A and byte 1 into VFO B, each with its
-                            // own code table.
+                            // Byte 2 is decoded into VFO A and byte 1 into VFO B, each with the
+                            // radio's mode code table.
                             switch (_cmd[2])
                             {
-                                case 48: modeB = "USB"; break;
-                                case 49: modeB = "LSB"; break;
-                                case 050: case 051: modeB = "CW"; break;
-                                case 52: modeB = "AM"; break;
-                                case 53: modeB = "FM"; break;
+                                case 48: modeB = "AM"; break;
+                                case 49: modeB = "USB"; break;
+                                case 50: modeB = "LSB"; break;
+                                case 051: case 053: modeB = "CW"; break;
+                                case 52: modeB = "FM"; break;
                             }
                             if (modeB != string.Empty) { VFOAMode = modeB; }
 
