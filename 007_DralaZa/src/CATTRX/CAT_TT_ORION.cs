@@ -45,9 +45,9 @@ namespace DralaZa.CATTRX
         public static bool IsRadioClass = true;
 
         /// <summary>
-        /// Appends the chunk and processes every frame up to each 13 found. Unlike the Omni VII,
-        /// frames are never held back by length, so a binary frequency byte equal to 13 splits a
-        /// reply at that byte.
+        /// Appends the chunk and processes every frame up to each 13 found. Frequency replies are
+        /// held until their full 7-byte length is present, so a binary frequency byte equal to 13
+        /// does not split them.
         /// </summary>
         public override void ReceiveData(byte[] rxData)
         {
@@ -58,13 +58,13 @@ namespace DralaZa.CATTRX
 
                 // Searches the full array, beyond rxBufferOffset. The zeroed tail after each shift
                 // keeps stale 13s from matching.
-                int cmdEnd = Array.IndexOf(_rxBuffer, (byte)_endSign);
+                int cmdEnd = FindFrameEnd();
 
                 while (cmdEnd >= 0)
                 {
                     Process_rx_buffer(0, cmdEnd);
 
-                    cmdEnd = Array.IndexOf(_rxBuffer, (byte)_endSign);
+                    cmdEnd = FindFrameEnd();
                 }
             }
             catch
@@ -72,6 +72,20 @@ namespace DralaZa.CATTRX
                 _rxBuffer = new byte[5000];
                 _rxBufferOffset = 0;
             }
+        }
+
+        private int FindFrameEnd()
+        {
+            int start = 0;
+            if (_rxBufferOffset > 1 && _rxBuffer[0] == 0x40 && (_rxBuffer[1] == (byte)'A' || _rxBuffer[1] == (byte)'B'))
+            {
+                if (_rxBufferOffset < 7)
+                {
+                    return -1;
+                }
+                start = 6;
+            }
+            return Array.IndexOf(_rxBuffer, (byte)_endSign, start);
         }
 
         /// <summary>
@@ -146,9 +160,8 @@ namespace DralaZa.CATTRX
                             {
                                 string tempMode = string.Empty;
 
-                                // Reply layout '@', 'R', channel letter, 'M', mode digit. Note
-                                // that the codes read here differ from those written in
-                                // SetVFOAMode (USB is '0' here but '6' when set).
+                                // Reply layout '@', 'R', channel letter, 'M', mode digit. The
+                                // same codes are written in SetVFOAMode.
                                 switch (rxFrame[4])
                                 {
                                     case (byte)'0':
@@ -172,14 +185,15 @@ namespace DralaZa.CATTRX
 
                                 if (tempMode != string.Empty)
                                 {
-                                    // 'M' updates channel A and 'R' updates channel B. Any other
-                                    // channel letter is ignored.
+                                    // 'M' updates channel A and 'R' or 'S' updates channel B. Any
+                                    // other channel letter is ignored.
                                     switch (rxFrame[2])
                                     {
                                         case (byte)'M':
                                             VFOAMode = tempMode;
                                             break;
                                         case (byte)'R':
+                                        case (byte)'S':
                                             VFOBMode = tempMode;
                                             break;
                                     }
@@ -424,7 +438,7 @@ namespace DralaZa.CATTRX
                     break;
 
                 case "USB":
-                    cmdBuffer[4] = (byte)'6';
+                    cmdBuffer[4] = (byte)'0';
                     break;
 
                 case "CW":
@@ -469,7 +483,7 @@ namespace DralaZa.CATTRX
                     break;
 
                 case "USB":
-                    cmdBuffer[4] = (byte)'6';
+                    cmdBuffer[4] = (byte)'0';
                     break;
 
                 case "CW":
