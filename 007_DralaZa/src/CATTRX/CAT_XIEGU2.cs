@@ -549,13 +549,14 @@ namespace DralaZa.CATTRX {
         /// <param name="CIVAddress"></param>
         public override void SetCustomCIVAddress(byte CIVAddress) {
             // The headers are rebuilt, then split is turned off and VFO A is selected. swappedVFO
-            // is left unchanged.
+            // is cleared to match.
             RadioAddress = CIVAddress;
             InitHeaders();
 
             // setup a couple defaults on the radio
             SetSplitMode(false);
             ActiveVFO = "A";
+            swappedVFO = false;
             SendCommand(new byte[] { txHeader[0], txHeader[1], txHeader[2], txHeader[3], 0x07, 0x00, 0xfd });  // select A
         }
 
