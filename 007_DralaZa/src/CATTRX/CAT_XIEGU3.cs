@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace DralaZa.CATTRX {
     /// <summary>
     /// Driver that keeps at most one command in flight and routes each frequency or mode reply to
-    /// VFO A or B from which one was last requested, not from the reply's own VFO byte.
+    /// VFO A or B from the request it answers, not from the reply's own VFO byte.
     /// </summary>
     public class CAT_XIEGU3 : CATCommon {
         public byte RadioAddress = 0x70;
@@ -161,6 +161,15 @@ namespace DralaZa.CATTRX {
         }
 
         /// <summary>
+        /// True when the request in flight for this command asked for VFO byte 0x00; expectVFOA,
+        /// set by the last Request call, when no such request is in flight.
+        /// </summary>
+        private bool RequestedVFOA(byte command) {
+            byte[] request = activeCmd;
+            return (request != null && request.Length > 5 && request[4] == command) ? request[5] == 0x00 : expectVFOA;
+        }
+
+        /// <summary>
         /// Write command to serial port
         /// </summary>
         /// <param name="command"></param>
@@ -246,9 +255,9 @@ namespace DralaZa.CATTRX {
                     // A parse failure gives -1 and is rejected by freq > 0. MaxFrequency is
                     // compared in Hz, before the divide.
                     if ((freq > 0) && (freq < MaxFrequency) && !ignoreNextFreqPoll) {
-                        // The destination is chosen from expectVFOA, set by the last Request call,
-                        // not from cmd[5]. Replies arriving out of order go to the wrong VFO.
-                        if (expectVFOA ^ swappedVFO) {
+                        // The destination is chosen from the request this reply answers, not
+                        // from cmd[5].
+                        if (RequestedVFOA(0x25) ^ swappedVFO) {
                             VFOAFrequency = freq / 1000;
                         }
                         else {
@@ -284,7 +293,7 @@ namespace DralaZa.CATTRX {
                     }
                     // Only replies with cmd[7] equal to 0 update the mode.
                     if (newMode != string.Empty && cmd[7] == 0 && !ignoreNextModePoll) {
-                        if (expectVFOA ^ swappedVFO) {
+                        if (RequestedVFOA(0x26) ^ swappedVFO) {
                             VFOAMode = newMode;
                         }
                         else {
@@ -582,14 +591,14 @@ namespace DralaZa.CATTRX {
         /// <param name="CIVAddress"></param>
         public override void SetCustomCIVAddress(byte CIVAddress) {
             // The headers are rebuilt, then split is turned off and VFO A is selected, so the
-            // radio and local state agree.
+            // radio and local state agree; swappedVFO is cleared to match.
             RadioAddress = CIVAddress;
             InitHeaders();
 
             // setup a couple defaults on the radio
             SetSplitMode(false);
             ActiveVFO = "A";
-            // swappedVFO is left unchanged here.
+            swappedVFO = false;
             SendCommand(new byte[] { txHeader[0], txHeader[1], txHeader[2], txHeader[3], 0x07, 0x00, 0xfd });  // select A
         }
 
