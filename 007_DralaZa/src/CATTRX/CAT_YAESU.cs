@@ -566,6 +566,7 @@ namespace DralaZa.CATTRX
 
         public override void ClearRit()
         {
+            RitOffSet = 0;
             Send("RC;");
         }
 
