@@ -589,6 +589,7 @@ namespace DralaZa.CATTRX
 
         public override void ClearRit()
         {
+            RitOffSet = 0;
             var buffer = new byte[5] { 0, 0, 0, 0xff, 0x09 };
 
             if (_comPort.IsOpen)
@@ -620,8 +621,8 @@ namespace DralaZa.CATTRX
             // digit is dropped, so any amount of 10000 or more loses it.
             string b = Math.Abs(RitOffSet).ToString("00000");
 
-            buffer[0] = Convert.ToByte(int.Parse(b.Substring(2, 2), System.Globalization.NumberStyles.AllowHexSpecifier));
-            buffer[1] = Convert.ToByte(int.Parse(b.Substring(0, 2), System.Globalization.NumberStyles.AllowHexSpecifier));
+            buffer[0] = Convert.ToByte(int.Parse(b.Substring(3, 2), System.Globalization.NumberStyles.AllowHexSpecifier));
+            buffer[1] = Convert.ToByte(int.Parse(b.Substring(1, 2), System.Globalization.NumberStyles.AllowHexSpecifier));
 
             if (_comPort.IsOpen)
             {
