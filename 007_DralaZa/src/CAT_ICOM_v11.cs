@@ -276,6 +276,9 @@ namespace DralaZa
                                     case 0x03:
                                         RXMode = "CW";
                                         break;
+                                    case 0x04:
+                                        RXMode = "RTTY";
+                                        break;
                                     case 0x05:
                                     // Codes 0x05 and 0x06 are both shown as FM. When CW-R is not
                                     // supported, 0x07 gives an empty string and the frame is
