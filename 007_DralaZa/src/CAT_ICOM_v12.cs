@@ -266,8 +266,8 @@ namespace DralaZa
                         case 0x01: // the mode data
                         case 0x04: // mode data - this is same as above code according to cameditor source
                             string RXMode;
-                            // Mode codes not listed here, including 0x04, give an empty string,
-                            // and the frame is then ignored without clearing ignoreNextModePoll.
+                            // Mode codes not listed here give an empty string, and the frame is
+                            // then ignored without clearing ignoreNextModePoll.
                             switch (rcvdCommand[5]) // determine mode
                             {
                                 case 0x00:
@@ -284,6 +284,9 @@ namespace DralaZa
                                     break;
                                 case 0x07:
                                     RXMode = "CWR";
+                                    break;
+                                case 0x04:
+                                    RXMode = "RTTY";
                                     break;
                                 case 0x05:
                                     RXMode = "FM";
@@ -469,8 +472,8 @@ namespace DralaZa
             public override void SetVFOBMode(string mode)
             {
                 VFOBMode = mode;
-                // Unlike SetVFOBFrequency this checks only MainVFOFocused, not swappedVFO.
-                if (MainVFOFocused)
+                // Like SetVFOBFrequency this checks MainVFOFocused against swappedVFO.
+                if (MainVFOFocused != swappedVFO)
                 {
                     SetSubVfoFocus(true);
                     SetMode(mode);
