@@ -40,6 +40,15 @@ namespace DralaZa
                 case System.IO.Ports.Parity.Even:
                     _settings.parity = CommBase.Parity.even;
                     break;
+                case System.IO.Ports.Parity.Odd:
+                    _settings.parity = CommBase.Parity.odd;
+                    break;
+                case System.IO.Ports.Parity.Mark:
+                    _settings.parity = CommBase.Parity.mark;
+                    break;
+                case System.IO.Ports.Parity.Space:
+                    _settings.parity = CommBase.Parity.space;
+                    break;
             }
             _settings.dataBits = dataBits;
         }
