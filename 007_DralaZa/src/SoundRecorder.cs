@@ -283,6 +283,14 @@ namespace DralaZa
             waveInDevice.Dispose();
             waveInDevice = null;
 
+            if (tempStream != null)
+            {
+              outStream.Position = outStream.Length;
+              outStream.Write(tempStream.GetBuffer(), 0, (int)tempStream.Length);
+              tempStream.Dispose();
+              tempStream = null;
+            }
+
             outStream.Close();
 
             IsRecording = false;
@@ -297,7 +305,9 @@ namespace DralaZa
             return (-1);
           
           // A byte offset into the file being played; passing it back as filePosition to PlayAudio
-          // or ExtractSnippet resumes or cuts from that point.
+          // or ExtractSnippet resumes or cuts from that point; -1 while the file being recorded plays.
+          if (PlayFromRecording == true || inputStream == null)
+            return (-1);
           return (inputStream.Position);
         }
 
@@ -619,11 +629,25 @@ namespace DralaZa
         /// <summary>
         /// Moves the read position of the file stream, so the jump is heard only after data already
         /// pushed to the player has played. A result of 0 or less leaves the position unchanged.
+        /// While the file being recorded plays, the player seeks directly.
         /// </summary>
         public void MovePosition(int seconds)
         {
           if (player == null)
             return;
+
+          if (PlayFromRecording == true)
+          {
+            libZPlay.TStreamTime t = new libZPlay.TStreamTime();
+            player.GetPosition(ref t);
+            long newSec = (long)t.sec + seconds;
+            if (newSec > 0)
+            {
+              t.sec = (uint)newSec;
+              player.Seek(libZPlay.TTimeFormat.tfSecond, ref t, libZPlay.TSeekMethod.smFromBeginning);
+            }
+            return;
+          }
 
           long newPosition = inputStream.Position;
           newPosition += seconds * 12000;
