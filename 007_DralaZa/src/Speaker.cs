@@ -27,9 +27,9 @@ namespace DralaZa
                 // Starts silent; SpeakerOn and SpeakerOff only change this gain.
                 sc.Volume = 0;
                 waveOut = new WaveOut();
-                waveOut.NumberOfBuffers = 200;
-                // Many tiny buffers keep latency low, so the tone follows keying closely.
-                waveOut.DesiredLatency = 1;
+                waveOut.NumberOfBuffers = 4;
+                // A few small buffers keep total latency low, so the tone follows keying closely.
+                waveOut.DesiredLatency = 20;
                 waveOut.Init(new NAudio.Wave.SampleProviders.SampleToWaveProvider(sc));
                 waveOut.Play();
             }
