@@ -703,6 +703,8 @@ namespace DralaZa.SpectrumSource
         {
             _iqBuffer?.Dispose();
             _spectrumBuffer?.Dispose();
+            _iqBuffer = null;
+            _spectrumBuffer = null;
             _iqPtr = null;
             _spectrumPtr = null;
         }
