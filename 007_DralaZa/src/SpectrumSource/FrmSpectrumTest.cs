@@ -77,12 +77,13 @@ namespace DralaZa.SpectrumSource
             // TrackBar.Value throws outside Minimum..Maximum, so clamp first. With a ratio of
             // -1.5, mean -40 gives 60, and mean 20 gives -30, which clamps to 0.
             cal = Math.Max(tbAGCSdev.Minimum, Math.Min(tbAGCSdev.Maximum, cal));
-            // The inequality check stops the two scroll handlers from calling each other without
-            // end.
+            // The inequality check skips updating the sdev slider when it already holds the
+            // value.
             if (tbAGCSdev.Value != cal)
             {
                 tbAGCSdev.Value = cal;
-                tbAGCSDevScrollHandler(null, null);
+                _agcSDev = cal;
+                sdevValue.Text = _agcSDev.ToString();
             }
         }
 
