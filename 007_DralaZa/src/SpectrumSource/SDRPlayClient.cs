@@ -1388,7 +1388,7 @@ namespace DralaZa.SpectrumSource
 
                     case SpectrumSourceSDRPlayService.DeviceSelectionType.DEVICETYPE:
                         {
-                            if (hwver_name.Equals(selectioninfo))
+                            if (hwver_name != null && hwver_name.Equals(selectioninfo))
                             {
                                 match = true;
                             }
@@ -1495,9 +1495,10 @@ namespace DralaZa.SpectrumSource
             _callbackFns.StreamBCbFn = streamcbfuncB;
             _callbackFns.EventCbFn = eventcbfunc;
 
-            // After a successful Init the stream callback can fire at once. The worker task and
-            // event are created right after, and the callback returns early until the settings are
-            // valid.
+            // After a successful Init the stream callback can fire at once. The event is created
+            // before Init and the worker task right after, and the callback returns early until
+            // the settings are valid.
+            _receiveDataEvent = new System.Threading.AutoResetEvent(false);
             err = sdrplay_api_Init(_deviceHandle, ref _callbackFns, null);
             if (err != sdrplay_api_ErrT.Success)
             {
@@ -1511,7 +1512,6 @@ namespace DralaZa.SpectrumSource
             }
             _receiveDataCancellationSource = new System.Threading.CancellationTokenSource();
             _receiveDataCancellationToken = _receiveDataCancellationSource.Token;
-            _receiveDataEvent = new System.Threading.AutoResetEvent(false);
             // The state is reset before the worker starts, so the first callback begins a new
             // frame.
             _iq16BufferState = BufferState.CONSUMED;
@@ -1886,7 +1886,7 @@ namespace DralaZa.SpectrumSource
                 _iq16Buffer = null;
             }
 
-            if (_iqBuffer == null)
+            if (_iqPtr == null)
             {
                 _iqBuffer = Utils.UnsafeBuffer.Create(iqcount, sizeof(Complex));
                 _iqPtr = (Complex*)_iqBuffer;
