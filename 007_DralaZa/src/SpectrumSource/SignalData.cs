@@ -106,7 +106,7 @@ namespace DralaZa.SpectrumSource
             if (foundnode != null && Math.Abs(foundnode.Value.FreqDiff(f)) <= MinFreqDist)
             {
                 // assume to be the same signal, blend freq slightly
-                foundnode.Value.freq_Hz = (int)((0.7 * foundnode.Value.Freq_Hz) + (0.3 * f));
+                foundnode.Value.freq_Hz = (long)((0.7 * foundnode.Value.Freq_Hz) + (0.3 * f));
                 foundnode.Value.Update(sigval, timestamp, Threshold);
 
             }
