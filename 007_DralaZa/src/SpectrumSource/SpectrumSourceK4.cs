@@ -72,7 +72,7 @@ namespace DralaZa.SpectrumSource
             _rxBufferUsed = 0;
             running = true;
             SendStatus();
-            return false;
+            return true;
         }
 
         public void Stop()
