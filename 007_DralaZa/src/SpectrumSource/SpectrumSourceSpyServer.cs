@@ -103,6 +103,9 @@ namespace DralaZa.SpectrumSource
                              ex?.ToString();
                 MessageBox.Show(msg, "Result", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 _client.Dispose();
+                if (_server != null && !_server.HasExited) _server.Kill();
+                _server?.Dispose();
+                _server = null;
                 // As above, this instance cannot be reopened after a failed connect.
                 _client = null;
                 return false;
