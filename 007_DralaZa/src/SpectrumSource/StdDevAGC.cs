@@ -57,12 +57,11 @@ namespace DralaZa.SpectrumSource
                 mean += dbPtr[i];
                 meansqr += dbPtr[i] * dbPtr[i];
             }
-            // Divides by len even when start is above zero, so the stats count the skipped entries
-            // as zeros; len of zero gives NaN.
-            mean /= len;
-            meansqr /= len;
-            // Rounding can push meansqr - mean*mean slightly below zero, which makes sdev NaN.
-            sdev = Math.Sqrt(meansqr - mean * mean);
+            // Divides by the count of entries from start to len; an empty range gives NaN.
+            mean /= (len - start);
+            meansqr /= (len - start);
+            // Rounding can push meansqr - mean*mean slightly below zero, so it is held at zero.
+            sdev = Math.Sqrt(Math.Max(0, meansqr - mean * mean));
 
             offset = _target_mean - mean;
             // A flat spectrum (sdev 0) keeps unit gain instead of dividing by zero.
