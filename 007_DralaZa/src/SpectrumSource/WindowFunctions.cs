@@ -52,7 +52,7 @@ namespace DralaZa.SpectrumSource
       for (int i = 0; i < windowlength; i++)
       {
         if (i < Ntaper) windowptr[i] = (1.0 - Math.Cos(i * logfac)) / 2.0;
-        else if (i >= windowlength - Ntaper) windowptr[i] = (1.0 - Math.Cos(i * logfac)) / 2.0;
+        else if (i >= windowlength - Ntaper) windowptr[i] = (1.0 - Math.Cos((windowlength - 1 - i) * logfac)) / 2.0;
         else windowptr[i] = 1.0;
       }
       if (normalize)
