@@ -276,6 +276,7 @@ namespace DralaZa
             }
             public override void ClearRit()
             {
+                RitOffSet = 0;
                 if(_comPort.IsOpen)
                     _comPort.Write("RC;");
             }

@@ -273,6 +273,7 @@ namespace DralaZa.CATTRX
 
         public override void ClearRit()
         {
+            RitOffSet = 0;
             Send("RC;");
         }
 

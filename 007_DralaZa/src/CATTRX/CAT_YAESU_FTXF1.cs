@@ -433,6 +433,7 @@ namespace DralaZa.CATTRX
         /// </summary>
         public override void ClearRit()
         {
+            RitOffSet = 0;
             Send("RC;");
         }
 
