@@ -252,6 +252,7 @@ namespace DralaZa.CATTRX
         case "7": return "CWR";
         case "4": return "FM";
         case "5": return "AM";
+        case "6": return "RTTY";
         default:  return string.Empty;
       }
     }
@@ -656,6 +657,7 @@ namespace DralaZa.CATTRX
               "2" => "USB",
               "3" => "CW",
               "7" => "CWR",
+              "6" => "RTTY",
               _ => string.Empty
             };
             // The K2 has one mode, so the IF mode is copied to both VFOs.

@@ -105,6 +105,7 @@ namespace DralaZa.CATTRX
               case "3": mode = "CW"; break;
               case "4": mode = "FM"; break;
               case "5": mode = "AM"; break;
+              case "6": mode = "RTTY"; break;
               default: mode = string.Empty; break;
             }
             if (mode == string.Empty) break;

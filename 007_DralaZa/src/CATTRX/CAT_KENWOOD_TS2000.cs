@@ -124,12 +124,14 @@ namespace DralaZa.CATTRX
                                 case "5":
                                     radioMode = "AM";
                                     break;
+                                case "6":
+                                    radioMode = "RTTY";
+                                    break;
                                 case "7":
                                     radioMode = "CWR";
                                     break;
                                 default:
-                                    // Any other mode digit, including 6, leaves the stored modes
-                                    // unchanged.
+                                    // Any other mode digit leaves the stored modes unchanged.
                                     radioMode = string.Empty;
                                     break;
                             }

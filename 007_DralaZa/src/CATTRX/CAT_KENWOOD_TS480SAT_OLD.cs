@@ -125,6 +125,9 @@ namespace DralaZa.CATTRX
 							case "5":
 								_mode = "AM";
 								break;
+							case "6":
+								_mode = "RTTY";
+								break;
 							case "7":
 								_mode = "CWR";
 								break;

@@ -133,6 +133,9 @@ namespace DralaZa.CATTRX
                             case "5":
                                 mode = "AM";
                                 break;
+                            case "6":
+                                mode = "RTTY";
+                                break;
                             case "7":
                                 mode = "CWR";
                                 break;
@@ -144,7 +147,7 @@ namespace DralaZa.CATTRX
                         {
                             this.VFOAMode = mode;
                             // Only one mode is reported, so both VFO modes are overwritten with
-                            // it. An MD6 reply is not mapped and leaves both modes unchanged.
+                            // it.
                             this.VFOBMode = mode;
                         }
                         break;

@@ -110,7 +110,7 @@ namespace DralaZa.CATTRX
                         case "MD":
                             string radioMode;
                             // Everything after "MD" must be exactly one known digit; anything
-                            // else, including 6, leaves the modes unchanged.
+                            // else leaves the modes unchanged.
                             switch (currentCommand.Substring(2))
                             {
                                 case "1":
@@ -127,6 +127,9 @@ namespace DralaZa.CATTRX
                                     break;
                                 case "5":
                                     radioMode = "AM";
+                                    break;
+                                case "6":
+                                    radioMode = "RTTY";
                                     break;
                                 case "7":
                                     radioMode = "CWR";

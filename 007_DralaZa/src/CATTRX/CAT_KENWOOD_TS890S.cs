@@ -209,8 +209,8 @@ namespace DralaZa.CATTRX
                         Send("PB00;", allowSending);
                         break;
                     case "OM":
-                        // Unlisted mode codes, including 6, give an empty string and leave both
-                        // modes unchanged.
+                        // Unlisted mode codes give an empty string and leave both modes
+                        // unchanged.
                         string mode = commandString.Substring(3) switch
                         {
                             "1" => CATDefinitions.CATMode.LSB,
@@ -218,6 +218,7 @@ namespace DralaZa.CATTRX
                             "3" => CATDefinitions.CATMode.CW,
                             "4" => CATDefinitions.CATMode.FM,
                             "5" => CATDefinitions.CATMode.AM,
+                            "6" => CATDefinitions.CATMode.RTTY,
                             "7" => CATDefinitions.CATMode.CWR,
                             _ => String.Empty
                         };
