@@ -80,7 +80,7 @@ namespace DralaZa.CATTRX
 						{
 							IsSplitMode = commandString.Substring(32, 1) == "1";
 							// The active VFO comes from FR replies, not from IF, in this driver.
-							RitStatus = commandString.Substring(23, 1) == "1" && ActiveVFO == "A";
+							RitStatus = commandString.Substring(23, 1) == "1";
 							TXStatus = commandString.Substring(28, 1) == "1";
 							// Five digits from index 18 skip the sign char, so the offset read
 							// here is never negative.

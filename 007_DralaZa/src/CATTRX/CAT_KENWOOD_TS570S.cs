@@ -98,9 +98,7 @@ namespace DralaZa.CATTRX
                         if (reply.Length < 37)
                             break;
                         this.IsSplitMode = reply.Substring(32, 1) == "1";
-                        // RIT is reported as on only while VFO A is active. With VFO B active, a
-                        // set RIT flag still reads as off and the offset is zeroed.
-                        this.RitStatus = reply.Substring(23, 1) == "1" && this.ActiveVFO == "A";
+                        this.RitStatus = reply.Substring(23, 1) == "1";
                         this.TXStatus = reply.Substring(28, 1) == "1";
                         // A voice message is treated as finished once the radio reports it is no
                         // longer transmitting.

@@ -79,7 +79,7 @@ namespace DralaZa.CATTRX
                             if (currentCommand.Length < 37) { return; }
 
                             IsSplitMode = currentCommand.Substring(32, 1) == "1";
-                            RitStatus = currentCommand.Substring(23, 1) == "1" && ActiveVFO == "A";
+                            RitStatus = currentCommand.Substring(23, 1) == "1";
                             TXStatus = currentCommand.Substring(28, 1) == "1";
                             // Reads five digits starting at index 18 and skips the sign at 17.
                             if (RitStatus && int.TryParse(currentCommand.Substring(18, 5), out int RITofs))
