@@ -318,5 +318,21 @@ namespace Tests.CWKeyer
                 Assert.Equal(expansion == "<QSOB4>" ? pattern : pattern + "0", Pattern(marks, 30));
             });
         }
+
+        [Theory]
+        [InlineData("$Q E")]
+        [InlineData("E\u20ACE")]
+        public void AnEmptyQSOB4OrACharacterWithoutMorseStillEndsTheMessage(string message)
+        {
+            // an empty QSOB4 text replaces the message; the euro sign has no Morse
+            _cwKey.QSOB4Macro = "";
+            _keyer.RequestMacroEvent += (macro, pos, full) => "<QSOB4>";
+            _keyer.AddToQueue("1", message);
+            Send(5000);
+
+            Assert.True(_finished.WaitOne(0) || _stopped.WaitOne(0));
+            Assert.False(_cwKey.Active);
+            Assert.False(_port.DTR);
+        }
     }
 }

@@ -158,6 +158,24 @@ namespace Tests.DXLogDAL
         }
 
         [Fact]
+        public void AnOldHeaderKeepsItsOperationNameAndAHeaderWithoutVersionOpens()
+        {
+            File.WriteAllBytes(Log, new DALHeader().StructToByteArray(new DALHeader.StructHeader_v9 { Version = "9", Callsign = "OH2XX", ContestOPName = "MULTI OP" }));
+            DALSQLMain log = new DALSQLMain(Log);
+            Assert.Equal("MULTI OP", log.ReadHeader().ContestOPName);
+            log.Close();
+
+            string old = Path.Combine(_dir, "old.dxn");
+            DALMain empty = new DALMain(old);
+            empty.WriteHeader(new DALHeader { Version = "", Callsign = "OH2XX" });
+            empty.WriteQSO(new DALQSO { IDQSO = "1", Band = "40", Period = "1", Frequency = "7012.3", Mode = "CW", Callsign = "SM5AAA", Sent = "599", Nr = "1", Rcvd = "599", OriginIDQSO = "1", QSOGuid = Guid.NewGuid() });
+            empty.Close();
+            DALMain reopened = new DALMain(old);
+            Assert.Equal(new[] { "SM5AAA" }, reopened.ReadAllQSO().Select(q => q.Callsign));
+            reopened.Close();
+        }
+
+        [Fact]
         public void AVersion1LogIsUpgradedToTheCurrentSchema()
         {
             SQLiteConnection.CreateFile(Log);

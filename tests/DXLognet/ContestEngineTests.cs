@@ -217,6 +217,11 @@ namespace Tests.DXLognet
                 imported.AddQSO(q);
             Assert.Equal(cd.QSOList.Select(q => q.Callsign + q.Band + q.Rcvd4), imported.QSOList.Select(q => q.Callsign + q.Band + q.Rcvd4));
             Assert.Equal(70, imported.Score);
+            // some loggers write all records on one line
+            string[] lines = File.ReadAllLines(adif);
+            int eoh = Array.IndexOf(lines, "<EOH>");
+            File.WriteAllLines(adif, lines.Take(eoh + 1).Concat(new[] { string.Join("", lines.Skip(eoh + 1)) }));
+            Assert.Equal(cd.QSOList.Select(q => q.Callsign), new ADIFWorker().ImportADIFFile(adif, imported, "").Select(q => q.Callsign));
 
             string line = cdef.CreateCabrilloLineFromQSO(cd.dalHeader, cd.QSOList[0], null);
             Assert.StartsWith("QSO: 14025 CW 2026-11-28 0001 DL1AAA", line);
@@ -287,6 +292,23 @@ namespace Tests.DXLognet
             // Ten minutes' QSOs are shown as an hourly rate (times 6).
             RateCalculator rate = new RateCalculator(cd, -1, 60, string.Empty, string.Empty);
             Assert.Equal(new double[] { lastHour, last10MinPerHour }, new[] { rate.rate_lastHour, rate.rate_last10min });
+        }
+
+        [Fact]
+        public void RatesOverQSOsInAModeTheContestDoesNotList()
+        {
+            DALHeader header = new DALHeader { Callsign = "DL1AAA", Exchange = "14", ContestName = "CQ-WW-CW", ContestCategory = "Single operator" };
+            ContestDefinition cdef = Load(AppPath, "CQWWCW.cfg", header);
+            ContestData cd = new ContestData(cdef, header);
+            DateTime time = DateTime.UtcNow.AddMinutes(-1);
+            foreach (string call in new[] { "K1AR", "K1ZZ" })
+            {
+                DXQSO q = QSO(cdef, call, 14250, "0", "05");
+                q.Mode = "SSB";
+                q.QSOTime = time;
+                cd.AddQSO(q);
+            }
+            Assert.Equal(2, new RateCalculator(cd, -1, 60, string.Empty, string.Empty).rate_lastHour);
         }
 
         [Theory]
@@ -382,6 +404,7 @@ namespace Tests.DXLognet
         [InlineData("POINTS_TYPE=QRB", "G4BUO", "IO91WM", 929)]
         [InlineData("POINTS_TYPE=QRB+GRIDP2", "G4BUO", "IO91WM", 9)]
         [InlineData("POINTS_TYPE=QRB+CALCF\nPOINTS_CALC_F=ALL;VALUE*2", "G4BUO", "IO91WM", 1858)]
+        [InlineData("POINTS_TYPE=QRB+CALCF\nPOINTS_CALC_F=ALL;VALUE{XYZ:1}*2", "G4BUO", "IO91WM", -1)]
         [InlineData("POINTS_TYPE=RAEM", "UA9BA", "66N40E", 25)]
         [InlineData("POINTS_TYPE=FROM_TABLE(PTS.TXT;STR;EXCHANGE;RECINFO)", "K1AR", "MA", 4)]
         public void PointsTypes(string pointsLines, string call, string recinfo, int points)

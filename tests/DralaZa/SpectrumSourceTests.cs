@@ -263,7 +263,11 @@ namespace Tests.DralaZa
         {
             var config = new Hashtable { { "Spectrum_ExtIO_DLLFilename1", StubPath("extio_stub.so") } };
             using (var source = new SpectrumSourceExtIO())
+            {
                 AssertSignalPeak(source, config);
+                // stopped and started again, as when the band map's spectrum is switched on again
+                AssertSignalPeak(source, config);
+            }
         }
     }
 }
