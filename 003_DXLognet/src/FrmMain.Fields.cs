@@ -24,7 +24,7 @@ namespace DXLog.net
             base.Dispose(disposing);
         }
 
-        // The controls InitializeComponent (FrmMain.4.cs, Part2 to Part5) creates, in its order.
+        // The controls InitializeComponent (FrmMain.InitializeComponent.cs, Part2 to Part5) creates, in its order.
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newToolStripMenuItem;
