@@ -28,24 +28,24 @@ public partial class FrmAntSelector
 
         public override bool OptionalRender(Graphics g, Rectangle r)
         {
-            AntennaPos user = (AntennaPos)base.RowObject;
+            AntennaPos antenna = (AntennaPos)base.RowObject;
             StringFormat stringFormat = new StringFormat(StringFormatFlags.NoWrap);
             stringFormat.Alignment = StringAlignment.Near;
             stringFormat.LineAlignment = StringAlignment.Near;
             // A value of -1 matches no tile, since Index starts at 0.
-            int num = -1;
+            int selectedIndex = -1;
             if (_kform._antPos1 != null)
             {
-                num = _kform._antPos1[_rxtxPos];
+                selectedIndex = _kform._antPos1[_rxtxPos];
             }
             // The tile is drawn off-screen and copied in one step by Render.
             BufferedGraphics bufferedGraphics = BufferedGraphicsManager.Current.Allocate(g, r);
             g = bufferedGraphics.Graphics;
-            if (num == user.Index)
+            if (selectedIndex == antenna.Index)
             {
                 g.Clear(_kform.getColorByType("Selection back color"));
             }
-            else if (user.isUsed)
+            else if (antenna.isUsed)
             {
                 g.Clear(_kform.getColorByType("Used back color"));
             }
@@ -54,17 +54,17 @@ public partial class FrmAntSelector
                 g.Clear(base.ListView.BackColor);
             }
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            Brush brush = new SolidBrush(_kform.getColorByType("Color"));
-            Brush brush2 = new SolidBrush(_kform.getColorByType("Selection color"));
-            Brush brush3 = new SolidBrush(_kform.getColorByType("Used color"));
-            RectangleF rectangleF = r;
-            SizeF sizeF = g.MeasureString(user.Antenna, _defFont, (int)rectangleF.Width, stringFormat);
-            RectangleF rectangleF2 = rectangleF;
+            Brush textBrush = new SolidBrush(_kform.getColorByType("Color"));
+            Brush selectedBrush = new SolidBrush(_kform.getColorByType("Selection color"));
+            Brush usedBrush = new SolidBrush(_kform.getColorByType("Used color"));
+            RectangleF tileRect = r;
+            SizeF textSize = g.MeasureString(antenna.Antenna, _defFont, (int)tileRect.Width, stringFormat);
+            RectangleF textRect = tileRect;
             // The text box is its measured width plus 5 and one line high. NoWrap keeps long names
             // on one line.
-            rectangleF2.Width = sizeF.Width + 5f;
-            rectangleF2.Height = sizeF.Height;
-            g.DrawString(user.Antenna, _defFont, (num == user.Index) ? brush2 : (user.isUsed ? brush3 : brush), rectangleF2, stringFormat);
+            textRect.Width = textSize.Width + 5f;
+            textRect.Height = textSize.Height;
+            g.DrawString(antenna.Antenna, _defFont, (selectedIndex == antenna.Index) ? selectedBrush : (antenna.isUsed ? usedBrush : textBrush), textRect, stringFormat);
             bufferedGraphics.Render();
             bufferedGraphics.Dispose();
             // Returning true tells ObjectListView the tile is fully drawn.

@@ -605,13 +605,13 @@ namespace DXLog.net
                 DateTime currentTime = DateTime.UtcNow;
                 // Both times are cut to whole minutes before subtracting. For example, 12:05:59 to
                 // 12:06:01 counts as 1 minute, so a 10-minute rule shows " (9m)".
-                DateTime tepm = new DateTime(previous.QSOTime.Year, previous.QSOTime.Month, previous.QSOTime.Day,
+                DateTime previousMinute = new DateTime(previous.QSOTime.Year, previous.QSOTime.Month, previous.QSOTime.Day,
                     previous.QSOTime.Hour, previous.QSOTime.Minute, 0);
 
                 DateTime now = new DateTime(currentTime.Year, currentTime.Month, currentTime.Day, currentTime.Hour,
                     currentTime.Minute, 0);
 
-                int diff = mintimedifference - (int)now.Subtract(tepm).TotalMinutes;
+                int diff = mintimedifference - (int)now.Subtract(previousMinute).TotalMinutes;
 
                 // No text appears once the wait has passed.
                 if (diff <= 0)

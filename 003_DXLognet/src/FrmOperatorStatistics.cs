@@ -155,7 +155,7 @@ namespace DXLog.net
         /// </summary>
         private string GenerateText()
         {
-            var sss =
+            var qsosByOperator =
                     _contestData.QSOList.Where(qso => !qso.InvalidQSO)
                     .GroupBy(qso =>
                     {
@@ -170,8 +170,8 @@ namespace DXLog.net
             // Check the maximum length of the strings in each property
 
             var xlen = operatorStatisticsChart.Series.Select(x => x.Name.Length).DefaultIfEmpty(0).Max();
-            var x1len = sss.Keys.Select(x => x.Callsign.Length).DefaultIfEmpty(0).Max();
-            var x2len = sss.Values.Select(x => x.Count.ToString("N0").Length).DefaultIfEmpty(0).Max();
+            var x1len = qsosByOperator.Keys.Select(x => x.Callsign.Length).DefaultIfEmpty(0).Max();
+            var x2len = qsosByOperator.Values.Select(x => x.Count.ToString("N0").Length).DefaultIfEmpty(0).Max();
 
             var headers = new string[] { _resources.GetString("BAND"), _resources.GetString("OPERATOR"), "# QSO" };
 

@@ -325,13 +325,11 @@ namespace DXLog.net
             lat = 90 - lat;
             lon = 180 + lon;
 
-            // Despite the names, deltaLat holds the horizontal pixel offset and deltaLng the
-            // vertical one.
-            int deltaLat = (int)((lon - (180 + leftLong)) * mapProperties.scalePixDeg);
-            int deltaLng = (int)((lat - (90 - topLat)) * mapProperties.scalePixDeg);
+            int markX = (int)((lon - (180 + leftLong)) * mapProperties.scalePixDeg);
+            int markY = (int)((lat - (90 - topLat)) * mapProperties.scalePixDeg);
 
             // A 3×3 pixel mark centred on the point.
-            Rectangle markRect = new Rectangle(deltaLat - (1), deltaLng - (1), 3, 3);
+            Rectangle markRect = new Rectangle(markX - (1), markY - (1), 3, 3);
 
             using (Graphics g = Graphics.FromImage(pictureBox1.Image))
             {

@@ -1099,9 +1099,9 @@ namespace DXLog.net
             {
                 DateTime temp1 = OList[OList.Count - 1].QSOTime;
                 DateTime temp2 = QList[QList.Count - 1].QSOTime;
-                DateTime dhity = new DateTime(temp1.Year, temp1.Month, temp1.Day, temp1.Hour, 0, 0, temp1.Kind);
-                DateTime dhity2 = new DateTime(temp2.Year, temp2.Month, temp2.Day, temp2.Hour, 0, 0, temp2.Kind);
-                if (dhity != dhity2)
+                DateTime filteredHour = new DateTime(temp1.Year, temp1.Month, temp1.Day, temp1.Hour, 0, 0, temp1.Kind);
+                DateTime logHour = new DateTime(temp2.Year, temp2.Month, temp2.Day, temp2.Hour, 0, 0, temp2.Kind);
+                if (filteredHour != logHour)
                 {
                     this.lh_qso_run = 0;
                     this.lh_qso_inband = 0;

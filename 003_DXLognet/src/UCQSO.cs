@@ -1362,8 +1362,8 @@ namespace DXLog.net
                     {
                         bool field_rcvd_grid_check = _ctdata.activeContest.cdata.field_rcvd_type.Contains("GRID");
                         bool field_recinfo_grid_check = _ctdata.activeContest.cdata.field_recinfo_type.Contains("GRID");
-                        bool fieldNOTequalsRST = field_rcvd_grid_check || field_recinfo_grid_check;
-                        if (fieldNOTequalsRST)
+                        bool hasGridField = field_rcvd_grid_check || field_recinfo_grid_check;
+                        if (hasGridField)
                         {
                             // This is the Maidenhead form: two letters A–R, two digits, two
                             // letters A–X. The box is upper-case only, so lower case never reaches

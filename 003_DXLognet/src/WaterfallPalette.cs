@@ -120,10 +120,10 @@ namespace DXLog.net
                 }
                 // Unknown names give a colour whose ToArgb is zero, which sends the line on to the
                 // tuple parse below.
-                Color coord = Color.FromName(line); // Try to get a color by its name
-                if ((coord.ToArgb() != 0) || line.Equals("black", System.StringComparison.CurrentCultureIgnoreCase))  // Successful color lookup
+                Color namedColor = Color.FromName(line); // Try to get a color by its name
+                if ((namedColor.ToArgb() != 0) || line.Equals("black", System.StringComparison.CurrentCultureIgnoreCase))  // Successful color lookup
                 {
-                    ccs.Add(coord);   // add the color if no exception
+                    ccs.Add(namedColor);   // add the color if no exception
                     continue; // Do next line in the file if no exception
                 }
                 string[] numnames = line.Split(delims); // Try the number parse in case the format is mixed

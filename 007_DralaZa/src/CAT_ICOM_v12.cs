@@ -509,16 +509,16 @@ namespace DralaZa
             }
 
             /// <summary>
-            /// The local variable hides the field; this.swappedVFO is the stored state. The command
-            /// is sent only when the selection actually changes.
+            /// this.swappedVFO is the stored state. The command is sent only when the selection
+            /// actually changes.
             /// </summary>
             public override void SelectVFO(string newVFO)
             {
-                var swappedVFO = (newVFO == "B");
+                var wantSwapped = (newVFO == "B");
                 ActiveVFO = newVFO;
-                if (this.swappedVFO != swappedVFO)
+                if (this.swappedVFO != wantSwapped)
                 {
-                    this.swappedVFO = swappedVFO;
+                    this.swappedVFO = wantSwapped;
                     ignoreNextFreqPoll = true;
                     ignoreNextModePoll = true;
                     SendCommand(new byte[]

@@ -238,7 +238,7 @@ namespace DralaZa.SpectrumSource
 
         #region Variables
 
-        SpectrumSourceExtIO _ssss;
+        SpectrumSourceExtIO _source;
         IntPtr _dllHandle;
         HWTypes _hwType;
         string _name, _model;
@@ -304,7 +304,7 @@ namespace DralaZa.SpectrumSource
         public unsafe ExtIOClient(SpectrumSourceExtIO s, string pathToExtIODLL, SpectrumSourceSettings SSSettings)
         {
             LoadDLL(pathToExtIODLL);
-            _ssss            = s;
+            _source            = s;
             _SSSettings      = SSSettings;
             // The delegate instance is kept in a readonly field and pinned by a GCHandle because
             // native code holds only a raw function pointer to it. If the delegate were collected
@@ -849,12 +849,12 @@ namespace DralaZa.SpectrumSource
                         Transform.PowerDBtoByteSpectrum(dPtr, _spectrumPtr, count, agc, false);
 
                         // scale to the output spectrum size
-                        double hzperbin = (double)count / (double)_sampleRate_Hz;
-                        int bin_center = (int)((count / 2) - (listen_Hz - lo_Hz) * hzperbin);
-                        int bin_bw = (int)((hi_Hz - lo_Hz) * hzperbin);
+                        double binsPerHz = (double)count / (double)_sampleRate_Hz;
+                        int bin_center = (int)((count / 2) - (listen_Hz - lo_Hz) * binsPerHz);
+                        int bin_bw = (int)((hi_Hz - lo_Hz) * binsPerHz);
                         // The band edges passed on are shifted by offset_Hz, while the bin
                         // positions are computed from the unshifted lo_Hz.
-                        _spectrumConsumer?.Invoke(_ssss, _spectrumPtr, bin_center, bin_bw, lo_Hz + offset_Hz, hi_Hz + offset_Hz, reverse);
+                        _spectrumConsumer?.Invoke(_source, _spectrumPtr, bin_center, bin_bw, lo_Hz + offset_Hz, hi_Hz + offset_Hz, reverse);
                     }
                 }
             }

@@ -1049,7 +1049,7 @@ namespace DralaZa.SpectrumSource
         private bool _isStarted = false;
 
         internal SpectrumSourceSettings _SSSettings;
-        internal SpectrumSourceSDRPlayService _ssss;
+        internal SpectrumSourceSDRPlayService _source;
 
 
         private FFTByteSamplesAvailableDelegate _spectrumConsumer = null;
@@ -1446,7 +1446,7 @@ namespace DralaZa.SpectrumSource
             // SelectDevice has succeeded.
             _deviceHandle = (IntPtr)_theDevice.handle;
 
-            _ssss = s;
+            _source = s;
             _SSSettings = SSSettings;
         }
 
@@ -2158,18 +2158,17 @@ namespace DralaZa.SpectrumSource
                             Utils.Transform.PowerDB(values, _iqPtr, iqcount);
                             Utils.Transform.PowerDBtoByteSpectrum(values, _spectrumPtr, iqcount, agc);
 
-                            // Despite its name, this value is bins per hertz (frame length over
-                            // effective sample rate). For example, 8192 bins at 64000 Hz gives
-                            // 0.128 bins per Hz.
-                            double iqbinBandwidth_Hz = (double)iqcount / (double)EffectiveSamplerate_Hz;
+                            // Bins per hertz (frame length over effective sample rate). For
+                            // example, 8192 bins at 64000 Hz gives 0.128 bins per Hz.
+                            double binsPerHz = (double)iqcount / (double)EffectiveSamplerate_Hz;
 
                             //  start of data points
                             //                      IQ center - ((listen - low) * iqcountspersamplerateHz)
-                            int low_idx = (int)((double)iqcount / 2.0 - ((double)(r - l) * iqbinBandwidth_Hz));
+                            int low_idx = (int)((double)iqcount / 2.0 - ((double)(r - l) * binsPerHz));
 
                             // size of data points
                             //            ((hi-low) * iqcountspersamplerateHz
-                            int span_idx = (int)((double)s * iqbinBandwidth_Hz);
+                            int span_idx = (int)((double)s * binsPerHz);
 
 
                             // consume programmatically                            
@@ -2179,7 +2178,7 @@ namespace DralaZa.SpectrumSource
                                 // and a length, plus the span's edges shifted by offset_Hz. The
                                 // pointer is only valid during this call, because the buffer lock
                                 // is held and the buffer can be reallocated later.
-                                _spectrumConsumer(_ssss, _spectrumPtr, low_idx, span_idx, (int)(l + o), (int)(h + o), reverse);
+                                _spectrumConsumer(_source, _spectrumPtr, low_idx, span_idx, (int)(l + o), (int)(h + o), reverse);
                             }
 
                             // Releasing the frame here, still under the buffer lock, lets the
