@@ -168,35 +168,35 @@ public partial class FrmAntSelector : KForm
             lbAntTX1.Width = olvRadio1TX.Width;
             // RX and TX are both sized to the longer list, with at least 2 rows. For example, 3 RX
             // and 5 TX antennas make both lists 5 tiles high.
-            int num = 2;
-            if (olvRadio1RX.Items.Count > num)
+            int listRows = 2;
+            if (olvRadio1RX.Items.Count > listRows)
             {
-                num = olvRadio1RX.Items.Count;
+                listRows = olvRadio1RX.Items.Count;
             }
-            if (olvRadio1TX.Items.Count > num)
+            if (olvRadio1TX.Items.Count > listRows)
             {
-                num = olvRadio1TX.Items.Count;
+                listRows = olvRadio1TX.Items.Count;
             }
-            olvRadio1RX.Height = olvRadio1RX.TileSize.Height * num;
-            olvRadio1TX.Height = olvRadio1TX.TileSize.Height * num;
-            // num2 tracks the bottom edge of the content, and each block is followed by a 6-pixel
+            olvRadio1RX.Height = olvRadio1RX.TileSize.Height * listRows;
+            olvRadio1TX.Height = olvRadio1TX.TileSize.Height * listRows;
+            // contentBottom tracks the bottom edge of the content, and each block is followed by a 6-pixel
             // gap.
-            int num2 = olvRadio1RX.Bottom + 6;
+            int contentBottom = olvRadio1RX.Bottom + 6;
             // The RX1 block appears only when it has antennas. It is stacked under RX and gets its
             // own height of at least 2 rows.
             if (olvRadio1RXRX.Items.Count > 0)
             {
                 lbAntRX1RX.Visible = true;
                 olvRadio1RXRX.Visible = true;
-                int num3 = 2;
-                if (olvRadio1RXRX.Items.Count > num3)
+                int rx1Rows = 2;
+                if (olvRadio1RXRX.Items.Count > rx1Rows)
                 {
-                    num3 = olvRadio1RXRX.Items.Count;
+                    rx1Rows = olvRadio1RXRX.Items.Count;
                 }
-                olvRadio1RXRX.Height = olvRadio1RXRX.TileSize.Height * num3;
-                lbAntRX1RX.Location = new Point(lbAntRX1RX.Location.X, num2);
+                olvRadio1RXRX.Height = olvRadio1RXRX.TileSize.Height * rx1Rows;
+                lbAntRX1RX.Location = new Point(lbAntRX1RX.Location.X, contentBottom);
                 olvRadio1RXRX.Location = new Point(olvRadio1RXRX.Location.X, lbAntRX1RX.Bottom + 6);
-                num2 = olvRadio1RXRX.Bottom + 6;
+                contentBottom = olvRadio1RXRX.Bottom + 6;
             }
             else
             {
@@ -207,11 +207,11 @@ public partial class FrmAntSelector : KForm
             // after the RX column.
             if (olvRadio1TX.Items.Count > 0)
             {
-                ClientSize = new Size(olvRadio1TX.Right + 12, num2);
+                ClientSize = new Size(olvRadio1TX.Right + 12, contentBottom);
             }
             else
             {
-                ClientSize = new Size(olvRadio1RX.Right + 12, num2);
+                ClientSize = new Size(olvRadio1RX.Right + 12, contentBottom);
             }
         }
         catch
@@ -280,25 +280,25 @@ public partial class FrmAntSelector : KForm
         olvRadio1TX.SetObjects(ConvertList(antList[1]));
         Graphics graphics = olvRadio1RX.CreateGraphics();
         SizeF sizeF = graphics.MeasureString("QQQQQQQQQQQQQQQQQQQQ", _windowFont);
-        int num = 2;
-        if (olvRadio1RX.Items.Count > num)
+        int listRows = 2;
+        if (olvRadio1RX.Items.Count > listRows)
         {
-            num = olvRadio1RX.Items.Count;
+            listRows = olvRadio1RX.Items.Count;
         }
-        if (olvRadio1TX.Items.Count > num)
+        if (olvRadio1TX.Items.Count > listRows)
         {
-            num = olvRadio1TX.Items.Count;
+            listRows = olvRadio1TX.Items.Count;
         }
-        olvRadio1RX.Height = olvRadio1RX.TileSize.Height * num;
-        olvRadio1TX.Height = olvRadio1TX.TileSize.Height * num;
-        int num2 = olvRadio1RX.Bottom + 6;
+        olvRadio1RX.Height = olvRadio1RX.TileSize.Height * listRows;
+        olvRadio1TX.Height = olvRadio1TX.TileSize.Height * listRows;
+        int contentBottom = olvRadio1RX.Bottom + 6;
         if (olvRadio1TX.Items.Count > 0)
         {
-            ClientSize = new Size(olvRadio1TX.Right + 12, num2);
+            ClientSize = new Size(olvRadio1TX.Right + 12, contentBottom);
         }
         else
         {
-            ClientSize = new Size(olvRadio1RX.Right + 12, num2);
+            ClientSize = new Size(olvRadio1RX.Right + 12, contentBottom);
         }
     }
 
@@ -324,31 +324,31 @@ public partial class FrmAntSelector : KForm
         olvRadio1TX.SetObjects(ConvertASCList(1, txAntList, radioid));
         Graphics graphics = olvRadio1RX.CreateGraphics();
         SizeF sizeF = graphics.MeasureString("QQQQQQQQQQQQQQQQQQQQ", _windowFont);
-        int num = 2;
-        if (olvRadio1RX.Items.Count > num)
+        int listRows = 2;
+        if (olvRadio1RX.Items.Count > listRows)
         {
-            num = olvRadio1RX.Items.Count;
+            listRows = olvRadio1RX.Items.Count;
         }
-        if (olvRadio1TX.Items.Count > num)
+        if (olvRadio1TX.Items.Count > listRows)
         {
-            num = olvRadio1TX.Items.Count;
+            listRows = olvRadio1TX.Items.Count;
         }
-        olvRadio1RX.Height = olvRadio1RX.TileSize.Height * num;
-        olvRadio1TX.Height = olvRadio1TX.TileSize.Height * num;
-        int num2 = olvRadio1RX.Bottom + 6;
+        olvRadio1RX.Height = olvRadio1RX.TileSize.Height * listRows;
+        olvRadio1TX.Height = olvRadio1TX.TileSize.Height * listRows;
+        int contentBottom = olvRadio1RX.Bottom + 6;
         if (olvRadio1RXRX.Items.Count > 0)
         {
             lbAntRX1RX.Visible = true;
             olvRadio1RXRX.Visible = true;
-            int num3 = 2;
-            if (olvRadio1RXRX.Items.Count > num3)
+            int rx1Rows = 2;
+            if (olvRadio1RXRX.Items.Count > rx1Rows)
             {
-                num3 = olvRadio1RXRX.Items.Count;
+                rx1Rows = olvRadio1RXRX.Items.Count;
             }
-            olvRadio1RXRX.Height = olvRadio1RXRX.TileSize.Height * num3;
-            lbAntRX1RX.Location = new Point(lbAntRX1RX.Location.X, num2);
+            olvRadio1RXRX.Height = olvRadio1RXRX.TileSize.Height * rx1Rows;
+            lbAntRX1RX.Location = new Point(lbAntRX1RX.Location.X, contentBottom);
             olvRadio1RXRX.Location = new Point(olvRadio1RXRX.Location.X, lbAntRX1RX.Bottom + 6);
-            num2 = olvRadio1RXRX.Bottom + 6;
+            contentBottom = olvRadio1RXRX.Bottom + 6;
         }
         else
         {
@@ -357,11 +357,11 @@ public partial class FrmAntSelector : KForm
         }
         if (olvRadio1TX.Items.Count > 0)
         {
-            ClientSize = new Size(olvRadio1TX.Right + 12, num2);
+            ClientSize = new Size(olvRadio1TX.Right + 12, contentBottom);
         }
         else
         {
-            ClientSize = new Size(olvRadio1RX.Right + 12, num2);
+            ClientSize = new Size(olvRadio1RX.Right + 12, contentBottom);
         }
         // Auto-pick runs only on request, and only for a list in which this radio holds nothing
         // yet.
@@ -428,13 +428,13 @@ public partial class FrmAntSelector : KForm
                 // Routing depends on control names. "olvRadio1TX" contains "TX", but
                 // "olvRadio1RXRX" does not, so renaming a list changes which FrmMain call it
                 // makes.
-                bool flag = objectListView.Name.Contains("TX");
+                bool isTX = objectListView.Name.Contains("TX");
                 if (index >= 0)
                 {
                     FrmMain frmMain = (FrmMain)((base.ParentForm == null) ? base.Owner : base.ParentForm);
                     if (frmMain != null)
                     {
-                        if (flag)
+                        if (isTX)
                         {
                             frmMain.AntSelectorChangeTX(RadioNumber, index, false, false);
                         }
@@ -456,10 +456,10 @@ public partial class FrmAntSelector : KForm
                 rightMouseDownDetected = true;
                 rmolv = (ObjectListView)sender;
                 rmidx = -1;
-                OlvListViewHitTestInfo olvListViewHitTestInfo2 = rmolv.OlvHitTest(e.X, e.Y);
-                if (olvListViewHitTestInfo2 != null)
+                OlvListViewHitTestInfo tileHit = rmolv.OlvHitTest(e.X, e.Y);
+                if (tileHit != null)
                 {
-                    rmidx = olvListViewHitTestInfo2.Item.Index;
+                    rmidx = tileHit.Item.Index;
                 }
             }
         }
@@ -483,13 +483,13 @@ public partial class FrmAntSelector : KForm
             {
                 return;
             }
-            bool flag = rmolv.Name.Contains("TX");
+            bool isTX = rmolv.Name.Contains("TX");
             if (rmidx >= 0)
             {
                 FrmMain frmMain = (FrmMain)((base.ParentForm == null) ? base.Owner : base.ParentForm);
                 if (frmMain != null)
                 {
-                    if (flag)
+                    if (isTX)
                     {
                         frmMain.ReleaseAntTX(RadioNumber, rmidx);
                     }

@@ -800,7 +800,7 @@ namespace DXLog.net
 			else
 			{
 				keyData = (Keys)((int)msg.WParam | (int)m.ModifierKeys);
-				bool flag = base.ProcessCmdKey(ref msg, keyData);
+				bool handled = base.ProcessCmdKey(ref msg, keyData);
 
 				// A Tab in a group box spreads "group/count" over the following rows. Example:
 				// "5/4" in row 3 copies the text into rows 4-6 and disables them, then clears and
@@ -848,7 +848,7 @@ namespace DXLog.net
 					}
 				}
 
-				return flag;
+				return handled;
 			}
 		}
 		private void FrmQTC_Shown(object sender, System.EventArgs e)

@@ -24,13 +24,11 @@ namespace DXLog.net
             {
                 "ALL"
             };
-            bool flag = networkList != null;
-            if (flag)
+            if (networkList != null)
             {
                 foreach (DXLComm.NetStatusInfo netStatusInfo in networkList.Values)
                 {
-                    bool flag2 = netStatusInfo.StationID != myStationID && !list.Contains(netStatusInfo.StationID);
-                    if (flag2)
+                    if (netStatusInfo.StationID != myStationID && !list.Contains(netStatusInfo.StationID))
                     {
                         list.Add(netStatusInfo.StationID);
                     }
@@ -38,15 +36,13 @@ namespace DXLog.net
             }
             foreach (NetworkGAB networkGAB in currentList)
             {
-                bool flag3 = !list.Contains(networkGAB.MsgSender);
-                if (flag3)
+                if (!list.Contains(networkGAB.MsgSender))
                 {
                     list.Add(networkGAB.MsgSender);
                 }
             }
             cmbDest.Items.AddRange(list.ToArray());
-            bool flag4 = destStation != string.Empty && cmbDest.Items.Contains(destStation);
-            if (flag4)
+            if (destStation != string.Empty && cmbDest.Items.Contains(destStation))
             {
                 cmbDest.Text = destStation;
             }

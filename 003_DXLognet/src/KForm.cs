@@ -530,14 +530,14 @@ namespace DXLog.net
         /// </summary>
         private void tsmi_fontsize_Click(object sender, EventArgs e)
         {
-            ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)fontSizeToolStripMenuItem.DropDownItems["tsmi_fontsize" + _formLayout.FontSize.ToString()];
-            toolStripMenuItem.Checked = false;
+            ToolStripMenuItem previousItem = (ToolStripMenuItem)fontSizeToolStripMenuItem.DropDownItems["tsmi_fontsize" + _formLayout.FontSize.ToString()];
+            previousItem.Checked = false;
 
-            ToolStripMenuItem toolStripMenuItem1 = (ToolStripMenuItem)sender;
-            _formLayout.FontSize = (byte)int.Parse(toolStripMenuItem1.Name.Replace("tsmi_fontsize", ""));
-            toolStripMenuItem1.Checked = true;
-            smallerToolStripMenuItem.Enabled = !toolStripMenuItem1.Name.EndsWith("6");
-            largerToolStripMenuItem.Enabled = !toolStripMenuItem1.Name.EndsWith("20");
+            ToolStripMenuItem clickedItem = (ToolStripMenuItem)sender;
+            _formLayout.FontSize = (byte)int.Parse(clickedItem.Name.Replace("tsmi_fontsize", ""));
+            clickedItem.Checked = true;
+            smallerToolStripMenuItem.Enabled = !clickedItem.Name.EndsWith("6");
+            largerToolStripMenuItem.Enabled = !clickedItem.Name.EndsWith("20");
 
             FormLayoutChangeEvent?.Invoke();
 
@@ -987,8 +987,7 @@ namespace DXLog.net
         /// </summary>
         private void FixWindowSizeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool self = fixWindowSizeToolStripMenuItem.Checked;
-            if (self)
+            if (fixWindowSizeToolStripMenuItem.Checked)
             {
                 _formLayout.FixedSize = 1;
                 this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;

@@ -39,21 +39,21 @@ namespace DXLogDAL
 				GC.Collect();
 				try
 				{
-					bool flag = false;
-					int num = 1;
+					bool deleted = false;
+					int attempt = 1;
 					// Tries up to seven deletes, waiting 100, 200 … 700 ms before each, because
 					// the file can stay locked briefly after closing.
-					while (num < 8 && !flag)
+					while (attempt < 8 && !deleted)
 					{
 						try
 						{
-							Thread.Sleep(num * 100);
+							Thread.Sleep(attempt * 100);
 							File.Delete(_fileName);
-							flag = true;
+							deleted = true;
 						}
 						catch (IOException)
 						{
-							num++;
+							attempt++;
 						}
 					}
 					CreateDatabase();

@@ -170,7 +170,7 @@ namespace DXLogDAL
 			SQLiteDataReader sQLiteDataReader = sQLiteCommand.ExecuteReader();
 			while (sQLiteDataReader.Read())
 			{
-				string @string = sQLiteDataReader.GetString(0);
+				string infoKey = sQLiteDataReader.GetString(0);
 				int.TryParse(sQLiteDataReader.GetString(1), out result);
 			}
 			sQLiteDataReader.Close();

@@ -108,70 +108,70 @@ namespace DralaZa.CATTRX
 					break;
 				case "MD":
 				{
-					// Unlisted mode codes leave text4 empty, so the stored mode stays unchanged.
-					string text4 = "";
-					string text3 = text.Substring(4);
-					switch (text3)
+					// Unlisted mode codes leave modeA empty, so the stored mode stays unchanged.
+					string modeA = "";
+					string modeCodeA = text.Substring(4);
+					switch (modeCodeA)
 					{
 					case "00":
-						text4 = "LSB";
+						modeA = "LSB";
 						break;
 					case "01":
-						text4 = "USB";
+						modeA = "USB";
 						break;
 					case "03":
-						text4 = "CWR";
+						modeA = "CWR";
 						break;
 					case "04":
-						text4 = "CW";
+						modeA = "CW";
 						break;
 					case "05":
 					case "12":
 					case "11":
-						text4 = "FM";
+						modeA = "FM";
 						break;
 					case "06":
 					case "10":
-						text4 = "AM";
+						modeA = "AM";
 						break;
 					}
-					if (text4 != string.Empty)
+					if (modeA != string.Empty)
 					{
-						VFOAMode = text4;
+						VFOAMode = modeA;
 					}
 					break;
 				}
 				case "ME":
 				{
-					string text2 = "";
-					string text5 = text.Substring(4);
-					switch (text5)
+					string modeB = "";
+					string modeCodeB = text.Substring(4);
+					switch (modeCodeB)
 					{
 					case "00":
-						text2 = "LSB";
+						modeB = "LSB";
 						break;
 					case "01":
-						text2 = "USB";
+						modeB = "USB";
 						break;
 					case "03":
-						text2 = "CWR";
+						modeB = "CWR";
 						break;
 					case "04":
-						text2 = "CW";
+						modeB = "CW";
 						break;
 					case "05":
 					case "12":
 					case "11":
-						text2 = "FM";
+						modeB = "FM";
 						break;
 					case "06":
 					case "10":
-						text2 = "AM";
+						modeB = "AM";
 						break;
 					}
-					if (text2 != string.Empty)
+					if (modeB != string.Empty)
 					{
-						VFOBMode = text2;
+						VFOBMode = modeB;
 					}
 					break;
 				}
