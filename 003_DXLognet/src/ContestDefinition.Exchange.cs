@@ -344,8 +344,7 @@ namespace DXLog.net
 				// Each word is tried on its own, appended uppercased to the original Rcvd, so
 				// "zone 14" tries "ZONE" then "14". The first word that scores is kept.
 				string[] words = comment.Split(new char[] { ' ', '/' }, StringSplitOptions.RemoveEmptyEntries);
-				string[] array = words;
-				foreach (string word in array)
+				foreach (string word in words)
 				{
 					qso.ChangeSilent("Rcvd", prevRcvd + word.ToUpperInvariant());
 					foreach (ContestPointsRgx rgx2 in PointsQSORgx)

@@ -427,7 +427,7 @@ namespace DXLog.net
             {
                 if (actualQSO != null)
                 { 
-                    actualQSO.Frequency_kHz = (decimal)freq;
+                    actualQSO.Frequency_kHz = freq;
                     // "??" means the frequency is outside every band of the plan; the QSO keeps
                     // its previous band in that case.
                     if (framebandname != "??")

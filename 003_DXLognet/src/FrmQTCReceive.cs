@@ -78,7 +78,7 @@ namespace DXLog.net
 
             Font buttonFont = new Font("Microsoft Sans Serif", fontSize * 0.825f);
             Font textFont = new Font("Consolas", minWidth * 1.425f);
-            Font textSpecialFont = Helper.GetSpecialFont(FontStyle.Bold, (int)fontSize);
+            Font textSpecialFont = Helper.GetSpecialFont(FontStyle.Bold, fontSize);
 
             int textBoxHeight = fontSize * 2 + FUDGE;
             int labelHeight = fontSize * 2 + FUDGE;

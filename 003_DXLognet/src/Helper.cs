@@ -55,8 +55,7 @@ namespace DXLog.net
         public static int MeasureDisplayStringWidth(Graphics graphics, string text, Font font)
         {
             // Rounded up so the returned width never falls below the measured one.
-            var w = Convert.ToInt32(Math.Ceiling(graphics.MeasureString(text, font).Width));
-            return w;
+            return Convert.ToInt32(Math.Ceiling(graphics.MeasureString(text, font).Width));
         }
 
         public static string AlignString(string inStr, string[] alStrArr)
@@ -657,15 +656,13 @@ namespace DXLog.net
         public static byte[] GetBytes(string str)
         {
             // Characters outside 0 to 127 become '?'.
-            byte[] bytes = Encoding.ASCII.GetBytes(str);            
-            return bytes;
+            return Encoding.ASCII.GetBytes(str);
         }
 
         public static string GetString(byte[] bytes)
         {
             // Bytes above 127 decode to '?'.
-            string str = Encoding.ASCII.GetString(bytes);
-            return str;
+            return Encoding.ASCII.GetString(bytes);
         }
 
         public static string GetSuffix(string callsign)
@@ -674,8 +671,7 @@ namespace DXLog.net
             string prefix = new DXLogCalculators.WPX().GetWPXPrefix(pureCall);
             // Replace removes every occurrence of the prefix text, not only the leading one, and
             // an empty prefix makes Replace throw.
-            string suffix = pureCall.Replace(prefix, "");            
-            return suffix;
+            return pureCall.Replace(prefix, "");
         }
 
         public static DialogResult ShowMsgBox(string msgTxt, string msgCaption, MessageBoxButtons btn, MessageBoxIcon icn, string httpLink, string exchTxt)

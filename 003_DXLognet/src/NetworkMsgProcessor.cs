@@ -180,8 +180,7 @@ namespace DXLog.net
                             // CreateStruct on the envelope must run after MsgData is set, so the
                             // packed structure includes the payload bytes.
                             ksMsg.CreateStruct();
-                            byte[] keepAlive = ksMsg.StructToByteArray(ksMsg._structNetworkMsg);
-                            return keepAlive;
+                            return ksMsg.StructToByteArray(ksMsg._structNetworkMsg);
                         }
                     }
                     break;
@@ -205,8 +204,7 @@ namespace DXLog.net
                             qsoMsg.MsgData = msg.ToByteArray(500);
                             qsoMsg.CreateStruct();
 
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "QTC":
                         {
@@ -218,8 +216,7 @@ namespace DXLog.net
                             qsoMsg.MsgData = messageQTC.StructToByteArray(messageQTC._structQTC);
                             qsoMsg.CreateStruct();
 
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "SRQ":
                         {
@@ -227,8 +224,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structSynchReq);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "SRQQ":
                         {
@@ -236,8 +232,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structSynchQTCReq);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "SRP":
                         case "SSQ":
@@ -246,8 +241,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structSynch);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "SRPQ":
                         case "SSQQ":
@@ -259,8 +253,7 @@ namespace DXLog.net
                             // through their own GetHeaderFromStructure.
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structSynch);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "INF":
                         {
@@ -268,8 +261,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structInfo);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "STI":
                         {
@@ -277,8 +269,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structStatusInfo);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "TXS":
                         {
@@ -288,8 +279,7 @@ namespace DXLog.net
                             // STI payload uses, within its own class.
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structStatusInfo);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "ABT":
                         {
@@ -297,8 +287,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structAbort);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "SKD":
                         {
@@ -306,8 +295,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structSked);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "BRQ":
                         case "BOK":
@@ -319,8 +307,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structTXReq);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "NRQ":
                         case "NRC":
@@ -329,8 +316,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structNRReq);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         case "PAR":
                         {
@@ -338,8 +324,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structPartnerMsg);
                             qsoMsg.CreateStruct();
-                            byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                            return networkMessageStruct;
+                            return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                         // Types without their own case are sent as text, matching the text
                         // fallback in ProcessMessage.
@@ -349,8 +334,7 @@ namespace DXLog.net
                             msg.CreateStruct();
                             qsoMsg.MsgData = msg.StructToByteArray(msg._structTxt);
                             qsoMsg.CreateStruct();
-                                byte[] networkMessageStruct = qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
-                                return networkMessageStruct;
+                                return qsoMsg.StructToByteArray(qsoMsg._structNetworkMsg);
                         }
                     }
             }

@@ -146,7 +146,7 @@ namespace DXLog.net
                                 pts += OList[y].Points;
                                 y++;
                             }
-                            this.rate_last100QSO = (double)(pts / 100d);
+                            this.rate_last100QSO = pts / 100d;
 
                             break;
                         }
@@ -162,7 +162,7 @@ namespace DXLog.net
                             DateTime TimeA = OList[OList.Count - 100].QSOTime;
                             DateTime TimeB = OList[OList.Count - 1].QSOTime;
                             int s = (int)(TimeB.Subtract(TimeA).TotalSeconds);
-                            this.rate_last100QSO = (double)(pts / 100d) * (360000d / s);
+                            this.rate_last100QSO = pts / 100d * (360000d / s);
 
                             break;
                         }
@@ -284,7 +284,7 @@ namespace DXLog.net
                                 pts += OList[y].Points;
                                 y++;
                             }
-                            this.rate_last10QSO = (double)(pts / 10d);
+                            this.rate_last10QSO = pts / 10d;
 
                             break;
                         }
@@ -300,7 +300,7 @@ namespace DXLog.net
                             DateTime TimeA = OList[OList.Count - 10].QSOTime;
                             DateTime TimeB = OList[OList.Count - 1].QSOTime;
                             int s = (int)(TimeB.Subtract(TimeA).TotalSeconds);
-                            this.rate_last10QSO = (double)(pts / 10d) * (36000d / s);
+                            this.rate_last10QSO = pts / 10d * (36000d / s);
 
                             break;
                         }
@@ -949,7 +949,7 @@ namespace DXLog.net
                         // reference's hour-end score is reduced by it, so a part-finished hour is
                         // compared fairly.
                         double estimatedPoints = (timeDiffInSecs / 60d) * (59 - lastQSO_.QSOTime.Minute);
-                        projectedScore = (int)(total_score / (obfInfo.POINTS - (double)estimatedPoints) * finalInfo.POINTS);
+                        projectedScore = (int)(total_score / (obfInfo.POINTS - estimatedPoints) * finalInfo.POINTS);
                     }
                 }
             }

@@ -1112,7 +1112,7 @@ namespace DXLog.net.DXC
                 // Remove old spots
                 lock (dxcSpotList)
                 {
-                    dxcSpotList.RemoveAll(obj => obj.UTC < DateTime.UtcNow.AddSeconds(-120.0));
+                    dxcSpotList.RemoveAll(obj => obj.UTC < DateTime.UtcNow.AddSeconds(-DUPETIMEDIFF));
                 }
             }
             SignalStoppedRemoving.Set();
@@ -1160,8 +1160,8 @@ namespace DXLog.net.DXC
                     // Get tab
                     var tabPage = tabControl1.TabPages[i];
                     // Get buttons
-                    var btnConn = (Button)((TabPage)tabPage).Controls[$"btnConn{i + 1}"];
-                    var btnDisc = (Button)((TabPage)tabPage).Controls[$"btnDisc{i + 1}"];
+                    var btnConn = (Button)tabPage.Controls[$"btnConn{i + 1}"];
+                    var btnDisc = (Button)tabPage.Controls[$"btnDisc{i + 1}"];
                     // Switch buttons state ...
                     btnConn.Enabled = true;
                     btnDisc.Enabled = false;

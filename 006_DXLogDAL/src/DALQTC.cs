@@ -83,8 +83,7 @@ namespace DXLogDAL
             // The subtraction ignores DateTimeKind, so Time's clock value is counted from the
             // epoch as it stands. Fractional seconds are dropped by the cast to long.
             TimeSpan ts = inTime - new DateTime(1970, 1, 1, 0, 0, 0);
-            string UnixTime = ((long)ts.TotalSeconds).ToString();
-            return UnixTime;
+            return ((long)ts.TotalSeconds).ToString();
         }
         /// <summary>
         /// Unix時間轉DateTime

@@ -447,9 +447,7 @@ namespace DralaZa
         public DateTime GetMP3FileStartTime(string filePath)
         {
           var f = TagLib.File.Create(filePath);
-          var time = DateTime.FromBinary(long.Parse(f.Tag.Comment.Replace("DXLog.net - ", "")));
-
-          return (time);
+          return DateTime.FromBinary(long.Parse(f.Tag.Comment.Replace("DXLog.net - ", "")));
         }
 
         public double GetMP3RecordedFileSize()

@@ -110,8 +110,7 @@ namespace DralaZa.CATTRX
 				{
 					// Unlisted mode codes leave modeA empty, so the stored mode stays unchanged.
 					string modeA = "";
-					string modeCodeA = text.Substring(4);
-					switch (modeCodeA)
+					switch (text.Substring(4))
 					{
 					case "00":
 						modeA = "LSB";
@@ -144,8 +143,7 @@ namespace DralaZa.CATTRX
 				case "ME":
 				{
 					string modeB = "";
-					string modeCodeB = text.Substring(4);
-					switch (modeCodeB)
+					switch (text.Substring(4))
 					{
 					case "00":
 						modeB = "LSB";

@@ -155,13 +155,13 @@ namespace DralaZa.CATTRX
         {
             VFOAFrequency = freq;
             // Kilohertz to hertz, padded to 11 digits. For example, 14074 becomes FA00014074000;.
-            String tx_string = String.Format("FA{0:00000000000};", (Double)(freq * 1000d));
+            String tx_string = String.Format("FA{0:00000000000};", freq * 1000d);
             Send(tx_string);
         }
         public override void SetVFOBFrequency(double freq)
         {
             VFOBFrequency = freq;
-            String tx_string = String.Format("FB{0:00000000000};", (Double)(freq * 1000d));
+            String tx_string = String.Format("FB{0:00000000000};", freq * 1000d);
             Send(tx_string);
         }
 

@@ -1140,7 +1140,7 @@ namespace DralaZa.SpectrumSource
         unsafe private static void InitializeDeviceParams(sdrplay_api_DeviceParamsT *deviceParamsPtr)
         {
             /*! INITIALISE DEVICE SETTINGS --------------------------------------------------------*/
-            (*(*deviceParamsPtr).DevParams).FsFreq.FsHz = 2050000;
+            (*(*deviceParamsPtr).DevParams).FsFreq.FsHz = MIN_HARDWARE_SAMPLERATE_HZ;
 
             /* Only change the following if the associated device is present */
             (*(*deviceParamsPtr).DevParams).RSP1aParams.RFDABNotchEnable = false;
@@ -1829,9 +1829,9 @@ namespace DralaZa.SpectrumSource
             // Maximum dedimation factor beyond which spectrum bandwidth is increased
             if (decimation > MAX_DECIMATION_FACTOR)
             {
-                // decimation / 32 is integer division of powers of two, so it is exact here.
-                actual_bw_Hz *= decimation / 32;
-                decimation = 32;
+                // Both are powers of two, so the integer division is exact here.
+                actual_bw_Hz *= decimation / MAX_DECIMATION_FACTOR;
+                decimation = MAX_DECIMATION_FACTOR;
             }
             
             // Hardware sample rate written to FsHz. It is always at least
@@ -2002,7 +2002,7 @@ namespace DralaZa.SpectrumSource
             Int64 firstsn = (Int64)cbParams.firstSampleNum;
             // Sample-number step since the previous callback. prevserno is updated before the
             // lock, so the step is tracked even for blocks that are later dropped.
-            Int64 serial_skip = (Int64)(firstsn - prevserno);
+            Int64 serial_skip = firstsn - prevserno;
             prevserno = firstsn;
             // This is zero when the step equals this block's count, which holds for back-to-back
             // blocks of equal size. For example, blocks of 1008 samples starting at 5040 and then

@@ -68,7 +68,7 @@ namespace DralaZa.SpectrumSource
 
         public long YToFreqHz(float y)
         {
-            float result = ((float)y / _displen * (_hiHz - _loHz));
+            float result = (y / _displen * (_hiHz - _loHz));
             if (!_showInverse)
                 return _loHz + (long)result;
             else 

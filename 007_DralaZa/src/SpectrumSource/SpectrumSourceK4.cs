@@ -234,7 +234,7 @@ namespace DralaZa.SpectrumSource
 
             // The frame holds 2048 bins across the sample rate, so the bin count is span * 2048 /
             // rate; for example a 24000 Hz span at a 48000 Hz rate gives 1024 output bytes.
-            int fft_count = (int)(((_hi_Hz - _low_Hz) * 2048L) / (int)_sampleRate);
+            int fft_count = (int)(((_hi_Hz - _low_Hz) * 2048L) / _sampleRate);
             if (fft_count < 0)
             {
                 return;
@@ -243,7 +243,7 @@ namespace DralaZa.SpectrumSource
             // Index of the first wanted bin, measured from the left edge of the frame. When the
             // requested low edge lies left of that edge, the output starts at a later position and
             // the leading bytes stay zero.
-            int fd_count_begin = (int)(((_low_Hz - leftFreq) * 2048L) / (int)_sampleRate);
+            int fd_count_begin = (int)(((_low_Hz - leftFreq) * 2048L) / _sampleRate);
 
             var j = 0;
             int begin;

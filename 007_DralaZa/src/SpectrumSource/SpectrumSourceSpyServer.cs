@@ -124,7 +124,7 @@ namespace DralaZa.SpectrumSource
                 _client.DisplayCenterFrequency = _ifFreq_Hz;
             }
 
-            _client.SetFFTStreamCallback((FFTByteSamplesAvailableDelegate)callback);
+            _client.SetFFTStreamCallback(callback);
             _client.StartStreaming();
 
             return true;
