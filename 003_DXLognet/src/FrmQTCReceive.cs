@@ -516,17 +516,9 @@ namespace DXLog.net
             for (int i = 1; i < _last_qtc_line; i++)
             {
                 QTCData qtc = editQTC.QTCList[i - 1];
-                // A logged line's group box must read "group/number" with both parts integers;
-                // otherwise the box is focused and nothing is saved.
-                string[] token = this.Controls["txtGRNum" + i.ToString()].Text.Split('/');
-                int group, number;
-                if (token.Length < 2 || !int.TryParse(token[0], out group) || !int.TryParse(token[1], out number))
-                {
-                    TextBox txt = (TextBox)this.Controls["txtGRNum" + i.ToString()];
-                    txt.Focus();
-                    txt.SelectAll();
+                // A logged line's group box must read "group/number" too; otherwise nothing is saved.
+                if (!ReadGroupNumber(i, out int group, out int number))
                     return false;
-                }
                 qtc.Group = group;
                 qtc.Number = number;
                 qtc.QTCTime = this.Controls["txtQTCTime" + i.ToString()].Text;
@@ -619,16 +611,8 @@ namespace DXLog.net
 
                 // This check runs inside the adding loop, so lines before a failing one are
                 // already in the list. The trim above removes them on the next save.
-                string[] grToken = this.Controls["txtGRNum" + i.ToString()].Text.Split('/');
-                int grValue;
-                if (this.Controls["txtGRNum" + i.ToString()].Text.Contains("/") == false
-                    || !int.TryParse(grToken[0], out grValue) || !int.TryParse(grToken[1], out grValue))
-                {
-                    TextBox txt = (TextBox)this.Controls["txtGRNum" + i.ToString()];
-                    txt.Focus();
-                    txt.SelectAll();
+                if (!ReadGroupNumber(i, out int group, out int number))
                     return false;
-                }
 
                 // IDs continue from the lastQTCID passed in, one per new line. Every line saved by
                 // one call shares qsoDateTime. Band and frequency are those of the focused radio
@@ -643,9 +627,8 @@ namespace DXLog.net
                 newQTC.Callsign = _qso.Callsign;
                 newQTC.Time = qsoDateTime;
 
-                string[] token = this.Controls["txtGRNum" + i.ToString()].Text.Split('/');
-                newQTC.Group = int.Parse(token[0]);
-                newQTC.Number = int.Parse(token[1]);
+                newQTC.Group = group;
+                newQTC.Number = number;
 
                 newQTC.QTCTime = this.Controls["txtQTCTime" + i.ToString()].Text;
                 newQTC.QTCCallsign = this.Controls["txtQTCCall" + i.ToString()].Text;
@@ -654,6 +637,22 @@ namespace DXLog.net
                 editQTC.QTCList.Add(newQTC);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Reads line i's group box as "group/number", both integers ("7/1"); otherwise the box is
+        /// focused with its text selected and false is returned.
+        /// </summary>
+        private bool ReadGroupNumber(int i, out int group, out int number)
+        {
+            string[] token = this.Controls["txtGRNum" + i.ToString()].Text.Split('/');
+            group = number = 0;
+            if (token.Length > 1 && int.TryParse(token[0], out group) && int.TryParse(token[1], out number))
+                return true;
+            TextBox txt = (TextBox)this.Controls["txtGRNum" + i.ToString()];
+            txt.Focus();
+            txt.SelectAll();
+            return false;
         }
 
         private void SaveTmpQTC()
