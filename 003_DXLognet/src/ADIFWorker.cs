@@ -157,27 +157,28 @@ namespace DXLog.net
 						else if ( ( !readingHeader ) && ( matchResult = Regex.Match( aline, "(?i)<EOR>" ) ).Success )              // > end of QSO, only after reading headers
 						{
 							// A record may span several lines; the pieces are joined with no
-							// separator, so tags split across lines still rejoin.
+							// separator, so tags split across lines still rejoin. Each <EOR> on the
+							// line ends one record.
 							do
 							{
-							curQSO += aline.Substring( 0, matchResult.Index );
-							DXQSO qso = _cdata.activeContest.CreateQSOFromADIFRecord( curQSO, _filterCall );
-							if ( qso != null )
-							{
-								if ( !qso.XQSO )
-								{  // We need XQSO records to be processed for ADIFWorker to be used as a general library. Filter them out by design in importQSO
-									qsos.Add( qso );
+								curQSO += aline.Substring( 0, matchResult.Index );
+								DXQSO qso = _cdata.activeContest.CreateQSOFromADIFRecord( curQSO, _filterCall );
+								if ( qso != null )
+								{
+									if ( !qso.XQSO )
+									{  // We need XQSO records to be processed for ADIFWorker to be used as a general library. Filter them out by design in importQSO
+										qsos.Add( qso );
+									}
 								}
-							}
-							else
-							{
-								// Long records are cut to 256 characters to keep the message box
-								// readable.
-								string s = "Problem record ignored: " + ( curQSO.Length > 256 ? curQSO.Substring( 0, 256 ) + "..." : curQSO );
-								MessageBox.Show( s, "ADIF import error", MessageBoxButtons.OK, MessageBoxIcon.Error );
-							}
-							curQSO = string.Empty;
-							aline = aline.Substring( matchResult.Index + matchResult.Length );
+								else
+								{
+									// Long records are cut to 256 characters to keep the message box
+									// readable.
+									string s = "Problem record ignored: " + ( curQSO.Length > 256 ? curQSO.Substring( 0, 256 ) + "..." : curQSO );
+									MessageBox.Show( s, "ADIF import error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+								}
+								curQSO = string.Empty;
+								aline = aline.Substring( matchResult.Index + matchResult.Length );
 							} while ( ( matchResult = Regex.Match( aline, "(?i)<EOR>" ) ).Success );
 							// Start new QSO record if any remains - we've checked for Headers
 							curQSO = aline;

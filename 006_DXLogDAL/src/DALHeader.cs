@@ -850,7 +850,8 @@ namespace DXLogDAL
       }
       /// <summary>
       /// Upgrades a version 3 or 4 header with the same mapping as the version 2 upgrade, and
-      /// keeps the operation name. The search-and-pounce messages, FormLayout2 and LiveScoreAutoSend stay null.
+      /// keeps the operation name. The search-and-pounce messages, FormLayout2 and
+      /// LiveScoreAutoSend stay null.
       /// </summary>
       private void ConvertHeader(StructHeader_v4 sh4)
       {
