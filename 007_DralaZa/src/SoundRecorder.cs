@@ -283,17 +283,24 @@ namespace DralaZa
             waveInDevice.Dispose();
             waveInDevice = null;
 
-            if (tempStream != null)
-            {
-              outStream.Position = outStream.Length;
-              outStream.Write(tempStream.GetBuffer(), 0, (int)tempStream.Length);
-              tempStream.Dispose();
-              tempStream = null;
-            }
-
+            WriteHeldAudio();
             outStream.Close();
 
             IsRecording = false;
+        }
+
+        /// <summary>
+        /// Appends the audio held in memory while a playback ran to the end of the file.
+        /// </summary>
+        private void WriteHeldAudio()
+        {
+            if (tempStream != null)
+            {
+                outStream.Position = outStream.Length;
+                outStream.Write(tempStream.GetBuffer(), 0, (int)tempStream.Length);
+                tempStream.Dispose();
+                tempStream = null;
+            }
         }
 
         public long GetCurrentBinaryPosition()
@@ -375,14 +382,7 @@ namespace DralaZa
             {
               // The first buffer after playback ends appends everything held in memory, so the
               // file keeps its time order.
-              if (tempStream != null)
-              {
-                outStream.Position = outStream.Length;
-                var buffer = tempStream.GetBuffer();
-                outStream.Write(buffer, 0, (int)tempStream.Length);
-                tempStream.Dispose();
-                tempStream = null;
-              }
+              WriteHeldAudio();
 
               short[] channelLeftShort = new short[e.BytesRecorded / 4];
               short[] channelRightShort = new short[e.BytesRecorded / 4];
