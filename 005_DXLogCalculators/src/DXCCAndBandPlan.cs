@@ -170,10 +170,9 @@ namespace DXLogCalculators
             {
                 _pfxList = _dxccPrefixDictionary["=" + _callsign];
 
-                // The returned object is the shared entry from the country list, not a copy, so
-                // writing the prefix's zones and position into it changes that country for every
-                // later caller until another lookup overwrites them.
-                DXCC _dxcc = _dxccList[_pfxList.CTYIndex];
+                // A copy of the country's entry takes the prefix's zones and position, so the
+                // shared entry and the countries returned before keep their own.
+                DXCC _dxcc = new DXCC(_dxccList[_pfxList.CTYIndex]);
 
                 _dxcc.CQZone = _pfxList.CQZone;
                 _dxcc.ITUZone = _pfxList.ITUZone;
@@ -301,7 +300,7 @@ namespace DXLogCalculators
                 {
                     _pfxList = _dxccPrefixDictionary[_scall];
 
-                    DXCC _dxcc = _dxccList[_pfxList.CTYIndex];
+                    DXCC _dxcc = new DXCC(_dxccList[_pfxList.CTYIndex]);
 
                     _dxcc.CQZone = _pfxList.CQZone;
                     _dxcc.ITUZone = _pfxList.ITUZone;

@@ -46,9 +46,13 @@ namespace Tests.DXLogCalculators
             DXCC dxcc = s.findDXCC("UA9AAA");
             Assert.Equal(new object[] { "UA", "17", "30", "AS", 55.00m, -73.40m },
                 new object[] { dxcc.MainPrefix, dxcc.CQZone, dxcc.ITUZone, dxcc.Continent, dxcc.Latitude, dxcc.Longitude });
+            // the country keeps its own zone, and each answer its own
+            Assert.Equal("16", s.GetDXCC("UA").CQZone);
+            DXCC exact = dxcc;
             dxcc = s.findDXCC("UA3AAA");
             Assert.Equal(new object[] { "UA", "16", "29", "EU", -41.37m },
                 new object[] { dxcc.MainPrefix, dxcc.CQZone, dxcc.ITUZone, dxcc.Continent, dxcc.Longitude });
+            Assert.Equal("17", exact.CQZone);
         }
 
         [Fact]
