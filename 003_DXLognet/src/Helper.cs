@@ -116,13 +116,14 @@ namespace DXLog.net
                         byte[] fontData = new byte[stream.Length];
                         stream.Read(fontData, 0, fontData.Length);
                         // The font is registered twice: with GDI for this process, and below in
-                        // the PrivateFontCollection that the Font objects are built from.
+                        // the PrivateFontCollection that the Font objects are built from. The
+                        // collection reads the font from this memory for as long as it lives (the
+                        // whole run), so the memory is not freed.
                         var fnt_handle = Helper.AddFontMemResourceEx(fontData, fontData.Length, IntPtr.Zero, out _);
 
                         IntPtr data = Marshal.AllocCoTaskMem(fontData.Length);
                         Marshal.Copy(fontData, 0, data, fontData.Length);
                         m_pfc.AddMemoryFont(data, fontData.Length);
-                        Marshal.FreeCoTaskMem(data);
                     }
                 }
             }
