@@ -78,10 +78,11 @@ namespace DralaZa.CATTRX
             {
                 Buffer.BlockCopy(rxData, 0, _rxBuffer, _rxBufferOffset, rxData.GetLength(0));
                 _rxBufferOffset += rxData.GetLength(0);
-                // Replies addressed to this controller are looked for first, then broadcast
-                // frames.
+                // The earliest frame is taken, whether it is a reply addressed to this
+                // controller or a broadcast frame.
                 var startPos = ByteSearch(_rxBuffer, _rxSign, 0);
-                if (startPos < 0) startPos = ByteSearch(_rxBuffer, _rxSignCIV, 0);
+                var civPos = ByteSearch(_rxBuffer, _rxSignCIV, 0);
+                if (startPos < 0 || (civPos >= 0 && civPos < startPos)) startPos = civPos;
                 if (startPos >= 0)
                 {
                     // The FD search starts past the 4-byte header so a terminator cannot match
@@ -91,7 +92,8 @@ namespace DralaZa.CATTRX
                     {
                         process_rx_buffer(startPos, endPos);
                         startPos = ByteSearch(_rxBuffer, _rxSign, 0);
-                        if (startPos < 0) startPos = ByteSearch(_rxBuffer, _rxSignCIV, 0);
+                        civPos = ByteSearch(_rxBuffer, _rxSignCIV, 0);
+                        if (startPos < 0 || (civPos >= 0 && civPos < startPos)) startPos = civPos;
                         // When no new start is found, endPos is left unchanged but the loop still
                         // exits because startPos is negative.
                         if (startPos >= 0) endPos = ByteSearch(_rxBuffer, new[] {_endSign}, startPos + 4);
