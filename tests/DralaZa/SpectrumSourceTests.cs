@@ -261,7 +261,8 @@ namespace Tests.DralaZa
         [Fact]
         public void ExtIOSpectrumShowsTheCarrier()
         {
-            var config = new Hashtable { { "Spectrum_ExtIO_DLLFilename1", StubPath("extio_stub.so") } };
+            // the port's SpyServer set to listen to the IF does not move the ExtIO device off RF
+            var config = new Hashtable { { "Spectrum_ExtIO_DLLFilename1", StubPath("extio_stub.so") }, { "Spectrum_SpyServer_ListenRF1", "false" } };
             using (var source = new SpectrumSourceExtIO())
             {
                 AssertSignalPeak(source, config);

@@ -40,7 +40,7 @@ namespace DralaZa.SpectrumSource
             if (radio != null && radio.HasIFOut())
             {
                 // With no saved value the device defaults to listening to RF.
-                rbListenRF.Checked = GetValue("Spectrum_SpyServer_ListenRF", true);
+                rbListenRF.Checked = GetValue("Spectrum_ExtIO_ListenRF", true);
                 rbListenIF.Checked = !rbListenRF.Checked;
             }
             else
@@ -93,7 +93,7 @@ namespace DralaZa.SpectrumSource
                 SetValue("Spectrum_ExtIO_DLLFilename", tbExtIODLLFilename.Text);
 
                 // listen configuration
-                SetValue("Spectrum_SpyServer_ListenRF", rbListenRF.Checked);
+                SetValue("Spectrum_ExtIO_ListenRF", rbListenRF.Checked);
             }
             catch (Exception ex)
             {

@@ -32,7 +32,7 @@ namespace DralaZa.SpectrumSource
                     _dllFile = GetValue(configInfo, whichvfo, "Spectrum_ExtIO_DLLFilename", "");
                     // The stored option is "listen RF", so it is inverted to get the IF flag, and
                     // the default of true means the device listens on RF.
-                    _listensIF = !GetValue(configInfo, whichvfo, "Spectrum_SpyServer_ListenRF", true);
+                    _listensIF = !GetValue(configInfo, whichvfo, "Spectrum_ExtIO_ListenRF", true);
                     _SSSettings = new SpectrumSourceSettings();
                     _client = new ExtIOClient(this, _dllFile, _SSSettings);
                 }
