@@ -237,7 +237,6 @@ namespace DXLog.net
             BackColor = getColorByType("Background");
 
             lbIlock.Visible = _cdata.SWInterlockEnabled;
-            lbIlock.Text = IlockActive;
 
             lhMode.ForeColor = getColorByType("Header");
             lbModeR1.ForeColor = getColorByType("Data");
@@ -262,7 +261,8 @@ namespace DXLog.net
             lhScenario.ForeColor = getColorByType("Header");
             lxScenario.ForeColor = getColorByType("Data");
             lbIlock.ForeColor = getColorByType("Ilock text");
-            lbIlock.BackColor = getColorByType("Ilock allowed");
+            // Text and colour follow whether interlock blocking is paused.
+            ChangeInterlockStatus();
 
             panelTXRXStatus.BackColor = getColorByType("Panel");
             // Repaints from the cached states, because a layout change must not lose the current
