@@ -822,7 +822,8 @@ namespace DralaZa.SpectrumSource
                 }
 
                 // note: doing nothing about changing sample rates here, so avoid doing this test during dwell settings
-                if (Math.Abs(GetHWLO() - listen_Hz) <= 5)
+                // A DLL without GetHWSR leaves the rate at 0; bins cannot be placed without it.
+                if (_sampleRate_Hz > 0 && Math.Abs(GetHWLO() - listen_Hz) <= 5)
                 {
                     int count;
                     lock (_bufferLock)
